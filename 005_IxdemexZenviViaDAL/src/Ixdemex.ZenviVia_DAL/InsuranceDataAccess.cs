@@ -1,0 +1,47 @@
+using System;
+using System.Data;
+using System.Configuration;
+using System.Collections;
+using System.Data.SqlClient;
+using System.Collections.Generic;
+namespace ZenviVia.Data
+{
+    public class InsuranceDataAccess
+    {
+        private string ConnectionString = Convert.ToString(ConfigurationSettings.AppSettings[0].ToString());
+        public InsuranceDataAccess()
+        { }
+        public int CountTotalNumber()
+        {
+            return Convert.ToInt32(SqlHelper.ExecuteScalar(ConnectionString, CommandType.StoredProcedure, "Insurance_Select_TotalNumber"));
+        }
+        public IEnumerable FindOrders(int startRowIndex, int maximumRows, Boolean isDataSet)
+        {
+            SqlParameter[] parameters = new SqlParameter[]{
+                    new SqlParameter("@StartRowIndex",SqlDbType.Int,4),
+                    new SqlParameter("@MaximumRows",SqlDbType.Int,4)
+					};
+            parameters[0].Value = startRowIndex;
+            parameters[1].Value = maximumRows;
+            if (!isDataSet)
+            {
+                ArrayList returnList = new ArrayList();
+                using (SqlDataReader reader = SqlHelper.ExecuteReader(ConnectionString, CommandType.StoredProcedure, "Insurance_Select_Pagination", parameters))
+                {
+                    while (reader.Read())
+                    {
+                        returnList.Add("c");
+                    }
+                }
+                return returnList;
+            }
+
+            DataSet ds = SqlHelper.ExecuteDataset(ConnectionString, CommandType.StoredProcedure, "Insurance_Select_Pagination", parameters);
+            return ds.Tables[0].DefaultView;
+
+
+        }
+
+
+    }
+}

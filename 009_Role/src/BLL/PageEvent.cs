@@ -1,0 +1,4 @@
+namespace ZenviVia.Role
+{
+    public delegate void PageEvent(object sender, PageEventArgs e);
+}

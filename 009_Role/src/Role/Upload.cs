@@ -1,0 +1,15 @@
+using ZenviVia.Role;
+using System.Web;
+
+namespace ZenviVia.Web.Role
+{
+	/// <summary>
+	/// 图片上传类
+	/// </summary>
+	internal class Upload
+	{
+		public Upload()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using System.Web;
+
+namespace ZenviVia.Web.bbs
+{
+	public enum Pages
+	{
+		admin_forums = 0
+	}
+}

@@ -1,0 +1,27 @@
+namespace ZenviVia.Web.SubModule.Message
+{
+    public partial class MessageBox
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.ScriptManager ScriptManager1;
+        protected global::System.Web.UI.WebControls.GridView GridViewBox;
+        protected global::System.Web.UI.WebControls.GridView GridViewOld;
+        protected global::System.Web.UI.WebControls.Button ButtonDel;
+        protected global::System.Web.UI.WebControls.Button Button3;
+        protected global::System.Web.UI.WebControls.Button Button4;
+        protected global::System.Web.UI.WebControls.Panel SendMsgPanel;
+        protected global::System.Web.UI.WebControls.DropDownList DdlCompy;
+        protected global::System.Web.UI.WebControls.DropDownList DdlDept;
+        protected global::System.Web.UI.WebControls.DropDownList DropDownList3;
+        protected global::AjaxControlToolkit.CascadingDropDown CascadingDropDown1;
+        protected global::AjaxControlToolkit.CascadingDropDown CascadingDropDown2;
+        protected global::AjaxControlToolkit.CascadingDropDown CascadingDropDown3;
+        protected global::System.Web.UI.HtmlControls.HtmlInputButton Button1;
+        protected global::System.Web.UI.HtmlControls.HtmlInputButton Button2;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden ToIDS;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText ToIDSValue;
+        protected global::System.Web.UI.WebControls.TextBox Topic;
+        protected global::System.Web.UI.WebControls.TextBox Contxt;
+        protected global::System.Web.UI.WebControls.Button SendMsgButton;
+    }
+}

@@ -1,0 +1,6 @@
+public partial class contact_view
+{
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    protected global::System.Web.UI.WebControls.FormView FormView1;
+    protected global::System.Web.UI.WebControls.SqlDataSource SqlDataSource1;
+}

@@ -1,0 +1,7 @@
+namespace ZenviVia.Web.PermitManage
+{
+    public partial class Online
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZenviVia.Web.SubModule.MailBox
+{
+    public partial class MailContent
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm Form1;
+    }
+}

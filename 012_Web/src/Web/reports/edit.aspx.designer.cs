@@ -1,0 +1,10 @@
+namespace ZenviVia.Web.reports
+{
+    public partial class edit
+    {
+        protected UserAllow UserAllow1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.FormView FormView1;
+        protected global::System.Web.UI.WebControls.SqlDataSource SqlDataSource1;
+    }
+}

@@ -1,0 +1,110 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using ZenviVia.Data;
+using ZenviVia.Role;
+using System.IO;
+
+namespace ZenviVia.Web {
+	public class Upload : System.Web.UI.Page {
+		protected HtmlForm form1;
+		protected FileUpload Addon1;
+		protected Button Submit;
+		private Addon ao = new Addon();
+		private static string id;
+		private static string nm;
+		private string sm;
+
+		protected void Page_Load(object sender, EventArgs e) {
+			if (Request.QueryString["id"] != null && Request.QueryString["id"].ToString() != String.Empty) {
+				id = Request.QueryString["id"];
+				nm = Request.QueryString["nm"];
+			} else {
+				id = "ctl00$ContentPlaceHolder1$Addons";
+				nm = "ctl00$ContentPlaceHolder1$AddonName";
+			}
+			RunJs("function Clean(){parent.aspnetForm." + nm + ".value='';parent.aspnetForm." + id + ".value='';}", "UploadScript");
+		}
+		public void RunJs(string js, string csname1) {
+			Type cstype = this.GetType();
+			ClientScriptManager cs = this.Page.ClientScript;
+			if (!cs.IsClientScriptBlockRegistered(cstype, csname1)) {
+				cs.RegisterClientScriptBlock(cstype, csname1, js, true);
+			}
+		}
+
+		protected void Submit_Click(object sender, EventArgs e) {
+			bool flag = false;
+			Int32 addonid = 0;
+			DateTime dnow = DateTime.Now;
+			string script = string.Empty;
+
+			string manpath = Server.MapPath("~/Upload/" + dnow.Year + "/" + dnow.Month + "/" + dnow.Day + "/");
+			if (!Directory.Exists(manpath)) {
+				Directory.CreateDirectory(manpath);
+			}
+
+			//判断文件路径
+			if (Addon1.PostedFile.ContentLength != 0 && Addon1.HasFile) {
+				string fileexit = Path.GetExtension(Addon1.FileName).ToLower();
+				string[] keysExt = { ".gif", ".png", ".jpeg", ".jpg", ".zip", ".doc", ".rar", ".xls", ".wps", ".docx", ".ppt", ".pps", ".txt", ".swf", ".bmp", ".xlsx", ".pdf" };
+				for (int i = 0; i < keysExt.Length; i++) {
+					if (fileexit == keysExt[i]) { flag = true; }
+				}
+
+				if (flag == true) {
+					Addon1.PostedFile.SaveAs(manpath +dnow.ToString("yyyyMMddHHmmss")+"_"+ Addon1.FileName);
+
+					ao.Userid = Convert.ToInt32(Session["userid"]);
+					ao.FileName = dnow.ToString("yyyyMMddHHmmss")+"_"+Path.GetFileNameWithoutExtension(Addon1.FileName);
+					ao.FilePath = "/Upload/" + dnow.Year + "/" + dnow.Month + "/" + dnow.Day + "/";
+					ao.FileExt = fileexit;
+					ao.FileSize = 0;
+					ao.FileReadme = "";
+					ao.IsPhoto = 0;
+					ao.AddTime = System.Convert.ToString(dnow);
+					ao.FileRemark = "";
+					ao.IsSave = 0;
+					ao.PhotoFile = "";
+					ao.DocumentID = 0;
+					ao.PhotoWidth = 0;
+					ao.PhotoHeight = 0;
+					ao.ViewNum = 0;
+					ao.IsDel = 0;
+					ao.PhotoTitle = "";
+					ao.OriginFileName = Addon1.FileName;
+					ao.MainID = 0;
+
+					if (!string.IsNullOrEmpty(Request.QueryString["type"]) && Convert.ToInt32(Request.QueryString["type"]) == 9) {
+						ao.AddonType = 9;
+					}
+
+					try {
+						sm = Addon1.FileName.Remove(Addon1.FileName.LastIndexOf("."), Addon1.FileName.Length - Addon1.FileName.LastIndexOf("."));
+					} catch (Exception ex) {
+						ex.ToString();
+					}
+
+					if (ao.AddNewAddon(ref addonid)) {
+						if (nm != null && nm.ToString() != String.Empty) {
+							script = "parent.aspnetForm." + nm + ".value=parent.aspnetForm." + nm + ".value+'" + sm + ",';  ";
+						}
+						script +="if(parent.aspnetForm." + id + ".value==''){parent.aspnetForm." + id + ".value='" + addonid.ToString() + "';}else{parent.aspnetForm." + id + ".value=parent.aspnetForm." + id + ".value+',"+addonid.ToString()+"';}";
+						script += "alert('附件上传成功!'); ";
+
+					} else {
+						script += "alert('附件上传失败!'); ";
+					}
+				} else {
+					script += "alert('不正确的上传文件!');";
+				}
+			}
+			this.RunJs(script, "AlertScript");
+		}
+
+	}
+}
