@@ -101,7 +101,7 @@ namespace ZenviVia.Role
 			try
 			{			
 				//先取得人员信息
-				da.RunProc("UserGetFriendsInfo",arParms,ref dr);
+				da.RunProc("UserGetFriendsInfo",arParms,out dr);
 				return dr;
 				
 			}
@@ -317,7 +317,7 @@ namespace ZenviVia.Role
                 arParms[0] = da.MakeInParam("@UserID", System.Data.SqlDbType.VarChar, 25, userid);
                 arParms[1] = da.MakeInParam("@CompanyCode", System.Data.SqlDbType.VarChar, 25, companycode);
 
-                da.RunProc("UserGetDept", arParms, ref datarea);
+                da.RunProc("UserGetDept", arParms, out datarea);
 
                 if (datarea == null) return null;
                 else return datarea;
@@ -346,7 +346,7 @@ namespace ZenviVia.Role
                 SqlParameter[] arParms = new SqlParameter[1];
                 arParms[0] = da.MakeInParam("@UserID", System.Data.SqlDbType.VarChar, 25, userid);              
 
-                da.RunProc("UserGetCompany", arParms, ref datarea);
+                da.RunProc("UserGetCompany", arParms, out datarea);
 
                 if (datarea == null) return null;
                 else
