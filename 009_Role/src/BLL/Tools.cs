@@ -99,6 +99,7 @@ namespace ZenviVia.Role
 
 		public static DataTable ConvertDataReaderToDataTable(SqlDataReader reader)
 		{
+			if (reader == null) return null;
 			DataTable table = new DataTable();
 			table.Load(reader);
 			reader.Close();

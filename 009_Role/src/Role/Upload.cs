@@ -1,7 +1,7 @@
 using ZenviVia.Role;
 using System.Web;
 
-namespace ZenviVia.Web.Role
+namespace ZenviVia.Role
 {
 	/// <summary>
 	/// 图片上传类

@@ -211,6 +211,7 @@ namespace ZenviVia.Web
                         Category2name = Category;
                     }
                 }
+                _menu.AppendFormat("{0}{1}{2}", _menu3.ToString(), _menu2.ToString(), _content.ToString());
                 _menu.AppendFormat("<script type=\"text/javascript\">{0}</script>", sqlStr);
                 Session["menu"] = _menu.ToString();
                 Session["ismenu"] = "2";

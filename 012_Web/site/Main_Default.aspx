@@ -1,0 +1,19 @@
+<%@ Page Language="C#" Inherits="ZenviVia.Web.Main_Default" %>
+<%@ Register TagPrefix="uc" TagName="LeftMenu" Src="~/LeftMenu.ascx" %>
+<!DOCTYPE html>
+<html>
+<head><title>OA 系统</title>
+<script type="text/javascript">
+function fGotoifm(url) { document.getElementById('ifm').src = url; }
+</script>
+</head>
+<body>
+<form id="Form1" runat="server">
+  <div id="top"><% ShowTop(); %> <font style="color:Gray">|</font> <% ShowHelp(); %> <% ShowButton(); %></div>
+  <table width="100%"><tr>
+    <td valign="top" width="200"><uc:LeftMenu ID="LeftMenu1" runat="server" /></td>
+    <td valign="top"><iframe id="ifm" name="ifm" width="100%" height="600" frameborder="0"></iframe></td>
+  </tr></table>
+</form>
+</body>
+</html>

@@ -1,0 +1,15 @@
+using ZenviVia.Web;
+
+namespace System.Web.UI.UserControls
+{
+    /// <summary>
+    /// 左侧菜单:用户权限内的模块和页面(TreeViewTest.outMenu)
+    /// </summary>
+    public class LeftMenu : UserControl
+    {
+        protected string Menu()
+        {
+            return new TreeViewTest().outMenu();
+        }
+    }
+}

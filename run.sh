@@ -1,0 +1,117 @@
+#!/usr/bin/env bash
+# The OA site's commands: ./run.sh build | start | stop | test
+#   start: MariaDB (var/mariadb, schema and seed loaded when new), the SQL Server stand-in, fastcgi-mono-server4 and nginx
+#   test:  build, start on a fresh database, run the xunit tests under Mono, stop
+set -euo pipefail
+ROOT="$(cd "$(dirname "$0")" && pwd)"
+VAR="$ROOT/var"
+DB_PORT="${OA_DB_PORT:-3307}"
+TDS_PORT="${OA_TDS_PORT:-14330}"
+HTTP_PORT="${OA_HTTP_PORT:-8080}"
+FCGI_PORT="${OA_FCGI_PORT:-9000}"
+mkdir -p "$VAR/log"
+
+build() {
+  dotnet build "$ROOT/ZenviVia.csproj" -nologo -v q -clp:ErrorsOnly
+  dotnet build "$ROOT/stubs/SqlServer/SqlServer.csproj" -nologo -v q -clp:ErrorsOnly -c Release -o "$VAR/build/SqlServer"
+}
+
+wait_for() { # file text seconds
+  for _ in $(seq 1 "$3"); do grep -q "$2" "$1" 2>/dev/null && return 0; sleep 1; done
+  echo "timed out waiting for $2 in $1"; tail -20 "$1"; return 1
+}
+
+start_db() {
+  local fresh=0
+  if [ ! -d "$VAR/mariadb/mysql" ]; then
+    mariadb-install-db --datadir="$VAR/mariadb" --user=root --auth-root-authentication-method=normal >"$VAR/log/install-db.log" 2>&1
+    fresh=1
+  fi
+  mariadbd --datadir="$VAR/mariadb" --user=root --port="$DB_PORT" --bind-address=127.0.0.1 --socket="$VAR/mariadb.sock" \
+    --pid-file="$VAR/mariadb.pid" --lower-case-table-names=1 --character-set-server=utf8mb4 --collation-server=utf8mb4_general_ci \
+    --log-error="$VAR/log/mariadb.log" --skip-log-bin >/dev/null 2>&1 &
+  for _ in $(seq 1 60); do mariadb-admin --socket="$VAR/mariadb.sock" -uroot ping >/dev/null 2>&1 && break; sleep 1; done
+  if [ "$fresh" = 1 ]; then
+    mariadb --socket="$VAR/mariadb.sock" -uroot -e "CREATE DATABASE oa CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci"
+    for f in "$ROOT"/db/[0-9]*.sql "$ROOT/db/seed.sql"; do
+      mariadb --socket="$VAR/mariadb.sock" -uroot --default-character-set=utf8mb4 oa <"$f"
+    done
+  fi
+}
+
+start() {
+  [ -f "$VAR/build/SqlServer/SqlServer.dll" ] || build
+  start_db
+  : >"$VAR/log/sqlserver.log"
+  nohup dotnet "$VAR/build/SqlServer/SqlServer.dll" --port "$TDS_PORT" \
+    --mariadb "Server=127.0.0.1;Port=$DB_PORT;User ID=root;Password=;Database=oa" >"$VAR/log/sqlserver.log" 2>&1 &
+  echo $! >"$VAR/sqlserver.pid"
+  wait_for "$VAR/log/sqlserver.log" "listening" 60
+  mkdir -p "$VAR/mail" "$VAR/nginx"
+  nohup fastcgi-mono-server4 --applications="/:$ROOT/012_Web/site" --socket="tcp:127.0.0.1:$FCGI_PORT" \
+    >"$VAR/log/fastcgi.log" 2>&1 &
+  echo $! >"$VAR/fastcgi.pid"
+  cat >"$VAR/nginx/nginx.conf" <<CONF
+pid $VAR/nginx/nginx.pid;
+error_log $VAR/log/nginx-error.log;
+events { worker_connections 256; }
+http {
+  access_log $VAR/log/nginx-access.log;
+  client_body_temp_path $VAR/nginx;
+  fastcgi_temp_path $VAR/nginx;
+  client_max_body_size 50m;
+  server {
+    listen 127.0.0.1:$HTTP_PORT;
+    location / {
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+      fastcgi_param PATH_INFO "";
+      fastcgi_pass 127.0.0.1:$FCGI_PORT;
+    }
+    root $ROOT/012_Web/site;
+  }
+}
+CONF
+  nginx -c "$VAR/nginx/nginx.conf"
+  for _ in $(seq 1 120); do
+    curl -s -o /dev/null -m 60 "http://127.0.0.1:$HTTP_PORT/Login.aspx" && break; sleep 1
+  done
+  echo "OA is up: http://127.0.0.1:$HTTP_PORT/Login.aspx  (administrator / admin)"
+}
+
+stop() {
+  [ -f "$VAR/nginx/nginx.pid" ] && nginx -c "$VAR/nginx/nginx.conf" -s stop 2>/dev/null || true
+  for p in fastcgi sqlserver; do
+    [ -f "$VAR/$p.pid" ] && kill "$(cat "$VAR/$p.pid")" 2>/dev/null || true
+    rm -f "$VAR/$p.pid"
+  done
+  pkill -f "fastcgi-mono-server4.*$ROOT" 2>/dev/null || true
+  [ -f "$VAR/mariadb.pid" ] && kill "$(cat "$VAR/mariadb.pid")" 2>/dev/null || true
+  for _ in $(seq 1 30); do [ -f "$VAR/mariadb.pid" ] || break; sleep 1; done
+}
+
+run_tests() {
+  build
+  dotnet build "$ROOT/tests/ZenviVia.Tests.csproj" -nologo -v q -clp:ErrorsOnly -o "$VAR/build/tests"
+  stop
+  rm -rf "$VAR/mariadb"
+  start
+  local runner
+  runner="$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe"
+  set +e
+  OA_ROOT="$ROOT" OA_HTTP_PORT="$HTTP_PORT" mono "$runner" "$VAR/build/tests/ZenviVia.Tests.dll" -parallel none | tee "$VAR/log/tests.log"
+  local rc=${PIPESTATUS[0]}
+  sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$VAR/log/tests.log" |
+    while read -r t e f s; do echo "$((t - e - f - s)) passed, $((e + f)) failed, $s skipped"; done
+  set -e
+  stop
+  return $rc
+}
+
+case "${1:-}" in
+  build) build ;;
+  start) start ;;
+  stop) stop ;;
+  test) run_tests ;;
+  *) echo "usage: $0 build|start|stop|test"; exit 2 ;;
+esac

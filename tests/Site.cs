@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+
+namespace ZenviVia.Tests
+{
+    /// <summary>A browser-like client for the started site: keeps cookies and posts WebForms with their hidden fields.</summary>
+    public class Site
+    {
+        public static readonly string Root = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("OA_HTTP_PORT") ?? "8080");
+        readonly CookieContainer cookies = new CookieContainer();
+        public string Html = "";
+        public string Url = "";
+
+        public static Site LoggedIn(string user = "administrator", string password = "admin")
+        {
+            Site s = new Site();
+            s.Get("/Login.aspx");
+            s.Post(new Dictionary<string, string> { { "txtUserName", user }, { "txtPassword", password }, { "btnLogin", "登录" } });
+            if (!s.Url.Contains("Main_Default")) throw new Exception("login failed: " + s.Html);
+            return s;
+        }
+
+        public string Get(string path)
+        {
+            return Send((HttpWebRequest)WebRequest.Create(path.StartsWith("http") ? path : Root + path), null);
+        }
+
+        /// <summary>Posts the current page's form: its hidden fields, then the given fields (control names or their ends).</summary>
+        public string Post(Dictionary<string, string> fields)
+        {
+            var form = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(Html, "<input[^>]*type=\"hidden\"[^>]*>", RegexOptions.IgnoreCase))
+            {
+                string name = Attr(m.Value, "name"), value = Attr(m.Value, "value");
+                if (name != null) form[name] = HttpUtility.HtmlDecode(value ?? "");
+            }
+            foreach (var f in fields) form[FullName(f.Key)] = f.Value;
+            var body = new StringBuilder();
+            foreach (var f in form) body.Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value)).Append('&');
+            var req = (HttpWebRequest)WebRequest.Create(Url);
+            req.Method = "POST";
+            req.ContentType = "application/x-www-form-urlencoded";
+            return Send(req, Encoding.UTF8.GetBytes(body.ToString()));
+        }
+
+        /// <summary>The posted name of a control whose name is, or ends with, the given id.</summary>
+        string FullName(string id)
+        {
+            Match m = Regex.Match(Html, "name=\"([^\"]*\\$" + Regex.Escape(id) + ")\"");
+            return m.Success ? m.Groups[1].Value : id;
+        }
+
+        static string Attr(string tag, string name)
+        {
+            Match m = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"", RegexOptions.IgnoreCase);
+            return m.Success ? m.Groups[1].Value : null;
+        }
+
+        string Send(HttpWebRequest req, byte[] body)
+        {
+            req.CookieContainer = cookies;
+            req.AllowAutoRedirect = true;
+            req.Timeout = 120000;
+            if (body != null) using (Stream s = req.GetRequestStream()) s.Write(body, 0, body.Length);
+            HttpWebResponse resp;
+            try { resp = (HttpWebResponse)req.GetResponse(); }
+            catch (WebException e) when (e.Response != null) { resp = (HttpWebResponse)e.Response; }
+            using (resp)
+            using (var r = new StreamReader(resp.GetResponseStream(), Encoding.UTF8))
+            {
+                Url = resp.ResponseUri.ToString();
+                Html = r.ReadToEnd();
+                if ((int)resp.StatusCode >= 500) throw new Exception(Url + " " + (int)resp.StatusCode + "\n" + Html);
+                return Html;
+            }
+        }
+    }
+}
