@@ -18,6 +18,19 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (2, '个人设置', 'UserSetting', 1, '/UserSetting.aspx', 1, 10),
   (3, '在线用户', 'Online', 2, '/PermitManage/Online.aspx', 1, 10);
 
+-- part J: customers, business records, assets, items
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (80, '客户资产', '1', 0, 0, 50);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (800, '我的业务', 'Business_Man', 80, '/business/man.aspx', 1, 90),
+  (801, '客户列表', 'Customer_List', 80, '/SubModule/Customers/CustomerManage.aspx', 1, 80),
+  (802, '添加客户', 'Customer_Add', 80, '/SubModule/Customers/AddCustomer.aspx', 1, 70),
+  (803, '客户类型', 'Customer_Type', 80, '/SubModule/Customers/CustomerTypeManage.aspx', 1, 60),
+  (804, '客户分类', 'Customer_Class', 80, '/SubModule/Customers/CustomerClassManage.aspx', 1, 50),
+  (805, '添加资产', 'Assets_Add', 80, '/SubModule/Assets/AddAssetsInfo.aspx', 1, 40),
+  (806, '资产分类', 'Assets_Class', 80, '/SubModule/Assets/AssetsClassManage.aspx', 1, 30),
+  (807, '物品管理', 'Item_List', 80, '/SubModule/ItemManage/ItemList.aspx', 1, 20);
+
 -- the administrator holds every permit (kept last, after all menu rows)
 INSERT INTO oaptUserPermit (UserID, RoleCode, PositionCode, ProjectCode, PermitCode, LimitCode)
   SELECT 1, '1,', '', '1,', CONCAT(GROUP_CONCAT(PermitCode ORDER BY PermitCode), ','), '' FROM oaptPermit;

@@ -97,6 +97,14 @@ namespace ZenviVia.Role
 			month.SelectedValue = DateTime.Now.Month.ToString();
 		}
 
+		public static void SetPageDay(DropDownList day)
+		{
+			day.Items.Clear();
+			day.Items.Add("选择日期");
+			for (int d = 1; d <= 31; d++) day.Items.Add(d.ToString());
+			day.SelectedValue = DateTime.Now.Day.ToString();
+		}
+
 		public static DataTable ConvertDataReaderToDataTable(SqlDataReader reader)
 		{
 			if (reader == null) return null;

@@ -8,7 +8,7 @@ using System.Web.UI.HtmlControls;
 
 namespace ZenviVia.Web
 {
-    public partial class FormView : System.Web.UI.Page
+    public partial class FormViewPage : System.Web.UI.Page
     {
         protected HtmlForm Form1;
         protected System.Web.UI.WebControls.FormView EmployeeFormView;

@@ -15,8 +15,11 @@ namespace ZenviVia.Web.business
         private Business bus = new Business();
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (!IsPostBack)
+            {
             ZenviVia.Role.Tools.SetPageDate(DdlYear, DdlMonth);
             ZenviVia.Role.Tools.SetPageDay(DdlDay);
+            }
             grvBusinesses.DataSource = bus.GetBusinesses(Convert.ToInt32(Session["userid"]));
             grvBusinesses.DataBind();
         }
