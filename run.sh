@@ -62,6 +62,7 @@ http {
   client_max_body_size 50m;
   server {
     listen 127.0.0.1:$HTTP_PORT;
+    charset utf-8;
     location / {
       include /etc/nginx/fastcgi_params;
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
