@@ -75,7 +75,7 @@ http {
 CONF
   nginx -c "$VAR/nginx/nginx.conf"
   for _ in $(seq 1 120); do
-    curl -s -o /dev/null -m 60 "http://127.0.0.1:$HTTP_PORT/Login.aspx" && break; sleep 1
+    curl -sf -o /dev/null -m 60 "http://127.0.0.1:$HTTP_PORT/Login.aspx" && break; sleep 1
   done
   echo "OA is up: http://127.0.0.1:$HTTP_PORT/Login.aspx  (administrator / admin)"
 }

@@ -3,6 +3,7 @@
 <!DOCTYPE html>
 <html>
 <head><title>OA 系统</title>
+<style type="text/css">#leftmenu h1, #leftmenu h2 { font-size: 14px; cursor: pointer; }</style>
 <script type="text/javascript">
 function fGotoifm(url) { document.getElementById('ifm').src = url; }
 </script>
