@@ -18,6 +18,16 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (2, '个人设置', 'UserSetting', 1, '/UserSetting.aspx', 1, 10),
   (3, '在线用户', 'Online', 2, '/PermitManage/Online.aspx', 1, 10);
 
+-- part I: vehicles, older pages
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (70, '车辆管理(旧)', '70', 0, 0, 70);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (700, '车辆信息', 'OldVehicle_List', 70, '/vehicle/ManVehicleInfo.aspx', 1, 10),
+  (701, '保险记录', 'OldInsurance_List', 70, '/vehicle/ManInsuranceRecords.aspx', 1, 20),
+  (702, '新加保险记录', 'OldInsurance_Add', 70, '/SubModule/Vehicles/AddInsuranceRecords.aspx', 1, 30),
+  (703, '新加驾驶员', 'OldDriver_Add', 70, '/SubModule/Vehicles/AddDriverInfo.aspx', 1, 40),
+  (704, '用车申请', 'OldVehicleUse_Add', 70, '/SubModule/Vehicles/AddVehicleUseRecords.aspx', 1, 50);
+
 -- the administrator holds every permit (kept last, after all menu rows)
 INSERT INTO oaptUserPermit (UserID, RoleCode, PositionCode, ProjectCode, PermitCode, LimitCode)
   SELECT 1, '1,', '', '1,', CONCAT(GROUP_CONCAT(PermitCode ORDER BY PermitCode), ','), '' FROM oaptPermit;

@@ -37,7 +37,7 @@ namespace ZenviVia.Web.vehicle
         //删除
         protected void DelSelectedItem_Click(object sender, EventArgs e)
         {
-            string pkids = Tools.GetIds("PKID", "CheckRecords", grvInsuranceRecords); //取出选中项的值
+            string[] pkids = Tools.GetIds("PKID", "CheckRecords", grvInsuranceRecords); //取出选中项的值
             int ReturnCode;
             bool IsDel = isr.DelVehicleInsuranceByIDS(pkids, out ReturnCode);
             if (IsDel)

@@ -12,6 +12,7 @@ namespace ZenviVia.Web.vehicle
 {
     public partial class ManVehicleInfo : System.Web.UI.Page
     {
+        protected GridView grvVehicleInfo;
         private Vehicle_s vhc = new Vehicle_s();
         protected void Page_Load(object sender, EventArgs e)
         {

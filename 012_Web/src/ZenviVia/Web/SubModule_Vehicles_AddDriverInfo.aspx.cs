@@ -100,7 +100,7 @@ public partial class SubModule_Vehicles_AddDriverInfo : System.Web.UI.Page
         dvr.Remarks = this.txtRemarks.Text;
 
         int insertResult = dvr.AddNewDriver();
-        if (insertResult == -1)
+        if (insertResult != -1)
         {
             Response.Write("<script type='text/javascript'>alert('新加操作成功');window.location.href='ManDriverInfo.aspx';</script>");
         }

@@ -88,11 +88,11 @@ public partial class SubModule_Vehicles_AddInsuranceRecords : System.Web.UI.Page
         bool insertResult = this.isr.AddNewVehicleInsurance();
         if (insertResult)
         {
-            Response.Write("<script type='text/javascript'>alert('新加操作成功');window.location.href='ManInsuranceRecords.aspx';</script>");
+            Response.Write("<script type='text/javascript'>alert('新加操作成功');window.location.href='/vehicle/ManInsuranceRecords.aspx';</script>");
         }
         else
         {
-            Response.Write("<script type='text/javascript'>alert('新加操作失败');window.location.href='ManInsuranceRecords.aspx';</script>");
+            Response.Write("<script type='text/javascript'>alert('新加操作失败');window.location.href='/vehicle/ManInsuranceRecords.aspx';</script>");
         }
     }
     //更新投保记录
@@ -113,11 +113,11 @@ public partial class SubModule_Vehicles_AddInsuranceRecords : System.Web.UI.Page
         bool modiResult = isr.UpdateInsuranceByIsrID(id);
         if (modiResult)
         {
-            Response.Write("<script type='text/javascript'>alert('更新资料成功');window.location.href='ManInsuranceRecords.aspx';</script>");
+            Response.Write("<script type='text/javascript'>alert('更新资料成功');window.location.href='/vehicle/ManInsuranceRecords.aspx';</script>");
         }
         else
         {
-            Response.Write("<script type='text/javascript'>alert('更新资料失败');window.location.href='ManInsuranceRecords.aspx';</script>");
+            Response.Write("<script type='text/javascript'>alert('更新资料失败');window.location.href='/vehicle/ManInsuranceRecords.aspx';</script>");
         }
     }
 }

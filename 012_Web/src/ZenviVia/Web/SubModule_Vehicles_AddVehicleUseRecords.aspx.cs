@@ -59,9 +59,9 @@ public partial class SubModule_Vehicles_AddVehicleUseRecords : System.Web.UI.Pag
                     this.txtBeginDate.Text = urc.BeginDate.ToString("yyyy-MM-dd");
                     this.txtEndDate.Text = urc.EndDate.ToString("yyyy-MM-dd");
                     this.sltDriveType.SelectedIndex = urc.DriveType;
-                    this.txtDriverName.Text = Department.GetDeptNameByUserID(urc.UserID);
+                    this.txtDriverName.Text = Users.UserGetTrueName(urc.DriverID.ToString());
                     this.txtDriverID.Value = urc.DriverID.ToString();
-                    this.txtUserName.Text = Users.UserGetTrueName(urc.DriverID.ToString());
+                    this.txtUserName.Text = Users.UserGetTrueName(urc.UserID.ToString());
                     this.txtUserID.Value = urc.UserID.ToString();
                     if (urc.UserID2nd != 0)
                     {
