@@ -1,7 +1,4 @@
-using System;
 using System.Data;
-using System.Data.SqlClient;
-using System.Text;
 using ZenviVia.Data;
 
 namespace ZenviVia.Role
@@ -16,24 +13,16 @@ namespace ZenviVia.Role
         //公司下所有部门的用户ID,以","结尾
         public string GetUserIDsByCompanyID(int id)
         {
-            StringBuilder sb = new StringBuilder();
-            string sql = "select u.UserID from oaUsers u inner join oaptDepartment d on d.DepartmentCode=u.DeptCode where d.CompanyCode=" + id;
-            try
+            DataTable depts = new DataAccess().GetDataSet("DepartmentCode", "oaptDepartment", "CompanyCode=" + id).Tables[0];
+            string[] ids = new string[depts.Rows.Count];
+            for (int i = 0; i < ids.Length; i++)
             {
-                using (SqlDataReader dr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, sql))
-                {
-                    while (dr.Read())
-                    {
-                        sb.Append(dr.GetValue(0) + ",");
-                    }
-                }
-                return sb.ToString();
+                ids[i] = depts.Rows[i][0].ToString();
             }
-            catch (Exception err)
-            {
-                ErrorMessage = err.Message;
-                return null;
-            }
+            Department department = new Department();
+            string userids = department.GetUserIDsByDeptIDS(ids);
+            ErrorMessage = department.ErrorMessage;
+            return userids;
         }
     }
 }
