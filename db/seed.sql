@@ -18,9 +18,19 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (2, '个人设置', 'UserSetting', 1, '/UserSetting.aspx', 1, 10),
   (3, '在线用户', 'Online', 2, '/PermitManage/Online.aspx', 1, 10);
 
+-- part I: vehicles, older pages
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (70, '车辆管理(旧)', '70', 0, 0, 70);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (700, '车辆信息', 'OldVehicle_List', 70, '/vehicle/ManVehicleInfo.aspx', 1, 10),
+  (701, '保险记录', 'OldInsurance_List', 70, '/vehicle/ManInsuranceRecords.aspx', 1, 20),
+  (702, '新加保险记录', 'OldInsurance_Add', 70, '/SubModule/Vehicles/AddInsuranceRecords.aspx', 1, 30),
+  (703, '新加驾驶员', 'OldDriver_Add', 70, '/SubModule/Vehicles/AddDriverInfo.aspx', 1, 40),
+  (704, '用车申请', 'OldVehicleUse_Add', 70, '/SubModule/Vehicles/AddVehicleUseRecords.aspx', 1, 50);
+
 -- part J: customers, business records, assets, items
 INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
-  (80, '客户资产', '1', 0, 0, 50);
+  (80, '客户资产', '80', 0, 0, 50);
 INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
   (800, '我的业务', 'Business_Man', 80, '/business/man.aspx', 1, 90),
   (801, '客户列表', 'Customer_List', 80, '/SubModule/Customers/CustomerManage.aspx', 1, 80),
