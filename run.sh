@@ -47,7 +47,7 @@ start() {
     --mariadb "Server=127.0.0.1;Port=$DB_PORT;User ID=root;Password=;Database=oa" >"$VAR/log/sqlserver.log" 2>&1 &
   echo $! >"$VAR/sqlserver.pid"
   wait_for "$VAR/log/sqlserver.log" "listening" 60
-  mkdir -p "$VAR/mail" "$VAR/nginx"
+  mkdir -p "$VAR/mail" "$VAR/nginx" "$ROOT/012_Web/site/Upload"
   nohup fastcgi-mono-server4 --applications="/:$ROOT/012_Web/site" --socket="tcp:127.0.0.1:$FCGI_PORT" \
     >"$VAR/log/fastcgi.log" 2>&1 &
   echo $! >"$VAR/fastcgi.pid"

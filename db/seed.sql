@@ -41,6 +41,16 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (806, '资产分类', 'Assets_Class', 80, '/SubModule/Assets/AssetsClassManage.aspx', 1, 30),
   (807, '物品管理', 'Item_List', 80, '/SubModule/ItemManage/ItemList.aspx', 1, 20);
 
+-- part L: company rules, meetings, uploads and the rest
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (95, '公司事务', '95', 0, 0, 5);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (1000, '公司制度与文化', 'Role_List', 95, '/role/list.aspx', 1, 50),
+  (1001, '会议管理', 'Meeting_List', 95, '/SubModule/Meeting/List.aspx', 1, 40),
+  (1002, '上传文件', 'Upload_File', 95, '/UploadFile.aspx', 1, 30),
+  (1003, '新增事务', 'Affairs_Add', 95, '/SubModule/Process/addaffairs.aspx', 1, 20),
+  (1004, '员工资料', 'Employee_View', 95, '/FormView.aspx', 1, 10);
+
 -- the administrator holds every permit (kept last, after all menu rows)
 INSERT INTO oaptUserPermit (UserID, RoleCode, PositionCode, ProjectCode, PermitCode, LimitCode)
   SELECT 1, '1,', '', '1,', CONCAT(GROUP_CONCAT(PermitCode ORDER BY PermitCode), ','), '' FROM oaptPermit;

@@ -89,7 +89,7 @@ namespace ZenviVia.Web {
 						ex.ToString();
 					}
 
-					if (ao.AddNewAddon(ref addonid)) {
+					if (ao.AddNewAddon(out addonid)) {
 						if (nm != null && nm.ToString() != String.Empty) {
 							script = "parent.aspnetForm." + nm + ".value=parent.aspnetForm." + nm + ".value+'" + sm + ",';  ";
 						}

@@ -56,6 +56,7 @@ namespace ZenviVia.Web.role
         protected void RoleGridView_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             RoleGridView.PageIndex = e.NewPageIndex;
+            RoleGridView.DataSource = rl.GetRole();
             RoleGridView.DataBind();
         }
         public string GetAddonIconByMainID(int id)

@@ -1,0 +1,43 @@
+-- Part L (MariaDB): company rules and culture posts, blog entries and comments, meetings.
+CREATE TABLE oaRoleType (
+  TypeID INT PRIMARY KEY,
+  TypeName VARCHAR(50) NOT NULL
+);
+INSERT INTO oaRoleType (TypeID, TypeName) VALUES (1, '公司制度'), (2, '公司文化');
+
+CREATE TABLE oaRoles (
+  RoleID INT AUTO_INCREMENT PRIMARY KEY,
+  TypeID INT NOT NULL DEFAULT 1,
+  FromID INT NOT NULL DEFAULT 0,
+  Subject VARCHAR(255) NOT NULL DEFAULT '',
+  Content TEXT NOT NULL DEFAULT '',
+  SendTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  FilePath VARCHAR(50) NOT NULL DEFAULT '',
+  FileName VARCHAR(50) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE oaBlogEntries (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  title VARCHAR(255) NOT NULL DEFAULT '',
+  body TEXT NULL,
+  author_id INT NOT NULL,
+  datecreated DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  allowcomments TINYINT(1) NOT NULL DEFAULT 0,
+  markprivate TINYINT(1) NOT NULL DEFAULT 0,
+  num INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE oaBlogComments (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  blog_id INT NOT NULL,
+  author VARCHAR(50) NULL,
+  body TEXT NULL,
+  datemodified DATETIME NULL
+);
+
+CREATE TABLE oaMeeting (
+  ID INT AUTO_INCREMENT PRIMARY KEY,
+  Title VARCHAR(100) NOT NULL DEFAULT '',
+  Place VARCHAR(100) NULL,
+  MeetTime DATETIME NULL
+);
