@@ -18,6 +18,19 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (2, '个人设置', 'UserSetting', 1, '/UserSetting.aspx', 1, 10),
   (3, '在线用户', 'Online', 2, '/PermitManage/Online.aspx', 1, 10);
 
+-- part H: vehicles (current pages)
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (60, '车辆管理', '60', 0, 0, 60);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (600, '车辆资料', 'VehicleProfile', 60, '/vehiclemanagement/ManageVehicleProfile.aspx', 1, 10),
+  (601, '添加车辆', 'AddVehicleProfile', 60, '/vehiclemanagement/AddVehicleProfile.aspx', 1, 20),
+  (602, '驾驶员资料', 'VehicleDriver', 60, '/vehiclemanagement/ManageVehicleDriverProfile.aspx', 1, 30),
+  (603, '添加驾驶员', 'AddVehicleDriver', 60, '/vehiclemanagement/AddVehicleDriverProfile.aspx', 1, 40),
+  (604, '车辆投保', 'VehicleInsurance', 60, '/vehiclemanagement/ManageVehicleInsurance.aspx', 1, 50),
+  (605, '添加投保', 'AddVehicleInsurance', 60, '/vehiclemanagement/AddVehicleInsurance.aspx', 1, 60),
+  (606, '车辆维修', 'VehicleMaintenance', 60, '/vehiclemanagement/ManageVehicleMaintenance.aspx', 1, 70),
+  (607, '添加维修', 'AddVehicleMaintenance', 60, '/vehiclemanagement/AddVehicleMaintenance.aspx', 1, 80);
+
 -- the administrator holds every permit (kept last, after all menu rows)
 INSERT INTO oaptUserPermit (UserID, RoleCode, PositionCode, ProjectCode, PermitCode, LimitCode)
   SELECT 1, '1,', '', '1,', CONCAT(GROUP_CONCAT(PermitCode ORDER BY PermitCode), ','), '' FROM oaptPermit;

@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 
 namespace ZenviVia.Web.vehiclemanagement
 {
-    public class ManageVehicleDriverProfile : ZenviVia.Role.BasePage
+    public class ManageVehicleDriverProfile : ZenviVia.Web.BasePage
     {
         protected HtmlForm form1;
         protected GridView _VehicleDriverInfo;

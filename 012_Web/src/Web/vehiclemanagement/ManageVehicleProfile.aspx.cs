@@ -97,7 +97,7 @@ namespace ZenviVia.Web.vehiclemanagement
                 {
                     //删除车辆事故信息
                     sql = "DELETE FROM oaVehicleAccidentReport1 " +
-                            "WHERE (VehicleInsuranceID = (SELECT PKID  " +
+                            "WHERE (VehicleInsuranceID IN (SELECT PKID  " +
                             "FROM oaVehicleInsurance1 " +
                             "WHERE (LicensePlateNumberID  = '" + pkid + "')))";
 

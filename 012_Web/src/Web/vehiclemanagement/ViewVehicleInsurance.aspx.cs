@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 
 namespace ZenviVia.Web.vehiclemanagement
 {
-    public class ViewVehicleInsurance : ZenviVia.Role.BasePage
+    public class ViewVehicleInsurance : ZenviVia.Web.BasePage
     {
         protected HtmlForm Form1;
         protected FormView FormViewInformation;

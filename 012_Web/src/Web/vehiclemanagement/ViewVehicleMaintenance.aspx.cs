@@ -8,7 +8,7 @@ using System.Web.UI.HtmlControls;
 
 namespace ZenviVia.Web.vehiclemanagement
 {
-    public class ViewVehicleMaintenance : ZenviVia.Role.BasePage
+    public class ViewVehicleMaintenance : ZenviVia.Web.BasePage
     {
         protected HtmlForm Form1;
         protected FormView FormViewInformation;

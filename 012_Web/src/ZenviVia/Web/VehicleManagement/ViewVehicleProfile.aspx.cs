@@ -139,7 +139,7 @@ namespace ZenviVia.Web.vehiclemanagement
                 {
                     SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sql, new SqlParameter("@PKID", (object)hindex ?? string.Empty));
                 }
-                RunJs("ShowMessage", "alert('投保信息成功删除" + hfelectedIndex.Length.ToString() + "条！');window.location.href='ViewVehicleInsurance.aspx?id=" + id.ToString() + "';");
+                RunJs("ShowMessage", "alert('投保信息成功删除" + hfelectedIndex.Length.ToString() + "条！');window.location.href='ViewVehicleProfile.aspx?id=" + id.ToString() + "&pn=" + Server.UrlEncode(pn) + "';");
             }
             catch
             {

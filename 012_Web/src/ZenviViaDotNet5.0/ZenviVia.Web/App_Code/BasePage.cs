@@ -83,7 +83,7 @@ namespace ZenviVia.Web {
             DataSet ds = Data.SqlHelper.ExecuteDataset(Role.SystemConfig.ConnectionString, CommandType.Text, mysql, new SqlParameter("@AddonID", (object)_id ?? string.Empty));
             if (ds.Tables[0].Rows.Count > 0)
               {
-                return ".." + ds.Tables[0].Rows[0][1].ToString() + ds.Tables[0].Rows[0][0].ToString();
+                return ".." + ds.Tables[0].Rows[0][1].ToString() + ds.Tables[0].Rows[0][0].ToString() + ds.Tables[0].Rows[0][2].ToString();
               }
             else
               {

@@ -41,8 +41,7 @@ namespace ZenviVia.Web.vehiclemanagement
                 {
                     Data.SqlHelper.ExecuteNonQuery(Role.SystemConfig.ConnectionString, System.Data.CommandType.Text, mysql + "'" + id + "'");
                 }
-                RunJs("ShowMessage","alert('投保资料成功删除"+ids.Length.ToString()+"条！');");
-                Response.Redirect("ManageVehicleInsurance.aspx");
+                RunJs("ShowMessage","alert('投保资料成功删除"+ids.Length.ToString()+"条！');window.location.href='ManageVehicleInsurance.aspx';");
             }
             catch
             {
