@@ -18,6 +18,18 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (2, '个人设置', 'UserSetting', 1, '/UserSetting.aspx', 1, 10),
   (3, '在线用户', 'Online', 2, '/PermitManage/Online.aspx', 1, 10);
 
+-- part F: internal messages, friends, mobile SMS records
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (40, '站内消息', '40', 0, 0, 80),
+  (41, '手机短信', '41', 0, 0, 79);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (400, '发送消息', 'Message_Send', 40, '/SubModule/Message/Send.aspx', 1, 50),
+  (401, '新消息', 'Message_Box', 40, '/SubModule/Message/MessageBox.aspx', 1, 40),
+  (402, '好友列表', 'Message_Friend', 40, '/SubModule/Message/FriendList.aspx', 1, 30),
+  (403, '好友分组', 'Message_Group', 40, '/SubModule/Message/GroupManage.aspx', 1, 20),
+  (404, '我的短信', 'SMS_List', 41, '/SubModule/Message/sms_list.aspx', 1, 20),
+  (405, '短信管理', 'SMS_Manage', 41, '/SubModule/Message/sms_manage.aspx', 1, 10);
+
 -- the administrator holds every permit (kept last, after all menu rows)
 INSERT INTO oaptUserPermit (UserID, RoleCode, PositionCode, ProjectCode, PermitCode, LimitCode)
   SELECT 1, '1,', '', '1,', CONCAT(GROUP_CONCAT(PermitCode ORDER BY PermitCode), ','), '' FROM oaptPermit;

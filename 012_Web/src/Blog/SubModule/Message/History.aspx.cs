@@ -25,13 +25,12 @@ namespace ZenviVia.Web.SubModule.Message
                     if (Session["userid"].ToString() == Request.QueryString["uid"].ToString())
                     {
                         this.GridViewHis.DataSourceID = "SqlDataSource2";
-                        GridViewHis.DataBind();
                     }
                 }
                 else if (Request.QueryString["uid"] != null && Session["userid"].ToString() != Request.QueryString["uid"].ToString()
                     || Request.QueryString["usid"] != null && Session["userid"].ToString() != Request.QueryString["usid"].ToString())
                 {
-                    Response.Redirect("/default.aspx");
+                    Response.Redirect("/Main_Default.aspx");
                 }
                 if (Request.QueryString["uid"] != null && Request.QueryString["usid"] == null)
                 {

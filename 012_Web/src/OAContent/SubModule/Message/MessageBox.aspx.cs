@@ -45,6 +45,7 @@ namespace ZenviVia.Web.SubModule.Message
             {
                 isold = "0";
             }
+            if (!IsPostBack) ViewSMS(isold);
         }
 
         protected void GridViewBox_SelectedIndexChanged(object sender, EventArgs e)

@@ -39,7 +39,7 @@ namespace ZenviVia.Web.SubModule.Message
         {
             bool flag = true;
             int result;
-            if (!sms.DelSMS(ZenviVia.Role.Tools.GetIds(GridView1, "CheckMeet"), out result))
+            if (!sms.DelSMS(ZenviVia.Role.Tools.GetIds("SMSID", "CheckMeet", GridView1), out result))
             {
                 flag = false;
             }
