@@ -30,6 +30,29 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (404, '我的短信', 'SMS_List', 41, '/SubModule/Message/sms_list.aspx', 1, 20),
   (405, '短信管理', 'SMS_Manage', 41, '/SubModule/Message/sms_manage.aspx', 1, 10);
 
+-- part I: vehicles, older pages
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (70, '车辆管理(旧)', '70', 0, 0, 70);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (700, '车辆信息', 'OldVehicle_List', 70, '/vehicle/ManVehicleInfo.aspx', 1, 10),
+  (701, '保险记录', 'OldInsurance_List', 70, '/vehicle/ManInsuranceRecords.aspx', 1, 20),
+  (702, '新加保险记录', 'OldInsurance_Add', 70, '/SubModule/Vehicles/AddInsuranceRecords.aspx', 1, 30),
+  (703, '新加驾驶员', 'OldDriver_Add', 70, '/SubModule/Vehicles/AddDriverInfo.aspx', 1, 40),
+  (704, '用车申请', 'OldVehicleUse_Add', 70, '/SubModule/Vehicles/AddVehicleUseRecords.aspx', 1, 50);
+
+-- part J: customers, business records, assets, items
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (80, '客户资产', '80', 0, 0, 50);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (800, '我的业务', 'Business_Man', 80, '/business/man.aspx', 1, 90),
+  (801, '客户列表', 'Customer_List', 80, '/SubModule/Customers/CustomerManage.aspx', 1, 80),
+  (802, '添加客户', 'Customer_Add', 80, '/SubModule/Customers/AddCustomer.aspx', 1, 70),
+  (803, '客户类型', 'Customer_Type', 80, '/SubModule/Customers/CustomerTypeManage.aspx', 1, 60),
+  (804, '客户分类', 'Customer_Class', 80, '/SubModule/Customers/CustomerClassManage.aspx', 1, 50),
+  (805, '添加资产', 'Assets_Add', 80, '/SubModule/Assets/AddAssetsInfo.aspx', 1, 40),
+  (806, '资产分类', 'Assets_Class', 80, '/SubModule/Assets/AssetsClassManage.aspx', 1, 30),
+  (807, '物品管理', 'Item_List', 80, '/SubModule/ItemManage/ItemList.aspx', 1, 20);
+
 -- the administrator holds every permit (kept last, after all menu rows)
 INSERT INTO oaptUserPermit (UserID, RoleCode, PositionCode, ProjectCode, PermitCode, LimitCode)
   SELECT 1, '1,', '', '1,', CONCAT(GROUP_CONCAT(PermitCode ORDER BY PermitCode), ','), '' FROM oaptPermit;
