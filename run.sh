@@ -62,6 +62,7 @@ http {
   client_max_body_size 50m;
   server {
     listen 127.0.0.1:$HTTP_PORT;
+    charset utf-8;
     location / {
       include /etc/nginx/fastcgi_params;
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
@@ -99,7 +100,7 @@ run_tests() {
   local runner
   runner="$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe"
   set +e
-  OA_ROOT="$ROOT" OA_HTTP_PORT="$HTTP_PORT" mono "$runner" "$VAR/build/tests/ZenviVia.Tests.dll" -parallel none | tee "$VAR/log/tests.log"
+  OA_ROOT="$ROOT" OA_HTTP_PORT="$HTTP_PORT" mono "$runner" "$VAR/build/tests/ZenviVia.Tests.dll" -parallel none -noshadow | tee "$VAR/log/tests.log"
   local rc=${PIPESTATUS[0]}
   sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$VAR/log/tests.log" |
     while read -r t e f s; do echo "$((t - e - f - s)) passed, $((e + f)) failed, $s skipped"; done

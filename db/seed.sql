@@ -18,6 +18,21 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (2, '个人设置', 'UserSetting', 1, '/UserSetting.aspx', 1, 10),
   (3, '在线用户', 'Online', 2, '/PermitManage/Online.aspx', 1, 10);
 
+-- part C: administration (permits, users, login counts, trial accounts); role 13 is what an approved trial account gets
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (10, '权限管理', '10', 0, 0, 12),
+  (11, '试用管理', '11', 0, 0, 11);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (100, '新建角色', 'NewRole', 10, '/PermitManage/NewRole.aspx', 1, 50),
+  (101, '用户权限', 'UserManage', 10, '/PermitManage/UserManage.aspx', 1, 40),
+  (102, '用户配置', 'UserConfig', 10, '/PermitManage/UserConfig.aspx', 1, 30),
+  (103, '权限用户', 'ManagerTeam', 10, '/PermitManage/ManagerTeam.aspx', 1, 20),
+  (104, '权限委托', 'PushPermit', 1, '/PermitManage/PushPermit.aspx', 1, 5),
+  (105, '登录统计', 'LoginCount', 2, '/LoginCount.aspx', 1, 5),
+  (106, '试用申请', 'Trial_Manage', 11, '/SubModule/Trial_Manage/trial_manage.aspx', 1, 10);
+INSERT INTO oaptRole (RoleCode, RoleName, RoleDesc) VALUES (13, '试用用户', '试用帐号');
+INSERT INTO oaptRolePermit (PermitCode, RoleCode) VALUES ('2,', 13);
+
 -- the administrator holds every permit (kept last, after all menu rows)
 INSERT INTO oaptUserPermit (UserID, RoleCode, PositionCode, ProjectCode, PermitCode, LimitCode)
   SELECT 1, '1,', '', '1,', CONCAT(GROUP_CONCAT(PermitCode ORDER BY PermitCode), ','), '' FROM oaptPermit;

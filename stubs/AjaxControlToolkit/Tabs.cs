@@ -1,5 +1,6 @@
 // Stand-in for AjaxControlToolkit's TabContainer and TabPanel (the toolkit is not served by NuGet):
 // panels shown one at a time, chosen by their headers on the client; ActiveTabIndex picks the first one shown.
+using System.Collections.Generic;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -19,6 +20,17 @@ namespace AjaxControlToolkit
     public class TabContainer : WebControl
     {
         public int ActiveTabIndex { get; set; }
+
+        public List<TabPanel> Tabs
+        {
+            get
+            {
+                List<TabPanel> tabs = new List<TabPanel>();
+                foreach (Control c in Controls)
+                    if (c is TabPanel) tabs.Add((TabPanel)c);
+                return tabs;
+            }
+        }
 
         public TabContainer() : base(HtmlTextWriterTag.Div)
         {

@@ -15,7 +15,7 @@ namespace ZenviVia.Web.PermitManage
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            Response.Write(string.Format("在线{0}人,在线用户： ", Application["userslogin"].ToString().Split(new Char[] { ',' }).Length));
+            Response.Write(string.Format("在线{0}人,在线用户： ", Application["userslogin"].ToString().Split(new Char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Length));
             string sqlstr = Application["userslogin"].ToString();
 
             DataAccess da = new DataAccess();

@@ -43,7 +43,7 @@ namespace ZenviVia.Web.trial
             bool IsSuccess = true;
             try
             {
-                IsSuccess = try1.AddNewTry(ref TryID);
+                IsSuccess = try1.AddNewTry(out TryID);
             }
             catch(Exception ex)
             {

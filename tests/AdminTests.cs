@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+using ZenviVia.Data;
+using ZenviVia.Role;
+
+namespace ZenviVia.Tests
+{
+    // Part C through HTTP: roles and permits, user configuration, delegation, online users, settings, login counts, trial accounts.
+    public class AdminTests
+    {
+        static Dictionary<string, string> F(params string[] kv)
+        {
+            var d = new Dictionary<string, string>();
+            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
+            return d;
+        }
+
+        /// <summary>The posted name of the grid checkbox on the row whose next cell is the given text.</summary>
+        static string Box(Site s, string box, string rowText)
+        {
+            Match m = Regex.Match(s.Html, "name=\"([^\"]*\\$" + box + ")\" /></td><td>" + Regex.Escape(rowText) + "<");
+            Assert.True(m.Success, box + " row " + rowText);
+            return m.Groups[1].Value;
+        }
+
+        static string Str(string sql)
+        {
+            return Convert.ToString(Db.Scalar(sql));
+        }
+
+        /// <summary>A new user who can log in: the main frame's menu needs at least one permit (个人设置).</summary>
+        static int Member(string trueName, int dept = 1)
+        {
+            int id = Db.NewUser(trueName, dept);
+            new DataAccess().UpdateRow("oaptUserPermit", "PermitCode='2,' WHERE UserID=" + id);
+            return id;
+        }
+
+        static int NewDept()
+        {
+            new DataAccess().insertRow("oaptDepartment", "DepartmentName,CompanyCode", "'" + Db.Unique("部") + "',1");
+            return Convert.ToInt32(Db.Scalar("select max(DepartmentCode) from oaptDepartment"));
+        }
+
+        [Fact]
+        public void NewRoleIsCreatedAndGrantedTheTickedPermits()
+        {
+            Site s = Site.LoggedIn();
+            s.Get("/PermitManage/NewRole.aspx");
+            Assert.Contains("选择角色", s.Html);
+            string name = Db.Unique("角色");
+            s.Post(F("TextRoleName", name, "TextDesc", "说明", "ButtonCreate", "新建"));
+            string code = Str("select RoleCode from oaptRole where RoleName='" + name + "'");
+            Assert.Contains("<option value=\"" + code + "\">" + name + "</option>", s.Html);
+            s.Post(F("ListRole", code, Box(s, "CheckRow", "个人设置"), "on", Box(s, "CheckRow", "在线用户"), "on", "ButtonRoleOK", "授予权限"));
+            Assert.Equal("2,3,", Str("select PermitCode from oaptRolePermit where RoleCode=" + code));
+            // 类型 2 = 职位: the list and the new row go to oaptPosition
+            s.Post(F("DListType", "2", "__EVENTTARGET", "DListType"));
+            Assert.Contains("选择职位", s.Html);
+            string pos = Db.Unique("职位");
+            s.Post(F("DListType", "2", "TextRoleName", pos, "ButtonCreate", "新建"));
+            Assert.Contains(">" + pos + "</option>", s.Html);
+            Assert.Equal(1, Convert.ToInt32(Db.Scalar("select count(*) from oaptPosition where PositionName='" + pos + "'")));
+        }
+
+        [Fact]
+        public void UserManageAppendsTheTickedPermitsToTheTickedUsers()
+        {
+            int id = Db.NewUser("权限甲");
+            Site s = Site.LoggedIn();
+            s.Get("/PermitManage/UserManage.aspx");
+            s.Post(F(Box(s, "CheckRow", "登录统计"), "on", Box(s, "CheckRow", "权限用户"), "on", Box(s, "CheckUser", Db.UserName(id)), "on", "ButtonNew", "添加权限"));
+            Assert.Equal("105,103,", Str("select PermitCode from oaptUserPermit where UserID=" + id));
+            Assert.True(Users.IsPermit(id.ToString(), "LoginCount"));
+            Assert.False(Users.IsPermit(id.ToString(), "NewRole"));
+        }
+
+        [Fact]
+        public void UserConfigMovesUsersAndSetsOrAppendsRolesAndPositions()
+        {
+            int a = Db.NewUser("配置甲"), b = Db.NewUser("配置乙"), dept = NewDept();
+            Site s = Site.LoggedIn();
+            s.Get("/PermitManage/UserConfig.aspx");
+            // no users picked: the code refuses and changes nothing
+            s.Post(F("ListDepart", dept.ToString(), "ButtonDepat", "调动"));
+            Assert.Contains("alert('请选择操作对象!');", s.Html);
+            s.Post(F("ToIDS", a + "," + b, "ListDepart", dept.ToString(), "ButtonDepat", "调动"));
+            Assert.Contains("alert('操作成功!');", s.Html);
+            Assert.Equal(2, Convert.ToInt32(Db.Scalar("select count(*) from oaUsers where DeptCode=" + dept + " and UserID in (" + a + "," + b + ")")));
+            s.Post(F("ToIDS", a.ToString(), Box(s, "CheckRole", "试用用户"), "on", "ButtonSaveRole", "设置角色"));
+            Assert.Equal("1,13,", Str("select RoleCode from oaptUserPermit where UserID=" + a));
+            s.Post(F("ToIDS", a.ToString(), Box(s, "CheckPos", "经理"), "on", "CheckBox1", "on", "ButtonSavePos", "设置职位"));
+            Assert.Equal("2,", Str("select PositionCode from oaptUserPermit where UserID=" + a));
+            Assert.Equal("3,", Str("select PositionCode from oaptUserPermit where UserID=" + b));
+        }
+
+        [Fact]
+        public void ManagerTeamListsOnlyTheUsersHoldingExactlyThatPermit()
+        {
+            int a = Db.NewUser(Db.Unique("持有")), b = Db.NewUser(Db.Unique("持有"));
+            new DataAccess().UpdateRow("oaptUserPermit", "PermitCode='3,' WHERE UserID=" + a);
+            new DataAccess().UpdateRow("oaptUserPermit", "PermitCode='103,' WHERE UserID=" + b);
+            Site s = Site.LoggedIn();
+            s.Get("/PermitManage/ManagerTeam.aspx");
+            s.Post(F("DropDownList1", "3", "Button1", "查询"));
+            Assert.Contains("<td>" + Users.UserGetTrueName(a.ToString()) + "</td><td>" + a + "</td>", s.Html);
+            Assert.DoesNotContain(Users.UserGetTrueName(b.ToString()), s.Html);
+            Assert.Contains("<td>管理员</td>", s.Html);
+        }
+
+        [Fact]
+        public void DelegationShowsTheSwitchTabToTheDelegate()
+        {
+            int id = Member("代理人");
+            Site s = Site.LoggedIn();
+            s.Get("/PermitManage/PushPermit.aspx");
+            Assert.Contains("<option value=\"2\">个人设置</option>", s.Html);
+            s.Post(F("DropDownList3$cdd", "", "ListBox2", "2", "Date1", "2020-01-01", "Date2", "2099-01-01", "Button1", "委托"));
+            Assert.Contains("alert('请选择委托人!')", s.Html);
+            Site me = Site.LoggedIn(Db.UserName(id), "pw");
+            me.Get("/UserSetting.aspx");
+            Assert.DoesNotContain("切换帐号", me.Html);
+            s.Post(F("DropDownList3$cdd", id + ":::代理人", "ListBox2", "2", "Date1", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"), "Date2", "2099-01-01", "Button1", "委托"));
+            Assert.Contains("alert('委托成功!')", s.Html);
+            Assert.Equal("1|2", Str("select CONCAT(UserID,'|',PermitCode) from oaptUserAuthorized where AuthID=" + id));
+            me.Get("/UserSetting.aspx");
+            Assert.Contains("切换帐号", me.Html);
+            Assert.Contains("<option value=\"1\">管理员</option>", me.Html);
+            me.Post(F("DropDownList1", "1", "BtnSwitch", "切换"));
+            Assert.Contains("window.top.location='Main_Default.aspx?switch=1';", me.Html);
+        }
+
+        [Fact]
+        public void OnlineCountsEachLoggedInUserOnce()
+        {
+            int id = Member(Db.Unique("在线"));
+            Site.LoggedIn(Db.UserName(id), "pw");
+            string html = Site.LoggedIn().Get("/PermitManage/Online.aspx");
+            Match m = Regex.Match(html, "在线(\\d+)人,在线用户： (.*?)<!DOCTYPE", RegexOptions.Singleline);
+            Assert.True(m.Success, html);
+            string[] names = m.Groups[2].Value.TrimEnd(',').Split(',');
+            Assert.Contains(Users.UserGetTrueName(id.ToString()), names);
+            Assert.Contains("管理员", names);
+            Assert.Equal(names.Length, int.Parse(m.Groups[1].Value));
+        }
+
+        [Fact]
+        public void UserSettingShowsProfileSetsReminderAndChangesPassword()
+        {
+            int id = Member("设置甲");
+            string name = Db.UserName(id);
+            Site s = Site.LoggedIn(name, "pw");
+            s.Get("/UserSetting.aspx");
+            Assert.Contains("用户名：" + name, s.Html);
+            Assert.Contains("姓名：设置甲", s.Html);
+            s.Post(F("asdf", "2", "AlertSwitch", "保存"));
+            Assert.Equal(2, Users.GetAlertType(id));
+            s.Post(F("CurrentPassword", "wrong", "NewPassword", "pw2", "ChangePasswordPushButton", "修改密码"));
+            Assert.Contains("UserSetting.aspx?info=repassfail", s.Url);
+            Assert.Contains("原始密码错误！", s.Html);
+            Assert.Null(Users.Login(name, Tools.Encrypt("pw2"), "127.0.0.1"));
+            s.Post(F("CurrentPassword", "pw", "NewPassword", "pw2", "ChangePasswordPushButton", "修改密码"));
+            Assert.Contains("/Login.aspx?info=repassok", s.Url);
+            Assert.Contains("密码修改成功", s.Html);
+            Assert.Equal(id.ToString(), Users.Login(name, Tools.Encrypt("pw2"), "127.0.0.1"));
+        }
+
+        [Fact]
+        public void LoginCountShowsDaysLoggedInAndNotPerUser()
+        {
+            int dept = NewDept();
+            int a = Member("统计甲", dept), b = Db.NewUser("统计乙", dept);
+            Site.LoggedIn(Db.UserName(a), "pw");
+            string today = "&nbsp" + DateTime.Now.Day + "日";
+            Site s = Site.LoggedIn();
+            s.Get("/LoginCount.aspx");
+            var fields = F("DdlYear", DateTime.Now.Year.ToString(), "DdlMonth", DateTime.Now.Month.ToString(), "DdlDept$cdd", dept + ":::部门", "btnSearch", "统计");
+            s.Post(fields);
+            Assert.Matches("<td width=\"50px\">统计甲</td><td width=\"75%\">[^<]*" + today + "[^<]*</td><td>(?:(?!" + today + ")[^<])*</td>", s.Html);
+            Assert.Matches("<td width=\"50px\">统计乙</td><td width=\"75%\">&nbsp;</td><td>[^<]*" + today + "[^<]*</td>", s.Html);
+            s.Get("/LoginCount.aspx");
+            fields["DropDownList3$cdd"] = b + ":::统计乙";
+            s.Post(fields);
+            Assert.Contains("统计乙", s.Html);
+            Assert.DoesNotContain("统计甲", s.Html);
+        }
+
+        static int Apply(string company)
+        {
+            Site s = new Site();
+            s.Get("/trial/sq.aspx");
+            s.Post(F("company", company, "name", "李雷", "email", "lilei@localhost", "phone", "010-1234", "address", "北京", "summary", "简介", "Button1", "提交申请"));
+            Assert.Contains("alert('体验申请提交成功，请等候审核！')", s.Html);
+            return Convert.ToInt32(Db.Scalar("select id from oaTrial where Company='" + company + "'"));
+        }
+
+        [Fact]
+        public void TrialApplicationIsStored()
+        {
+            string company = Db.Unique("公司");
+            int nid = Apply(company);
+            Assert.Equal("李雷|lilei@localhost|简介|0", Str("select CONCAT(Name,'|',Email,'|',Summary,'|',IsPass) from oaTrial where id=" + nid));
+        }
+
+        [Fact]
+        public void TrialListShowsApplicationsAndDeletesTheTickedOnes()
+        {
+            string company = Db.Unique("公司");
+            int nid = Apply(company);
+            Site s = Site.LoggedIn();
+            s.Get("/SubModule/Trial_Manage/trial_manage.aspx");
+            Assert.Contains("<td>" + company + "</td><td>李雷</td>", s.Html);
+            Assert.Contains("/trial/do.aspx?nid=" + nid + "&amp;action=pass\" style=\"display:\"", s.Html);
+            s.Post(F(Box(s, "CheckRole", company), "on", "Button1", "删除"));
+            Assert.DoesNotContain(company, s.Html);
+            Assert.Null(Db.Scalar("select id from oaTrial where id=" + nid));
+        }
+
+        [Fact]
+        public void TrialApprovalCreatesTheAccountWithTrialPermitsOnce()
+        {
+            string company = Db.Unique("公司");
+            int nid = Apply(company);
+            Site s = Site.LoggedIn();
+            // the credentials mail goes to an outside SMTP host that can't be reached: it fails and the approval goes on
+            s.Get("/trial/do.aspx?nid=" + nid + "&action=pass");
+            Assert.Contains("alert('已通过审核')", s.Html);
+            int uid = Convert.ToInt32(Db.Scalar("select UserID from oaTrial where IsPass=1 and id=" + nid));
+            Assert.StartsWith("priratia_", Db.UserName(uid));
+            Assert.Equal("李雷", Users.UserGetTrueName(uid.ToString()));
+            Assert.Equal("13,|3,|1,", Str("select CONCAT(RoleCode,'|',PositionCode,'|',ProjectCode) from oaptUserPermit where UserID=" + uid));
+            Assert.Equal("2", Users.GetAllPer(uid.ToString()));
+            Assert.Contains("帐号：" + Db.UserName(uid), s.Html);
+            s.Get("/trial/do.aspx?nid=" + nid + "&action=pass");
+            Assert.Contains("alert('设置失败')", s.Html);
+            Assert.Equal(1, Convert.ToInt32(Db.Scalar("select count(*) from oaptUserPermit where UserID=" + uid)));
+            Assert.Contains("alert('参数错误')", s.Get("/trial/do.aspx?action=pass"));
+        }
+
+        [Fact]
+        public void AdminPagesRefuseAUserWithoutTheirPermit()
+        {
+            string company = Db.Unique("公司");
+            int nid = Apply(company);
+            Site s = Site.LoggedIn(Db.UserName(Member("无权")), "pw");
+            foreach (string page in new[] { "/PermitManage/NewRole.aspx", "/PermitManage/UserManage.aspx", "/PermitManage/UserConfig.aspx",
+                "/PermitManage/PushPermit.aspx", "/SubModule/Trial_Manage/trial_manage.aspx", "/trial/do.aspx?nid=" + nid + "&action=pass" })
+                Assert.StartsWith("对不起，您没有访问此页面的权限！", s.Get(page));
+            Assert.Equal(0, Convert.ToInt32(Db.Scalar("select IsPass from oaTrial where id=" + nid)));
+        }
+    }
+}
