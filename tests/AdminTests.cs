@@ -231,7 +231,7 @@ namespace ZenviVia.Tests
             Assert.StartsWith("priratia_", Db.UserName(uid));
             Assert.Equal("李雷", Users.UserGetTrueName(uid.ToString()));
             Assert.Equal("13,|3,|1,", Str("select CONCAT(RoleCode,'|',PositionCode,'|',ProjectCode) from oaptUserPermit where UserID=" + uid));
-            Assert.Equal("2", Users.GetAllPer(uid.ToString()));
+            Assert.True(Users.IsPermit(uid.ToString(), "UserSetting"));
             Assert.Contains("帐号：" + Db.UserName(uid), s.Html);
             s.Get("/trial/do.aspx?nid=" + nid + "&action=pass");
             Assert.Contains("alert('设置失败')", s.Html);
