@@ -18,6 +18,31 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (2, '个人设置', 'UserSetting', 1, '/UserSetting.aspx', 1, 10),
   (3, '在线用户', 'Online', 2, '/PermitManage/Online.aspx', 1, 10);
 
+-- part H: vehicles (current pages)
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (60, '车辆管理', '60', 0, 0, 60);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (600, '车辆资料', 'VehicleProfile', 60, '/vehiclemanagement/ManageVehicleProfile.aspx', 1, 10),
+  (601, '添加车辆', 'AddVehicleProfile', 60, '/vehiclemanagement/AddVehicleProfile.aspx', 1, 20),
+  (602, '驾驶员资料', 'VehicleDriver', 60, '/vehiclemanagement/ManageVehicleDriverProfile.aspx', 1, 30),
+  (603, '添加驾驶员', 'AddVehicleDriver', 60, '/vehiclemanagement/AddVehicleDriverProfile.aspx', 1, 40),
+  (604, '车辆投保', 'VehicleInsurance', 60, '/vehiclemanagement/ManageVehicleInsurance.aspx', 1, 50),
+  (605, '添加投保', 'AddVehicleInsurance', 60, '/vehiclemanagement/AddVehicleInsurance.aspx', 1, 60),
+  (606, '车辆维修', 'VehicleMaintenance', 60, '/vehiclemanagement/ManageVehicleMaintenance.aspx', 1, 70),
+  (607, '添加维修', 'AddVehicleMaintenance', 60, '/vehiclemanagement/AddVehicleMaintenance.aspx', 1, 80);
+
+-- part F: internal messages, friends, mobile SMS records
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (40, '站内消息', '40', 0, 0, 80),
+  (41, '手机短信', '41', 0, 0, 79);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (400, '发送消息', 'Message_Send', 40, '/SubModule/Message/Send.aspx', 1, 50),
+  (401, '新消息', 'Message_Box', 40, '/SubModule/Message/MessageBox.aspx', 1, 40),
+  (402, '好友列表', 'Message_Friend', 40, '/SubModule/Message/FriendList.aspx', 1, 30),
+  (403, '好友分组', 'Message_Group', 40, '/SubModule/Message/GroupManage.aspx', 1, 20),
+  (404, '我的短信', 'SMS_List', 41, '/SubModule/Message/sms_list.aspx', 1, 20),
+  (405, '短信管理', 'SMS_Manage', 41, '/SubModule/Message/sms_manage.aspx', 1, 10);
+
 -- part I: vehicles, older pages
 INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
   (70, '车辆管理(旧)', '70', 0, 0, 70);
@@ -40,6 +65,21 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (805, '添加资产', 'Assets_Add', 80, '/SubModule/Assets/AddAssetsInfo.aspx', 1, 40),
   (806, '资产分类', 'Assets_Class', 80, '/SubModule/Assets/AssetsClassManage.aspx', 1, 30),
   (807, '物品管理', 'Item_List', 80, '/SubModule/ItemManage/ItemList.aspx', 1, 20);
+
+-- part C: administration (permits, users, login counts, trial accounts); role 13 is what an approved trial account gets
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (10, '权限管理', '10', 0, 0, 12),
+  (11, '试用管理', '11', 0, 0, 11);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (100, '新建角色', 'NewRole', 10, '/PermitManage/NewRole.aspx', 1, 50),
+  (101, '用户权限', 'UserManage', 10, '/PermitManage/UserManage.aspx', 1, 40),
+  (102, '用户配置', 'UserConfig', 10, '/PermitManage/UserConfig.aspx', 1, 30),
+  (103, '权限用户', 'ManagerTeam', 10, '/PermitManage/ManagerTeam.aspx', 1, 20),
+  (104, '权限委托', 'PushPermit', 1, '/PermitManage/PushPermit.aspx', 1, 5),
+  (105, '登录统计', 'LoginCount', 2, '/LoginCount.aspx', 1, 5),
+  (106, '试用申请', 'Trial_Manage', 11, '/SubModule/Trial_Manage/trial_manage.aspx', 1, 10);
+INSERT INTO oaptRole (RoleCode, RoleName, RoleDesc) VALUES (13, '试用用户', '试用帐号');
+INSERT INTO oaptRolePermit (PermitCode, RoleCode) VALUES ('2,', 13);
 
 -- part L: company rules, meetings, uploads and the rest
 INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
