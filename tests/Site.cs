@@ -36,8 +36,8 @@ namespace ZenviVia.Tests
             return Send((HttpWebRequest)WebRequest.Create(path.StartsWith("http") ? path : Root + path), null);
         }
 
-        /// <summary>Posts the current page's form: its hidden fields, then the given fields (control names or their ends).</summary>
-        public string Post(Dictionary<string, string> fields)
+        /// <summary>Posts the current page's form: its hidden fields, then the given fields (control names or their ends); with a file, as multipart.</summary>
+        public string Post(Dictionary<string, string> fields, string fileField = null, string fileName = null, byte[] file = null)
         {
             var form = new Dictionary<string, string>();
             foreach (Match m in Regex.Matches(Html, "<input[^>]*type=\"hidden\"[^>]*>", RegexOptions.IgnoreCase))
@@ -46,12 +46,28 @@ namespace ZenviVia.Tests
                 if (name != null) form[name] = HttpUtility.HtmlDecode(value ?? "");
             }
             foreach (var f in fields) form[FullName(f.Key)] = f.Value;
+            if (fileField != null) return PostMultipart(form, FullName(fileField), fileName, file);
             var body = new StringBuilder();
             foreach (var f in form) body.Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value)).Append('&');
             var req = (HttpWebRequest)WebRequest.Create(Url);
             req.Method = "POST";
             req.ContentType = "application/x-www-form-urlencoded";
             return Send(req, Encoding.UTF8.GetBytes(body.ToString()));
+        }
+
+        string PostMultipart(Dictionary<string, string> form, string fileField, string fileName, byte[] file)
+        {
+            string b = "----oa" + DateTime.Now.Ticks;
+            var body = new MemoryStream();
+            Action<string> w = t => { byte[] d = Encoding.UTF8.GetBytes(t); body.Write(d, 0, d.Length); };
+            foreach (var f in form) w("--" + b + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
+            w("--" + b + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+            body.Write(file, 0, file.Length);
+            w("\r\n--" + b + "--\r\n");
+            var req = (HttpWebRequest)WebRequest.Create(Url);
+            req.Method = "POST";
+            req.ContentType = "multipart/form-data; boundary=" + b;
+            return Send(req, body.ToArray());
         }
 
         /// <summary>The posted name of a control whose name is, or ends with, the given id.</summary>
