@@ -18,6 +18,20 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (2, '个人设置', 'UserSetting', 1, '/UserSetting.aspx', 1, 10),
   (3, '在线用户', 'Online', 2, '/PermitManage/Online.aspx', 1, 10);
 
+-- part G: plans and work reports (68/69: all departments / all companies in plan/AutoComplete.asmx's permit lists)
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (50, '工作计划', '50', 0, 0, 60),
+  (51, '工作报告', '51', 0, 0, 59);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (68, '查看所有部门', 'PermitDept', 50, '', 0, 0),
+  (69, '查看所有公司', 'PermitCompany', 50, '', 0, 0),
+  (500, '计划日历', 'PlanCalendar', 50, '/plan/plan_first.aspx', 1, 40),
+  (501, '我的计划', 'MyPlan', 50, '/mp/man_plan.aspx', 1, 30),
+  (502, '计划查询', 'PlanSearch', 50, '/plan/view_plan.aspx', 1, 20),
+  (503, '计划查看范围', 'PlanConfig', 50, '/PermitManage/PlanConfig.aspx', 1, 10),
+  (510, '写工作报告', 'ReportEdit', 51, '/reports/edit.aspx?action=insert', 1, 20),
+  (511, '报告模板', 'ReportBoard', 51, '', 0, 0);
+
 -- the administrator holds every permit (kept last, after all menu rows)
 INSERT INTO oaptUserPermit (UserID, RoleCode, PositionCode, ProjectCode, PermitCode, LimitCode)
   SELECT 1, '1,', '', '1,', CONCAT(GROUP_CONCAT(PermitCode ORDER BY PermitCode), ','), '' FROM oaptPermit;

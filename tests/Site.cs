@@ -16,6 +16,12 @@ namespace ZenviVia.Tests
         public string Html = "";
         public string Url = "";
 
+        // under Mono the app settings read after the first HttpWebRequest come back empty: read them first
+        static Site()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ZenviVia.Role.SystemConfig).TypeHandle);
+        }
+
         public static Site LoggedIn(string user = "administrator", string password = "admin")
         {
             Site s = new Site();
@@ -46,6 +52,15 @@ namespace ZenviVia.Tests
             req.Method = "POST";
             req.ContentType = "application/x-www-form-urlencoded";
             return Send(req, Encoding.UTF8.GetBytes(body.ToString()));
+        }
+
+        /// <summary>Calls a script web method (JSON in and out), as the cascading lists do.</summary>
+        public string PostJson(string path, string json)
+        {
+            var req = (HttpWebRequest)WebRequest.Create(Root + path);
+            req.Method = "POST";
+            req.ContentType = "application/json; charset=utf-8";
+            return Send(req, Encoding.UTF8.GetBytes(json));
         }
 
         /// <summary>The posted name of a control whose name is, or ends with, the given id.</summary>

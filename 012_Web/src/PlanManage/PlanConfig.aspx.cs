@@ -92,7 +92,7 @@ namespace ZenviVia.Web.PermitManage
                 switch (stype)
                 {
                     case "ctlcpy":
-                        Response.Redirect("PlanConfig.aspx?cpy=" + DdlCompy.SelectedValue + "&dept=" + DdlDept.SelectedValue + "&u=" + DropDownList3.SelectedValue + "&type=1" + "&userid=" + Request.QueryString["userid"].ToString());
+                        Response.Redirect("PlanConfig.aspx?cpy=" + DdlCompy.SelectedValue + "&dept=" + DdlDept.SelectedValue + "&u=" + DropDownList3.SelectedValue + "&type=1" + "&cpyid=0" + "&userid=" + Request.QueryString["userid"].ToString());
                         break;
                     case "ctldept":
                         Response.Redirect("PlanConfig.aspx?cpy=" + DdlCompy.SelectedValue + "&dept=" + DdlDept.SelectedValue + "&u=" + DropDownList3.SelectedValue + "&type=2&cpyid=" + Request.QueryString["cpyid"].ToString() + "&userid=" + Request.QueryString["userid"].ToString());

@@ -149,6 +149,6 @@ public class man_plan : System.Web.UI.Page
     }
     protected void Button3_Click(object sender, EventArgs e)
     {
-        Response.Redirect("plan_first.aspx");
+        Response.Redirect("../plan/plan_first.aspx");
     }
 }

@@ -138,7 +138,7 @@ namespace ZenviVia.Web.plan
 
         protected void btnSearch_Click(object sender, EventArgs e)
         {
-             Response.Redirect("manage.aspx?s=" + this.txtTitle.Text.Trim());
+             Response.Redirect("../mp/man_plan.aspx?s=" + this.txtTitle.Text.Trim());
         }
     }
 }

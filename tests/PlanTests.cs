@@ -1,0 +1,286 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text.RegularExpressions;
+using Xunit;
+using ZenviVia.Data;
+using ZenviVia.Plan;
+using ZenviVia.Role;
+
+namespace ZenviVia.Tests
+{
+    // Part G through HTTP: the plan calendar, my plans, plan search, plan scope, and work reports (read, edit, template).
+    public class PlanTests
+    {
+        static int NewPlan(int manager, string name, int type = 1, int done = 0, int important = 0, string creater = "创建人")
+        {
+            var p = new plan
+            {
+                plan_name = name, plan_content = name + "的内容", plan_begindate = DateTime.Now.ToString(), plan_enddate = DateTime.Now.AddDays(3).ToString(),
+                plan_typeid = type, plan_managerid = manager, plan_managername = Users.UserGetTrueName(manager.ToString()), plan_createrid = manager,
+                plan_creatername = creater, plan_createtime = DateTime.Now.ToString(), plan_completepercent = done, plan_status = important
+            };
+            Assert.True(p.AddNewPlan(), p.ErrorMessage);
+            return Convert.ToInt32(Db.Scalar("SELECT MAX(PlanID) FROM oaPlan WHERE PlanName='" + name + "'"));
+        }
+
+        static int NewReport(int from, string to, string subject, int type = 1)
+        {
+            var r = new Report
+            {
+                FromIDAttribute = from, ToIDSAttribute = to, TypeIDAttribute = type, SubjectAttribute = subject, ContentAttribute = subject + "的内容",
+                SendTimeAttribute = DateTime.Now.ToString(), AttachmentIDAttribute = "", TheYear = DateTime.Now.Year.ToString(),
+                TheMonth = DateTime.Now.Month.ToString(), TheDay = DateTime.Now.Day.ToString()
+            };
+            int id;
+            Assert.True(r.AddNewReport(out id));
+            return id;
+        }
+
+        static int NewDept()
+        {
+            new DataAccess().insertRow("oaptDepartment", "DepartmentName,CompanyCode", "'" + Db.Unique("部门") + "',1");
+            return Convert.ToInt32(Db.Scalar("SELECT MAX(DepartmentCode) FROM oaptDepartment"));
+        }
+
+        static Site LoggedIn(int user)
+        {
+            // the left menu needs at least one permit (个人设置)
+            new DataAccess().UpdateRow("oaptUserPermit", "PermitCode='2,' WHERE UserID=" + user);
+            return Site.LoggedIn(Db.UserName(user), "pw");
+        }
+
+        static Dictionary<string, string> F(params string[] kv)
+        {
+            var d = new Dictionary<string, string>();
+            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
+            return d;
+        }
+
+        [Fact]
+        public void CalendarShowsTheMonthsPlansColouredByState()
+        {
+            int u = Db.NewUser("日历用户");
+            NewPlan(u, "未完成要事", important: 1);
+            NewPlan(u, "已完成常事", done: 1);
+            NewPlan(Db.NewUser("别人"), "别人的计划");
+            Site s = LoggedIn(u);
+            s.Get("/plan/plan_first.aspx");
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            Assert.Contains("class=font-red target='_blank' onclick=\"javascript:wo('plan_list.aspx?action=edit&time=" + today + "',650,430,0,1,'yes');\" >未完成要事</a>", s.Html);
+            Assert.Contains("class=font-blue", s.Html);
+            Assert.DoesNotContain("别人的计划", s.Html);
+            Assert.Contains("plan_second.aspx?action=insert", s.Html);
+            // the month list goes to the chosen month; "选择月份" stays on the page
+            s.Post(F("__EVENTTARGET", "DdlMonth", "DdlYear", "2020", "DdlMonth", "3"));
+            Assert.EndsWith("/plan/plan_first.aspx?y=2020&m=3", s.Url);
+            Assert.DoesNotContain("未完成要事", s.Html);
+            s.Post(F("__EVENTTARGET", "DdlMonth", "DdlYear", "2020", "DdlMonth", "选择月份"));
+            Assert.EndsWith("?y=2020&m=3", s.Url);
+            // the title search opens my plans with the text
+            s.Get("/plan/plan_first.aspx");
+            s.Post(F("txtTitle", "要事", "btnSearch", "搜索"));
+            Assert.Contains("/mp/man_plan.aspx?s=", s.Url);
+            // (Mono writes the text into Location unencoded: browsers read it as UTF-8, this client does not)
+            s.Get("/mp/man_plan.aspx?s=" + Uri.EscapeDataString("要事"));
+            Assert.Contains("<td>未完成要事</td><td>未完成</td><td>重要</td>", s.Html);
+            Assert.DoesNotContain("已完成常事", s.Html);
+        }
+
+        [Fact]
+        public void MyPlansListSearchesAndDeletesTickedRows()
+        {
+            int u = Db.NewUser("计划用户");
+            int keep = NewPlan(u, "保留的计划"), drop = NewPlan(u, "要删的计划", done: 1);
+            Site s = LoggedIn(u);
+            s.Get("/mp/man_plan.aspx");
+            Assert.Contains("共2条", s.Html);
+            Assert.Contains("<td>要删的计划</td><td>完成</td><td>一般</td>", s.Html);
+            s.Post(F(Regex.Match(s.Html, "name=\"([^\"]*CheckRow)\" /></td><td>要删的计划").Groups[1].Value, "on", "Button2", "删除"));
+            Assert.Null(Db.Scalar("SELECT PlanID FROM oaPlan WHERE PlanID=" + drop));
+            Assert.NotNull(Db.Scalar("SELECT PlanID FROM oaPlan WHERE PlanID=" + keep));
+            Assert.Contains("共1条", s.Html);
+            // a search that finds nothing hides the delete button
+            s.Post(F("txtTitle", "没有这个", "btnSearch", "搜索"));
+            Assert.Contains("没有计划", s.Html);
+            Assert.DoesNotContain("name=\"Button2\"", s.Html);
+            s.Post(F("Button3", "返回日历"));
+            Assert.EndsWith("/plan/plan_first.aspx", s.Url);
+        }
+
+        [Fact]
+        public void PlanSearchFiltersByNameTypeAndPeople()
+        {
+            int u = Db.NewUser("负责人甲");
+            string name = Db.Unique("查询计划");
+            NewPlan(u, name, type: 2, creater: "王创建");
+            Site s = Site.LoggedIn();
+            s.Get("/plan/view_plan.aspx");
+            Assert.Contains("<td>" + name + "</td>", s.Html);
+            Assert.Contains("<option value=\"负责人甲\">", s.Html);
+            s.Post(F("txtPlanname", name, "txtPlantype", "2", "txtCreater", "王创建", "txtAuthor", "负责人甲", "txtBegindate", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"), "btnSearch", "查询"));
+            Assert.Contains("<td>" + name + "</td>", s.Html);
+            s.Post(F("txtPlanname", name, "txtPlantype", "1", "btnSearch", "查询"));
+            Assert.Contains("没有计划", s.Html);
+        }
+
+        [Fact]
+        public void PlanScopeSavesTheUnitsTickedForAUser()
+        {
+            int u = Db.NewUser("范围用户");
+            Site s = Site.LoggedIn();
+            s.Get("/PermitManage/PlanConfig.aspx");
+            s.Post(F("__EVENTTARGET", "SelPart", "SelPart", "1"));
+            Assert.Contains("alert('请先选择要操作的用户')", s.Html);
+            var user = F("DdlCompy$cdd", "1:::总公司", "DdlDept$cdd", "1:::办公室", "DropDownList3$cdd", u + ":::范围用户");
+            user["__EVENTTARGET"] = "SelPart";
+            user["SelPart"] = "3";
+            s.Post(user);
+            user.Remove("__EVENTTARGET");
+            user["DropDownList1$cdd"] = "1:::总公司";
+            user["DropDownList2$cdd"] = "1:::办公室";
+            user["Button1"] = "列出";
+            s.Post(user);
+            Assert.Contains("type=3&deptid=1&userid=" + u, s.Url);
+            Assert.Contains("范围用户 可查看的员工工作计划", s.Html);
+            Assert.Contains("value=\"" + u + "\">范围用户</li>", s.Html);
+            // 保存权限 (savechk) adds the ticked ids to the address
+            s.Get(s.Url + "&userper=1," + u + ",");
+            Assert.Equal("1," + u + ",", Db.Scalar("SELECT ctluser FROM oaPlanView WHERE userid=" + u));
+            Assert.Contains("checked name=\"chkpermit\"  value=\"" + u + "\"", s.Html);
+            // company scope: the list stays after saving
+            s.Get("/PermitManage/PlanConfig.aspx?type=1&cpyid=0&userid=" + u + "&userper=1,");
+            Assert.Equal("1,", Db.Scalar("SELECT ctlcpy FROM oaPlanView WHERE userid=" + u));
+            Assert.Contains("checked name=\"chkpermit\"  value=\"1\">总公司", s.Html);
+            Assert.Contains("没有访问此页面的权限", LoggedIn(u).Get("/PermitManage/PlanConfig.aspx"));
+        }
+
+        [Fact]
+        public void ReportReaderSeesTheReportAndReplies()
+        {
+            int author = Db.NewUser("报告作者"), reader = Db.NewUser("报告读者"), other = Db.NewUser("旁人", NewDept());
+            int nid = NewReport(author, reader.ToString(), "给读者的日报");
+            Site s = LoggedIn(reader);
+            s.Get("/reports/read.aspx?nid=" + nid);
+            Assert.Contains("<span id=\"subject\">给读者的日报</span>", s.Html);
+            Assert.Contains("<span id=\"author\">报告作者</span>", s.Html);
+            s.Post(F("txtContent", "已阅，同意", "btnComment", "回复"));
+            Assert.Contains("alert('回复成功添加');window.location.href='read.aspx?nid=" + nid + "'", s.Html);
+            Assert.Equal(reader, Convert.ToInt32(Db.Scalar("SELECT CommentUid FROM oaReportComments WHERE ReportID=" + nid)));
+            Assert.Equal(author, Convert.ToInt32(Db.Scalar("SELECT ReportAuthorID FROM oaReportStep WHERE ReportID=" + nid)));
+            s.Get("/reports/read.aspx?nid=" + nid);
+            Assert.Contains("<td>报告读者</td><td>已阅，同意</td>", s.Html);
+            // an empty reply says 我知道了; the author sees every reply
+            s.Post(F("txtContent", "", "btnComment", "回复"));
+            Assert.Contains("<td>我知道了</td>", LoggedIn(author).Get("/reports/read.aspx?nid=" + nid));
+            Assert.Contains("alert('权限错误')", LoggedIn(other).Get("/reports/read.aspx?nid=" + nid));
+            Assert.Contains("alert('报告不存在')", s.Get("/reports/read.aspx"));
+        }
+
+        [Fact]
+        public void ReportEditWritesAndEditsOwnReports()
+        {
+            Site s = Site.LoggedIn();
+            s.Get("/reports/edit.aspx?action=insert");
+            string subject = Db.Unique("周报");
+            s.Post(F("dnum", "2", "notify_name", subject, "Content", "本周工作", "InsertButton", "提交"));
+            int nid = Convert.ToInt32(Db.Scalar("SELECT ReportId FROM oaReports WHERE FromId=1 AND TypeId=2 AND Subject='" + subject + "'"));
+            s.Get("/reports/edit.aspx?action=edit&nid=" + nid);
+            Assert.Contains("setSel(2);", s.Html);
+            Assert.Contains(">本周工作</textarea>", s.Html);
+            s.Post(F("dnum", "3", "notify_name", subject + "改", "Content", "改为月报", "UpdateButton", "保存"));
+            Assert.Contains("alert('报告修改成功')", s.Html);
+            DataRow r = new DataAccess().getDataSet("SELECT TypeId, Subject, Content FROM oaReports WHERE ReportId=" + nid).Tables[0].Rows[0];
+            Assert.Equal(new object[] { 3, subject + "改", "改为月报" }, r.ItemArray);
+            // someone else's report, or no such report, is not opened for editing
+            int other = NewReport(Db.NewUser("别人"), "所有员工", "别人的报告");
+            Assert.Contains("报告不存在或不是您写的", s.Get("/reports/edit.aspx?action=edit&nid=" + other));
+            Assert.Contains("没有访问此页面的权限", LoggedIn(Db.NewUser("无权用户")).Get("/reports/edit.aspx?action=insert"));
+        }
+
+        [Fact]
+        public void ReportBoardShowsAndEditsATemplate()
+        {
+            Assert.True(new Report { SubjectAttribute = "日报模板", ContentAttribute = "今日工作：" }.AddNewReportBoard());
+            int nid = Convert.ToInt32(Db.Scalar("SELECT MAX(BoardID) FROM oaReportBoard"));
+            Site s = Site.LoggedIn();
+            Assert.Contains("<h3>日报模板</h3>", s.Get("/reports/editreportboard.aspx?action=view&nid=" + nid));
+            s.Get("/reports/editreportboard.aspx?action=edit&nid=" + nid);
+            s.Post(F("Subject", "周报模板", "Content", "本周工作：", "UpdateButton", "保存"));
+            Assert.Contains("alert('报告模板修改成功')", s.Html);
+            Assert.Equal("周报模板", Db.Scalar("SELECT Subject FROM oaReportBoard WHERE BoardID=" + nid));
+            // edit without nid stays a view, and shows no template
+            Assert.Contains("模板不存在", s.Get("/reports/editreportboard.aspx?action=edit"));
+            Assert.DoesNotContain("UpdateButton", s.Html);
+        }
+
+        [Fact]
+        public void ReportPermitFollowsAuthorRecipientAllStaffAndRank()
+        {
+            int dept = NewDept();
+            int manager = Db.NewUser("经理", dept), clerk = Db.NewUser("职员", dept), colleague = Db.NewUser("同事", dept), outsider = Db.NewUser("外人");
+            new DataAccess().UpdateRow("oaptPositionUser", "PositionCode=2 WHERE UserID=" + manager);
+            int toColleague = NewReport(clerk, colleague.ToString(), "给同事"), toAll = NewReport(outsider, "所有员工", "给所有人");
+            Assert.True(new Report().GetPureReport(toColleague, clerk.ToString()));
+            Assert.True(new Report().GetPureReport(toColleague, colleague.ToString()));
+            Assert.True(new Report().GetPureReport(toColleague, manager.ToString()));
+            Assert.False(new Report().GetPureReport(toColleague, outsider.ToString()));
+            Assert.True(new Report().GetPureReport(toAll, clerk.ToString()));
+            Report r = new Report();
+            Assert.True(r.GetPureReport(toColleague, manager.ToString()));
+            Assert.Equal(new object[] { "给同事", "职员", clerk }, new object[] { r.SubjectAttribute, r.AuthorAttribute, r.FromIDAttribute });
+            Assert.Contains(toColleague, ReportIds(new Report().GetReceiveReports(manager.ToString())));
+        }
+
+        static List<int> ReportIds(DataSet ds)
+        {
+            var ids = new List<int>();
+            foreach (DataRow row in ds.Tables[0].Rows) if (row["ReportId"] != DBNull.Value) ids.Add(Convert.ToInt32(row["ReportId"]));
+            return ids;
+        }
+
+        [Fact]
+        public void SentReportSearchesAndPeriodQueriesRun()
+        {
+            int a = Db.NewUser("甲"), b = Db.NewUser("乙");
+            int ra = NewReport(a, "所有员工", "甲的日报"), rb = NewReport(b, "所有员工", "乙的日报");
+            // by month (the SQL had "@UserIDAND"), by subject, all sent
+            Assert.Equal(new List<int> { ra }, ReportIds(new Report().GetSendReportsBySearch2(DateTime.Now.Year, DateTime.Now.Month, a.ToString())));
+            Assert.Empty(ReportIds(new Report().GetSendReportsBySearch2(2001, 1, a.ToString())));
+            Assert.Equal(new List<int> { ra }, ReportIds(new Report().GetSendReportsBySearch("甲的", a.ToString())));
+            // daily reports of two people (the list was joined to the 0 without a comma)
+            string day = "1-" + DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day;
+            List<int> both = ReportIds(new Report().GetReceiveReportsf("1", a + "," + b, day));
+            Assert.Contains(ra, both);
+            Assert.Contains(rb, both);
+            Assert.Equal(new List<int> { rb }, ReportIds(new Report().GetReceiveReportsf("1", b.ToString(), day)));
+            Assert.Null(new Report().GetReceiveReportsf("1", "x", day));
+        }
+
+        [Fact]
+        public void PlanClassesReadAndFilterTheSameTypeColumn()
+        {
+            int u = Db.NewUser("类型用户");
+            string name = Db.Unique("类型计划");
+            int id = NewPlan(u, name, type: 3);
+            var pure = new plan().GetPurePlan(id);
+            Assert.Equal(new object[] { name, name + "的内容", 3 }, new object[] { pure.Planname, pure.Plancontent, pure.Plantypeid });
+            Assert.Single(new plan().GetPlanBySearch(name, 3, "", "", "", "").Tables[0].Rows);
+            var q = new MakePlanSQLQuery { p_name = name, p_type = 3 };
+            Assert.Single(new DataAccess().getDataSet(q.MakeNewPlanSQLQuery()).Tables[0].Rows);
+            Assert.Equal(1, new plan().GetPlanCount(u.ToString()));
+            Assert.Equal(-1, new plan().GetPlanCount("x"));
+        }
+
+        [Fact]
+        public void CompanyAndDepartmentListsNeedPermits69And68()
+        {
+            Site admin = Site.LoggedIn();
+            Assert.Contains("\"name\":\"总公司\"", admin.PostJson("/plan/AutoComplete.asmx/GetPermitCompany", "{}"));
+            Assert.Contains("\"name\":\"办公室\"", admin.PostJson("/plan/AutoComplete.asmx/GetPermitDept", "{\"knownCategoryValues\":\"Company:1;\",\"category\":\"Dept\"}"));
+            Site user = LoggedIn(Db.NewUser("无权列表"));
+            Assert.DoesNotContain("总公司", user.PostJson("/plan/AutoComplete.asmx/GetPermitCompany", "{}"));
+            Assert.DoesNotContain("办公室", user.PostJson("/plan/AutoComplete.asmx/GetPermitDept", "{\"knownCategoryValues\":\"Company:1;\",\"category\":\"Dept\"}"));
+        }
+    }
+}
