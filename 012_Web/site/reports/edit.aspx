@@ -20,14 +20,14 @@ function createtitle() {
       类型：<select id="dnum" runat="server" DataTextField="Text" DataValueField="Value"
         DataSource='<%# new ListItem[] { new ListItem("日报", "1"), new ListItem("周报", "2"), new ListItem("月报", "3"), new ListItem("年报", "4") } %>' />
       <%# outJs(Convert.ToInt32(Eval("TypeId"))) %>
-      标题：<asp:TextBox ID="notify_name" runat="server" Text='<%# Bind("Subject") %>' Columns="50" /><br />
+      标题：<asp:TextBox ID="notify_name" runat="server" Text='<%# Bind("Subject") %>' Columns="50" onfocus="createtitle()" /><br />
       <textarea id="Content" runat="server" rows="12" cols="80" value='<%# Bind("Content") %>' /><br />
       <asp:Button ID="UpdateButton" runat="server" CommandName="Update" Text="保存" />
     </EditItemTemplate>
     <InsertItemTemplate>
       类型：<select id="dnum" runat="server" DataTextField="Text" DataValueField="Value"
         DataSource='<%# new ListItem[] { new ListItem("日报", "1"), new ListItem("周报", "2"), new ListItem("月报", "3"), new ListItem("年报", "4") } %>' />
-      标题：<asp:TextBox ID="notify_name" runat="server" Text='<%# Bind("Subject") %>' Columns="50" /><br />
+      标题：<asp:TextBox ID="notify_name" runat="server" Text='<%# Bind("Subject") %>' Columns="50" onfocus="createtitle()" /><br />
       <textarea id="Content" runat="server" rows="12" cols="80" value='<%# Bind("Content") %>' /><br />
       <asp:Button ID="InsertButton" runat="server" CommandName="Insert" Text="提交" />
     </InsertItemTemplate>
