@@ -13,6 +13,10 @@ mkdir -p "$VAR/log"
 
 build() {
   dotnet build "$ROOT/ZenviVia.csproj" -nologo -v q -clp:ErrorsOnly
+  gcc -shared -fPIC -o "$ROOT/012_Web/site/bin/libsms.so" "$ROOT/stubs/sms/sms.c"
+  echo "<configuration><dllmap dll=\"sms.dll\" target=\"$ROOT/012_Web/site/bin/libsms.so\"/></configuration>" \
+    >"$ROOT/012_Web/site/bin/ZenviVia.dll.config"
+  mkdir -p "$ROOT/012_Web/site/Images" && cp "$ROOT/stubs/ajaxrequest/ajaxrequest.js" "$ROOT/012_Web/site/Images/"
   dotnet build "$ROOT/stubs/SqlServer/SqlServer.csproj" -nologo -v q -clp:ErrorsOnly -c Release -o "$VAR/build/SqlServer"
 }
 
@@ -47,7 +51,7 @@ start() {
     --mariadb "Server=127.0.0.1;Port=$DB_PORT;User ID=root;Password=;Database=oa" >"$VAR/log/sqlserver.log" 2>&1 &
   echo $! >"$VAR/sqlserver.pid"
   wait_for "$VAR/log/sqlserver.log" "listening" 60
-  mkdir -p "$VAR/mail" "$VAR/nginx"
+  mkdir -p "$VAR/mail" "$VAR/nginx" "$ROOT/012_Web/site/Upload"
   nohup fastcgi-mono-server4 --applications="/:$ROOT/012_Web/site" --socket="tcp:127.0.0.1:$FCGI_PORT" \
     >"$VAR/log/fastcgi.log" 2>&1 &
   echo $! >"$VAR/fastcgi.pid"
@@ -62,6 +66,7 @@ http {
   client_max_body_size 50m;
   server {
     listen 127.0.0.1:$HTTP_PORT;
+    charset utf-8;
     location / {
       include /etc/nginx/fastcgi_params;
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
@@ -99,7 +104,7 @@ run_tests() {
   local runner
   runner="$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe"
   set +e
-  OA_ROOT="$ROOT" OA_HTTP_PORT="$HTTP_PORT" mono "$runner" "$VAR/build/tests/ZenviVia.Tests.dll" -parallel none | tee "$VAR/log/tests.log"
+  OA_ROOT="$ROOT" OA_HTTP_PORT="$HTTP_PORT" mono "$runner" "$VAR/build/tests/ZenviVia.Tests.dll" -parallel none -noshadow | tee "$VAR/log/tests.log"
   local rc=${PIPESTATUS[0]}
   sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$VAR/log/tests.log" |
     while read -r t e f s; do echo "$((t - e - f - s)) passed, $((e + f)) failed, $s skipped"; done

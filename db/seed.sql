@@ -18,6 +18,17 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (2, '个人设置', 'UserSetting', 1, '/UserSetting.aspx', 1, 10),
   (3, '在线用户', 'Online', 2, '/PermitManage/Online.aspx', 1, 10);
 
+-- part D: documents (received lists) and the one-off data transfer pages
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (20, '公文管理', '20', 0, 0, 80),
+  (21, '数据维护', '21', 0, 0, 5);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (200, '已接收公文', 'ReceiveDocs', 20, '/document/receive_docs.aspx', 1, 10),
+  (201, '会议记录', 'ReceiveMeet', 20, '/document/receive_docs.aspx?dtype=meet', 1, 20),
+  (202, '分发公文', 'ReceiveDispense', 20, '/document/receive_docs.aspx?dtype=dispense', 1, 30),
+  (203, '公文数据转换', 'Transformer', 21, '/Transformer.aspx', 1, 10),
+  (204, '通知数据转换', 'NotifyFix', 21, '/Default/Desktop1.aspx', 1, 20);
+
 -- the administrator holds every permit (kept last, after all menu rows)
 INSERT INTO oaptUserPermit (UserID, RoleCode, PositionCode, ProjectCode, PermitCode, LimitCode)
   SELECT 1, '1,', '', '1,', CONCAT(GROUP_CONCAT(PermitCode ORDER BY PermitCode), ','), '' FROM oaptPermit;

@@ -12,6 +12,12 @@ namespace ZenviVia.Tests
     public class Site
     {
         public static readonly string Root = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("OA_HTTP_PORT") ?? "8080");
+
+        // Mono loses the test's appSettings for SystemConfig when System.Net reads its configuration first
+        static Site()
+        {
+            ZenviVia.Role.SystemConfig.ConnectionString.ToString();
+        }
         readonly CookieContainer cookies = new CookieContainer();
         public string Html = "";
         public string Url = "";

@@ -24,7 +24,8 @@ namespace Wuqi.Webdiyer
 
         public int CurrentPageIndex
         {
-            get { return ViewState["CurrentPageIndex"] == null ? 1 : (int)ViewState["CurrentPageIndex"]; }
+            // as the real control: never past the last page of the current RecordCount
+            get { return Math.Min(ViewState["CurrentPageIndex"] == null ? 1 : (int)ViewState["CurrentPageIndex"], PageCount); }
             set { ViewState["CurrentPageIndex"] = value; }
         }
 

@@ -52,7 +52,7 @@ namespace ZenviVia.Web
             SqlDataReader dr = da.GetSqlDataReader("select filevalue from 结果3");
             while (dr.Read())
             {
-                WriteFile(Convert.ToString(dr.GetValue(0)), Server.MapPath("~/Upload/"));
+                WriteFile(Convert.ToString(dr.GetValue(0)), Server.MapPath("~/Upload/结果3.txt"));
             }
             dr.Close();
         }

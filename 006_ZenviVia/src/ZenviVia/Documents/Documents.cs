@@ -550,7 +550,7 @@ namespace ZenviVia.Documents
                     idList.Add(parsedId.ToString());
             }
             string safeIds = string.Join(",", idList.ToArray());
-            string strSql = "SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,(SELECT TrueName FROM oaUsers WHERE UserID=oaComments.CommentUser) AS UserName,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=oaComments.CommentUser)) as DeptName,CommentUser,MainID,State = CASE CommentState WHEN 0 THEN '正常' WHEN 1 THEN '错误' END,IsDel,IsRead" + " FROM oaComments WHERE CommentID in (" + safeIds + " )" + "AND CommentType=0 ORDER BY CommentID DESC";
+            string strSql = "SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,(SELECT TrueName FROM oaUsers WHERE UserID=oaComments.CommentUser) AS UserName,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=oaComments.CommentUser)) as DeptName,CommentUser,MainID,State = CASE CommentState WHEN 0 THEN '正常' WHEN 1 THEN '错误' END,IsDel,IsRead,CommentType" + " FROM oaComments WHERE CommentID in (" + safeIds + " )" + "AND CommentType=0 ORDER BY CommentID DESC";
             try
             {
                 DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
