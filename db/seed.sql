@@ -18,6 +18,54 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (2, '个人设置', 'UserSetting', 1, '/UserSetting.aspx', 1, 10),
   (3, '在线用户', 'Online', 2, '/PermitManage/Online.aspx', 1, 10);
 
+-- part H: vehicles (current pages)
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (60, '车辆管理', '60', 0, 0, 60);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (600, '车辆资料', 'VehicleProfile', 60, '/vehiclemanagement/ManageVehicleProfile.aspx', 1, 10),
+  (601, '添加车辆', 'AddVehicleProfile', 60, '/vehiclemanagement/AddVehicleProfile.aspx', 1, 20),
+  (602, '驾驶员资料', 'VehicleDriver', 60, '/vehiclemanagement/ManageVehicleDriverProfile.aspx', 1, 30),
+  (603, '添加驾驶员', 'AddVehicleDriver', 60, '/vehiclemanagement/AddVehicleDriverProfile.aspx', 1, 40),
+  (604, '车辆投保', 'VehicleInsurance', 60, '/vehiclemanagement/ManageVehicleInsurance.aspx', 1, 50),
+  (605, '添加投保', 'AddVehicleInsurance', 60, '/vehiclemanagement/AddVehicleInsurance.aspx', 1, 60),
+  (606, '车辆维修', 'VehicleMaintenance', 60, '/vehiclemanagement/ManageVehicleMaintenance.aspx', 1, 70),
+  (607, '添加维修', 'AddVehicleMaintenance', 60, '/vehiclemanagement/AddVehicleMaintenance.aspx', 1, 80);
+
+-- part F: internal messages, friends, mobile SMS records
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (40, '站内消息', '40', 0, 0, 80),
+  (41, '手机短信', '41', 0, 0, 79);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (400, '发送消息', 'Message_Send', 40, '/SubModule/Message/Send.aspx', 1, 50),
+  (401, '新消息', 'Message_Box', 40, '/SubModule/Message/MessageBox.aspx', 1, 40),
+  (402, '好友列表', 'Message_Friend', 40, '/SubModule/Message/FriendList.aspx', 1, 30),
+  (403, '好友分组', 'Message_Group', 40, '/SubModule/Message/GroupManage.aspx', 1, 20),
+  (404, '我的短信', 'SMS_List', 41, '/SubModule/Message/sms_list.aspx', 1, 20),
+  (405, '短信管理', 'SMS_Manage', 41, '/SubModule/Message/sms_manage.aspx', 1, 10);
+
+-- part I: vehicles, older pages
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (70, '车辆管理(旧)', '70', 0, 0, 70);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (700, '车辆信息', 'OldVehicle_List', 70, '/vehicle/ManVehicleInfo.aspx', 1, 10),
+  (701, '保险记录', 'OldInsurance_List', 70, '/vehicle/ManInsuranceRecords.aspx', 1, 20),
+  (702, '新加保险记录', 'OldInsurance_Add', 70, '/SubModule/Vehicles/AddInsuranceRecords.aspx', 1, 30),
+  (703, '新加驾驶员', 'OldDriver_Add', 70, '/SubModule/Vehicles/AddDriverInfo.aspx', 1, 40),
+  (704, '用车申请', 'OldVehicleUse_Add', 70, '/SubModule/Vehicles/AddVehicleUseRecords.aspx', 1, 50);
+
+-- part J: customers, business records, assets, items
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (80, '客户资产', '80', 0, 0, 50);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (800, '我的业务', 'Business_Man', 80, '/business/man.aspx', 1, 90),
+  (801, '客户列表', 'Customer_List', 80, '/SubModule/Customers/CustomerManage.aspx', 1, 80),
+  (802, '添加客户', 'Customer_Add', 80, '/SubModule/Customers/AddCustomer.aspx', 1, 70),
+  (803, '客户类型', 'Customer_Type', 80, '/SubModule/Customers/CustomerTypeManage.aspx', 1, 60),
+  (804, '客户分类', 'Customer_Class', 80, '/SubModule/Customers/CustomerClassManage.aspx', 1, 50),
+  (805, '添加资产', 'Assets_Add', 80, '/SubModule/Assets/AddAssetsInfo.aspx', 1, 40),
+  (806, '资产分类', 'Assets_Class', 80, '/SubModule/Assets/AssetsClassManage.aspx', 1, 30),
+  (807, '物品管理', 'Item_List', 80, '/SubModule/ItemManage/ItemList.aspx', 1, 20);
+
 -- part D: documents (received lists) and the one-off data transfer pages
 INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
   (20, '公文管理', '20', 0, 0, 80),
