@@ -13,6 +13,10 @@ mkdir -p "$VAR/log"
 
 build() {
   dotnet build "$ROOT/ZenviVia.csproj" -nologo -v q -clp:ErrorsOnly
+  gcc -shared -fPIC -o "$ROOT/012_Web/site/bin/libsms.so" "$ROOT/stubs/sms/sms.c"
+  echo "<configuration><dllmap dll=\"sms.dll\" target=\"$ROOT/012_Web/site/bin/libsms.so\"/></configuration>" \
+    >"$ROOT/012_Web/site/bin/ZenviVia.dll.config"
+  mkdir -p "$ROOT/012_Web/site/Images" && cp "$ROOT/stubs/ajaxrequest/ajaxrequest.js" "$ROOT/012_Web/site/Images/"
   dotnet build "$ROOT/stubs/SqlServer/SqlServer.csproj" -nologo -v q -clp:ErrorsOnly -c Release -o "$VAR/build/SqlServer"
 }
 
@@ -47,7 +51,7 @@ start() {
     --mariadb "Server=127.0.0.1;Port=$DB_PORT;User ID=root;Password=;Database=oa" >"$VAR/log/sqlserver.log" 2>&1 &
   echo $! >"$VAR/sqlserver.pid"
   wait_for "$VAR/log/sqlserver.log" "listening" 60
-  mkdir -p "$VAR/mail" "$VAR/nginx"
+  mkdir -p "$VAR/mail" "$VAR/nginx" "$ROOT/012_Web/site/Upload"
   nohup fastcgi-mono-server4 --applications="/:$ROOT/012_Web/site" --socket="tcp:127.0.0.1:$FCGI_PORT" \
     >"$VAR/log/fastcgi.log" 2>&1 &
   echo $! >"$VAR/fastcgi.pid"
