@@ -75,6 +75,7 @@ namespace AjaxControlToolkit
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);
+            if (!Target.Visible) return;
             Page.ClientScript.RegisterClientScriptBlock(typeof(CascadingDropDown), "cdd", Script, true);
             Page.ClientScript.RegisterHiddenField(StateField, "");
             string parent = ParentControlID == null ? "" : NamingContainer.FindControl(ParentControlID).ClientID;
