@@ -13,6 +13,10 @@ mkdir -p "$VAR/log"
 
 build() {
   dotnet build "$ROOT/ZenviVia.csproj" -nologo -v q -clp:ErrorsOnly
+  gcc -shared -fPIC -o "$ROOT/012_Web/site/bin/libsms.so" "$ROOT/stubs/sms/sms.c"
+  echo "<configuration><dllmap dll=\"sms.dll\" target=\"$ROOT/012_Web/site/bin/libsms.so\"/></configuration>" \
+    >"$ROOT/012_Web/site/bin/ZenviVia.dll.config"
+  mkdir -p "$ROOT/012_Web/site/Images" && cp "$ROOT/stubs/ajaxrequest/ajaxrequest.js" "$ROOT/012_Web/site/Images/"
   dotnet build "$ROOT/stubs/SqlServer/SqlServer.csproj" -nologo -v q -clp:ErrorsOnly -c Release -o "$VAR/build/SqlServer"
 }
 

@@ -81,6 +81,31 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
 INSERT INTO oaptRole (RoleCode, RoleName, RoleDesc) VALUES (13, '试用用户', '试用帐号');
 INSERT INTO oaptRolePermit (PermitCode, RoleCode) VALUES ('2,', 13);
 
+-- part G: plans and work reports (68/69: all departments / all companies in plan/AutoComplete.asmx's permit lists)
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (50, '工作计划', '50', 0, 0, 60),
+  (51, '工作报告', '51', 0, 0, 59);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (68, '查看所有部门', 'PermitDept', 50, '', 0, 0),
+  (69, '查看所有公司', 'PermitCompany', 50, '', 0, 0),
+  (500, '计划日历', 'PlanCalendar', 50, '/plan/plan_first.aspx', 1, 40),
+  (501, '我的计划', 'MyPlan', 50, '/mp/man_plan.aspx', 1, 30),
+  (502, '计划查询', 'PlanSearch', 50, '/plan/view_plan.aspx', 1, 20),
+  (503, '计划查看范围', 'PlanConfig', 50, '/PermitManage/PlanConfig.aspx', 1, 10),
+  (510, '写工作报告', 'ReportEdit', 51, '/reports/edit.aspx?action=insert', 1, 20),
+  (511, '报告模板', 'ReportBoard', 51, '', 0, 0);
+
+-- part D: documents (received lists) and the one-off data transfer pages
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (20, '公文管理', '20', 0, 0, 80),
+  (21, '数据维护', '21', 0, 0, 5);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (200, '已接收公文', 'ReceiveDocs', 20, '/document/receive_docs.aspx', 1, 10),
+  (201, '会议记录', 'ReceiveMeet', 20, '/document/receive_docs.aspx?dtype=meet', 1, 20),
+  (202, '分发公文', 'ReceiveDispense', 20, '/document/receive_docs.aspx?dtype=dispense', 1, 30),
+  (203, '公文数据转换', 'Transformer', 21, '/Transformer.aspx', 1, 10),
+  (204, '通知数据转换', 'NotifyFix', 21, '/Default/Desktop1.aspx', 1, 20);
+
 -- part L: company rules, meetings, uploads and the rest
 INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
   (95, '公司事务', '95', 0, 0, 5);

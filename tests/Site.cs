@@ -70,6 +70,15 @@ namespace ZenviVia.Tests
             return Send(req, body.ToArray());
         }
 
+        /// <summary>Calls a script web method (JSON in and out), as the cascading lists do.</summary>
+        public string PostJson(string path, string json)
+        {
+            var req = (HttpWebRequest)WebRequest.Create(Root + path);
+            req.Method = "POST";
+            req.ContentType = "application/json; charset=utf-8";
+            return Send(req, Encoding.UTF8.GetBytes(json));
+        }
+
         /// <summary>The posted name of a control whose name is, or ends with, the given id.</summary>
         string FullName(string id)
         {
