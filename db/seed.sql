@@ -28,6 +28,20 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (703, '新加驾驶员', 'OldDriver_Add', 70, '/SubModule/Vehicles/AddDriverInfo.aspx', 1, 40),
   (704, '用车申请', 'OldVehicleUse_Add', 70, '/SubModule/Vehicles/AddVehicleUseRecords.aspx', 1, 50);
 
+-- part K: personnel records, job changes, rewards, assessments, contracts, colleague contacts
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
+  (90, '人事档案', '90', 0, 0, 90);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (900, '员工档案', 'Info_List', 90, '/SubModule/Info/List.aspx', 1, 10),
+  (901, '职位变动', 'JobChange_List', 90, '/SubModule/Info/JobChanginf.aspx', 1, 20),
+  (902, '奖惩记录', 'RewPun_List', 90, '/SubModule/Info/Rewpubinf.aspx', 1, 30),
+  (903, '劳动合同', 'Contract_View', 90, '/HumanResource/contract_view.aspx', 1, 40),
+  (904, '编辑档案', 'Info_Edit', 90, '/SubModule/Info/New.aspx', 0, 50),
+  (905, '查看档案', 'Info_View', 90, '/SubModule/Info/View.aspx', 0, 60),
+  (906, '编辑职位变动', 'JobChange_Edit', 90, '/SubModule/Info/AddChangeJob.aspx', 0, 70),
+  (907, '编辑考核', 'Check_Edit', 90, '/SubModule/Info/Addcheckinf.aspx', 0, 80),
+  (908, '编辑同事通讯录', 'Colleague_Edit', 90, '/contact_editcolleague.aspx', 0, 90);
+
 -- the administrator holds every permit (kept last, after all menu rows)
 INSERT INTO oaptUserPermit (UserID, RoleCode, PositionCode, ProjectCode, PermitCode, LimitCode)
   SELECT 1, '1,', '', '1,', CONCAT(GROUP_CONCAT(PermitCode ORDER BY PermitCode), ','), '' FROM oaptPermit;
