@@ -39,6 +39,32 @@ namespace ZenviVia.Tests
         /// <summary>Posts the current page's form: its hidden fields, then the given fields (control names or their ends).</summary>
         public string Post(Dictionary<string, string> fields)
         {
+            var body = new StringBuilder();
+            foreach (var f in Form(fields)) body.Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value)).Append('&');
+            var req = (HttpWebRequest)WebRequest.Create(Url);
+            req.Method = "POST";
+            req.ContentType = "application/x-www-form-urlencoded";
+            return Send(req, Encoding.UTF8.GetBytes(body.ToString()));
+        }
+
+        /// <summary>Posts the current page's form as multipart/form-data, as a browser does with a file box (no file: name "" and no bytes).</summary>
+        public string PostFile(Dictionary<string, string> fields, string fileId, string fileName, byte[] file)
+        {
+            string b = "----oa" + DateTime.Now.Ticks;
+            var body = new MemoryStream();
+            Action<string> w = s => { byte[] x = Encoding.UTF8.GetBytes(s); body.Write(x, 0, x.Length); };
+            foreach (var f in Form(fields)) w("--" + b + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
+            w("--" + b + "\r\nContent-Disposition: form-data; name=\"" + FullName(fileId) + "\"; filename=\"" + fileName + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+            body.Write(file, 0, file.Length);
+            w("\r\n--" + b + "--\r\n");
+            var req = (HttpWebRequest)WebRequest.Create(Url);
+            req.Method = "POST";
+            req.ContentType = "multipart/form-data; boundary=" + b;
+            return Send(req, body.ToArray());
+        }
+
+        Dictionary<string, string> Form(Dictionary<string, string> fields)
+        {
             var form = new Dictionary<string, string>();
             foreach (Match m in Regex.Matches(Html, "<input[^>]*type=\"hidden\"[^>]*>", RegexOptions.IgnoreCase))
             {
@@ -46,12 +72,7 @@ namespace ZenviVia.Tests
                 if (name != null) form[name] = HttpUtility.HtmlDecode(value ?? "");
             }
             foreach (var f in fields) form[FullName(f.Key)] = f.Value;
-            var body = new StringBuilder();
-            foreach (var f in form) body.Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value)).Append('&');
-            var req = (HttpWebRequest)WebRequest.Create(Url);
-            req.Method = "POST";
-            req.ContentType = "application/x-www-form-urlencoded";
-            return Send(req, Encoding.UTF8.GetBytes(body.ToString()));
+            return form;
         }
 
         /// <summary>The posted name of a control whose name is, or ends with, the given id.</summary>
