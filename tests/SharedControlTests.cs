@@ -1,6 +1,4 @@
 using System;
-using System.Net;
-using System.Text;
 using Xunit;
 using ZenviVia.Data;
 
@@ -24,13 +22,7 @@ namespace ZenviVia.Tests
 
         static string Service(string method, string knownCategoryValues)
         {
-            using (var wc = new WebClient())
-            {
-                wc.Headers[HttpRequestHeader.ContentType] = "application/json; charset=utf-8";
-                byte[] r = wc.UploadData(Site.Root + "/plan/AutoComplete.asmx/" + method,
-                    Encoding.UTF8.GetBytes("{\"knownCategoryValues\":\"" + knownCategoryValues + "\",\"category\":\"x\"}"));
-                return Encoding.UTF8.GetString(r);
-            }
+            return new Site().PostJson("/plan/AutoComplete.asmx/" + method, "{\"knownCategoryValues\":\"" + knownCategoryValues + "\",\"category\":\"x\"}");
         }
 
         [Fact]
