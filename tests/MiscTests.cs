@@ -178,7 +178,7 @@ namespace ZenviVia.Tests
             byte[] data = Encoding.UTF8.GetBytes("会议纪要内容");
             Site s = Site.LoggedIn();
             s.Get("/Upload.aspx?id=Addons&nm=AddonName&type=9");
-            s.Post(F("Submit", "上传"), "Addon1", name + ".txt", data);
+            s.PostFile(F("Submit", "上传"), "Addon1", name + ".txt", data);
             int addon = Convert.ToInt32(Db.Scalar("select AddonID from oaAddons where OriginFileName='" + name + ".txt'"));
             Assert.Contains("parent.aspnetForm.Addons.value='" + addon + "'", s.Html);
             Assert.Contains("parent.aspnetForm.AddonName.value+'" + name + ",'", s.Html);
@@ -190,7 +190,7 @@ namespace ZenviVia.Tests
             Assert.Equal("/Upload/" + now.Year + "/" + now.Month + "/" + now.Day + "/", path);
             Assert.EndsWith("_" + name + ".txt", file);
             Assert.Equal(data, File.ReadAllBytes(Disk(path + file)));
-            s.Post(F("Submit", "上传"), "Addon1", bad + ".exe", data);
+            s.PostFile(F("Submit", "上传"), "Addon1", bad + ".exe", data);
             Assert.Contains("不正确的上传文件!", s.Html);
             Assert.Null(Db.Scalar("select AddonID from oaAddons where OriginFileName='" + bad + ".exe'"));
         }
@@ -201,10 +201,10 @@ namespace ZenviVia.Tests
             string name = Db.Unique("手册");
             Site s = new Site();
             s.Get("/UploadFile.aspx");
-            s.Post(F("Button1", "上传"), "FileUpload1", name + ".PDF", Encoding.ASCII.GetBytes("%PDF-1.4"));
+            s.PostFile(F("Button1", "上传"), "FileUpload1", name + ".PDF", Encoding.ASCII.GetBytes("%PDF-1.4"));
             Assert.Contains("上传完成", s.Html);
             Assert.True(File.Exists(Disk("/Upload/" + name + ".PDF")));
-            s.Post(F("Button1", "上传"), "FileUpload1", name + ".sh", Encoding.ASCII.GetBytes("echo"));
+            s.PostFile(F("Button1", "上传"), "FileUpload1", name + ".sh", Encoding.ASCII.GetBytes("echo"));
             Assert.Contains("系统不接受此类型文件", s.Html);
             Assert.False(File.Exists(Disk("/Upload/" + name + ".sh")));
             s.Post(F("Button1", "上传"));

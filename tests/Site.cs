@@ -36,8 +36,34 @@ namespace ZenviVia.Tests
             return Send((HttpWebRequest)WebRequest.Create(path.StartsWith("http") ? path : Root + path), null);
         }
 
-        /// <summary>Posts the current page's form: its hidden fields, then the given fields (control names or their ends); with a file, as multipart.</summary>
-        public string Post(Dictionary<string, string> fields, string fileField = null, string fileName = null, byte[] file = null)
+        /// <summary>Posts the current page's form: its hidden fields, then the given fields (control names or their ends).</summary>
+        public string Post(Dictionary<string, string> fields)
+        {
+            var body = new StringBuilder();
+            foreach (var f in Form(fields)) body.Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value)).Append('&');
+            var req = (HttpWebRequest)WebRequest.Create(Url);
+            req.Method = "POST";
+            req.ContentType = "application/x-www-form-urlencoded";
+            return Send(req, Encoding.UTF8.GetBytes(body.ToString()));
+        }
+
+        /// <summary>Posts the current page's form as multipart/form-data, as a browser does with a file box (no file: name "" and no bytes).</summary>
+        public string PostFile(Dictionary<string, string> fields, string fileId, string fileName, byte[] file)
+        {
+            string b = "----oa" + DateTime.Now.Ticks;
+            var body = new MemoryStream();
+            Action<string> w = s => { byte[] x = Encoding.UTF8.GetBytes(s); body.Write(x, 0, x.Length); };
+            foreach (var f in Form(fields)) w("--" + b + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
+            w("--" + b + "\r\nContent-Disposition: form-data; name=\"" + FullName(fileId) + "\"; filename=\"" + fileName + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+            body.Write(file, 0, file.Length);
+            w("\r\n--" + b + "--\r\n");
+            var req = (HttpWebRequest)WebRequest.Create(Url);
+            req.Method = "POST";
+            req.ContentType = "multipart/form-data; boundary=" + b;
+            return Send(req, body.ToArray());
+        }
+
+        Dictionary<string, string> Form(Dictionary<string, string> fields)
         {
             var form = new Dictionary<string, string>();
             foreach (Match m in Regex.Matches(Html, "<input[^>]*type=\"hidden\"[^>]*>", RegexOptions.IgnoreCase))
@@ -46,28 +72,7 @@ namespace ZenviVia.Tests
                 if (name != null) form[name] = HttpUtility.HtmlDecode(value ?? "");
             }
             foreach (var f in fields) form[FullName(f.Key)] = f.Value;
-            if (fileField != null) return PostMultipart(form, FullName(fileField), fileName, file);
-            var body = new StringBuilder();
-            foreach (var f in form) body.Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value)).Append('&');
-            var req = (HttpWebRequest)WebRequest.Create(Url);
-            req.Method = "POST";
-            req.ContentType = "application/x-www-form-urlencoded";
-            return Send(req, Encoding.UTF8.GetBytes(body.ToString()));
-        }
-
-        string PostMultipart(Dictionary<string, string> form, string fileField, string fileName, byte[] file)
-        {
-            string b = "----oa" + DateTime.Now.Ticks;
-            var body = new MemoryStream();
-            Action<string> w = t => { byte[] d = Encoding.UTF8.GetBytes(t); body.Write(d, 0, d.Length); };
-            foreach (var f in form) w("--" + b + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
-            w("--" + b + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
-            body.Write(file, 0, file.Length);
-            w("\r\n--" + b + "--\r\n");
-            var req = (HttpWebRequest)WebRequest.Create(Url);
-            req.Method = "POST";
-            req.ContentType = "multipart/form-data; boundary=" + b;
-            return Send(req, body.ToArray());
+            return form;
         }
 
         /// <summary>Calls a script web method (JSON in and out), as the cascading lists do.</summary>
