@@ -65,24 +65,7 @@ CREATE TABLE oaComments (
   MainUser INT NOT NULL DEFAULT 0
 );
 
--- mobile numbers for the SMS of a forward (Users.GetTelNumber); the contacts part owns the other uses
-CREATE TABLE IF NOT EXISTS oaColleagueContacts (
-  ContactID INT AUTO_INCREMENT PRIMARY KEY,
-  AddUser INT NOT NULL DEFAULT 0,
-  UserID VARCHAR(50) NULL,
-  UserName VARCHAR(50) NULL,
-  UserCompany VARCHAR(50) NULL,
-  UserDeptCode VARCHAR(50) NULL,
-  UserMinistration VARCHAR(50) NULL,
-  UserMobile VARCHAR(50) NULL,
-  UserMobile1 VARCHAR(50) NULL,
-  UserMobile2 VARCHAR(50) NULL,
-  UserTel VARCHAR(50) NULL,
-  UserAddress VARCHAR(50) NULL,
-  UserMSN VARCHAR(50) NULL,
-  UserRemarks VARCHAR(50) NULL,
-  IsPublic BIT NOT NULL DEFAULT 0
-);
+-- oaColleagueContacts (the mobile numbers for the SMS of a forward, Users.GetTelNumber) is in db/90_personnel.sql
 
 CREATE TABLE oaNotify (
   NotifyID INT AUTO_INCREMENT PRIMARY KEY,

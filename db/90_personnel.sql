@@ -83,8 +83,8 @@ CREATE TABLE oaContract (
   Remarks TEXT NULL
 );
 
--- also made by the documents part (its SMS numbers); the same columns
-CREATE TABLE IF NOT EXISTS oaColleagueContacts (
+-- colleague contacts; also the mobile numbers for the SMS of a document forward (Users.GetTelNumber)
+CREATE TABLE oaColleagueContacts (
   ContactID INT AUTO_INCREMENT PRIMARY KEY,
   AddUser INT NOT NULL DEFAULT 0,
   UserID VARCHAR(50) NULL,

@@ -4,19 +4,13 @@ using System.Text.RegularExpressions;
 using Xunit;
 using ZenviVia.Data;
 using ZenviVia.Role;
+using static ZenviVia.Tests.Site;
 
 namespace ZenviVia.Tests
 {
     // Part C through HTTP: roles and permits, user configuration, delegation, online users, settings, login counts, trial accounts.
     public class AdminTests
     {
-        static Dictionary<string, string> F(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
         /// <summary>The posted name of the grid checkbox on the row whose next cell is the given text.</summary>
         static string Box(Site s, string box, string rowText)
         {

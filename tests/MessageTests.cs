@@ -4,6 +4,7 @@ using System.Data;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZenviVia.Role;
+using static ZenviVia.Tests.Site;
 
 namespace ZenviVia.Tests
 {
@@ -23,13 +24,6 @@ namespace ZenviVia.Tests
             foreach (string row in s.Html.Split(new[] { "<tr" }, StringSplitOptions.None))
                 if (row.Contains(text)) return Regex.Match(row, "name=\"([^\"]*" + box + ")\"").Groups[1].Value;
             throw new Exception(text + " not in " + s.Html);
-        }
-
-        static Dictionary<string, string> F(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
         }
 
         /// <summary>Logs in as the user, holding the part's menu permits (a user with none gets no menu).</summary>

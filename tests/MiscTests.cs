@@ -5,19 +5,13 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZenviVia.Data;
+using static ZenviVia.Tests.Site;
 
 namespace ZenviVia.Tests
 {
     // Part L: company rules, blog, uploads, meetings, the affairs page and the FormView demo.
     public class MiscTests
     {
-        static Dictionary<string, string> F(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
         static int Insert(string table, string key, string columns, string values)
         {
             new DataAccess().insertRow(table, columns, values);

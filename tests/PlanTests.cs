@@ -6,6 +6,7 @@ using Xunit;
 using ZenviVia.Data;
 using ZenviVia.Plan;
 using ZenviVia.Role;
+using static ZenviVia.Tests.Site;
 
 namespace ZenviVia.Tests
 {
@@ -48,13 +49,6 @@ namespace ZenviVia.Tests
             // the left menu needs at least one permit (个人设置)
             new DataAccess().UpdateRow("oaptUserPermit", "PermitCode='2,' WHERE UserID=" + user);
             return Site.LoggedIn(Db.UserName(user), "pw");
-        }
-
-        static Dictionary<string, string> F(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
         }
 
         [Fact]

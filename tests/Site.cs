@@ -22,6 +22,14 @@ namespace ZenviVia.Tests
         public string Html = "";
         public string Url = "";
 
+        /// <summary>Form fields from name, value pairs.</summary>
+        public static Dictionary<string, string> F(params string[] kv)
+        {
+            var d = new Dictionary<string, string>();
+            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
+            return d;
+        }
+
         public static Site LoggedIn(string user = "administrator", string password = "admin")
         {
             Site s = new Site();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZenviVia.Data;
+using static ZenviVia.Tests.Site;
 
 namespace ZenviVia.Tests
 {
@@ -10,13 +11,6 @@ namespace ZenviVia.Tests
     public class VehicleTests
     {
         const string V = "/vehiclemanagement/";
-
-        static Dictionary<string, string> F(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
 
         static int Int(string sql) { return Convert.ToInt32(Db.Scalar(sql)); }
 
