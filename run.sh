@@ -9,6 +9,9 @@ DB_PORT="${OA_DB_PORT:-3307}"
 TDS_PORT="${OA_TDS_PORT:-14330}"
 HTTP_PORT="${OA_HTTP_PORT:-8080}"
 FCGI_PORT="${OA_FCGI_PORT:-9000}"
+POP3_PORT="${OA_POP3_PORT:-1100}"
+SMTP_PORT="${OA_SMTP_PORT:-2525}"
+LMTP_PORT="${OA_LMTP_PORT:-2424}"
 mkdir -p "$VAR/log"
 
 build() {
@@ -39,6 +42,71 @@ start_db() {
   fi
 }
 
+# POP3 (dovecot) and SMTP (exim, handing each mail to dovecot's LMTP) on loopback; any user name is a mailbox,
+# kept as a maildir that the "mail" user can reach (under var/, else under /var/mail)
+start_mail() {
+  local boxes="$VAR/mailboxes"
+  runuser -u mail -- test -x "$VAR" 2>/dev/null || boxes="/var/mail/oa$(cksum <<<"$ROOT" | cut -d' ' -f1)"
+  mkdir -p "$boxes" "$VAR/dovecot" "$VAR/exim"
+  chown mail:mail "$boxes" "$VAR/exim"
+  cat >"$VAR/dovecot/dovecot.conf" <<CONF
+base_dir = $VAR/dovecot/run
+state_dir = $VAR/dovecot/state
+log_path = $VAR/log/dovecot.log
+protocols = pop3 lmtp
+listen = 127.0.0.1
+ssl = no
+disable_plaintext_auth = no
+first_valid_uid = 8
+mail_location = maildir:$boxes/%Ln
+passdb {
+  driver = static
+  args = nopassword=y
+}
+userdb {
+  driver = static
+  args = uid=mail gid=mail home=$boxes/%Ln allow_all_users=yes
+}
+service pop3-login {
+  inet_listener pop3 {
+    port = $POP3_PORT
+  }
+}
+service lmtp {
+  inet_listener lmtp {
+    port = $LMTP_PORT
+  }
+}
+CONF
+  dovecot -c "$VAR/dovecot/dovecot.conf" >"$VAR/log/dovecot.out" 2>&1
+  cat >"$VAR/exim.conf" <<CONF
+primary_hostname = localhost
+daemon_smtp_ports = $SMTP_PORT
+local_interfaces = 127.0.0.1
+spool_directory = $VAR/exim
+log_file_path = $VAR/exim/%slog
+exim_user = mail
+exim_group = mail
+keep_environment =
+acl_smtp_rcpt = accept
+tls_advertise_hosts =
+begin routers
+dovecot:
+  driver = manualroute
+  route_list = * 127.0.0.1
+  transport = lmtp
+  self = send
+begin transports
+lmtp:
+  driver = smtp
+  protocol = lmtp
+  port = $LMTP_PORT
+  allow_localhost
+CONF
+  nohup exim4 -bdf -C "$VAR/exim.conf" >"$VAR/log/exim.log" 2>&1 &
+  echo $! >"$VAR/exim.pid"
+}
+
 start() {
   [ -f "$VAR/build/SqlServer/SqlServer.dll" ] || build
   start_db
@@ -47,9 +115,10 @@ start() {
     --mariadb "Server=127.0.0.1;Port=$DB_PORT;User ID=root;Password=;Database=oa" >"$VAR/log/sqlserver.log" 2>&1 &
   echo $! >"$VAR/sqlserver.pid"
   wait_for "$VAR/log/sqlserver.log" "listening" 60
+  start_mail
   mkdir -p "$VAR/mail" "$VAR/nginx"
-  nohup fastcgi-mono-server4 --applications="/:$ROOT/012_Web/site" --socket="tcp:127.0.0.1:$FCGI_PORT" \
-    >"$VAR/log/fastcgi.log" 2>&1 &
+  (cd "$ROOT/012_Web/site" && exec nohup fastcgi-mono-server4 --applications="/:$ROOT/012_Web/site" --socket="tcp:127.0.0.1:$FCGI_PORT" \
+    >"$VAR/log/fastcgi.log" 2>&1) &
   echo $! >"$VAR/fastcgi.pid"
   cat >"$VAR/nginx/nginx.conf" <<CONF
 pid $VAR/nginx/nginx.pid;
@@ -62,6 +131,7 @@ http {
   client_max_body_size 50m;
   server {
     listen 127.0.0.1:$HTTP_PORT;
+    charset utf-8;
     location / {
       include /etc/nginx/fastcgi_params;
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
@@ -81,7 +151,8 @@ CONF
 
 stop() {
   [ -f "$VAR/nginx/nginx.pid" ] && nginx -c "$VAR/nginx/nginx.conf" -s stop 2>/dev/null || true
-  for p in fastcgi sqlserver; do
+  [ -f "$VAR/dovecot/run/master.pid" ] && kill "$(cat "$VAR/dovecot/run/master.pid")" 2>/dev/null || true
+  for p in fastcgi sqlserver exim; do
     [ -f "$VAR/$p.pid" ] && kill "$(cat "$VAR/$p.pid")" 2>/dev/null || true
     rm -f "$VAR/$p.pid"
   done
@@ -99,7 +170,7 @@ run_tests() {
   local runner
   runner="$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe"
   set +e
-  OA_ROOT="$ROOT" OA_HTTP_PORT="$HTTP_PORT" mono "$runner" "$VAR/build/tests/ZenviVia.Tests.dll" -parallel none | tee "$VAR/log/tests.log"
+  OA_ROOT="$ROOT" OA_HTTP_PORT="$HTTP_PORT" mono "$runner" "$VAR/build/tests/ZenviVia.Tests.dll" -parallel none -noshadow | tee "$VAR/log/tests.log"
   local rc=${PIPESTATUS[0]}
   sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$VAR/log/tests.log" |
     while read -r t e f s; do echo "$((t - e - f - s)) passed, $((e + f)) failed, $s skipped"; done

@@ -18,6 +18,14 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (2, '个人设置', 'UserSetting', 1, '/UserSetting.aspx', 1, 10),
   (3, '在线用户', 'Online', 2, '/PermitManage/Online.aspx', 1, 10);
 
+-- part E: mail
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES (30, '邮件', '30', 0, 0, 80);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (300, '收件箱', 'Mail_InBox', 30, '/SubModule/MailBox/MailInBox.aspx', 1, 10),
+  (301, '写邮件', 'Mail_Send', 30, '/SubModule/MailBox/MailSend.aspx', 1, 20),
+  (302, '草稿箱', 'Mail_Draft', 30, '/SubModule/MailBox/DraftBox.aspx', 1, 30),
+  (303, '邮箱设置', 'Mail_Set', 30, '/SubModule/MailBox/MailSet.aspx', 1, 40);
+
 -- the administrator holds every permit (kept last, after all menu rows)
 INSERT INTO oaptUserPermit (UserID, RoleCode, PositionCode, ProjectCode, PermitCode, LimitCode)
   SELECT 1, '1,', '', '1,', CONCAT(GROUP_CONCAT(PermitCode ORDER BY PermitCode), ','), '' FROM oaptPermit;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -12,6 +13,12 @@ namespace ZenviVia.Tests
     public class Site
     {
         public static readonly string Root = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("OA_HTTP_PORT") ?? "8080");
+
+        // Mono loses the test's appSettings for SystemConfig when System.Net reads its configuration first
+        static Site()
+        {
+            ZenviVia.Role.SystemConfig.ConnectionString.ToString();
+        }
         readonly CookieContainer cookies = new CookieContainer();
         public string Html = "";
         public string Url = "";
@@ -33,6 +40,12 @@ namespace ZenviVia.Tests
         /// <summary>Posts the current page's form: its hidden fields, then the given fields (control names or their ends).</summary>
         public string Post(Dictionary<string, string> fields)
         {
+            return Post(fields, null, null, null);
+        }
+
+        /// <summary>Posts the current page's form, as multipart/form-data when a file is given for the FileUpload fileField.</summary>
+        public string Post(Dictionary<string, string> fields, string fileField, string fileName, byte[] file)
+        {
             var form = new Dictionary<string, string>();
             foreach (Match m in Regex.Matches(Html, "<input[^>]*type=\"hidden\"[^>]*>", RegexOptions.IgnoreCase))
             {
@@ -40,12 +53,19 @@ namespace ZenviVia.Tests
                 if (name != null) form[name] = HttpUtility.HtmlDecode(value ?? "");
             }
             foreach (var f in fields) form[FullName(f.Key)] = f.Value;
-            var body = new StringBuilder();
-            foreach (var f in form) body.Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value)).Append('&');
             var req = (HttpWebRequest)WebRequest.Create(Url);
             req.Method = "POST";
-            req.ContentType = "application/x-www-form-urlencoded";
-            return Send(req, Encoding.UTF8.GetBytes(body.ToString()));
+            var body = new StringBuilder();
+            if (file == null)
+            {
+                req.ContentType = "application/x-www-form-urlencoded";
+                foreach (var f in form) body.Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value)).Append('&');
+                return Send(req, Encoding.UTF8.GetBytes(body.ToString()));
+            }
+            req.ContentType = "multipart/form-data; boundary=oa-part";
+            foreach (var f in form) body.Append("--oa-part\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
+            body.Append("--oa-part\r\nContent-Disposition: form-data; name=\"" + FullName(fileField) + "\"; filename=\"" + fileName + "\"\r\n\r\n");
+            return Send(req, Encoding.UTF8.GetBytes(body.ToString()).Concat(file).Concat(Encoding.ASCII.GetBytes("\r\n--oa-part--\r\n")).ToArray());
         }
 
         /// <summary>The posted name of a control whose name is, or ends with, the given id.</summary>

@@ -376,7 +376,7 @@ namespace ZenviVia.Role
             {
                 try
                 {
-                    System.IO.File.Delete(spath + dr[0].ToString() + dr[1].ToString() + dr[2].ToString());
+                    System.IO.File.Delete(spath + dr[0].ToString() + dr[1].ToString());
                 }
                 catch (Exception) { }
                 da.PriratiaExecuteNonQuery("delete from oaaddons where addonid=" + p.ToString());

@@ -71,6 +71,11 @@ namespace ZenviVia.Data
 			}
 		}
 
+		public SqlDataReader GetSqlDataReader(string columns, string table, string where)
+		{
+			return GetSqlDataReader("SELECT " + columns + " FROM " + table + " WHERE " + where);
+		}
+
 		public void GetSqlDataReader(string sql, out SqlDataReader dr)
 		{
 			dr = GetSqlDataReader(sql);

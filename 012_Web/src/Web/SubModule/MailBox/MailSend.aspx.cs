@@ -26,7 +26,7 @@ namespace ZenviVia.Web.SubModule.MailBox
             mailid = Request.QueryString["mailid"];
             if (mailid != string.Empty && mailid != null)
             {
-                LoadDraft(mailid);
+                if (!IsPostBack) LoadDraft(mailid);
             }
             else{
                 if(MailTo.Text=="")
@@ -60,7 +60,7 @@ namespace ZenviVia.Web.SubModule.MailBox
 
             SmtpClient client = new SmtpClient(strSmtpServer);
             client.SendCompleted += new SendCompletedEventHandler(client_SendCompleted);
-            client.UseDefaultCredentials = true;
+            client.UseDefaultCredentials = false;
             client.Credentials = new System.Net.NetworkCredential(strID, strFromPass);
             client.DeliveryMethod = SmtpDeliveryMethod.Network;
 

@@ -41,6 +41,7 @@ namespace ZenviVia.Web.SubModule.MailBox
            
             memail.setMail(Session["userid"].ToString());
             mymail.Login(memail.Pop, memail.Name, memail.Pass, Convert.ToInt32(Session["userid"]), Convert.ToInt32(TextBox1.Text));
+            GridViewInBox.DataBind();
         }
         protected void ButtonDel_Click(object sender, EventArgs e)
         {
