@@ -42,13 +42,13 @@ start_db() {
   fi
 }
 
-# POP3 (dovecot) and SMTP (exim, handing each mail to dovecot's LMTP) on loopback; any user name is a mailbox,
-# kept as a maildir that the "mail" user can reach (under var/, else under /var/mail)
+# POP3 (dovecot) and SMTP (exim, handing each mail to dovecot's LMTP) on loopback; any user name is a mailbox.
+# The maildirs and exim's spool are kept where the "mail" user can reach them: under var/, else under /var/mail.
 start_mail() {
-  local boxes="$VAR/mailboxes"
-  runuser -u mail -- test -x "$VAR" 2>/dev/null || boxes="/var/mail/oa$(cksum <<<"$ROOT" | cut -d' ' -f1)"
-  mkdir -p "$boxes" "$VAR/dovecot" "$VAR/exim"
-  chown mail:mail "$boxes" "$VAR/exim"
+  local dir="$VAR/mailserver"
+  runuser -u mail -- test -x "$VAR" 2>/dev/null || dir="/var/mail/oa$(cksum <<<"$ROOT" | cut -d' ' -f1)"
+  mkdir -p "$dir/boxes" "$dir/exim" "$VAR/dovecot"
+  chown -R mail:mail "$dir"
   cat >"$VAR/dovecot/dovecot.conf" <<CONF
 base_dir = $VAR/dovecot/run
 state_dir = $VAR/dovecot/state
@@ -58,14 +58,14 @@ listen = 127.0.0.1
 ssl = no
 disable_plaintext_auth = no
 first_valid_uid = 8
-mail_location = maildir:$boxes/%Ln
+mail_location = maildir:$dir/boxes/%Ln
 passdb {
   driver = static
   args = nopassword=y
 }
 userdb {
   driver = static
-  args = uid=mail gid=mail home=$boxes/%Ln allow_all_users=yes
+  args = uid=mail gid=mail home=$dir/boxes/%Ln allow_all_users=yes
 }
 service pop3-login {
   inet_listener pop3 {
@@ -79,12 +79,12 @@ service lmtp {
 }
 CONF
   dovecot -c "$VAR/dovecot/dovecot.conf" >"$VAR/log/dovecot.out" 2>&1
-  cat >"$VAR/exim.conf" <<CONF
+  cat >"$dir/exim.conf" <<CONF
 primary_hostname = localhost
 daemon_smtp_ports = $SMTP_PORT
 local_interfaces = 127.0.0.1
-spool_directory = $VAR/exim
-log_file_path = $VAR/exim/%slog
+spool_directory = $dir/exim
+log_file_path = $dir/exim/%slog
 exim_user = mail
 exim_group = mail
 keep_environment =
@@ -103,7 +103,7 @@ lmtp:
   port = $LMTP_PORT
   allow_localhost
 CONF
-  nohup exim4 -bdf -C "$VAR/exim.conf" >"$VAR/log/exim.log" 2>&1 &
+  nohup exim4 -bdf -C "$dir/exim.conf" >"$VAR/log/exim.log" 2>&1 &
   echo $! >"$VAR/exim.pid"
 }
 
