@@ -48,7 +48,7 @@ start_mail() {
   local dir="$VAR/mailserver"
   runuser -u mail -- test -x "$VAR" 2>/dev/null || dir="/var/mail/oa$(cksum <<<"$ROOT" | cut -d' ' -f1)"
   mkdir -p "$dir/boxes" "$dir/exim" "$VAR/dovecot"
-  chown -R mail:mail "$dir"
+  chown -R mail:mail "$dir/boxes" "$dir/exim"
   cat >"$VAR/dovecot/dovecot.conf" <<CONF
 base_dir = $VAR/dovecot/run
 state_dir = $VAR/dovecot/state
