@@ -130,6 +130,14 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (907, '编辑考核', 'Check_Edit', 90, '/SubModule/Info/Addcheckinf.aspx', 0, 80),
   (908, '编辑同事通讯录', 'Colleague_Edit', 90, '/contact_editcolleague.aspx', 0, 90);
 
+-- part E: mail
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES (30, '邮件', '30', 0, 0, 80);
+INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
+  (300, '收件箱', 'Mail_InBox', 30, '/SubModule/MailBox/MailInBox.aspx', 1, 10),
+  (301, '写邮件', 'Mail_Send', 30, '/SubModule/MailBox/MailSend.aspx', 1, 20),
+  (302, '草稿箱', 'Mail_Draft', 30, '/SubModule/MailBox/DraftBox.aspx', 1, 30),
+  (303, '邮箱设置', 'Mail_Set', 30, '/SubModule/MailBox/MailSet.aspx', 1, 40);
+
 -- the administrator holds every permit (kept last, after all menu rows)
 INSERT INTO oaptUserPermit (UserID, RoleCode, PositionCode, ProjectCode, PermitCode, LimitCode)
   SELECT 1, '1,', '', '1,', CONCAT(GROUP_CONCAT(PermitCode ORDER BY PermitCode), ','), '' FROM oaptPermit;
