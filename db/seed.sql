@@ -11,7 +11,7 @@ INSERT INTO oaptPositionUser (UserID, PositionCode) VALUES (1, 1);
 
 -- menu: modules, then the permits (pages) under them
 INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
-  (1, '个人办公', '1', 0, 1, 90),
+  (1, '个人办公', '1', 0, 1, 95),
   (2, '系统管理', '2', 0, 0, 10);
 INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
   (1, '短信中心', 'Message_List', 1, '/SubModule/Message/MessageBox.aspx', 0, 0),
@@ -20,7 +20,7 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
 
 -- part H: vehicles (current pages)
 INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
-  (60, '车辆管理', '60', 0, 0, 60);
+  (60, '车辆管理', '60', 0, 0, 65);
 INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
   (600, '车辆资料', 'VehicleProfile', 60, '/vehiclemanagement/ManageVehicleProfile.aspx', 1, 10),
   (601, '添加车辆', 'AddVehicleProfile', 60, '/vehiclemanagement/AddVehicleProfile.aspx', 1, 20),
@@ -45,7 +45,7 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
 
 -- part I: vehicles, older pages
 INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
-  (70, '车辆管理(旧)', '70', 0, 0, 70);
+  (70, '车辆管理(旧)', '70', 0, 0, 64);
 INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
   (700, '车辆信息', 'OldVehicle_List', 70, '/vehicle/ManVehicleInfo.aspx', 1, 10),
   (701, '保险记录', 'OldInsurance_List', 70, '/vehicle/ManInsuranceRecords.aspx', 1, 20),
@@ -55,7 +55,7 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
 
 -- part J: customers, business records, assets, items
 INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
-  (80, '客户资产', '80', 0, 0, 50);
+  (80, '客户资产', '80', 0, 0, 60);
 INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
   (800, '我的业务', 'Business_Man', 80, '/business/man.aspx', 1, 90),
   (801, '客户列表', 'Customer_List', 80, '/SubModule/Customers/CustomerManage.aspx', 1, 80),
@@ -83,8 +83,8 @@ INSERT INTO oaptRolePermit (PermitCode, RoleCode) VALUES ('2,', 13);
 
 -- part G: plans and work reports (68/69: all departments / all companies in plan/AutoComplete.asmx's permit lists)
 INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
-  (50, '工作计划', '50', 0, 0, 60),
-  (51, '工作报告', '51', 0, 0, 59);
+  (50, '工作计划', '50', 0, 0, 70),
+  (51, '工作报告', '51', 0, 0, 69);
 INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
   (68, '查看所有部门', 'PermitDept', 50, '', 0, 0),
   (69, '查看所有公司', 'PermitCompany', 50, '', 0, 0),
@@ -97,7 +97,7 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
 
 -- part D: documents (received lists) and the one-off data transfer pages
 INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
-  (20, '公文管理', '20', 0, 0, 80),
+  (20, '公文管理', '20', 0, 0, 90),
   (21, '数据维护', '21', 0, 0, 5);
 INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
   (200, '已接收公文', 'ReceiveDocs', 20, '/document/receive_docs.aspx', 1, 10),
@@ -108,7 +108,7 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
 
 -- part L: company rules, meetings, uploads and the rest
 INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
-  (95, '公司事务', '95', 0, 0, 5);
+  (95, '公司事务', '95', 0, 0, 50);
 INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
   (1000, '公司制度与文化', 'Role_List', 95, '/role/list.aspx', 1, 50),
   (1001, '会议管理', 'Meeting_List', 95, '/SubModule/Meeting/List.aspx', 1, 40),
@@ -118,7 +118,7 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
 
 -- part K: personnel records, job changes, rewards, assessments, contracts, colleague contacts
 INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
-  (90, '人事档案', '90', 0, 0, 90);
+  (90, '人事档案', '90', 0, 0, 55);
 INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
   (900, '员工档案', 'Info_List', 90, '/SubModule/Info/List.aspx', 1, 10),
   (901, '职位变动', 'JobChange_List', 90, '/SubModule/Info/JobChanginf.aspx', 1, 20),
@@ -131,7 +131,7 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
   (908, '编辑同事通讯录', 'Colleague_Edit', 90, '/contact_editcolleague.aspx', 0, 90);
 
 -- part E: mail
-INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES (30, '邮件', '30', 0, 0, 80);
+INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES (30, '邮件', '30', 0, 0, 85);
 INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
   (300, '收件箱', 'Mail_InBox', 30, '/SubModule/MailBox/MailInBox.aspx', 1, 10),
   (301, '写邮件', 'Mail_Send', 30, '/SubModule/MailBox/MailSend.aspx', 1, 20),
