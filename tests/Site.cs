@@ -18,7 +18,7 @@ namespace ZenviVia.Tests
         {
             ZenviVia.Role.SystemConfig.ConnectionString.ToString();
         }
-        readonly CookieContainer cookies = new CookieContainer();
+        public readonly CookieContainer Cookies = new CookieContainer();
         public string Html = "";
         public string Url = "";
 
@@ -107,7 +107,7 @@ namespace ZenviVia.Tests
 
         string Send(HttpWebRequest req, byte[] body)
         {
-            req.CookieContainer = cookies;
+            req.CookieContainer = Cookies;
             req.AllowAutoRedirect = true;
             req.Timeout = 120000;
             if (body != null) using (Stream s = req.GetRequestStream()) s.Write(body, 0, body.Length);

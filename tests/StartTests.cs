@@ -53,6 +53,21 @@ namespace ZenviVia.Tests
         }
 
         [Fact]
+        public void AnExpiredSessionIsRestoredFromTheLoginCookie()
+        {
+            int id = Db.NewUser("吴十");
+            new ZenviVia.Data.DataAccess().UpdateRow("oaptUserPermit", "PermitCode='2,' WHERE UserID=" + id);
+            Site s = Login(Db.UserName(id), "pw");
+            s.Cookies.GetCookies(new System.Uri(Site.Root))["ASP.NET_SessionId"].Expired = true;
+            s.Get("/UserSetting.aspx");
+            Assert.Contains("/UserSetting.aspx", s.Url);
+            Assert.Contains("吴十", s.Html);
+            s.Cookies.GetCookies(new System.Uri(Site.Root))["ASP.NET_SessionId"].Expired = true;
+            Assert.Contains("姓名:吴十", s.Get("/Main_Default.aspx"));
+            Assert.Contains("fGotoifm('/UserSetting.aspx')", s.Html);
+        }
+
+        [Fact]
         public void WithoutLoginCookieTheBrowserGoesToLogin()
         {
             Site s = new Site();
