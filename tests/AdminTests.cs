@@ -11,14 +11,6 @@ namespace ZenviVia.Tests
     // Part C through HTTP: roles and permits, user configuration, delegation, online users, settings, login counts, trial accounts.
     public class AdminTests
     {
-        /// <summary>The posted name of the grid checkbox on the row whose next cell is the given text.</summary>
-        static string Box(Site s, string box, string rowText)
-        {
-            Match m = Regex.Match(s.Html, "name=\"([^\"]*\\$" + box + ")\" /></td><td>" + Regex.Escape(rowText) + "<");
-            Assert.True(m.Success, box + " row " + rowText);
-            return m.Groups[1].Value;
-        }
-
         static string Str(string sql)
         {
             return Convert.ToString(Db.Scalar(sql));
@@ -48,7 +40,7 @@ namespace ZenviVia.Tests
             s.Post(F("TextRoleName", name, "TextDesc", "说明", "ButtonCreate", "新建"));
             string code = Str("select RoleCode from oaptRole where RoleName='" + name + "'");
             Assert.Contains("<option value=\"" + code + "\">" + name + "</option>", s.Html);
-            s.Post(F("ListRole", code, Box(s, "CheckRow", "个人设置"), "on", Box(s, "CheckRow", "在线用户"), "on", "ButtonRoleOK", "授予权限"));
+            s.Post(F("ListRole", code, s.RowBox("<td>个人设置<", "CheckRow"), "on", s.RowBox("<td>在线用户<", "CheckRow"), "on", "ButtonRoleOK", "授予权限"));
             Assert.Equal("2,3,", Str("select PermitCode from oaptRolePermit where RoleCode=" + code));
             // 类型 2 = 职位: the list and the new row go to oaptPosition
             s.Post(F("DListType", "2", "__EVENTTARGET", "DListType"));
@@ -65,7 +57,7 @@ namespace ZenviVia.Tests
             int id = Db.NewUser("权限甲");
             Site s = Site.LoggedIn();
             s.Get("/PermitManage/UserManage.aspx");
-            s.Post(F(Box(s, "CheckRow", "登录统计"), "on", Box(s, "CheckRow", "权限用户"), "on", Box(s, "CheckUser", Db.UserName(id)), "on", "ButtonNew", "添加权限"));
+            s.Post(F(s.RowBox("<td>登录统计<", "CheckRow"), "on", s.RowBox("<td>权限用户<", "CheckRow"), "on", s.RowBox("<td>" + Db.UserName(id) + "<", "CheckUser"), "on", "ButtonNew", "添加权限"));
             Assert.Equal("105,103,", Str("select PermitCode from oaptUserPermit where UserID=" + id));
             Assert.True(Users.IsPermit(id.ToString(), "LoginCount"));
             Assert.False(Users.IsPermit(id.ToString(), "NewRole"));
@@ -83,9 +75,9 @@ namespace ZenviVia.Tests
             s.Post(F("ToIDS", a + "," + b, "ListDepart", dept.ToString(), "ButtonDepat", "调动"));
             Assert.Contains("alert('操作成功!');", s.Html);
             Assert.Equal(2, Convert.ToInt32(Db.Scalar("select count(*) from oaUsers where DeptCode=" + dept + " and UserID in (" + a + "," + b + ")")));
-            s.Post(F("ToIDS", a.ToString(), Box(s, "CheckRole", "试用用户"), "on", "ButtonSaveRole", "设置角色"));
+            s.Post(F("ToIDS", a.ToString(), s.RowBox("<td>试用用户<", "CheckRole"), "on", "ButtonSaveRole", "设置角色"));
             Assert.Equal("1,13,", Str("select RoleCode from oaptUserPermit where UserID=" + a));
-            s.Post(F("ToIDS", a.ToString(), Box(s, "CheckPos", "经理"), "on", "CheckBox1", "on", "ButtonSavePos", "设置职位"));
+            s.Post(F("ToIDS", a.ToString(), s.RowBox("<td>经理<", "CheckPos"), "on", "CheckBox1", "on", "ButtonSavePos", "设置职位"));
             Assert.Equal("2,", Str("select PositionCode from oaptUserPermit where UserID=" + a));
             Assert.Equal("3,", Str("select PositionCode from oaptUserPermit where UserID=" + b));
         }
@@ -207,7 +199,7 @@ namespace ZenviVia.Tests
             s.Get("/SubModule/Trial_Manage/trial_manage.aspx");
             Assert.Contains("<td>" + company + "</td><td>李雷</td>", s.Html);
             Assert.Contains("/trial/do.aspx?nid=" + nid + "&amp;action=pass\" style=\"display:\"", s.Html);
-            s.Post(F(Box(s, "CheckRole", company), "on", "Button1", "删除"));
+            s.Post(F(s.RowBox("<td>" + company + "<", "CheckRole"), "on", "Button1", "删除"));
             Assert.DoesNotContain(company, s.Html);
             Assert.Null(Db.Scalar("select id from oaTrial where id=" + nid));
         }

@@ -50,9 +50,7 @@ namespace ZenviVia.Tests
             da.insertRow("oaBusinesses", "CustomerName,ArchiveDate,UserID", "'" + a + "','2025-03-05'," + me);
             da.insertRow("oaBusinesses", "CustomerName,ArchiveDate,UserID", "'" + b + "','2025-11-20'," + me);
             da.insertRow("oaBusinesses", "CustomerName,ArchiveDate,UserID", "'" + c + "','2025-03-05'," + other);
-            // the salesman holds the menu permit of the page (a user without permits can't open the main frame)
-            da.UpdateRow("oaptUserPermit", "PermitCode='800,' WHERE UserID=" + me);
-            Site s = Site.LoggedIn(Db.UserName(me), "pw");
+            Site s = Site.LoggedIn(me, "800,");
             s.Get("/business/man.aspx");
             Assert.Contains(a, s.Html);
             Assert.Contains(b, s.Html);
@@ -185,21 +183,16 @@ namespace ZenviVia.Tests
             Assert.Equal(name + "|ZC-2|转行政部", Db.Scalar("select CONCAT_WS('|',AssetName,AssetNum,Remarks) from oaAssets where AssetID=" + id));
         }
 
-        static string RowCheckBox(string html, int id)
-        {
-            return Regex.Match(html, "name=\"([^\"]+\\$CheckBox)\"(?:(?!CheckBox).)*?ShowItemDetail\\.aspx\\?id=" + id + "\"", RegexOptions.Singleline).Groups[1].Value;
-        }
-
         [Fact]
         public void ItemListScrapsAndDeletesTheTickedItems()
         {
             int keep = NewItem(Db.Unique("打印机")), gone = NewItem(Db.Unique("旧电脑"));
             Site s = Site.LoggedIn();
             s.Get("/SubModule/ItemManage/ItemList.aspx");
-            s.Post(new Dictionary<string, string> { { RowCheckBox(s.Html, keep), "on" }, { "DropDownList1", "1" }, { "Button1", "设置报废状态" } });
+            s.Post(new Dictionary<string, string> { { s.RowBox("ShowItemDetail.aspx?id=" + keep + "\"", "CheckBox"), "on" }, { "DropDownList1", "1" }, { "Button1", "设置报废状态" } });
             Assert.Equal(1, Convert.ToInt32(Db.Scalar("select isScrapped from oaItems where id=" + keep)));
             Assert.Equal(0, Convert.ToInt32(Db.Scalar("select isScrapped from oaItems where id=" + gone)));
-            s.Post(new Dictionary<string, string> { { RowCheckBox(s.Html, gone), "on" }, { "Button2", "删除" } });
+            s.Post(new Dictionary<string, string> { { s.RowBox("ShowItemDetail.aspx?id=" + gone + "\"", "CheckBox"), "on" }, { "Button2", "删除" } });
             Assert.Null(Db.Scalar("select id from oaItems where id=" + gone));
             Assert.NotNull(Db.Scalar("select id from oaItems where id=" + keep));
             // nothing ticked: nothing is deleted

@@ -33,8 +33,7 @@ namespace ZenviVia.Tests
 
         static Site Login(int user)
         {
-            new DataAccess().UpdateRow("oaptUserPermit", "PermitCode='200,' WHERE UserID=" + user);
-            return Site.LoggedIn(Db.UserName(user), "pw");
+            return Site.LoggedIn(user, "200,");
         }
 
         static object Step(int id, string column)

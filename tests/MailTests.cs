@@ -19,9 +19,8 @@ namespace ZenviVia.Tests
         static Site MailUser(out int id, out string box)
         {
             id = Db.NewUser("邮件用户");
-            new DataAccess().UpdateRow("oaptUserPermit", "PermitCode='300,301,302,303,' WHERE UserID=" + id);
             box = Db.UserName(id);
-            Site s = Site.LoggedIn(box, "pw");
+            Site s = Site.LoggedIn(id, "300,301,302,303,");
             AddAccount(s, box, true);
             return s;
         }
@@ -135,8 +134,7 @@ namespace ZenviVia.Tests
         public void InboxWithoutAnAccountIsEmpty()
         {
             int id = Db.NewUser("无邮箱");
-            new DataAccess().UpdateRow("oaptUserPermit", "PermitCode='300,' WHERE UserID=" + id);
-            Site s = Site.LoggedIn(Db.UserName(id), "pw");
+            Site s = Site.LoggedIn(id, "300,");
             s.Get("/SubModule/MailBox/MailInBox.aspx");
             Assert.Contains("ButtonPop", s.Html);
             Assert.DoesNotContain("<td>", s.Html);

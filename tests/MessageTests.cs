@@ -18,19 +18,10 @@ namespace ZenviVia.Tests
             return Convert.ToInt32(Db.Scalar("select count(*) from " + fromWhere));
         }
 
-        /// <summary>The posted name of the checkbox in the grid row that shows the text.</summary>
-        static string RowBox(Site s, string text, string box)
-        {
-            foreach (string row in s.Html.Split(new[] { "<tr" }, StringSplitOptions.None))
-                if (row.Contains(text)) return Regex.Match(row, "name=\"([^\"]*" + box + ")\"").Groups[1].Value;
-            throw new Exception(text + " not in " + s.Html);
-        }
-
         /// <summary>Logs in as the user, holding the part's menu permits (a user with none gets no menu).</summary>
         static Site As(int user)
         {
-            new ZenviVia.Data.DataAccess().UpdateRow("oaptUserPermit", "PermitCode='400,401,402,403,404,' WHERE UserID=" + user);
-            return Site.LoggedIn(Db.UserName(user), "pw");
+            return Site.LoggedIn(user, "400,401,402,403,404,");
         }
 
         [Fact]
@@ -62,9 +53,9 @@ namespace ZenviVia.Tests
             Assert.Contains("发信人", s.Html);
             s.Post(F("__EVENTTARGET", "GridViewBox", "__EVENTARGUMENT", "Select$0"));
             Assert.Equal(1, Count("oaFriends where UserID=" + b + " and FriendID=" + a + " and FriendGroupID=0"));
-            s.Post(F(RowBox(s, topic, "CheckBoxMsg"), "on", "Topic", "回" + topic, "Contxt", "收到", "SendMsgButton", "回复"));
+            s.Post(F(s.RowBox(topic, "CheckBoxMsg"), "on", "Topic", "回" + topic, "Contxt", "收到", "SendMsgButton", "回复"));
             Assert.Equal(1, Count("oaSMS where SenderID=" + b + " and ReceiverID=" + a + " and Topic='回" + topic + "'"));
-            s.Post(F(RowBox(s, topic, "CheckBoxMsg"), "on", "ButtonDel", "删除"));
+            s.Post(F(s.RowBox(topic, "CheckBoxMsg"), "on", "ButtonDel", "删除"));
             Assert.Contains("MessageBox.aspx?type=0", s.Url);
             Assert.Equal(0, Count("oaSMS where Topic='" + topic + "'"));
             Assert.DoesNotContain("ButtonDel", s.Html);
@@ -108,7 +99,7 @@ namespace ZenviVia.Tests
             Assert.EndsWith("History.aspx?uid=" + b + "&usid=" + a, s.Url);
             Assert.Contains(t1, s.Html);
             Assert.Contains(t2, s.Html);
-            s.Post(F(RowBox(s, t2, "CheckRow"), "on", "Button5", "删除"));
+            s.Post(F(s.RowBox(t2, "CheckRow"), "on", "Button5", "删除"));
             Assert.Equal(0, Count("oaSMS where Topic='" + t2 + "'"));
             Assert.Equal(1, Count("oaSMS where Topic='" + t1 + "'"));
             // another user's history is refused
@@ -199,7 +190,7 @@ namespace ZenviVia.Tests
             NewSms(1, "1", "", t2, 1, 0);
             Site s = Site.LoggedIn();
             s.Get(M + "sms_manage.aspx");
-            s.Post(F(RowBox(s, t1, "CheckMeet"), "on", "Del", "删除"));
+            s.Post(F(s.RowBox(t1, "CheckMeet"), "on", "Del", "删除"));
             Assert.Contains("alert('删除成功')", s.Html);
             Assert.Equal(0, Count("oaSMS1 where Topic='" + t1 + "'"));
             Assert.Equal(1, Count("oaSMS1 where Topic='" + t2 + "'"));

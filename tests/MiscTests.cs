@@ -31,9 +31,7 @@ namespace ZenviVia.Tests
         /// <summary>A user who can open the main frame (menu permit 1000) but holds no other page of this part.</summary>
         static Site Reader()
         {
-            int u = Db.NewUser("读者");
-            new DataAccess().UpdateRow("oaptUserPermit", "PermitCode='1000,' WHERE UserID=" + u);
-            return Site.LoggedIn(Db.UserName(u), "pw");
+            return Site.LoggedIn(Db.NewUser("读者"), "1000,");
         }
 
         static string Disk(string sitePath)

@@ -239,8 +239,7 @@ namespace ZenviVia.Tests
         public void PersonnelPagesNeedTheirPermits()
         {
             int u = Db.NewUser(Db.Unique("无权"));
-            new DataAccess().UpdateRow("oaptUserPermit", "PermitCode='2,' WHERE UserID=" + u); // a user without any permit can't open the main frame
-            Site s = Site.LoggedIn(Db.UserName(u), "pw");
+            Site s = Site.LoggedIn(u, "2,");
             Assert.Contains("没有访问此页面的权限", s.Get("/SubModule/Info/List.aspx"));
             Assert.Contains("没有访问此页面的权限", s.Get("/SubModule/Info/New.aspx?theuid=" + u));
             Assert.Contains("没有访问此页面的权限", s.Get("/contact_editcolleague.aspx?action=insert"));

@@ -46,9 +46,7 @@ namespace ZenviVia.Tests
 
         static Site LoggedIn(int user)
         {
-            // the left menu needs at least one permit (个人设置)
-            new DataAccess().UpdateRow("oaptUserPermit", "PermitCode='2,' WHERE UserID=" + user);
-            return Site.LoggedIn(Db.UserName(user), "pw");
+            return Site.LoggedIn(user, "2,");
         }
 
         [Fact]

@@ -30,6 +30,21 @@ namespace ZenviVia.Tests
             return d;
         }
 
+        /// <summary>Logs a test user (password "pw") in, holding the given permit codes ("2,"): a user with none gets no menu.</summary>
+        public static Site LoggedIn(int user, string permits)
+        {
+            new ZenviVia.Data.DataAccess().UpdateRow("oaptUserPermit", "PermitCode='" + permits + "' WHERE UserID=" + user);
+            return LoggedIn(Db.UserName(user), "pw");
+        }
+
+        /// <summary>The posted name of the checkbox in the grid row that shows the text.</summary>
+        public string RowBox(string text, string box)
+        {
+            foreach (string row in Html.Split(new[] { "<tr" }, StringSplitOptions.None))
+                if (row.Contains(text)) return Regex.Match(row, "name=\"([^\"]*" + box + ")\"").Groups[1].Value;
+            throw new Exception(text + " not in " + Html);
+        }
+
         public static Site LoggedIn(string user = "administrator", string password = "admin")
         {
             Site s = new Site();
