@@ -97,25 +97,37 @@ namespace ZenviVia.Tests
         }
 
         [Fact]
-        public void DelegationShowsTheSwitchTabToTheDelegate()
+        public void DelegateSwitchesToTheDelegatingAccountAndBack()
         {
             int id = Member("代理人");
             Site s = Site.LoggedIn();
             s.Get("/PermitManage/PushPermit.aspx");
-            Assert.Contains("<option value=\"2\">个人设置</option>", s.Html);
-            s.Post(F("DropDownList3$cdd", "", "ListBox2", "2", "Date1", "2020-01-01", "Date2", "2099-01-01", "Button1", "委托"));
+            Assert.Contains("<option value=\"3\">在线用户</option>", s.Html);
+            s.Post(F("DropDownList3$cdd", "", "ListBox2", "3", "Date1", "2020-01-01", "Date2", "2099-01-01", "Button1", "委托"));
             Assert.Contains("alert('请选择委托人!')", s.Html);
             Site me = Site.LoggedIn(Db.UserName(id), "pw");
             me.Get("/UserSetting.aspx");
             Assert.DoesNotContain("切换帐号", me.Html);
-            s.Post(F("DropDownList3$cdd", id + ":::代理人", "ListBox2", "2", "Date1", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"), "Date2", "2099-01-01", "Button1", "委托"));
+            s.Post(F("DropDownList3$cdd", id + ":::代理人", "ListBox2", "3", "Date1", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"), "Date2", "2099-01-01", "Button1", "委托"));
             Assert.Contains("alert('委托成功!')", s.Html);
-            Assert.Equal("1|2", Str("select CONCAT(UserID,'|',PermitCode) from oaptUserAuthorized where AuthID=" + id));
+            Assert.Equal("1|3", Str("select CONCAT(UserID,'|',PermitCode) from oaptUserAuthorized where AuthID=" + id));
             me.Get("/UserSetting.aspx");
             Assert.Contains("切换帐号", me.Html);
             Assert.Contains("<option value=\"1\">管理员</option>", me.Html);
             me.Post(F("DropDownList1", "1", "BtnSwitch", "切换"));
             Assert.Contains("window.top.location='Main_Default.aspx?switch=1';", me.Html);
+            // the top bar and the menu are the delegating account's, with the delegated permits only
+            me.Get("/Main_Default.aspx?switch=1");
+            Assert.Contains("姓名:管理员", me.Html);
+            Assert.Contains("切换回原帐号", me.Html);
+            Assert.Contains("fGotoifm('/PermitManage/Online.aspx')", me.Html);
+            Assert.DoesNotContain("fGotoifm('/UserSetting.aspx')", me.Html);
+            me.Get("/Main_Default.aspx?switch=me");
+            Assert.Contains("姓名:代理人", me.Html);
+            Assert.Contains("fGotoifm('/UserSetting.aspx')", me.Html);
+            Assert.DoesNotContain("Online.aspx", me.Html);
+            // a user who delegated nothing to this one
+            Assert.Contains("姓名:代理人", me.Get("/Main_Default.aspx?switch=" + Db.NewUser("未委托")));
         }
 
         [Fact]
@@ -219,6 +231,9 @@ namespace ZenviVia.Tests
             Assert.Equal("13,|3,|1,", Str("select CONCAT(RoleCode,'|',PositionCode,'|',ProjectCode) from oaptUserPermit where UserID=" + uid));
             Assert.True(Users.IsPermit(uid.ToString(), "UserSetting"));
             Assert.Contains("帐号：" + Db.UserName(uid), s.Html);
+            // back to the trial list, which shows the application as passed
+            string list = Regex.Match(s.Html, "window.location.href='([^']*)'").Groups[1].Value;
+            Assert.Matches(company + "</td>(?:(?!<tr)[\\s\\S])*已通过", s.Get(new Uri(new Uri(s.Url), list).ToString()));
             s.Get("/trial/do.aspx?nid=" + nid + "&action=pass");
             Assert.Contains("alert('设置失败')", s.Html);
             Assert.Equal(1, Convert.ToInt32(Db.Scalar("select count(*) from oaptUserPermit where UserID=" + uid)));

@@ -191,7 +191,7 @@ namespace ZenviVia.Tests
         public void UploadFileKeepsOnlyTheListedTypes()
         {
             string name = Db.Unique("手册");
-            Site s = new Site();
+            Site s = Site.LoggedIn();
             s.Get("/UploadFile.aspx");
             s.PostFile(F("Button1", "上传"), "FileUpload1", name + ".PDF", Encoding.ASCII.GetBytes("%PDF-1.4"));
             Assert.Contains("上传完成", s.Html);

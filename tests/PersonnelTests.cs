@@ -78,7 +78,7 @@ namespace ZenviVia.Tests
             s.PostFile(form, "FileUpload1", "me.jpg", photo);
             Assert.StartsWith("<script type='text/javascript'>window.location.href='List.aspx';</script>", s.Html);
             int id = Convert.ToInt32(Db.Scalar("SELECT InfoID FROM oaInformation WHERE userid=" + u + " AND Name='" + name + "' AND Sex='女' AND hunyin='已婚' AND Bumen='" + deptName + "' AND addtime IS NOT NULL"));
-            Assert.Equal(photo, new WebClient().DownloadData(Site.Root + "/SubModule/Info/ShowPicture.aspx?id=" + id));
+            Assert.Equal(photo, new WebClient { Headers = { [HttpRequestHeader.Cookie] = s.Cookies.GetCookieHeader(new Uri(Site.Root)) } }.DownloadData(Site.Root + "/SubModule/Info/ShowPicture.aspx?id=" + id));
 
             string view = Text(s.Get("/SubModule/Info/View.aspx?id=" + id));
             Assert.Contains("性别 女 婚姻 已婚 部门 " + deptName + " 编号 P-1", view);
@@ -124,7 +124,7 @@ namespace ZenviVia.Tests
             Assert.Equal(0, Count("oaInformation", "userid=" + u));
             Assert.Contains("alert('参数错误!')", s.Get("/SubModule/Info/New.aspx"));
             Assert.Contains("没有这份档案", s.Get("/SubModule/Info/View.aspx?id=abc"));
-            Assert.Empty(new WebClient().DownloadData(Site.Root + "/SubModule/Info/ShowPicture.aspx?id=0"));
+            Assert.Empty(new WebClient { Headers = { [HttpRequestHeader.Cookie] = s.Cookies.GetCookieHeader(new Uri(Site.Root)) } }.DownloadData(Site.Root + "/SubModule/Info/ShowPicture.aspx?id=0"));
         }
 
         [Fact]

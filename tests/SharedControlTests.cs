@@ -22,7 +22,7 @@ namespace ZenviVia.Tests
 
         static string Service(string method, string knownCategoryValues)
         {
-            return new Site().PostJson("/plan/AutoComplete.asmx/" + method, "{\"knownCategoryValues\":\"" + knownCategoryValues + "\",\"category\":\"x\"}");
+            return Site.LoggedIn().PostJson("/plan/AutoComplete.asmx/" + method, "{\"knownCategoryValues\":\"" + knownCategoryValues + "\",\"category\":\"x\"}");
         }
 
         [Fact]

@@ -23,10 +23,13 @@ namespace ZenviVia.Tests
             Assert.Contains("部门:办公室", s.Html);
             Assert.Contains("职位:总经理", s.Html);
             Assert.Contains("OA管理层使用帮助.doc", s.Html);
-            Assert.Contains("title=\"短信中心\"", s.Html);
+            Assert.Contains("title=\"短信中心\"><span class=\"img3\">", s.Html);
+            // the button is a sized image: an empty span is 0 px wide
+            Assert.Contains(".img3 { display: inline-block; width: 16px; height: 16px; background: url(/Images/sms.gif); }", s.Html);
             Assert.Contains("fGotoifm('/UserSetting.aspx')", s.Html);
             Assert.Contains("fGotoifm('/PermitManage/Online.aspx')", s.Html);
             Assert.Contains("<iframe id=\"ifm\"", s.Html);
+            Assert.StartsWith("GIF8", s.Get("/Images/sms.gif"));
         }
 
         [Fact]
@@ -75,6 +78,13 @@ namespace ZenviVia.Tests
             Assert.Contains("/Login.aspx?info=timeout", s.Url);
             Assert.Contains("登录超时", s.Html);
             Assert.Contains("密码修改成功", s.Get("/Login.aspx?info=repassok"));
+            // content pages, with or without the UserAllow control, go there too
+            foreach (string page in new[] { "/UserSetting.aspx", "/PermitManage/PushPermit.aspx", "/SubModule/Message/Send.aspx" })
+            {
+                s.Get(page);
+                Assert.Contains("/Login.aspx?info=timeout", s.Url);
+                Assert.Contains("登录超时，请重新登录！", s.Html);
+            }
         }
     }
 }

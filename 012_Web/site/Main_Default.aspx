@@ -3,7 +3,8 @@
 <!DOCTYPE html>
 <html>
 <head><title>OA 系统</title>
-<style type="text/css">#leftmenu h1, #leftmenu h2 { font-size: 14px; cursor: pointer; }</style>
+<style type="text/css">#leftmenu h1, #leftmenu h2 { font-size: 14px; cursor: pointer; }
+.img3 { display: inline-block; width: 16px; height: 16px; background: url(/Images/sms.gif); }</style>
 <script type="text/javascript">
 function fGotoifm(url) { document.getElementById('ifm').src = url; }
 </script>

@@ -6,8 +6,10 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.UserControls;
+using System.Data;
 using System.Data.SqlClient;
 
+using ZenviVia.Data;
 using ZenviVia.Documents;
 
 namespace ZenviVia.Web
@@ -30,6 +32,27 @@ namespace ZenviVia.Web
                 }
                 Response.Redirect("/Login.aspx?info=timeout");
                 return;
+            }
+            int switchid;
+            if (Request.QueryString["switch"] == "me" && Session["myid"] != null)
+            {
+                Session["userid"] = Session["myid"];
+                Session["PermitCode"] = ZenviVia.Role.Users.GetAllPer(Session["myid"].ToString());
+                Session["myid"] = null;
+                Session["ismenu"] = "1";
+            }
+            else if (int.TryParse(Request.QueryString["switch"], out switchid))
+            {
+                string permits = "";
+                foreach (DataRow dr in new DataAccess().GetDataSet("PermitCode", "oaptUserAuthorized", "(StarTime < GETDATE()) AND (EndTime > GETDATE()) AND UserID = " + switchid + " AND [AuthID] = " + Session["userid"]).Tables[0].Rows)
+                    permits += dr["PermitCode"] + ",";
+                if (permits != "")
+                {
+                    Session["myid"] = Session["myid"] ?? Session["userid"];
+                    Session["userid"] = switchid.ToString();
+                    Session["PermitCode"] = ZenviVia.Role.Tools.GetDistValues(permits);
+                    Session["ismenu"] = "1";
+                }
             }
         }
 

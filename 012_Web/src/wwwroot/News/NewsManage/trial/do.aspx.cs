@@ -27,7 +27,7 @@ if ( Request.QueryString["action"] != null && Request.QueryString["action"].ToSt
   flag = tr.CheckPass(Convert.ToInt32(Request.QueryString["nid"].ToString()));
   if (flag)
   {
- Response.Write("<script type='text/javascript'>alert('已通过审核');window.location.href='manage.aspx';</script>");
+ Response.Write("<script type='text/javascript'>alert('已通过审核');window.location.href='../SubModule/Trial_Manage/trial_manage.aspx';</script>");
   }
   else
   {
