@@ -12,7 +12,7 @@ namespace ZenviVia.Tests
     {
         static int NewCustomer(string name)
         {
-            return new Customer { CustomerName = name, CustomerType = "普通客户", CustomerTel = "021-1" }.AddCustomerInfo();
+            return new Customer { CustomerName = name, CustomerType = "普通客户", CustomerIndustory = "贸易", CustomerState = "已签约", CustomerSource = "展会", CustomerTel = "021-1" }.AddCustomerInfo();
         }
 
         static int NewAsset(string name, string num)
@@ -88,6 +88,8 @@ namespace ZenviVia.Tests
             Site s = Site.LoggedIn();
             s.Get("/SubModule/Customers/ModifyInfo.aspx?ID=" + id);
             Assert.Contains("value=\"021-1\"", s.Html);
+            foreach (string stored in new[] { "普通客户", "贸易", "已签约", "展会" })
+                Assert.Contains("<option selected=\"selected\" value=\"" + stored + "\">", s.Html);
             s.Post(CustomerForm(name, id.ToString()));
             Assert.EndsWith("ViewDetail.aspx?cid=" + id, s.Url);
             Assert.Equal(name + "|重要客户|021-8888", Db.Scalar("select CONCAT_WS('|',CustomerName,CustomerType,CustomerTel) from oaCustomers where CustomerID=" + id));

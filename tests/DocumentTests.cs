@@ -142,11 +142,15 @@ namespace ZenviVia.Tests
         {
             int dept = Exec("INSERT INTO oaptDepartment (DepartmentName,CompanyCode) VALUES ('" + Db.Unique("转发部") + "',1)");
             int a = Db.NewUser("甲成员", dept), b = Db.NewUser("乙成员", dept), person = Db.NewUser("丙个人");
+            // a company of one department with one user; a user of the department whose code is the company's number
+            int company = Exec("INSERT INTO oaptCompany (CompanyName,Sor) VALUES ('" + Db.Unique("转发公司") + "',0)");
+            int e = Db.NewUser("戊公司员", Exec("INSERT INTO oaptDepartment (DepartmentName,CompanyCode) VALUES ('" + Db.Unique("公司部") + "'," + company + ")"));
+            int stranger = Db.NewUser("己同号部门", company);
             int sender = Db.NewUser("褚转发");
             int step = NewDoc(sender, Db.NewUser("卫收文"), "转发测试公文", DateTime.Now);
             Site s = Login(sender);
             s.Get("/document/docview.aspx?id=" + step);
-            s.Post(new Dictionary<string, string> { { "ToIDS", person + ",dep" + dept }, { "txtContent", "请各位阅处" }, { "btnRevert", "转发" } });
+            s.Post(new Dictionary<string, string> { { "ToIDS", person + ",dep" + dept + ",com" + company }, { "txtContent", "请各位阅处" }, { "btnRevert", "转发" } });
             Assert.Contains("alert('公文转发成功')", s.Html);
             int doc = Convert.ToInt32(Step(step, "DocumentID"));
             string q = "SELECT COUNT(*) FROM oaDocumentStep WHERE DocumentID=" + doc + " AND RevertClass=1 AND SenderID=" + sender + " AND ";
@@ -155,7 +159,11 @@ namespace ZenviVia.Tests
             Assert.Equal(head, Step(Convert.ToInt32(head), "ConversationID"));
             Assert.Equal(a + "," + b, Step(Convert.ToInt32(head), "ToIDS"));
             Assert.Equal(2, Convert.ToInt32(Db.Scalar(q + "StepType=0 AND IsKill=1 AND ConversationID=" + head)));
-            Assert.Equal(2, Convert.ToInt32(Db.Scalar("SELECT COUNT(*) FROM oaComments WHERE CommentType=1 AND CommentContent='请各位阅处' AND CommentUser=" + sender)));
+            object comHead = Db.Scalar("SELECT DocumentStepID FROM oaDocumentStep WHERE DocumentID=" + doc + " AND DeptType=1 AND DeptID=" + company);
+            Assert.Equal(e.ToString(), Step(Convert.ToInt32(comHead), "ToIDS"));
+            Assert.Equal(1, Convert.ToInt32(Db.Scalar(q + "IsKill=1 AND UserID=" + e + " AND ConversationID=" + comHead)));
+            Assert.Equal(0, Convert.ToInt32(Db.Scalar(q + "UserID=" + stranger)));
+            Assert.Equal(3, Convert.ToInt32(Db.Scalar("SELECT COUNT(*) FROM oaComments WHERE CommentType=1 AND CommentContent='请各位阅处' AND CommentUser=" + sender)));
             Assert.Contains("转发测试公文", Login(a).Get("/document/receive_docs.aspx"));
             Assert.Contains("<td>请各位阅处</td>", s.Get("/document/docview.aspx?id=" + head));
             Assert.Equal(Convert.ToInt32(head), DocumentStep.GetIfDeptDocumentStepID(doc, Convert.ToInt32(head)));

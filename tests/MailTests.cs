@@ -34,10 +34,10 @@ namespace ZenviVia.Tests
             s.Post(f);
         }
 
-        static string Send(Site s, string to, string subject, string body, string fileName = null, byte[] file = null)
+        static string Send(Site s, string to, string subject, string body, string fileName = null, byte[] file = null, string cc = "")
         {
             s.Get("/SubModule/MailBox/MailSend.aspx");
-            return s.PostFile(new Dictionary<string, string> { { "MailTo", to }, { "MailSubject", subject }, { "MailBody", body }, { "SendDo", "发送" } },
+            return s.PostFile(new Dictionary<string, string> { { "MailTo", to }, { "MailCC", cc }, { "MailSubject", subject }, { "MailBody", body }, { "SendDo", "发送" } },
                 "AttFile", fileName ?? "", file ?? new byte[0]);
         }
 
@@ -89,12 +89,15 @@ namespace ZenviVia.Tests
         [Fact]
         public void MailSentWithAttachmentArrivesInTheOtherUsersInbox()
         {
-            int a, b;
-            string boxA, boxB;
-            Site sa = MailUser(out a, out boxA), sb = MailUser(out b, out boxB);
-            string page = Send(sa, boxB + "@localhost", "周报 第一周", "本周工作：\r\n完成邮件模块。", "说明.txt", Encoding.UTF8.GetBytes("附件内容"));
+            int a, b, c;
+            string boxA, boxB, boxC;
+            Site sa = MailUser(out a, out boxA), sb = MailUser(out b, out boxB), sc = MailUser(out c, out boxC);
+            string page = Send(sa, boxB + "@localhost", "周报 第一周", "本周工作：\r\n完成邮件模块。", "说明.txt", Encoding.UTF8.GetBytes("附件内容"), boxC + "@localhost");
             Assert.Contains("发件人：", page);
+            Assert.Contains(">发送已完成.</span>", page);
             WaitFor(boxB, 1);
+            WaitFor(boxC, 1);
+            Assert.Contains("周报 第一周", sc.Get("/SubModule/MailBox/MailInBox.aspx"));
             sb.Get("/SubModule/MailBox/MailInBox.aspx");
             Assert.Contains("周报 第一周", sb.Html);
             Assert.Contains(boxA + "@localhost", sb.Html);
@@ -107,6 +110,9 @@ namespace ZenviVia.Tests
                 Db.Scalar("SELECT CONCAT(FilePath, FileName) FROM oaAddons WHERE AddonID=" + addon).ToString());
             Assert.Equal("附件内容", File.ReadAllText(file));
             Assert.StartsWith(Path.GetFullPath(Path.Combine(Environment.GetEnvironmentVariable("OA_ROOT"), "var/mail")), Path.GetFullPath(file));
+            // an SMTP server that can't be reached: the page shows the error
+            new DataAccess().UpdateRow("oaMailSet", "Smtp='127.0.0.2' WHERE UserId=" + a);
+            Assert.Contains("SmtpException", Send(sa, boxB + "@localhost", "不可达", "x"));
         }
 
         [Fact]

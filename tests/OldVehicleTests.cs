@@ -180,13 +180,15 @@ namespace ZenviVia.Tests
             Assert.Contains("value=\"周申请\" name=\"txtUserName\"", s.Html);
             Assert.Contains("value=\"吴司机\" name=\"txtDriverName\"", s.Html);
             Assert.Contains("value=\"2026-03-02\"", s.Html);
-            var form = UseForm(plate, "上海", applicant, driver, "修改");
+            int driver2 = Db.NewUser("郑司机");
+            var form = UseForm(plate, "上海", applicant, driver2, "修改");
             form["sltDriveType"] = "私用";
             s.Post(form);
             Assert.Contains("alert('资料更新成功')", s.Html);
             Assert.Equal("上海", Db.Scalar("SELECT Destination FROM oaVehicleUseRecord WHERE PKID=" + id));
             Assert.Equal(2, Convert.ToInt32(Db.Scalar("SELECT DriveType FROM oaVehicleUseRecord WHERE PKID=" + id)));
             Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT UseDeptCode FROM oaVehicleUseRecord WHERE PKID=" + id)));
+            Assert.Contains("value=\"郑司机\" name=\"txtDriverName\"", s.Get("/SubModule/Vehicles/AddVehicleUseRecords.aspx?action=modi&id=" + id));
 
             s.Get("/SubModule/Vehicles/AddVehicleUseRecords.aspx?action=modi");
             Assert.Contains("alert('错误的传入参数')", s.Html);

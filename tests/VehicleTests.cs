@@ -203,6 +203,7 @@ namespace ZenviVia.Tests
             Assert.Contains("selected=\"selected\" value=\"" + vehicle + "\"", s.Html);
             fields.Remove("_Submit");
             fields["_InsuranceCompany"] = "平安";
+            fields["_InsuranceType2"] = "车辆损失险";
             fields["_Modify"] = "修改";
             s.Post(fields);
             Assert.Contains("alert('投保资料修改成功！')", s.Html);
@@ -212,6 +213,7 @@ namespace ZenviVia.Tests
             Assert.Contains("<td>50000</td>", s.Html);
             Assert.Contains("<td>李会计</td>", s.Html);
             Assert.Contains("<td>是</td>", s.Html);
+            Assert.Contains(number + "</a></td><td>车辆损失险</td>", s.Get(V + "ViewVehicleProfile.aspx?id=" + vehicle + "&pn=" + Uri.EscapeDataString(plate)));
 
             s.Get(V + "ManageVehicleInsurance.aspx");
             s.Post(Tick(s, number));

@@ -269,8 +269,8 @@ namespace ZenviVia.Web.document
                 {
                     try
                     {
-                        string[] revertuserarr = Tools.GetDistValues(new Department().GetUserIDsByDeptID(int.Parse(userarr[i].Replace("com", "").ToString()))).Split(',');        //根据部门列表取得相关员工列表
-                        nextid = ds.AddNewStep(currdocumentid, currid.ToString(), "", curruserid.ToString(), "", Convert.ToInt32(Session["userid"]), 0, 0, currdate, currdate, 0, 1, 1, 0, smscount, int.Parse(userarr[i].Replace("com", "").ToString()), 1, originstepid, originuserid, Convert.ToInt32(Session["userid"]), Tools.GetDistValues(new Department().GetUserIDsByDeptID(int.Parse(userarr[i].Replace("com", "").ToString()))), currrevertclass + 1, "", 0);
+                        string[] revertuserarr = Tools.GetDistValues(new Company().GetUserIDsByCompanyID(int.Parse(userarr[i].Replace("com", "").ToString()))).Split(',');        //根据部门列表取得相关员工列表
+                        nextid = ds.AddNewStep(currdocumentid, currid.ToString(), "", curruserid.ToString(), "", Convert.ToInt32(Session["userid"]), 0, 0, currdate, currdate, 0, 1, 1, 0, smscount, int.Parse(userarr[i].Replace("com", "").ToString()), 1, originstepid, originuserid, Convert.ToInt32(Session["userid"]), Tools.GetDistValues(new Company().GetUserIDsByCompanyID(int.Parse(userarr[i].Replace("com", "").ToString()))), currrevertclass + 1, "", 0);
                         DocumentStep.UpdateDocumentStepConversationID(nextid, nextid);
                         bl = cmt.AddNewComment("&nbsp;",txtContent.Text.Trim(), currdate, currdate, Convert.ToInt32(Session["userid"]), nextid, 1, 0, 0, 0, Convert.ToInt32(Session["userid"]));
                         foreach (string ruid in revertuserarr)

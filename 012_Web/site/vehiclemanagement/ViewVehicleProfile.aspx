@@ -36,7 +36,7 @@
     <Columns>
       <asp:TemplateField><ItemTemplate><asp:CheckBox ID="CheckIDS" runat="server" /></ItemTemplate></asp:TemplateField>
       <asp:TemplateField HeaderText="保单号"><ItemTemplate><a href='ViewVehicleInsurance.aspx?id=<%# Eval("PKID") %>'><%# Eval("PolicyNumber") %></a></ItemTemplate></asp:TemplateField>
-      <asp:TemplateField HeaderText="保险类型"><ItemTemplate><%# GetInsuranceType(Eval("InsuranceType").ToString()) %></ItemTemplate></asp:TemplateField>
+      <asp:TemplateField HeaderText="保险类型"><ItemTemplate><%# Eval("InsuranceType1") %></ItemTemplate></asp:TemplateField>
       <asp:BoundField DataField="InsuranceCompany" HeaderText="保险公司" />
       <asp:BoundField DataField="InsuredAmount" HeaderText="投保金额" />
       <asp:BoundField DataField="ExpireDate" HeaderText="到期日期" DataFormatString="{0:yyyy-MM-dd}" />

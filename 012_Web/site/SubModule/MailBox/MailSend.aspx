@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Async="true" Inherits="ZenviVia.Web.SubModule.MailBox.MailSend" %>
+<%@ Page Language="C#" Inherits="ZenviVia.Web.SubModule.MailBox.MailSend" %>
 <%@ Register TagPrefix="uc" TagName="UserAllow" Src="~/UserAllow.ascx" %>
 <!DOCTYPE html>
 <html>

@@ -271,6 +271,8 @@ namespace ZenviVia.Vehicle
 			sqlc += "VehicleID=@vehicleid,";
 			sqlc += "UserID=@userid,";
 			sqlc += "UserID2nd=@userid2nd,";
+			sqlc += "DriverID=@driverid,";
+			sqlc += "DriverID2nd=@driverid2nd,";
 			sqlc += "Reason=@reason,";
 			sqlc += "KMNumber=@kmnumber,";
 			sqlc += "ExpenseCosts=@expensecosts,";
@@ -291,7 +293,9 @@ namespace ZenviVia.Vehicle
 									 new SqlParameter("@kmnumber",SqlDbType.NVarChar),
 									 new SqlParameter("@expensecosts",SqlDbType.NVarChar),
 									 new SqlParameter("@remarks",SqlDbType.NVarChar),
-									 new SqlParameter("@pkid",SqlDbType.Int)
+									 new SqlParameter("@pkid",SqlDbType.Int),
+									 new SqlParameter("@driverid",SqlDbType.Int),
+									 new SqlParameter("@driverid2nd",SqlDbType.Int)
 								 };
 			sps[0].Value  = vehiclelicenses ?? "";
 			sps[1].Value  = destination ?? "";
@@ -307,6 +311,8 @@ namespace ZenviVia.Vehicle
 			sps[11].Value = expensecosts ?? "";
 			sps[12].Value = remarks ?? "";
 			sps[13].Value = id;
+			sps[14].Value = driverid;
+			sps[15].Value = driverid2nd;
 			try
 			{
 				SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.Text,sqlc,sps);

@@ -67,6 +67,7 @@ namespace ZenviVia.Web.SubModule.MailBox
             message.BodyEncoding = System.Text.Encoding.GetEncoding("GB2312");
             message.From = new MailAddress(strFrom);
             message.To.Add(new MailAddress(MailTo.Text));
+            if (MailCC.Text != "") message.CC.Add(new MailAddress(MailCC.Text));
             message.Subject = MailSubject.Text;
             message.Body = MailBody.Text;
             if (AttFile.FileName!=""&& AttFile.PostedFile.FileName != "")
@@ -83,7 +84,10 @@ namespace ZenviVia.Web.SubModule.MailBox
             }
             message.IsBodyHtml = false;
             string userToken = "发送已完成";
-            client.SendAsync(message, userToken);
+            // Mono does not hold the page for SendAsync: send, then give the outcome as its callback does
+            Exception error = null;
+            try { client.Send(message); } catch (Exception ex) { error = ex; }
+            client_SendCompleted(client, new System.ComponentModel.AsyncCompletedEventArgs(error, false, userToken));
         }
         //the call back of send mail
         public void client_SendCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)

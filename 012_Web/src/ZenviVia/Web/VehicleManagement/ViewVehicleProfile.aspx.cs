@@ -26,7 +26,7 @@ namespace ZenviVia.Web.vehiclemanagement
                 SqlDataSource1.SelectParameters["PKID"].DefaultValue = id.ToString();
             }
 
-            string sql = "SELECT LicensePlateNumber, InsuranceType, InsuredAmount, ExpireDate, InsuranceCompany, ServicePhone, PKID, PolicyNumber FROM oaVehicleInsurance1 WHERE (LicensePlateNumber = @LicensePlateNumber)";
+            string sql = "SELECT LicensePlateNumber, InsuranceType1, InsuredAmount, ExpireDate, InsuranceCompany, ServicePhone, PKID, PolicyNumber FROM oaVehicleInsurance1 WHERE (LicensePlateNumber = @LicensePlateNumber)";
 
             try
             {

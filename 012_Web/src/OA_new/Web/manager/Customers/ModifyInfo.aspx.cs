@@ -21,6 +21,13 @@ public partial class SubModule_Customers_ModifyInfo : System.Web.UI.Page
             CustomerAddress.Text = ds.Tables[0].Rows[0]["CustomerAddress"].ToString();
             Remarks.Text = ds.Tables[0].Rows[0]["Remarks"].ToString();
             cid.Text = ds.Tables[0].Rows[0]["CustomerID"].ToString();
+            if (!IsPostBack)
+            {
+                CustomerType.SelectedValue = ds.Tables[0].Rows[0]["CustomerType"].ToString();
+                CustomerIndustory.SelectedValue = ds.Tables[0].Rows[0]["CustomerIndustory"].ToString();
+                CustomerState.SelectedValue = ds.Tables[0].Rows[0]["CustomerState"].ToString();
+                CustomerSource.SelectedValue = ds.Tables[0].Rows[0]["CustomerSource"].ToString();
+            }
         }
     }
     protected void SaveInfo_Click(object sender, EventArgs e)
