@@ -95,10 +95,13 @@ namespace ZenviVia.Tests
             Assert.Contains("<span id=\"lblClass\">公司制度</span>", s.Html);
             Assert.Contains("<span id=\"lblSendTime\">2024/5/6 9:30:00</span>", s.Html);
             Assert.Contains("点此下载附件：" + a + ".pdf", s.Html);
+            // the attachment icon that the link shows
+            Assert.Contains("src='../Images/folder.gif'", s.Html);
             s.Get("/role/Show.aspx?id=" + rb);
             Assert.Contains("<span id=\"lblClass\">公司文化</span>", s.Html);
             s.Get("/role/Show.aspx?id=" + (rb + 1000));
             Assert.Contains("<span id=\"lblSubject\"></span>", s.Html);
+            Assert.StartsWith("GIF8", s.Get("/Images/folder.gif"));
         }
 
         [Fact]

@@ -25,6 +25,12 @@ namespace ZenviVia.Tests
                 { "DropDownList3$cdd", person == 0 ? ":::请选择人员" : person + ":::" + name }, { button, text } };
         }
 
+        // only the company chosen: the department list shows its prompt, and the emptied person list posts an empty choice
+        static Dictionary<string, string> CompanyOnly(string button, string text)
+        {
+            return new Dictionary<string, string> { { "DdlCompy$cdd", "1:::总公司" }, { "DdlDept$cdd", ":::请选择部门" }, { "DropDownList3$cdd", "" }, { button, text } };
+        }
+
         static string Text(string html)
         {
             return System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(html, "<[^>]*>", " "), "\\s+", " ");
@@ -50,6 +56,9 @@ namespace ZenviVia.Tests
             int id = NewInfo(u, name, no);
             Site s = Site.LoggedIn();
             s.Get("/SubModule/Info/List.aspx");
+            s.Post(CompanyOnly("Button2", "查询"));
+            Assert.Contains("List.aspx?cpy=1&dept=&u=&from=1", s.Url);
+            Assert.Contains(no, s.Html);
             s.Post(Pick(0, "", "Button2", "查询"));
             // the redirect names the department in raw UTF-8, which a browser sends on percent-encoded
             s.Get("/SubModule/Info/List.aspx?cpy=1&dept=" + dept + "&u=&from=" + Uri.EscapeDataString(deptName));
@@ -149,6 +158,9 @@ namespace ZenviVia.Tests
             Assert.Equal(1, Count("oaChangjob", "id=" + id + " AND changjob='财务主管' AND updateusername='管理员' AND updatetime IS NOT NULL"));
 
             s.Get("/SubModule/Info/JobChanginf.aspx");
+            s.Post(CompanyOnly("btnSearch", "查询"));
+            Assert.Contains("JobChanginf.aspx?cpy=1&dept=&u=&from=1", s.Url);
+            Assert.Contains("<td>" + id + "</td>", s.Html);
             s.Post(Pick(0, "", "btnSearch", "查询"));
             Assert.Contains("&from=" + dept, s.Url);
             Assert.Contains("<td>" + id + "</td><td><a href=\"JobChanginf.aspx?theuid=" + u + "\">" + name + "</a></td><td>出纳</td><td>财务主管</td><td>2026-03-04</td>", s.Html);
@@ -170,6 +182,9 @@ namespace ZenviVia.Tests
             s.Get("/SubModule/Info/Rewpubinf.aspx?theuid=" + u);
             Assert.Contains("姓名 " + name + " 奖惩名称 年度优秀 类别 奖励 日期 2026-01-10", Text(s.Html));
             s.Get("/SubModule/Info/Rewpubinf.aspx");
+            s.Post(CompanyOnly("btnSearch", "查询"));
+            Assert.Contains("Rewpubinf.aspx?cpy=1&dept=&u=&from=1", s.Url);
+            Assert.Contains("<td>年度优秀</td>", s.Html);
             s.Post(Pick(u, name, "btnSearch", "查询"));
             Assert.Contains("<td>年度优秀</td><td>奖励</td><td>2026-01-10</td>", s.Html);
             s.Post(new Dictionary<string, string> { { "GridView1$ctl02$CheckMeet", "on" }, { "BtnDel", "删除" } });

@@ -63,12 +63,16 @@ namespace ZenviVia.Tests
             Assert.Contains("class=font-blue", s.Html);
             Assert.DoesNotContain("别人的计划", s.Html);
             Assert.Contains("plan_second.aspx?action=insert", s.Html);
-            // the month list goes to the chosen month; "选择月份" stays on the page
-            s.Post(F("__EVENTTARGET", "DdlMonth", "DdlYear", "2020", "DdlMonth", "3"));
-            Assert.EndsWith("/plan/plan_first.aspx?y=2020&m=3", s.Url);
+            // months change through the lists only (no calendar arrows): 确定 goes to the chosen month with its plans
+            Assert.DoesNotContain("__doPostBack('Calendar1','V", s.Html);
+            new DataAccess().insertRow("oaPlan", "PlanName,PlanManagerID,PlanCreateTime", "'一月的计划'," + u + ",'2025-01-15 09:00'");
+            s.Post(F("DdlYear", "2025", "DdlMonth", "1", "Button1", "确定"));
+            Assert.EndsWith("/plan/plan_first.aspx?y=2025&m=1", s.Url);
+            Assert.Contains("一月的计划", s.Html);
             Assert.DoesNotContain("未完成要事", s.Html);
+            // "选择月份" stays on the page
             s.Post(F("__EVENTTARGET", "DdlMonth", "DdlYear", "2020", "DdlMonth", "选择月份"));
-            Assert.EndsWith("?y=2020&m=3", s.Url);
+            Assert.EndsWith("?y=2025&m=1", s.Url);
             // the title search opens my plans with the text
             s.Get("/plan/plan_first.aspx");
             s.Post(F("txtTitle", "要事", "btnSearch", "搜索"));

@@ -35,9 +35,25 @@ namespace ZenviVia.Tests
 
         static int NewPolicy(int vehicle, string plate, string number)
         {
-            Run("INSERT INTO oaVehicleInsurance1 (LicensePlateNumber, LicensePlateNumberID, PolicyNumber, InsuranceType, InsuranceType1, ExpireDate, IsExpireAlert) VALUES ('"
-                + plate + "'," + vehicle + ",'" + number + "',2,'三者险','2030-01-01',0)");
+            Run("INSERT INTO oaVehicleInsurance1 (LicensePlateNumber, LicensePlateNumberID, PolicyNumber, InsuranceType1, ExpireDate, IsExpireAlert) VALUES ('"
+                + plate + "'," + vehicle + ",'" + number + "','第三者责任险','2030-01-01',0)");
             return Int("SELECT PKID FROM oaVehicleInsurance1 WHERE PolicyNumber='" + number + "'");
+        }
+
+        /// <summary>Uploads a photo in the page's upload frame: the id that the frame's script writes into the form's field.</summary>
+        static string Photo(Site s, string page)
+        {
+            s.Get(page);
+            string frame = System.Web.HttpUtility.HtmlDecode(Regex.Match(s.Html, "<iframe src=\"([^\"]*Upload\\.aspx[^\"]*)\"").Groups[1].Value);
+            string field = Regex.Match(frame, "[?&]id=([^&]*)").Groups[1].Value;
+            Assert.Contains("name=\"" + field + "\"", s.Html);
+            Assert.Contains("name=\"" + Regex.Match(frame, "[?&]nm=([^&]*)").Groups[1].Value + "\"", s.Html);
+            s.Get(V + frame);
+            s.PostFile(F("Submit", "上传"), "Addon1", "car.jpg", new byte[] { 0xFF, 0xD8, 0xFF });
+            Assert.DoesNotContain("aspnetForm..", s.Html);
+            string id = Regex.Match(s.Html, "aspnetForm\\." + Regex.Escape(field) + "\\.value='(\\d+)'").Groups[1].Value;
+            s.Get(page);
+            return id;
         }
 
         [Fact]
@@ -58,8 +74,9 @@ namespace ZenviVia.Tests
             s.Get(V + "AddVehicleProfile.aspx?action=modi&id=" + id);
             Assert.Contains("修改车辆信息", s.Html);
             Assert.Contains("value=\"" + plate + "\"", s.Html);
-            s.Post(F("_LicensePlateNumber", plate, "_VehicleType", "3", "_VehicleRegisterCost", "99", "_VehicleModel", "海狮", "_OwnUserName", "张师傅",
-                "_UserNature", "2", "_InspectionRecordDate", "2030-06-01", "_Modify", "修改"));
+            var edit = F("_LicensePlateNumber", plate, "_VehicleType", "3", "_VehicleRegisterCost", "99", "_VehicleModel", "海狮", "_OwnUserName", "张师傅",
+                "_UserNature", "2", "_InspectionRecordDate", "2030-06-01", "_Modify", "修改");
+            s.Post(edit);
             Assert.Contains("alert('车辆信息修改成功！')", s.Html);
             Assert.Equal("海狮", Db.Scalar("SELECT VehicleModel FROM oaVehicleProfile1 WHERE PKID=" + id));
 
@@ -70,9 +87,9 @@ namespace ZenviVia.Tests
             Assert.Contains("<td>非营运</td>", s.Html);
             Assert.Contains("<td>2030-06-01</td>", s.Html);
             Assert.Contains("../images/vehicle_default.jpg", s.Html);
-            Run("INSERT INTO oaAddons (FileName, FilePath, FileExt) VALUES ('20260101_car.jpg', '/Upload/2026/1/1/', '.jpg')");
-            Run("UPDATE oaVehicleProfile1 SET VehiclePictureUrl=(SELECT MAX(AddonID) FROM oaAddons) WHERE PKID=" + id);
-            Assert.Contains("src='../Upload/2026/1/1/20260101_car.jpg'", s.Get(view));
+            edit["_ImageUrl"] = Photo(s, V + "AddVehicleProfile.aspx?action=modi&id=" + id);
+            s.Post(edit);
+            Assert.Matches("src='\\.\\./Upload/[0-9/]+_car\\.jpg'", s.Get(view));
             Assert.Contains("没有找到该车辆", s.Get(V + "ViewVehicleProfile.aspx"));
         }
 
@@ -127,7 +144,8 @@ namespace ZenviVia.Tests
             Assert.Contains("value=\"" + name + "\"", s.Html);
             s.Post(F("_UserName", name, "_BirthDate", "1990-13-45", "_Modify", "修改"));
             Assert.Contains("alert('请在有标注的位置填写数字')", s.Html);
-            s.Post(F("_UserName", name, "_BirthDate", "1990-01-01", "_LicenseID", "L2", "_Modify", "修改"));
+            string photo = Photo(s, V + "AddVehicleDriverProfile.aspx?action=modi&id=" + id);
+            s.Post(F("_UserName", name, "_BirthDate", "1990-01-01", "_LicenseID", "L2", "_ImageUrl", photo, "_Modify", "修改"));
             Assert.Contains("alert('驾驶员资料修改成功！')", s.Html);
 
             s.Get(V + "ViewVehicleDriverProfile.aspx?id=" + id);
@@ -136,6 +154,7 @@ namespace ZenviVia.Tests
             Assert.Contains("<td>男</td>", s.Html);
             Assert.Contains("赵担保 女", s.Html);
             Assert.Contains(" 中级 ", s.Html);
+            Assert.Matches("src='\\.\\./Upload/[0-9/]+_car\\.jpg'", s.Html);
 
             Run("INSERT INTO oaVehicleDeductionReport1 (Reason, DriverID) VALUES ('超速'," + id + ")");
             s.Get(V + "ManageVehicleDriverProfile.aspx");

@@ -61,9 +61,9 @@ namespace AjaxControlToolkit
         protected override void OnInit(EventArgs e)
         {
             base.OnInit(e);
-            // the list was filled on the client: give the posted choice back to the target list ("value:::text")
+            // the list was filled on the client: give the posted choice back to the target list ("value:::text"), even an empty one
             string state = Page.Request.Form[StateField];
-            if (Page.IsPostBack && !string.IsNullOrEmpty(state))
+            if (Page.IsPostBack && state != null)
             {
                 string[] parts = state.Split(new string[] { ":::" }, StringSplitOptions.None);
                 Target.Items.Clear();

@@ -36,7 +36,7 @@ function pickUser(id, name) {
     <tr><td>担保人电话</td><td><asp:TextBox ID="_GuarantorPhone" runat="server" /></td></tr>
     <tr><td>经办人</td><td><asp:TextBox ID="_Notebook" runat="server" /></td></tr>
     <tr><td>备注</td><td><asp:TextBox ID="_Remark" runat="server" TextMode="MultiLine" Rows="3" /></td></tr>
-    <tr><td>照片</td><td><img id="imgIcon" runat="server" src="../images/vehicle_default.jpg" width="120" alt="" /><input type="hidden" id="_ImageUrl" runat="server" /><br /><iframe src="../Upload.aspx?id=_ImageUrl" width="400" height="40" frameborder="0"></iframe></td></tr>
+    <tr><td>照片</td><td><img id="imgIcon" runat="server" src="../images/vehicle_default.jpg" width="120" alt="" /><input type="hidden" id="_ImageUrl" runat="server" /><input type="hidden" name="AddonName" /><br /><iframe src="../Upload.aspx?id=_ImageUrl&amp;nm=AddonName" width="400" height="40" frameborder="0"></iframe></td></tr>
   </table>
   <asp:PlaceHolder ID="PlaceHolder1" runat="server" />
   <asp:SqlDataSource ID="SqlDataSource1" runat="server" ConnectionString="<%$ ConnectionStrings:ConnectionString %>" />

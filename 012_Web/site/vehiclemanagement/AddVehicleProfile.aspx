@@ -45,7 +45,7 @@ function pickDept() { window.open('/TreeView.aspx?name=<%= _OwnDepartmentName.Un
     <tr><td>其他证件号</td><td><asp:TextBox ID="_OtherCertificateNo" runat="server" /></td></tr>
     <tr><td>其他证件审验日期</td><td><asp:TextBox ID="_OtherCertificateNoSurveyDate" runat="server" /></td></tr>
     <tr><td>附加信息</td><td><asp:TextBox ID="_AppendInfomation" runat="server" TextMode="MultiLine" Rows="3" /></td></tr>
-    <tr><td>车辆照片</td><td><img id="imgIcon" runat="server" src="../images/vehicle_default.jpg" width="160" alt="" /><input type="hidden" id="_ImageUrl" runat="server" /><br /><iframe src="../Upload.aspx?id=<%= _ImageUrl.UniqueID %>" width="400" height="40" frameborder="0"></iframe></td></tr>
+    <tr><td>车辆照片</td><td><img id="imgIcon" runat="server" src="../images/vehicle_default.jpg" width="160" alt="" /><input type="hidden" id="_ImageUrl" runat="server" /><input type="hidden" name="AddonName" /><br /><iframe src="../Upload.aspx?id=<%= _ImageUrl.UniqueID %>&amp;nm=AddonName" width="400" height="40" frameborder="0"></iframe></td></tr>
   </table>
   <asp:PlaceHolder ID="PlaceHolder1" runat="server" />
   <a href="ManageVehicleProfile.aspx">返回车辆列表</a>
