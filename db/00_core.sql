@@ -165,11 +165,6 @@ BEGIN
   SET TrueName = IFNULL((SELECT u.TrueName FROM oaUsers u WHERE u.UserID = UserID), '');
 END //
 
-CREATE PROCEDURE UserGetID(IN UserName VARCHAR(25), OUT UserID VARCHAR(25))
-BEGIN
-  SET UserID = IFNULL((SELECT CAST(u.UserID AS CHAR) FROM oaUsers u WHERE u.UserName = UserName LIMIT 1), '');
-END //
-
 CREATE PROCEDURE UserGetInfo(IN UserID VARCHAR(25), OUT UserName VARCHAR(25), OUT DeptName VARCHAR(25), OUT DeptCode VARCHAR(25), OUT PosName VARCHAR(25))
 BEGIN
   SET UserName = (SELECT u.UserName FROM oaUsers u WHERE u.UserID = UserID);
@@ -184,11 +179,6 @@ CREATE PROCEDURE UserGetDept(IN UserID VARCHAR(25), IN CompanyCode VARCHAR(25))
 BEGIN
   SELECT d.DepartmentName, d.DepartmentCode FROM oaptDepartment d
   WHERE d.isLocked = 0 AND (IFNULL(CompanyCode, '') = '' OR d.CompanyCode = CompanyCode) ORDER BY d.Sor, d.DepartmentCode;
-END //
-
-CREATE PROCEDURE UserGetCompany(IN UserID VARCHAR(25))
-BEGIN
-  SELECT c.CompanyName, c.CompanyCode FROM oaptCompany c ORDER BY c.Sor, c.CompanyCode;
 END //
 
 CREATE PROCEDURE GetUserNameByUserID(IN UserID INT)

@@ -53,10 +53,4 @@ BEGIN
   WHERE CAST(u.UserID AS CHAR) = UserID AND NOT EXISTS (SELECT 1 FROM oaFriends o WHERE o.UserID = u.UserID AND o.FriendID = f.UserID);
 END //
 
-CREATE PROCEDURE SendNewSMS(IN SenderID VARCHAR(25), IN ReceiverID VARCHAR(25), IN ReceiverTEL VARCHAR(1000), IN Topic VARCHAR(255),
-  IN Content TEXT, IN Status INT, IN Type INT, IN Sendtime DATETIME)
-BEGIN
-  INSERT INTO oaSMS1 (SenderID, ReceiverID, ReceiverTEL, Topic, Content, Status, Type, SendTime)
-  VALUES (SenderID, IF(IFNULL(ReceiverID, '') = '', 0, ReceiverID), ReceiverTEL, Topic, Content, Status, Type, Sendtime);
-END //
 DELIMITER ;

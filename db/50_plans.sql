@@ -69,39 +69,6 @@ CREATE TABLE oaReportStep (
 );
 
 DELIMITER //
-CREATE PROCEDURE AddNewPlan(IN p_name VARCHAR(50), IN p_content VARCHAR(50), IN p_begindate DATETIME, IN p_enddate DATETIME,
-  IN p_typeid INT, IN p_areaid INT, IN p_participator VARCHAR(50), IN p_managerid INT, IN p_managername VARCHAR(50),
-  IN p_createrid INT, IN p_creatername VARCHAR(50), IN p_createtime DATETIME, IN p_attachmentid INT, IN p_attachmentname VARCHAR(50),
-  IN p_remarks VARCHAR(50), IN p_completepercent INT, IN p_status INT)
-BEGIN
-  INSERT INTO oaPlan (PlanName, PlanContent, PlanBeginDate, PlanEndDate, PlanType, PlanAreaID, PlanParticipator, PlanManagerID,
-    PlanManagerName, PlanCreaterID, PlanCreaterName, PlanCreateTime, PlanAttachmentID, PlanAttachmentName, PlanRemarks,
-    PlanCompletedPercent, PlanStatus)
-  VALUES (p_name, p_content, p_begindate, p_enddate, IFNULL(p_typeid, 0), IFNULL(p_areaid, 0), p_participator, IFNULL(p_managerid, 0),
-    p_managername, IFNULL(p_createrid, 0), p_creatername, p_createtime, IFNULL(p_attachmentid, 0), p_attachmentname, p_remarks,
-    IFNULL(p_completepercent, 0), IFNULL(p_status, 0));
-END //
-
-CREATE PROCEDURE GetPlanByPlanID(IN PlanID INT)
-BEGIN
-  SELECT p.PlanID, p.PlanName, p.PlanContent, p.PlanBeginDate, p.PlanEndDate, p.PlanType, p.PlanAreaID FROM oaPlan p WHERE p.PlanID = PlanID;
-END //
-
-CREATE PROCEDURE AddNewReport(IN from_id INT, IN typeid INT, IN to_ids VARCHAR(255), IN subject VARCHAR(255), IN content TEXT,
-  IN send_time DATETIME, IN attachmentid VARCHAR(255), IN theyear VARCHAR(50), IN themonth VARCHAR(50), IN theweek VARCHAR(50),
-  IN theday VARCHAR(50), OUT PKID INT)
-BEGIN
-  INSERT INTO oaReports (FromId, TypeId, ToId, Subject, Content, SendTime, AttachmentID, TheYear, TheMonth, TheWeek, TheDay)
-  VALUES (from_id, typeid, to_ids, subject, content, send_time, attachmentid, theyear, themonth, theweek, theday);
-  SET PKID = LAST_INSERT_ID();
-END //
-
-CREATE PROCEDURE AddNewReportBoard(IN subject VARCHAR(255), IN content TEXT, OUT PKID INT)
-BEGIN
-  INSERT INTO oaReportBoard (Subject, Content) VALUES (subject, content);
-  SET PKID = LAST_INSERT_ID();
-END //
-
 CREATE PROCEDURE AddNewReportComment(IN reportid INT, IN commentcontent TEXT, IN addtime DATETIME, IN commentuid INT)
 BEGIN
   INSERT INTO oaReportComments (ReportID, CommentContent, AddTime, CommentUid) VALUES (reportid, commentcontent, addtime, commentuid);

@@ -81,13 +81,11 @@ INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl
 INSERT INTO oaptRole (RoleCode, RoleName, RoleDesc) VALUES (13, '试用用户', '试用帐号');
 INSERT INTO oaptRolePermit (PermitCode, RoleCode) VALUES ('2,', 13);
 
--- part G: plans and work reports (68/69: all departments / all companies in plan/AutoComplete.asmx's permit lists)
+-- part G: plans and work reports
 INSERT INTO oaptModule (ModuleCode, ModuleName, LinkUrl, ParentModule, IsOpen, Sor) VALUES
   (50, '工作计划', '50', 0, 0, 70),
   (51, '工作报告', '51', 0, 0, 69);
 INSERT INTO oaptPermit (PermitCode, PermitName, PermitValue, ModuleCode, LinkUrl, IsMenu, Sor) VALUES
-  (68, '查看所有部门', 'PermitDept', 50, '', 0, 0),
-  (69, '查看所有公司', 'PermitCompany', 50, '', 0, 0),
   (500, '计划日历', 'PlanCalendar', 50, '/plan/plan_first.aspx', 1, 40),
   (501, '我的计划', 'MyPlan', 50, '/mp/man_plan.aspx', 1, 30),
   (502, '计划查询', 'PlanSearch', 50, '/plan/view_plan.aspx', 1, 20),

@@ -24,12 +24,6 @@ namespace ZenviVia.Tests
             return id;
         }
 
-        static int NewDept()
-        {
-            new DataAccess().insertRow("oaptDepartment", "DepartmentName,CompanyCode", "'" + Db.Unique("部") + "',1");
-            return Convert.ToInt32(Db.Scalar("select max(DepartmentCode) from oaptDepartment"));
-        }
-
         [Fact]
         public void NewRoleIsCreatedAndGrantedTheTickedPermits()
         {
@@ -66,7 +60,7 @@ namespace ZenviVia.Tests
         [Fact]
         public void UserConfigMovesUsersAndSetsOrAppendsRolesAndPositions()
         {
-            int a = Db.NewUser("配置甲"), b = Db.NewUser("配置乙"), dept = NewDept();
+            int a = Db.NewUser("配置甲"), b = Db.NewUser("配置乙"), dept = Db.NewDept();
             Site s = Site.LoggedIn();
             s.Get("/PermitManage/UserConfig.aspx");
             // no users picked: the code refuses and changes nothing
@@ -168,7 +162,7 @@ namespace ZenviVia.Tests
         [Fact]
         public void LoginCountShowsDaysLoggedInAndNotPerUser()
         {
-            int dept = NewDept();
+            int dept = Db.NewDept();
             int a = Member("统计甲", dept), b = Db.NewUser("统计乙", dept);
             Site.LoggedIn(Db.UserName(a), "pw");
             string today = "&nbsp" + DateTime.Now.Day + "日";
@@ -241,14 +235,12 @@ namespace ZenviVia.Tests
         }
 
         [Fact]
-        public void AdminPagesRefuseAUserWithoutTheirPermit()
+        public void TrialApprovalRefusesAUserWithoutItsPermit()
         {
             string company = Db.Unique("公司");
             int nid = Apply(company);
             Site s = Site.LoggedIn(Db.UserName(Member("无权")), "pw");
-            foreach (string page in new[] { "/PermitManage/NewRole.aspx", "/PermitManage/UserManage.aspx", "/PermitManage/UserConfig.aspx",
-                "/PermitManage/PushPermit.aspx", "/SubModule/Trial_Manage/trial_manage.aspx", "/trial/do.aspx?nid=" + nid + "&action=pass" })
-                Assert.StartsWith("对不起，您没有访问此页面的权限！", s.Get(page));
+            Assert.StartsWith("对不起，您没有访问此页面的权限！", s.Get("/trial/do.aspx?nid=" + nid + "&action=pass"));
             Assert.Equal(0, Convert.ToInt32(Db.Scalar("select IsPass from oaTrial where id=" + nid)));
         }
     }

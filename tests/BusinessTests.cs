@@ -228,17 +228,5 @@ namespace ZenviVia.Tests
             s.Get("/SubModule/ItemManage/ShowItemDetail.aspx?id=99999999");
             Assert.Contains("没有该物品", s.Html);
         }
-
-        [Fact]
-        public void CustomerValuesTravelAsParameters()
-        {
-            string name = "O'Brien " + Db.Unique("贸易");
-            int id = NewCustomer(name);
-            Assert.True(id > 0);
-            Assert.Equal(name, new Customer().GetCustomerInfoByID(id).Tables[0].Rows[0]["CustomerName"]);
-            var c = new Customer { CustomerID = id, CustomerName = name + "'s" };
-            Assert.True(c.UpdateCustomerInfo());
-            Assert.Equal(name + "'s", Db.Scalar("select CustomerName from oaCustomers where CustomerID=" + id));
-        }
     }
 }

@@ -19,7 +19,7 @@ namespace ZenviVia.Tests
         {
             string name = Unique("u");
             Users.Reg(name, "pw", name + "@localhost", "", "", deptCode.ToString(), trueName);
-            int id = Convert.ToInt32(Users.UserGetID(name));
+            int id = Convert.ToInt32(Scalar("SELECT UserID FROM oaUsers WHERE UserName='" + name + "'"));
             Users.SetDefaultRole(id.ToString(), "3");
             return id;
         }
@@ -33,6 +33,18 @@ namespace ZenviVia.Tests
         {
             var t = new DataAccess().getDataSet(sql).Tables[0];
             return t.Rows.Count == 0 ? null : t.Rows[0][0];
+        }
+
+        /// <summary>Runs an INSERT and gives the new row's id.</summary>
+        public static int Insert(string sql)
+        {
+            return Convert.ToInt32(Scalar(sql + " SELECT SCOPE_IDENTITY()"));
+        }
+
+        /// <summary>A new department of company 1.</summary>
+        public static int NewDept()
+        {
+            return Insert("INSERT INTO oaptDepartment (DepartmentName,CompanyCode) VALUES ('" + Unique("部门") + "',1)");
         }
     }
 }

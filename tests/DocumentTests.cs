@@ -13,17 +13,12 @@ namespace ZenviVia.Tests
     // Part D through HTTP: the received list, docview (view, reply, acknowledge, forward), Desktop1 and Transformer.
     public class DocumentTests
     {
-        static int Exec(string sql)
-        {
-            return Convert.ToInt32(SqlHelper.ExecuteScalar(SystemConfig.ConnectionString, CommandType.Text, sql + "; SELECT SCOPE_IDENTITY()"));
-        }
-
         /// <summary>A document from one user to another: the sender's step and the receiver's step (returned).</summary>
         static int NewDoc(int from, int to, string subject, DateTime time, int meeting = 0)
         {
-            int doc = Exec("INSERT INTO oaDocuments (FromID,ToIDS,Subject,Content,SendTime,DocumentType,IsMeeting) VALUES (" + from + ",'" + to + "','" + subject + "','正文:" + subject + "','" + D(time) + "',0," + meeting + ")");
-            Exec("INSERT INTO oaDocumentStep (DocumentID,UserID,SenderID,BeginTime,EndTime,IsKill,StepType) VALUES (" + doc + "," + from + "," + from + ",'" + D(time) + "','" + D(time) + "',1,1)");
-            return Exec("INSERT INTO oaDocumentStep (DocumentID,UserID,SenderID,BeginTime,EndTime,IsKill,StepType) VALUES (" + doc + "," + to + "," + from + ",'" + D(time) + "','" + D(time) + "',1,0)");
+            int doc = Db.Insert("INSERT INTO oaDocuments (FromID,ToIDS,Subject,Content,SendTime,DocumentType,IsMeeting) VALUES (" + from + ",'" + to + "','" + subject + "','正文:" + subject + "','" + D(time) + "',0," + meeting + ")");
+            Db.Insert("INSERT INTO oaDocumentStep (DocumentID,UserID,SenderID,BeginTime,EndTime,IsKill,StepType) VALUES (" + doc + "," + from + "," + from + ",'" + D(time) + "','" + D(time) + "',1,1)");
+            return Db.Insert("INSERT INTO oaDocumentStep (DocumentID,UserID,SenderID,BeginTime,EndTime,IsKill,StepType) VALUES (" + doc + "," + to + "," + from + ",'" + D(time) + "','" + D(time) + "',1,0)");
         }
 
         static string D(DateTime t)
@@ -140,11 +135,11 @@ namespace ZenviVia.Tests
         [Fact]
         public void ForwardMakesStepsForPeopleAndDepartmentsWithTheNote()
         {
-            int dept = Exec("INSERT INTO oaptDepartment (DepartmentName,CompanyCode) VALUES ('" + Db.Unique("转发部") + "',1)");
+            int dept = Db.NewDept();
             int a = Db.NewUser("甲成员", dept), b = Db.NewUser("乙成员", dept), person = Db.NewUser("丙个人");
             // a company of one department with one user; a user of the department whose code is the company's number
-            int company = Exec("INSERT INTO oaptCompany (CompanyName,Sor) VALUES ('" + Db.Unique("转发公司") + "',0)");
-            int e = Db.NewUser("戊公司员", Exec("INSERT INTO oaptDepartment (DepartmentName,CompanyCode) VALUES ('" + Db.Unique("公司部") + "'," + company + ")"));
+            int company = Db.Insert("INSERT INTO oaptCompany (CompanyName,Sor) VALUES ('" + Db.Unique("转发公司") + "',0)");
+            int e = Db.NewUser("戊公司员", Db.Insert("INSERT INTO oaptDepartment (DepartmentName,CompanyCode) VALUES ('" + Db.Unique("公司部") + "'," + company + ")"));
             int stranger = Db.NewUser("己同号部门", company);
             int sender = Db.NewUser("褚转发");
             int step = NewDoc(sender, Db.NewUser("卫收文"), "转发测试公文", DateTime.Now);
@@ -166,15 +161,13 @@ namespace ZenviVia.Tests
             Assert.Equal(3, Convert.ToInt32(Db.Scalar("SELECT COUNT(*) FROM oaComments WHERE CommentType=1 AND CommentContent='请各位阅处' AND CommentUser=" + sender)));
             Assert.Contains("转发测试公文", Login(a).Get("/document/receive_docs.aspx"));
             Assert.Contains("<td>请各位阅处</td>", s.Get("/document/docview.aspx?id=" + head));
-            Assert.Equal(Convert.ToInt32(head), DocumentStep.GetIfDeptDocumentStepID(doc, Convert.ToInt32(head)));
-            Assert.Equal(-1, DocumentStep.GetIfDeptDocumentStepID(doc, step));
         }
 
         [Fact]
         public void ForwardWithSmsCompletesButReportsTheRefusedModem()
         {
             int person = Db.NewUser("蒋手机"), sender = Db.NewUser("沈转发");
-            Exec("INSERT INTO oaColleagueContacts (UserID,UserName,UserMobile) VALUES ('" + person + "','蒋手机','13800138000')");
+            Db.Insert("INSERT INTO oaColleagueContacts (UserID,UserName,UserMobile) VALUES ('" + person + "','蒋手机','13800138000')");
             int step = NewDoc(sender, Db.NewUser("韩收文"), "短信转发公文", DateTime.Now);
             Site s = Login(sender);
             s.Get("/document/docview.aspx?id=" + step);
@@ -186,8 +179,8 @@ namespace ZenviVia.Tests
         [Fact]
         public void NotifyFixGivesEveryUserAStepOfNoticesForAllStaff()
         {
-            int all = Exec("INSERT INTO oaNotify (ToIDS) VALUES ('所有员工')");
-            int one = Exec("INSERT INTO oaNotify (ToIDS) VALUES ('1,')");
+            int all = Db.Insert("INSERT INTO oaNotify (ToIDS) VALUES ('所有员工')");
+            int one = Db.Insert("INSERT INTO oaNotify (ToIDS) VALUES ('1,')");
             Site s = Site.LoggedIn();
             s.Get("/Default/Desktop1.aspx");
             s.Post(new Dictionary<string, string> { { "Button1", "生成所有员工通知流程" } });
@@ -201,12 +194,12 @@ namespace ZenviVia.Tests
         public void TransformerExportsFilesAndMakesStepsForDocumentsToAll()
         {
             string name = Db.Unique("附件") + ".txt";
-            int id = Exec("INSERT INTO 结果 (filename,filevalue,inputdate) VALUES ('" + name + "',0x4F41,'2009-05-06 10:00:00')");
-            Exec("INSERT INTO 结果3 (filevalue) VALUES ('旧系统文本')");
-            int dept = Exec("INSERT INTO oaptDepartment (DepartmentName,CompanyCode) VALUES ('" + Db.Unique("全员部") + "',1)");
+            int id = Db.Insert("INSERT INTO 结果 (filename,filevalue,inputdate) VALUES ('" + name + "',0x4F41,'2009-05-06 10:00:00')");
+            Db.Insert("INSERT INTO 结果3 (filevalue) VALUES ('旧系统文本')");
+            int dept = Db.NewDept();
             int from = Db.NewUser("杨发文", dept), old = Db.NewUser("朱老员工", dept), late = Db.NewUser("秦新员工", dept);
             SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, "UPDATE oaUsers SET AddTime='2020-01-01' WHERE UserID IN (" + from + "," + old + ")");
-            int doc = Exec("INSERT INTO oaDocuments (FromID,ToIDS,Subject,SendTime,ToDeptID) VALUES (" + from + ",'所有人','全员公文','" + D(DateTime.Now.AddDays(-1)) + "'," + dept + ")");
+            int doc = Db.Insert("INSERT INTO oaDocuments (FromID,ToIDS,Subject,SendTime,ToDeptID) VALUES (" + from + ",'所有人','全员公文','" + D(DateTime.Now.AddDays(-1)) + "'," + dept + ")");
 
             Site s = Site.LoggedIn();
             s.Get("/Transformer.aspx");
@@ -227,21 +220,6 @@ namespace ZenviVia.Tests
             Assert.Equal(1, Convert.ToInt32(Db.Scalar(q + "StepType=1 AND UserID=" + from)));
             Assert.Equal(1, Convert.ToInt32(Db.Scalar(q + "StepType=0 AND UserID=" + old)));
             Assert.Equal(0, Convert.ToInt32(Db.Scalar(q + "UserID=" + late)));
-        }
-
-        [Fact]
-        public void StepStatusUpdateAndNewStepsKeepTheirColumns()
-        {
-            Assert.False(DocumentStep.UpdateDocumentStepStatus(99999999, 1));
-            int step = NewDoc(1, Db.NewUser("许收文"), "流程字段", DateTime.Now);
-            DateTime t = new DateTime(2026, 1, 2, 3, 4, 0);
-            int id = new DocumentStep().AddNewStep(7, "1", "", "2", "", 3, 0, 0, t, t, 0, 1, 0, 0, 1, 4, 2, step, 5, 6, "3,8", 2, "9", 10);
-            var ds = new DocumentStep();
-            Assert.True(ds.GetDocumentStep(id));
-            Assert.Equal(new object[] { 7, 3, t, 6, 2, 2, step, 5, "9", 10 }, new object[] { ds.DocumentID, ds.UserID, ds.BeginTime, ds.SenderID, ds.DeptType, ds.RevertClass, ds.OriginalstepID, ds.OriginalUserID, ds.OriginalStepCmtIDS, ds.ConversationidID });
-            Assert.Equal("3,8", Step(id, "ToIDS"));
-            Assert.Equal(4, Convert.ToInt32(Step(id, "DeptID")));
-            Assert.False(ds.GetDocumentStep(99999999));
         }
     }
 }

@@ -13,7 +13,7 @@ namespace ZenviVia.Tests
     // mailboxes that the POP3 server (dovecot) serves, fetched on MailInBox, read, deleted; drafts.
     public class MailTests
     {
-        const string Pop3 = "127.0.0.1:1100";
+        static readonly string Pop3Port = Environment.GetEnvironmentVariable("OA_POP3_PORT") ?? "1100", Pop3 = "127.0.0.1:" + Pop3Port;
 
         /// <summary>A new user with the mail pages' permits, logged in, whose default account (mailbox = login name) is entered on MailSet.</summary>
         static Site MailUser(out int id, out string box)
@@ -44,7 +44,7 @@ namespace ZenviVia.Tests
         /// <summary>The number of messages in a mailbox, asked of the POP3 server (STAT).</summary>
         static int PopCount(string box)
         {
-            using (var c = new TcpClient("127.0.0.1", 1100))
+            using (var c = new TcpClient("127.0.0.1", int.Parse(Pop3Port)))
             {
                 var r = new StreamReader(c.GetStream());
                 var w = new StreamWriter(c.GetStream()) { AutoFlush = true, NewLine = "\r\n" };

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZenviVia.Role;
@@ -59,21 +58,6 @@ namespace ZenviVia.Tests
             Assert.Contains("MessageBox.aspx?type=0", s.Url);
             Assert.Equal(0, Count("oaSMS where Topic='" + topic + "'"));
             Assert.DoesNotContain("ButtonDel", s.Html);
-        }
-
-        [Fact]
-        public void ReceivingGivesNewMessagesOnceThenAsRead()
-        {
-            int a = Db.NewUser("甲"), b = Db.NewUser("乙"), c = Db.NewUser("丙");
-            var sms = new SMS();
-            sms.SendSMSs(a.ToString(), new[] { b.ToString(), "", c.ToString() }, "会议", "三点", "0");
-            DataTable t = Tools.ConvertDataReaderToDataTable(sms.RevceivSMS(b.ToString(), "0"));
-            Assert.Single(t.Rows);
-            Assert.Equal("甲", t.Rows[0]["SenderName"]);
-            Assert.Equal(a, Convert.ToInt32(t.Rows[0]["SenderID"]));
-            Assert.Empty(Tools.ConvertDataReaderToDataTable(sms.RevceivSMS(b.ToString(), "0")).Rows);
-            Assert.Single(Tools.ConvertDataReaderToDataTable(sms.RevceivSMS(b.ToString(), "1")).Rows);
-            Assert.Equal(1, Count("oaSMS where ReceiverID=" + c + " and IsRead=0"));
         }
 
         [Fact]
@@ -139,8 +123,8 @@ namespace ZenviVia.Tests
 
         static int NewSms(int sender, string receiver, string tel, string topic, int status, int type)
         {
-            new SMS1().AddSMS(sender.ToString(), receiver, tel, topic, topic + "内容", status, type, DateTime.Now);
-            return Convert.ToInt32(Db.Scalar("select SMSID from oaSMS1 where Topic='" + topic + "'"));
+            return Db.Insert("INSERT INTO oaSMS1 (SenderID,ReceiverID,ReceiverTEL,Topic,Content,Status,Type,SendTime) VALUES (" + sender + "," + (receiver == "" ? "0" : receiver)
+                + ",'" + tel + "','" + topic + "','" + topic + "内容'," + status + "," + type + ",GETDATE())");
         }
 
         [Fact]

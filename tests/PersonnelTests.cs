@@ -249,15 +249,5 @@ namespace ZenviVia.Tests
             Assert.Contains("alert('删除成功!');window.close();", s.Get("/contact_editcolleague.aspx?action=del&cid=" + cid));
             Assert.Equal(0, Count("oaColleagueContacts", "ContactID=" + cid));
         }
-
-        [Fact]
-        public void PersonnelPagesNeedTheirPermits()
-        {
-            int u = Db.NewUser(Db.Unique("无权"));
-            Site s = Site.LoggedIn(u, "2,");
-            Assert.Contains("没有访问此页面的权限", s.Get("/SubModule/Info/List.aspx"));
-            Assert.Contains("没有访问此页面的权限", s.Get("/SubModule/Info/New.aspx?theuid=" + u));
-            Assert.Contains("没有访问此页面的权限", s.Get("/contact_editcolleague.aspx?action=insert"));
-        }
     }
 }

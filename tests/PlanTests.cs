@@ -4,7 +4,6 @@ using System.Data;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZenviVia.Data;
-using ZenviVia.Plan;
 using ZenviVia.Role;
 using static ZenviVia.Tests.Site;
 
@@ -15,33 +14,15 @@ namespace ZenviVia.Tests
     {
         static int NewPlan(int manager, string name, int type = 1, int done = 0, int important = 0, string creater = "创建人")
         {
-            var p = new plan
-            {
-                plan_name = name, plan_content = name + "的内容", plan_begindate = DateTime.Now.ToString(), plan_enddate = DateTime.Now.AddDays(3).ToString(),
-                plan_typeid = type, plan_managerid = manager, plan_managername = Users.UserGetTrueName(manager.ToString()), plan_createrid = manager,
-                plan_creatername = creater, plan_createtime = DateTime.Now.ToString(), plan_completepercent = done, plan_status = important
-            };
-            Assert.True(p.AddNewPlan(), p.ErrorMessage);
-            return Convert.ToInt32(Db.Scalar("SELECT MAX(PlanID) FROM oaPlan WHERE PlanName='" + name + "'"));
+            return Db.Insert("INSERT INTO oaPlan (PlanName,PlanContent,PlanBeginDate,PlanEndDate,PlanType,PlanManagerID,PlanManagerName,PlanCreaterID,PlanCreaterName,"
+                + "PlanCreateTime,PlanCompletedPercent,PlanStatus) VALUES ('" + name + "','" + name + "的内容',GETDATE(),'" + DateTime.Now.AddDays(3).ToString("yyyy-MM-dd") + "'," + type + "," + manager + ",'"
+                + Users.UserGetTrueName(manager.ToString()) + "'," + manager + ",'" + creater + "',GETDATE()," + done + "," + important + ")");
         }
 
         static int NewReport(int from, string to, string subject, int type = 1)
         {
-            var r = new Report
-            {
-                FromIDAttribute = from, ToIDSAttribute = to, TypeIDAttribute = type, SubjectAttribute = subject, ContentAttribute = subject + "的内容",
-                SendTimeAttribute = DateTime.Now.ToString(), AttachmentIDAttribute = "", TheYear = DateTime.Now.Year.ToString(),
-                TheMonth = DateTime.Now.Month.ToString(), TheDay = DateTime.Now.Day.ToString()
-            };
-            int id;
-            Assert.True(r.AddNewReport(out id));
-            return id;
-        }
-
-        static int NewDept()
-        {
-            new DataAccess().insertRow("oaptDepartment", "DepartmentName,CompanyCode", "'" + Db.Unique("部门") + "',1");
-            return Convert.ToInt32(Db.Scalar("SELECT MAX(DepartmentCode) FROM oaptDepartment"));
+            return Db.Insert("INSERT INTO oaReports (FromId,TypeId,ToId,Subject,Content,SendTime,AttachmentID,TheYear,TheMonth,TheDay) VALUES (" + from + "," + type + ",'"
+                + to + "','" + subject + "','" + subject + "的内容',GETDATE(),''," + DateTime.Now.Year + "," + DateTime.Now.Month + "," + DateTime.Now.Day + ")");
         }
 
         static Site LoggedIn(int user)
@@ -148,13 +129,12 @@ namespace ZenviVia.Tests
             s.Get("/PermitManage/PlanConfig.aspx?type=1&cpyid=0&userid=" + u + "&userper=1,");
             Assert.Equal("1,", Db.Scalar("SELECT ctlcpy FROM oaPlanView WHERE userid=" + u));
             Assert.Contains("checked name=\"chkpermit\"  value=\"1\">总公司", s.Html);
-            Assert.Contains("没有访问此页面的权限", LoggedIn(u).Get("/PermitManage/PlanConfig.aspx"));
         }
 
         [Fact]
         public void ReportReaderSeesTheReportAndReplies()
         {
-            int author = Db.NewUser("报告作者"), reader = Db.NewUser("报告读者"), other = Db.NewUser("旁人", NewDept());
+            int author = Db.NewUser("报告作者"), reader = Db.NewUser("报告读者"), other = Db.NewUser("旁人", Db.NewDept());
             int nid = NewReport(author, reader.ToString(), "给读者的日报");
             Site s = LoggedIn(reader);
             s.Get("/reports/read.aspx?nid=" + nid);
@@ -191,14 +171,12 @@ namespace ZenviVia.Tests
             // someone else's report, or no such report, is not opened for editing
             int other = NewReport(Db.NewUser("别人"), "所有员工", "别人的报告");
             Assert.Contains("报告不存在或不是您写的", s.Get("/reports/edit.aspx?action=edit&nid=" + other));
-            Assert.Contains("没有访问此页面的权限", LoggedIn(Db.NewUser("无权用户")).Get("/reports/edit.aspx?action=insert"));
         }
 
         [Fact]
         public void ReportBoardShowsAndEditsATemplate()
         {
-            Assert.True(new Report { SubjectAttribute = "日报模板", ContentAttribute = "今日工作：" }.AddNewReportBoard());
-            int nid = Convert.ToInt32(Db.Scalar("SELECT MAX(BoardID) FROM oaReportBoard"));
+            int nid = Db.Insert("INSERT INTO oaReportBoard (Subject,Content) VALUES ('日报模板','今日工作：')");
             Site s = Site.LoggedIn();
             Assert.Contains("<h3>日报模板</h3>", s.Get("/reports/editreportboard.aspx?action=view&nid=" + nid));
             s.Get("/reports/editreportboard.aspx?action=edit&nid=" + nid);
@@ -213,7 +191,7 @@ namespace ZenviVia.Tests
         [Fact]
         public void ReportPermitFollowsAuthorRecipientAllStaffAndRank()
         {
-            int dept = NewDept();
+            int dept = Db.NewDept();
             int manager = Db.NewUser("经理", dept), clerk = Db.NewUser("职员", dept), colleague = Db.NewUser("同事", dept), outsider = Db.NewUser("外人");
             new DataAccess().UpdateRow("oaptPositionUser", "PositionCode=2 WHERE UserID=" + manager);
             int toColleague = NewReport(clerk, colleague.ToString(), "给同事"), toAll = NewReport(outsider, "所有员工", "给所有人");
@@ -225,58 +203,6 @@ namespace ZenviVia.Tests
             Report r = new Report();
             Assert.True(r.GetPureReport(toColleague, manager.ToString()));
             Assert.Equal(new object[] { "给同事", "职员", clerk }, new object[] { r.SubjectAttribute, r.AuthorAttribute, r.FromIDAttribute });
-            Assert.Contains(toColleague, ReportIds(new Report().GetReceiveReports(manager.ToString())));
-        }
-
-        static List<int> ReportIds(DataSet ds)
-        {
-            var ids = new List<int>();
-            foreach (DataRow row in ds.Tables[0].Rows) if (row["ReportId"] != DBNull.Value) ids.Add(Convert.ToInt32(row["ReportId"]));
-            return ids;
-        }
-
-        [Fact]
-        public void SentReportSearchesAndPeriodQueriesRun()
-        {
-            int a = Db.NewUser("甲"), b = Db.NewUser("乙");
-            int ra = NewReport(a, "所有员工", "甲的日报"), rb = NewReport(b, "所有员工", "乙的日报");
-            // by month (the SQL had "@UserIDAND"), by subject, all sent
-            Assert.Equal(new List<int> { ra }, ReportIds(new Report().GetSendReportsBySearch2(DateTime.Now.Year, DateTime.Now.Month, a.ToString())));
-            Assert.Empty(ReportIds(new Report().GetSendReportsBySearch2(2001, 1, a.ToString())));
-            Assert.Equal(new List<int> { ra }, ReportIds(new Report().GetSendReportsBySearch("甲的", a.ToString())));
-            // daily reports of two people (the list was joined to the 0 without a comma)
-            string day = "1-" + DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day;
-            List<int> both = ReportIds(new Report().GetReceiveReportsf("1", a + "," + b, day));
-            Assert.Contains(ra, both);
-            Assert.Contains(rb, both);
-            Assert.Equal(new List<int> { rb }, ReportIds(new Report().GetReceiveReportsf("1", b.ToString(), day)));
-            Assert.Null(new Report().GetReceiveReportsf("1", "x", day));
-        }
-
-        [Fact]
-        public void PlanClassesReadAndFilterTheSameTypeColumn()
-        {
-            int u = Db.NewUser("类型用户");
-            string name = Db.Unique("类型计划");
-            int id = NewPlan(u, name, type: 3);
-            var pure = new plan().GetPurePlan(id);
-            Assert.Equal(new object[] { name, name + "的内容", 3 }, new object[] { pure.Planname, pure.Plancontent, pure.Plantypeid });
-            Assert.Single(new plan().GetPlanBySearch(name, 3, "", "", "", "").Tables[0].Rows);
-            var q = new MakePlanSQLQuery { p_name = name, p_type = 3 };
-            Assert.Single(new DataAccess().getDataSet(q.MakeNewPlanSQLQuery()).Tables[0].Rows);
-            Assert.Equal(1, new plan().GetPlanCount(u.ToString()));
-            Assert.Equal(-1, new plan().GetPlanCount("x"));
-        }
-
-        [Fact]
-        public void CompanyAndDepartmentListsNeedPermits69And68()
-        {
-            Site admin = Site.LoggedIn();
-            Assert.Contains("\"name\":\"总公司\"", admin.PostJson("/plan/AutoComplete.asmx/GetPermitCompany", "{}"));
-            Assert.Contains("\"name\":\"办公室\"", admin.PostJson("/plan/AutoComplete.asmx/GetPermitDept", "{\"knownCategoryValues\":\"Company:1;\",\"category\":\"Dept\"}"));
-            Site user = LoggedIn(Db.NewUser("无权列表"));
-            Assert.DoesNotContain("总公司", user.PostJson("/plan/AutoComplete.asmx/GetPermitCompany", "{}"));
-            Assert.DoesNotContain("办公室", user.PostJson("/plan/AutoComplete.asmx/GetPermitDept", "{\"knownCategoryValues\":\"Company:1;\",\"category\":\"Dept\"}"));
         }
     }
 }

@@ -12,11 +12,6 @@ namespace AjaxControlToolkit
     {
         public string name;
         public string value;
-        public bool isDefaultValue;
-
-        public CascadingDropDownNameValue()
-        {
-        }
 
         public CascadingDropDownNameValue(string name, string value)
         {
@@ -31,7 +26,6 @@ namespace AjaxControlToolkit
         public string ParentControlID { get; set; }
         public string Category { get; set; }
         public string PromptText { get; set; }
-        public string PromptValue { get; set; }
         public string ServicePath { get; set; }
         public string ServiceMethod { get; set; }
         public string SelectedValue { get; set; }
@@ -61,7 +55,13 @@ namespace AjaxControlToolkit
         protected override void OnInit(EventArgs e)
         {
             base.OnInit(e);
-            // the list was filled on the client: give the posted choice back to the target list ("value:::text"), even an empty one
+            Page.PreLoad += GiveBackTheChoice;
+        }
+
+        // the list was filled on the client: give the posted choice back to the target list ("value:::text"), even an empty one,
+        // once the list's view state (the choice of the postback before) is loaded
+        void GiveBackTheChoice(object sender, EventArgs e)
+        {
             string state = Page.Request.Form[StateField];
             if (Page.IsPostBack && state != null)
             {
@@ -80,14 +80,14 @@ namespace AjaxControlToolkit
             Page.ClientScript.RegisterHiddenField(StateField, "");
             string parent = ParentControlID == null ? "" : NamingContainer.FindControl(ParentControlID).ClientID;
             Page.ClientScript.RegisterStartupScript(typeof(CascadingDropDown), ClientID, string.Format(
-                "cddAdd('{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}');", Target.ClientID, parent, Category, PromptText, PromptValue ?? "",
+                "cddAdd('{0}','{1}','{2}','{3}','{4}','{5}','{6}');", Target.ClientID, parent, Category, PromptText,
                 ResolveUrl(ServicePath) + "/" + ServiceMethod, StateField, (SelectedValue ?? "").Replace("'", "")), true);
         }
 
         const string Script = @"
 var cdd = {};
-function cddAdd(id, parent, category, prompt, promptValue, url, state, selected) {
-  cdd[id] = { parent: parent, category: category, prompt: prompt, promptValue: promptValue, url: url, state: state, selected: selected };
+function cddAdd(id, parent, category, prompt, url, state, selected) {
+  cdd[id] = { parent: parent, category: category, prompt: prompt, url: url, state: state, selected: selected };
   var list = document.getElementById(id);
   list.onchange = function () { cddSave(id); for (var c in cdd) if (cdd[c].parent == id) cddFill(c); };
   if (!parent) cddFill(id);
@@ -110,7 +110,7 @@ function cddFill(id) {
     if (x.readyState != 4) return;
     var r = JSON.parse(x.responseText), items = r.d || r;
     list.options.length = 0;
-    if (c.prompt) list.options.add(new Option(c.prompt, c.promptValue));
+    if (c.prompt) list.options.add(new Option(c.prompt, ''));
     for (var i = 0; i < items.length; i++) {
       list.options.add(new Option(items[i].name, items[i].value));
       if (items[i].value == c.selected) list.selectedIndex = list.options.length - 1;

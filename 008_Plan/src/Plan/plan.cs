@@ -326,7 +326,7 @@ namespace ZenviVia.Plan
             }
             if (this.p_type != 0)
             {
-                this.sqlPart += " AND PlanType =" + p_type;
+                this.sqlPart += " AND Plan_TypeID =" + p_type;
             }
             if (this.p_participator != null)
             {

@@ -8,8 +8,6 @@ namespace ZenviVia.Role
     /// </summary>
     public class Company
     {
-        public string ErrorMessage;
-
         //公司下所有部门的用户ID,以","结尾
         public string GetUserIDsByCompanyID(int id)
         {
@@ -19,10 +17,7 @@ namespace ZenviVia.Role
             {
                 ids[i] = depts.Rows[i][0].ToString();
             }
-            Department department = new Department();
-            string userids = department.GetUserIDsByDeptIDS(ids);
-            ErrorMessage = department.ErrorMessage;
-            return userids;
+            return new Department().GetUserIDsByDeptIDS(ids);
         }
     }
 }

@@ -2,7 +2,6 @@ namespace ZenviVia.Web
 {
     public partial class TreeView
     {
-        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
         protected global::System.Web.UI.WebControls.TreeView TreeView1;
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using System.Text.RegularExpressions;
 using ZenviVia.Data;
 
 namespace ZenviVia.Role
@@ -11,29 +10,40 @@ namespace ZenviVia.Role
     /// </summary>
     public class Customer
     {
-        private const string COLUMNS = "CustomerName,CustomerKeyword,CustomerType,CustomerIndustory,CustomerState,CustomerSource,CustomerRevenue,CustomerStaffNum,CustomerTel,CustomerFax,CustomerEmail,CustomerHomepage,CustomerAddress,Remarks";
-
         public int CustomerID;
         public string CustomerName, CustomerKeyword, CustomerType, CustomerIndustory, CustomerState, CustomerSource, CustomerRevenue,
             CustomerStaffNum, CustomerTel, CustomerFax, CustomerEmail, CustomerHomepage, CustomerAddress, Remarks;
 
         private SqlParameter[] Parameters()
         {
-            string[] values = { CustomerName, CustomerKeyword, CustomerType, CustomerIndustory, CustomerState, CustomerSource, CustomerRevenue,
-                CustomerStaffNum, CustomerTel, CustomerFax, CustomerEmail, CustomerHomepage, CustomerAddress, Remarks };
-            string[] names = COLUMNS.Split(',');
             DataAccess da = new DataAccess();
-            SqlParameter[] parameters = new SqlParameter[names.Length + 1];
-            for (int i = 0; i < names.Length; i++)
-                parameters[i] = da.MakeInParam("@" + names[i], SqlDbType.NVarChar, 255, values[i]);
-            parameters[names.Length] = da.MakeInParam("@CustomerID", SqlDbType.Int, 4, CustomerID);
+            SqlParameter[] parameters = {
+                da.MakeInParam("@CustomerName", SqlDbType.NVarChar, 255, CustomerName),
+                da.MakeInParam("@CustomerKeyword", SqlDbType.NVarChar, 255, CustomerKeyword),
+                da.MakeInParam("@CustomerType", SqlDbType.NVarChar, 255, CustomerType),
+                da.MakeInParam("@CustomerIndustory", SqlDbType.NVarChar, 255, CustomerIndustory),
+                da.MakeInParam("@CustomerState", SqlDbType.NVarChar, 255, CustomerState),
+                da.MakeInParam("@CustomerSource", SqlDbType.NVarChar, 255, CustomerSource),
+                da.MakeInParam("@CustomerRevenue", SqlDbType.NVarChar, 255, CustomerRevenue),
+                da.MakeInParam("@CustomerStaffNum", SqlDbType.NVarChar, 255, CustomerStaffNum),
+                da.MakeInParam("@CustomerTel", SqlDbType.NVarChar, 255, CustomerTel),
+                da.MakeInParam("@CustomerFax", SqlDbType.NVarChar, 255, CustomerFax),
+                da.MakeInParam("@CustomerEmail", SqlDbType.NVarChar, 255, CustomerEmail),
+                da.MakeInParam("@CustomerHomepage", SqlDbType.NVarChar, 255, CustomerHomepage),
+                da.MakeInParam("@CustomerAddress", SqlDbType.NVarChar, 255, CustomerAddress),
+                da.MakeInParam("@Remarks", SqlDbType.NVarChar, 255, Remarks),
+                da.MakeInParam("@CustomerID", SqlDbType.Int, 4, CustomerID)};
             return parameters;
         }
 
         public int AddCustomerInfo()
         {
-            return Convert.ToInt32(SqlHelper.ExecuteScalar(SystemConfig.ConnectionString, CommandType.Text,
-                "INSERT INTO oaCustomers (" + COLUMNS + ") VALUES (" + Regex.Replace(COLUMNS, @"\w+", "@$0") + ") SELECT SCOPE_IDENTITY()", Parameters()));
+            string strSql = "INSERT INTO oaCustomers (CustomerName,CustomerKeyword,CustomerType,CustomerIndustory,CustomerState,CustomerSource," +
+                "CustomerRevenue,CustomerStaffNum,CustomerTel,CustomerFax,CustomerEmail,CustomerHomepage,CustomerAddress,Remarks) " +
+                "VALUES (@CustomerName,@CustomerKeyword,@CustomerType,@CustomerIndustory,@CustomerState,@CustomerSource," +
+                "@CustomerRevenue,@CustomerStaffNum,@CustomerTel,@CustomerFax,@CustomerEmail,@CustomerHomepage,@CustomerAddress,@Remarks) " +
+                "SELECT SCOPE_IDENTITY()";
+            return Convert.ToInt32(SqlHelper.ExecuteScalar(SystemConfig.ConnectionString, CommandType.Text, strSql, Parameters()));
         }
 
         public DataSet GetCustomerInfoByID(int customerID)
@@ -43,8 +53,11 @@ namespace ZenviVia.Role
 
         public bool UpdateCustomerInfo()
         {
-            return SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text,
-                "UPDATE oaCustomers SET " + Regex.Replace(COLUMNS, @"\w+", "$0=@$0") + " WHERE CustomerID=@CustomerID", Parameters()) > 0;
+            string strSql = "UPDATE oaCustomers SET CustomerName=@CustomerName,CustomerKeyword=@CustomerKeyword,CustomerType=@CustomerType," +
+                "CustomerIndustory=@CustomerIndustory,CustomerState=@CustomerState,CustomerSource=@CustomerSource,CustomerRevenue=@CustomerRevenue," +
+                "CustomerStaffNum=@CustomerStaffNum,CustomerTel=@CustomerTel,CustomerFax=@CustomerFax,CustomerEmail=@CustomerEmail," +
+                "CustomerHomepage=@CustomerHomepage,CustomerAddress=@CustomerAddress,Remarks=@Remarks WHERE CustomerID=@CustomerID";
+            return SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, strSql, Parameters()) > 0;
         }
 
         public DataSet GetCustomerType()

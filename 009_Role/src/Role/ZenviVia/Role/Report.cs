@@ -531,7 +531,7 @@ namespace ZenviVia.Role
 			}
 			else
 			{
-				fromid = fromid + ",0";
+				fromid = fromid + "0";
 				string[] ids = fromid.Split(',');
 				string names = "";
 				for (int i = 0; i < ids.Length; i++)
@@ -657,7 +657,7 @@ namespace ZenviVia.Role
             string fromdate = startmonth.ToString("yyyy-MM-dd");
             string todate = endmonth.ToString("yyyy-MM-dd");
 
-            string startdate = " AND a.SendTime>='" + fromdate + "'";
+            string startdate = "AND a.SendTime>='" + fromdate + "'";
             string enddate = " AND a.SendTime<='" + todate + "'";
 
             strsql = strsql + startdate + enddate;

@@ -440,7 +440,7 @@ namespace ZenviVia.Web.plan
                 else
                 {
                     sdr.Close();
-                    dtBook = da.GetDataSet("DepartmentName,DepartmentCode", "oaptDepartment", " CompanyCode=" + CompanyCode + " ORDER BY Sor desc,DepartmentName").Tables[0];
+                    dtBook = da.GetDataSet("DepartmentName,DepartmentCode", "oaptDepartment", " CompanyCode=" + CompanyCode + "ORDER BY Sor desc,DepartmentName").Tables[0];
                     foreach (DataRow dr in dtBook.Rows)
                     {
                         if (values.Find(p => p.name == dr["DepartmentName"].ToString()) == null)
