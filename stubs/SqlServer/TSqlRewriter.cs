@@ -12,7 +12,7 @@ namespace SqlServerStandIn
         // A token; a parenthesised group holds its tokens in Kids. K: w word/name, n number, s string, ' ' space, o operator, ( group, r rewritten text.
         class T
         {
-            public char K; public string S; public List<T> Kids; public bool Str;
+            public char K; public string S; public List<T> Kids;
             public string U => S?.ToUpperInvariant();
             public bool Is(string word) => K == 'w' && U == word;
             public bool Op(string op) => K == 'o' && S == op;
@@ -20,10 +20,7 @@ namespace SqlServerStandIn
 
         static readonly HashSet<string> Keywords = new HashSet<string>(("SELECT FROM WHERE AND OR NOT IN EXISTS VALUES LIKE ON AS SET WHEN THEN ELSE END IS BETWEEN JOIN " +
             "INTO UNION ALL DISTINCT ORDER BY GROUP HAVING TOP LIMIT INSERT UPDATE DELETE ASC DESC RETURN ESCAPE DIV MOD INNER OUTER CROSS").Split(' '));
-        static readonly HashSet<string> StrFuncs = new HashSet<string>("LEFT RIGHT SUBSTRING SUBSTR LTRIM RTRIM TRIM UPPER LOWER REPLACE CONCAT CONCAT_WS CHAR SPACE REPEAT REVERSE DATE_FORMAT".Split(' '));
         static readonly HashSet<string> SelectEnd = new HashSet<string>("FROM INTO WHERE UNION GROUP ORDER HAVING LIMIT".Split(' '));
-
-        public static string Rewrite(string tsql) => string.Join(";\n", Statements(tsql));
 
         // The batch as MariaDB statements, one string each.
         public static List<string> Statements(string tsql)
@@ -32,16 +29,14 @@ namespace SqlServerStandIn
             var res = new List<string>();
             foreach (var st in Split(Parse(tsql, ref i, false)))
             {
-                var xs = Level(st);
-                int f = Next(xs, -1);
-                string s = f < xs.Count && (xs[f].Is("EXEC") || xs[f].Is("EXECUTE")) ? Exec(xs, f) : Render(xs).Trim();
+                string s = Render(Level(st)).Trim();
                 if (s.Length > 0) res.Add(s);
             }
             return res;
         }
 
         // ---- tokens ----
-        static bool IdChar(char c) => char.IsLetterOrDigit(c) || c == '_' || c == '@' || c == '#' || c == '$' || c > 127;
+        static bool IdChar(char c) => char.IsLetterOrDigit(c) || c == '_' || c == '@' || c > 127;
 
         static List<T> Parse(string s, ref int i, bool inGroup)
         {
@@ -53,12 +48,6 @@ namespace SqlServerStandIn
                 if (c == ')' && inGroup) { i++; return xs; }
                 if (c == '(') { i++; xs.Add(new T { K = '(', Kids = Parse(s, ref i, true) }); continue; }
                 if (char.IsWhiteSpace(c)) { while (i < s.Length && char.IsWhiteSpace(s[i])) i++; xs.Add(new T { K = ' ', S = s.Substring(st, i - st) }); continue; }
-                if (c == '-' && i + 1 < s.Length && s[i + 1] == '-') { while (i < s.Length && s[i] != '\n') i++; xs.Add(new T { K = ' ', S = " " }); continue; }
-                if (c == '/' && i + 1 < s.Length && s[i + 1] == '*')
-                {
-                    int e = s.IndexOf("*/", i + 2, StringComparison.Ordinal); i = e < 0 ? s.Length : e + 2;
-                    xs.Add(new T { K = ' ', S = " " }); continue;
-                }
                 if ((c == 'N' || c == 'n') && i + 1 < s.Length && s[i + 1] == '\'') { i++; st++; c = '\''; }
                 if (c == '\'')
                 {
@@ -69,49 +58,40 @@ namespace SqlServerStandIn
                 if (char.IsDigit(c) || (c == '.' && i + 1 < s.Length && char.IsDigit(s[i + 1])))
                 {
                     if (c == '0' && i + 1 < s.Length && (s[i + 1] == 'x' || s[i + 1] == 'X')) for (i += 2; i < s.Length && Uri.IsHexDigit(s[i]); i++) { }
-                    else
-                    {
-                        while (i < s.Length && (char.IsDigit(s[i]) || s[i] == '.')) i++;
-                        if (i + 1 < s.Length && (s[i] == 'e' || s[i] == 'E') && (char.IsDigit(s[i + 1]) || ((s[i + 1] == '-' || s[i + 1] == '+') && i + 2 < s.Length && char.IsDigit(s[i + 2]))))
-                            for (i += 2; i < s.Length && char.IsDigit(s[i]); i++) { }
-                    }
+                    else while (i < s.Length && (char.IsDigit(s[i]) || s[i] == '.')) i++;
                     xs.Add(new T { K = 'n', S = s.Substring(st, i - st) }); continue;
                 }
-                if (IdChar(c) || c == '[' || c == '"') { xs.Add(new T { K = 'w', S = Name(s, ref i) }); continue; }
+                if (IdChar(c) || c == '[') { xs.Add(new T { K = 'w', S = Name(s, ref i) }); continue; }
                 string two = i + 1 < s.Length ? s.Substring(i, 2) : "";
-                if (two == "<=" || two == ">=" || two == "<>" || two == "!=" || two == "!<" || two == "!>") { i += 2; xs.Add(new T { K = 'o', S = two }); continue; }
+                if (two == "<=" || two == ">=" || two == "<>" || two == "!=") { i += 2; xs.Add(new T { K = 'o', S = two }); continue; }
                 i++; xs.Add(new T { K = 'o', S = c.ToString() });
             }
             return xs;
         }
 
-        // A possibly qualified name; [x] and "x" become `x`, a dbo. part is dropped.
+        // A possibly qualified name; [x] becomes `x`.
         static string Name(string s, ref int i)
         {
             var parts = new List<string>();
             while (true)
             {
                 int st = i;
-                if (s[i] == '[' || s[i] == '"')
+                if (s[i] == '[')
                 {
-                    char close = s[i] == '[' ? ']' : '"';
                     var sb = new StringBuilder();
                     for (i++; i < s.Length; i++)
                     {
-                        if (s[i] == close) { if (i + 1 < s.Length && s[i + 1] == close) { sb.Append(close); i++; } else break; }
+                        if (s[i] == ']') { if (i + 1 < s.Length && s[i + 1] == ']') { sb.Append(']'); i++; } else break; }
                         else sb.Append(s[i]);
                     }
                     i = Math.Min(i + 1, s.Length);
                     parts.Add("`" + sb.ToString().Replace("`", "``") + "`");
                 }
                 else if (s[i] == '*') { i++; parts.Add("*"); }
-                else if (s[i] == '.') parts.Add("");
                 else { while (i < s.Length && IdChar(s[i])) i++; parts.Add(s.Substring(st, i - st)); }
-                if (i + 1 < s.Length && s[i] == '.' && (IdChar(s[i + 1]) || "[\".*".IndexOf(s[i + 1]) >= 0)) { i++; continue; }
+                if (i + 1 < s.Length && s[i] == '.' && (IdChar(s[i + 1]) || "[*".IndexOf(s[i + 1]) >= 0)) { i++; continue; }
                 break;
             }
-            if (parts.Count > 1) parts.RemoveAll(p => p.Trim('`').Equals("dbo", StringComparison.OrdinalIgnoreCase));
-            parts.RemoveAll(p => p == "");
             return string.Join(".", parts);
         }
 
@@ -128,7 +108,7 @@ namespace SqlServerStandIn
             return sb.ToString();
         }
         static string R(List<T> xs) => Render(xs).Trim();
-        static T Raw(string s, bool str = false) => new T { K = 'r', S = s, Str = str };
+        static T Raw(string s) => new T { K = 'r', S = s };
 
         static int Next(List<T> xs, int i) { for (i++; i < xs.Count && xs[i].K == ' '; i++) { } return i; }
         static int Prev(List<T> xs, int i) { for (i--; i >= 0 && xs[i].K == ' '; i--) { } return i; }
@@ -141,14 +121,14 @@ namespace SqlServerStandIn
         }
 
         // ---- statements ----
-        // Splits a batch at ';' and at keywords that start a new statement at the top level.
+        // Splits a batch at ';' and at a SELECT that starts a new statement at the top level.
         static List<List<T>> Split(List<T> root)
         {
             var res = new List<List<T>>();
             var cur = new List<T>();
             string first = null, prev = null;
-            bool valuesOrSelect = false, set = false;
-            void Flush() { if (cur.Count > 0) res.Add(cur); cur = new List<T>(); first = prev = null; valuesOrSelect = set = false; }
+            bool valuesOrSelect = false;
+            void Flush() { if (cur.Count > 0) res.Add(cur); cur = new List<T>(); first = prev = null; valuesOrSelect = false; }
             foreach (var t in root)
             {
                 if (t.Op(";")) { Flush(); continue; }
@@ -158,35 +138,17 @@ namespace SqlServerStandIn
                     bool starts = first != null && u switch
                     {
                         "SELECT" => prev != "UNION" && prev != "ALL" && prev != "EXCEPT" && prev != "INTERSECT" && !(first == "INSERT" && !valuesOrSelect),
-                        "INSERT" or "DELETE" or "UPDATE" => prev != "ON",
-                        "SET" => !(first == "UPDATE" && !set),
-                        "DECLARE" or "EXEC" or "EXECUTE" => true,
                         _ => false
                     };
                     if (starts) Flush();
                     first ??= u;
                     if (u == "VALUES" || u == "SELECT") valuesOrSelect = true;
-                    if (u == "SET") set = true;
                 }
                 cur.Add(t);
                 if (t.K != ' ') prev = t.K == 'w' ? t.U : t.S ?? "(";
             }
             Flush();
             return res;
-        }
-
-        // EXEC proc a, @b = 1 -> CALL proc(a, 1), arguments in the order written.
-        static string Exec(List<T> xs, int f)
-        {
-            int n = Next(xs, f);
-            if (n >= xs.Count) return "";
-            var args = Args(xs.Skip(n + 1).ToList()).Select(a =>
-            {
-                int k = Next(a, -1);
-                if (k < a.Count && a[k].K == 'w' && a[k].S.StartsWith("@") && Next(a, k) < a.Count && a[Next(a, k)].Op("=")) a = a.Skip(Next(a, k) + 1).ToList();
-                return R(a.Where(t => !t.Is("OUTPUT") && !t.Is("OUT")).ToList());
-            }).Where(a => a.Length > 0);
-            return "CALL " + xs[n].S + "(" + string.Join(", ", args) + ")";
         }
 
         // ---- one level of tokens (a statement or the inside of a group), groups first ----
@@ -205,11 +167,9 @@ namespace SqlServerStandIn
             for (int i = 0; i < xs.Count; i++)
             {
                 var t = xs[i];
-                if (t.Is("@@IDENTITY")) xs[i] = Raw("LAST_INSERT_ID()");
                 int j = Next(xs, i);
                 if (j >= xs.Count) continue;
-                if (t.Is("WITH") && xs[j].K == '(' && R(xs[j].Kids).ToUpperInvariant() == "NOLOCK") { xs.RemoveRange(i, j - i + 1); i--; }
-                else if (t.Is("COLLATE") && xs[j].K == 'w' && xs[j].U.StartsWith("CHINESE_PRC")) { xs.RemoveRange(i, j - i + 1); i--; }
+                if (t.Is("COLLATE") && xs[j].K == 'w' && xs[j].U.StartsWith("CHINESE_PRC")) { xs.RemoveRange(i, j - i + 1); i--; }
             }
         }
 
@@ -219,20 +179,13 @@ namespace SqlServerStandIn
             {
                 int j = Next(xs, i);
                 if (xs[i].K != 'w' || j >= xs.Count || xs[j].K != '(') continue;
-                var kids = xs[j].Kids;
-                var a = Args(kids);
-                string body = R(kids);
+                var a = Args(xs[j].Kids);
                 T r = xs[i].U switch
                 {
                     "GETDATE" => Raw("NOW()"),
-                    "SCOPE_IDENTITY" or "IDENT_CURRENT" => Raw("LAST_INSERT_ID()"),
-                    "ISNULL" => Raw("IFNULL(" + body + ")", a.Any(Stringy)),
-                    "LEN" => Raw("CHAR_LENGTH(RTRIM(" + body + "))"),
-                    "CHARINDEX" => Raw("LOCATE(" + body + ")"),
-                    "CONVERT" when a.Count >= 2 => Convert(a),
-                    "CAST" => Cast(kids),
+                    "SCOPE_IDENTITY" => Raw("LAST_INSERT_ID()"),
+                    "CONVERT" when a.Count == 3 => Convert(a),
                     "DATEDIFF" when a.Count == 3 => DateDiff(Unit(a[0]), R(a[1]), R(a[2])),
-                    "DATEADD" when a.Count == 3 => Raw("DATE_ADD(" + R(a[2]) + ", INTERVAL (" + R(a[1]) + ") " + AddUnit(Unit(a[0])) + ")"),
                     "DATEPART" when a.Count == 2 => DatePart(Unit(a[0]), R(a[1])),
                     _ => null
                 };
@@ -240,122 +193,52 @@ namespace SqlServerStandIn
             }
         }
 
-        static string Unit(List<T> a) => R(a).Trim('`', '\'', '"').ToLowerInvariant();
-
-        static string DateFormat(string style) => style switch
-        {
-            "20" or "120" => "%Y-%m-%d %H:%i:%s",
-            "21" or "121" => "%Y-%m-%d %H:%i:%s.%f",
-            "23" => "%Y-%m-%d",
-            "8" or "108" => "%H:%i:%s",
-            "111" => "%Y/%m/%d",
-            "112" => "%Y%m%d",
-            "102" => "%Y.%m.%d",
-            _ => null
-        };
-
-        // A T-SQL type (name and optional "(n)" / "(p,s)") as CAST target; null for character types.
-        static string CastType(string name, string len) => name switch
-        {
-            "char" or "varchar" or "nchar" or "nvarchar" or "text" or "ntext" => null,
-            "int" or "bigint" or "smallint" or "tinyint" or "bit" => "SIGNED",
-            "datetime" or "smalldatetime" or "datetime2" => "DATETIME",
-            "date" => "DATE",
-            "time" => "TIME",
-            "decimal" or "numeric" => "DECIMAL(" + (len ?? "18,0") + ")",
-            "money" or "smallmoney" => "DECIMAL(19,4)",
-            "float" or "real" => "DOUBLE",
-            _ => name.ToUpperInvariant() + (len != null ? "(" + len + ")" : "")
-        };
+        static string Unit(List<T> a) => R(a).Trim('`').ToLowerInvariant();
 
         static (string name, string len) TypeOf(List<T> ts)
         {
             int k = Next(ts, -1), g = Next(ts, k);
-            string name = k < ts.Count ? ts[k].S.Trim('`').ToLowerInvariant() : "";
+            string name = k < ts.Count ? ts[k].S.ToLowerInvariant() : "";
             string len = g < ts.Count && ts[g].K == '(' ? R(ts[g].Kids) : null;
-            return (name, len?.ToLowerInvariant() == "max" ? null : len);
+            return (name, len);
         }
 
-        static T CharCast(string expr, string len) => Raw(len != null ? "LEFT(" + expr + ", " + len + ")" : expr, true);
-
+        // CONVERT(char(n), x, 20): the first n characters of x as yyyy-mm-dd hh:mi:ss.
         static T Convert(List<List<T>> a)
         {
             var (name, len) = TypeOf(a[0]);
-            string x = R(a[1]);
-            string ct = CastType(name, len);
-            if (ct != null) return Raw("CAST(" + x + " AS " + ct + ")");
-            string fmt = a.Count > 2 ? DateFormat(R(a[2])) : null;
-            return CharCast(fmt != null ? "DATE_FORMAT(" + x + ", '" + fmt + "')" : "CAST(" + x + " AS CHAR)", len);
+            if (name != "char" || len == null || R(a[2]) != "20") return null;
+            return Raw("LEFT(DATE_FORMAT(" + R(a[1]) + ", '%Y-%m-%d %H:%i:%s'), " + len + ")");
         }
 
-        static T Cast(List<T> kids)
+        static T DateDiff(string u, string a, string b) => u switch
         {
-            int asAt = kids.FindLastIndex(t => t.Is("AS"));
-            if (asAt < 0) return null;
-            var (name, len) = TypeOf(kids.Skip(asAt + 1).ToList());
-            string x = R(kids.Take(asAt).ToList());
-            string ct = CastType(name, len);
-            return ct != null ? Raw("CAST(" + x + " AS " + ct + ")") : CharCast("CAST(" + x + " AS CHAR)", len);
-        }
-
-        static T DateDiff(string u, string a, string b)
-        {
-            string Trunc(string fmt) => "TIMESTAMPDIFF(" + fmt.Split('|')[0] + ", DATE_FORMAT(" + a + ", '" + fmt.Split('|')[1] + "'), DATE_FORMAT(" + b + ", '" + fmt.Split('|')[1] + "'))";
-            string Sunday(string d) => "DATE_SUB(DATE(" + d + "), INTERVAL DAYOFWEEK(" + d + ")-1 DAY)";
-            return Raw(u switch
-            {
-                "year" or "yy" or "yyyy" => "(YEAR(" + b + ")-YEAR(" + a + "))",
-                "quarter" or "qq" or "q" => "((YEAR(" + b + ")-YEAR(" + a + "))*4+QUARTER(" + b + ")-QUARTER(" + a + "))",
-                "month" or "mm" or "m" => "((YEAR(" + b + ")-YEAR(" + a + "))*12+MONTH(" + b + ")-MONTH(" + a + "))",
-                "day" or "dd" or "d" or "dayofyear" or "dy" or "y" => "DATEDIFF(" + b + ", " + a + ")",
-                "week" or "wk" or "ww" => "(DATEDIFF(" + Sunday(b) + ", " + Sunday(a) + ") DIV 7)",
-                "hour" or "hh" => Trunc("HOUR|%Y-%m-%d %H:00:00"),
-                "minute" or "mi" or "n" => Trunc("MINUTE|%Y-%m-%d %H:%i:00"),
-                _ => Trunc("SECOND|%Y-%m-%d %H:%i:%s")
-            });
-        }
-
-        static string AddUnit(string u) => u switch
-        {
-            "year" or "yy" or "yyyy" => "YEAR",
-            "quarter" or "qq" or "q" => "QUARTER",
-            "month" or "mm" or "m" => "MONTH",
-            "week" or "wk" or "ww" => "WEEK",
-            "hour" or "hh" => "HOUR",
-            "minute" or "mi" or "n" => "MINUTE",
-            "second" or "ss" or "s" => "SECOND",
-            _ => "DAY"
+            "month" => Raw("((YEAR(" + b + ")-YEAR(" + a + "))*12+MONTH(" + b + ")-MONTH(" + a + "))"),
+            _ => null
         };
 
-        static T DatePart(string u, string d) => Raw(u switch
+        static T DatePart(string u, string d) => u switch
         {
-            "year" or "yy" or "yyyy" => "YEAR(" + d + ")",
-            "quarter" or "qq" or "q" => "QUARTER(" + d + ")",
-            "month" or "mm" or "m" => "MONTH(" + d + ")",
-            "dayofyear" or "dy" or "y" => "DAYOFYEAR(" + d + ")",
-            "week" or "wk" or "ww" => "(WEEK(" + d + ", 0)+(DAYOFWEEK(MAKEDATE(YEAR(" + d + "), 1))<>1))",
-            "weekday" or "dw" => "DAYOFWEEK(" + d + ")",
-            "hour" or "hh" => "HOUR(" + d + ")",
-            "minute" or "mi" or "n" => "MINUTE(" + d + ")",
-            "second" or "ss" or "s" => "SECOND(" + d + ")",
-            "millisecond" or "ms" => "(MICROSECOND(" + d + ") DIV 1000)",
-            _ => "DAY(" + d + ")"
-        });
+            "year" => Raw("YEAR(" + d + ")"),
+            "month" => Raw("MONTH(" + d + ")"),
+            "week" => Raw("(WEEK(" + d + ", 0)+(DAYOFWEEK(MAKEDATE(YEAR(" + d + "), 1))<>1))"),
+            "day" => Raw("DAY(" + d + ")"),
+            _ => null
+        };
 
-        // SELECT [DISTINCT] TOP n -> ... LIMIT n at the end of this level; "alias = expr" items -> "expr AS alias".
+        // SELECT TOP n -> ... LIMIT n at the end of this level; "alias = expr" items -> "expr AS alias".
         static void Selects(List<T> xs)
         {
             for (int s = 0; s < xs.Count; s++)
             {
                 if (!xs[s].Is("SELECT")) continue;
                 int k = Next(xs, s);
-                if (k < xs.Count && (xs[k].Is("DISTINCT") || xs[k].Is("ALL"))) k = Next(xs, k);
                 if (k < xs.Count && xs[k].Is("TOP"))
                 {
                     int v = Next(xs, k);
                     if (v < xs.Count)
                     {
-                        string n = xs[v].K == '(' ? R(xs[v].Kids) : xs[v].S;
+                        string n = xs[v].S;
                         xs.RemoveRange(k, v - k + 1);
                         xs.Add(new T { K = ' ', S = " " }); xs.Add(Raw("LIMIT " + n));
                     }
@@ -380,7 +263,7 @@ namespace SqlServerStandIn
             }
         }
 
-        // ---- a + b + c with a string operand -> CONCAT(a, b, c) ----
+        // ---- a + b + c with a string literal operand -> CONCAT(a, b, c) ----
         static bool PrimaryStart(T t) => t.K == 'n' || t.K == 's' || t.K == '(' || t.K == 'r' || (t.K == 'w' && (!Keywords.Contains(t.U) || t.U == "CASE"));
 
         // End (exclusive) of the operand starting at i: a name, a literal, a group, a function call or CASE ... END.
@@ -396,21 +279,7 @@ namespace SqlServerStandIn
             return xs[i].K == 'w' && j < xs.Count && xs[j].K == '(' ? j + 1 : i + 1;
         }
 
-        static bool Stringy(List<T> xs)
-        {
-            int a = Next(xs, -1);
-            if (a >= xs.Count) return false;
-            int e = Primary(xs, a);
-            return Next(xs, e - 1) >= xs.Count && Stringy(xs, a, e);
-        }
-
-        static bool Stringy(List<T> xs, int a, int e)
-        {
-            var t = xs[a];
-            if (t.K == 's' || (t.K == 'r' && t.Str)) return true;
-            if (t.K == '(') return Stringy(t.Kids);
-            return t.K == 'w' && e > a + 1 && xs[e - 1].K == '(' && StrFuncs.Contains(t.U);
-        }
+        static bool Stringy(List<T> xs, int a) => xs[a].K == 's';
 
         static void Concat(List<T> xs)
         {
@@ -428,11 +297,11 @@ namespace SqlServerStandIn
                 }
                 int end = parts[parts.Count - 1].e, before = Prev(xs, i), after = Next(xs, end - 1);
                 bool fenced = (before >= 0 && xs[before].K == 'o' && "*/%-".Contains(xs[before].S)) || (after < xs.Count && xs[after].K == 'o' && "*/%".Contains(xs[after].S));
-                if (parts.Count > 1 && !fenced && parts.Any(p => Stringy(xs, p.a, p.e)))
+                if (parts.Count > 1 && !fenced && parts.Any(p => Stringy(xs, p.a)))
                 {
                     string text = "CONCAT(" + string.Join(", ", parts.Select(p => R(xs.GetRange(p.a, p.e - p.a)))) + ")";
                     xs.RemoveRange(i, end - i);
-                    xs.Insert(i, Raw(text, true));
+                    xs.Insert(i, Raw(text));
                 }
                 else i = end - 1;
             }
