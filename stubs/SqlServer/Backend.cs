@@ -20,7 +20,7 @@ namespace SqlServerStandIn
 
         void Open()
         {
-            var b = new MySqlConnectionStringBuilder(cs) { AllowUserVariables = true, GuidFormat = MySqlGuidFormat.None, ConvertZeroDateTime = true, NoBackslashEscapes = true };
+            var b = new MySqlConnectionStringBuilder(cs) { AllowUserVariables = true, ConvertZeroDateTime = true, NoBackslashEscapes = true };
             if (!string.IsNullOrEmpty(db)) b.Database = db;
             C = new MySqlConnection(b.ConnectionString);
             C.Open();
@@ -53,7 +53,7 @@ namespace SqlServerStandIn
         static int Verb(string sql)
         {
             string w = new string(sql.TrimStart().TakeWhile(char.IsLetter).ToArray()).ToUpperInvariant();
-            return w switch { "INSERT" or "REPLACE" or "CALL" => 0xC3, "DELETE" => 0xC4, "UPDATE" => 0xC5, _ => 0 };
+            return w switch { "INSERT" or "CALL" => 0xC3, "DELETE" => 0xC4, "UPDATE" => 0xC5, _ => 0 };
         }
 
         // Runs one MariaDB statement; its result sets and row count go out with the given DONE token.
@@ -108,7 +108,7 @@ namespace SqlServerStandIn
             }
             if (t == typeof(double)) return new TI { Type = TI.FLTN, Len = 8 };
             if (t == typeof(float)) return new TI { Type = TI.FLTN, Len = 4 };
-            if (t == typeof(DateTime) || t == typeof(DateTimeOffset)) return new TI { Type = TI.DATETIMN, Len = 8 };
+            if (t == typeof(DateTime)) return new TI { Type = TI.DATETIMN, Len = 8 };
             if (t == typeof(byte[])) return new TI { Type = TI.BIGVARBIN, Len = 0xFFFF };
             return TI.NVar(col.ColumnSize > 4000 || rows.Any(x => (TI.ToStr(x[i])?.Length ?? 0) > 4000));
         }

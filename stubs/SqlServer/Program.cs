@@ -99,7 +99,6 @@ namespace SqlServerStandIn
                                 Ensure();
                                 if (type == 0x01) Batch(Encoding.Unicode.GetString(data, BitConverter.ToInt32(data, 0), data.Length - BitConverter.ToInt32(data, 0)));
                                 else if (type == 0x03) Rpc(data);
-                                else if (type == 0x0E) Tm(data);
                                 else throw new NotSupportedException("TDS message type " + type + " is not supported by the stand-in");
                             }
                             catch (Exception e) when (!(e is IOException))
@@ -163,20 +162,6 @@ namespace SqlServerStandIn
         }
 
         void EnvChange(byte type, string nv, string ov) { var b = new Buf(); b.B(type); b.BVar(nv); b.BVar(ov); O.Token(0xE3, b); }
-        void EnvChange(byte type, byte[] nv, byte[] ov) { var b = new Buf(); b.B(type); b.B((byte)nv.Length); b.Bytes(nv); b.B((byte)ov.Length); b.Bytes(ov); O.Token(0xE3, b); }
-
-        // Transaction manager requests: begin, commit and rollback as MariaDB transactions.
-        void Tm(byte[] d)
-        {
-            var id = BitConverter.GetBytes(1L);
-            switch (BitConverter.ToUInt16(d, BitConverter.ToInt32(d, 0)))
-            {
-                case 5: NonQuery("START TRANSACTION"); EnvChange(8, id, new byte[0]); break;
-                case 7: NonQuery("COMMIT"); EnvChange(9, new byte[0], id); break;
-                case 8: NonQuery("ROLLBACK"); EnvChange(10, new byte[0], id); break;
-            }
-            WriteDone(0xFD, 0, 0, 0);
-        }
 
         const int MORE = 0x01, ERR = 0x02, COUNT = 0x10, ATTN = 0x20;
         (byte tok, int status, int cmd, long count)? pending;

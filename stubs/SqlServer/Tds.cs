@@ -69,56 +69,37 @@ namespace SqlServerStandIn
     class TI
     {
         public byte Type; public int Len; public byte Prec, Scale; public byte[] Coll;
-        public const byte INTN = 0x26, BITN = 0x68, FLTN = 0x6D, MONEYN = 0x6E, DATETIMN = 0x6F, DECIMALN = 0x6A, NUMERICN = 0x6C,
-            GUID = 0x24, DATEN = 0x28, TIMEN = 0x29, DATETIME2N = 0x2A, DTON = 0x2B, BIGVARBIN = 0xA5, BIGVARCHR = 0xA7,
-            BIGBINARY = 0xAD, BIGCHAR = 0xAF, NVARCHAR = 0xE7, NCHAR = 0xEF, IMAGE = 0x22, TEXT = 0x23, NTEXT = 0x63;
+        public const byte INTN = 0x26, BITN = 0x68, FLTN = 0x6D, DATETIMN = 0x6F, DECIMALN = 0x6A, BIGVARBIN = 0xA5, BIGVARCHR = 0xA7,
+            BIGCHAR = 0xAF, NVARCHAR = 0xE7, NTEXT = 0x63;
         // Chinese_PRC_CI_AS (LCID 0x0804, code page 936), as the application's original server had.
         public static readonly byte[] DefaultColl = { 0x04, 0x08, 0xD0, 0x00, 0x00 };
-        public bool Plp => Len == 0xFFFF && (Type == BIGVARBIN || Type == BIGVARCHR || Type == BIGBINARY || Type == BIGCHAR || Type == NVARCHAR || Type == NCHAR);
-        public bool UShortLen => Type == BIGVARBIN || Type == BIGVARCHR || Type == BIGBINARY || Type == BIGCHAR || Type == NVARCHAR || Type == NCHAR;
-        public bool Ansi => Type == BIGVARCHR || Type == BIGCHAR || Type == TEXT;
+        public bool Plp => Len == 0xFFFF && (Type == BIGVARBIN || Type == BIGVARCHR || Type == BIGCHAR || Type == NVARCHAR);
+        public bool UShortLen => Type == BIGVARBIN || Type == BIGVARCHR || Type == BIGCHAR || Type == NVARCHAR;
+        public bool Ansi => Type == BIGVARCHR || Type == BIGCHAR;
         public static TI Int(int len) => new TI { Type = INTN, Len = len };
         public static TI NVar(bool max) => new TI { Type = NVARCHAR, Len = max ? 0xFFFF : 8000, Coll = DefaultColl };
 
-        public static Encoding Enc(byte[] coll)
-        {
-            int lcid = coll == null ? 0x0804 : coll[0] | coll[1] << 8 | (coll[2] & 0x0F) << 16;
-            int sort = coll == null ? 0 : coll[4];
-            int cp = sort != 0 ? 1252 : lcid switch { 0x0804 => 936, 0x1004 => 936, 0x0404 => 950, 0x0C04 => 950, 0x0411 => 932, 0x0412 => 949, _ => 1252 };
-            return Encoding.GetEncoding(cp);
-        }
-
-        // Fixed-length types that a client may name; they are answered as their nullable forms.
-        static readonly (byte t, byte n, int len)[] Fixed = { (0x30, INTN, 1), (0x34, INTN, 2), (0x38, INTN, 4), (0x7F, INTN, 8), (0x32, BITN, 1),
-            (0x3B, FLTN, 4), (0x3E, FLTN, 8), (0x7A, MONEYN, 4), (0x3C, MONEYN, 8), (0x3A, DATETIMN, 4), (0x3D, DATETIMN, 8), (0x1F, NVARCHAR, 0) };
+        // ANSI text (varchar, char) is in code page 936, that of Chinese_PRC_CI_AS: the one collation the server announces and the client's parameters carry.
+        public static Encoding Enc() => Encoding.GetEncoding(936);
 
         public static TI Read(Rd r)
         {
             var t = new TI { Type = r.U8() };
-            foreach (var f in Fixed) if (f.t == t.Type) { t.Len = f.len; return t; }
             switch (t.Type)
             {
-                case GUID: case INTN: case BITN: case FLTN: case MONEYN: case DATETIMN: t.Len = r.U8(); break;
-                case DECIMALN: case NUMERICN: t.Len = r.U8(); t.Prec = r.U8(); t.Scale = r.U8(); break;
-                case DATEN: t.Len = 3; break;
-                case TIMEN: case DATETIME2N: case DTON: t.Scale = r.U8(); break;
-                case BIGVARBIN: case BIGBINARY: t.Len = r.U16(); break;
-                case BIGVARCHR: case BIGCHAR: case NVARCHAR: case NCHAR: t.Len = r.U16(); t.Coll = r.Bytes(5); break;
-                case IMAGE: t.Len = r.I32(); break;
-                case TEXT: case NTEXT: t.Len = r.I32(); t.Coll = r.Bytes(5); break;
+                case INTN: case BITN: case FLTN: case DATETIMN: t.Len = r.U8(); break;
+                case BIGVARBIN: t.Len = r.U16(); break;
+                case BIGVARCHR: case BIGCHAR: case NVARCHAR: t.Len = r.U16(); t.Coll = r.Bytes(5); break;
+                case NTEXT: t.Len = r.I32(); t.Coll = r.Bytes(5); break;
                 default: throw new NotSupportedException("TDS type 0x" + t.Type.ToString("X2") + " is not supported by the stand-in");
             }
             return t;
         }
 
-        // The form in which a value of this declared type is sent back (RETURNVALUE): nullable, no text/ntext/image.
+        // The form in which a value of this declared type is sent back (RETURNVALUE): no ntext.
         public TI Out()
         {
-            foreach (var f in Fixed) if (f.t == Type) return f.n == NVARCHAR ? NVar(false) : new TI { Type = f.n, Len = f.len };
-            if (Type == IMAGE) return new TI { Type = BIGVARBIN, Len = 0xFFFF };
-            if (Type == TEXT) return new TI { Type = BIGVARCHR, Len = 0xFFFF, Coll = Coll };
             if (Type == NTEXT) return new TI { Type = NVARCHAR, Len = 0xFFFF, Coll = Coll };
-            if (Type == NUMERICN || Type == DECIMALN) return new TI { Type = DECIMALN, Len = 17, Prec = 38, Scale = Scale };
             return this;
         }
 
@@ -127,11 +108,10 @@ namespace SqlServerStandIn
             w.B(Type);
             switch (Type)
             {
-                case GUID: case INTN: case BITN: case FLTN: case MONEYN: case DATETIMN: w.B((byte)Len); break;
-                case DECIMALN: case NUMERICN: w.B(17); w.B(Prec); w.B(Scale); break;
-                case TIMEN: case DATETIME2N: case DTON: w.B(Scale); break;
-                case BIGVARBIN: case BIGBINARY: w.U16(Len); break;
-                case BIGVARCHR: case BIGCHAR: case NVARCHAR: case NCHAR: w.U16(Len); w.Bytes(Coll ?? DefaultColl); break;
+                case INTN: case BITN: case FLTN: case DATETIMN: w.B((byte)Len); break;
+                case DECIMALN: w.B(17); w.B(Prec); w.B(Scale); break;
+                case BIGVARBIN: w.U16(Len); break;
+                case BIGVARCHR: case BIGCHAR: case NVARCHAR: w.U16(Len); w.Bytes(Coll ?? DefaultColl); break;
             }
         }
 
@@ -141,53 +121,26 @@ namespace SqlServerStandIn
         public object ReadValue(Rd r)
         {
             byte[] b;
-            bool isFixed = false;
-            foreach (var f in Fixed) if (f.t == Type) isFixed = true;
-            if (isFixed) b = r.Bytes(Len);
-            else if (Plp) b = ReadPlp(r);
+            if (Plp) b = ReadPlp(r);
             else if (UShortLen) { int n = r.U16(); b = n == 0xFFFF ? null : r.Bytes(n); }
-            else if (Type == IMAGE || Type == TEXT || Type == NTEXT)
+            else if (Type == NTEXT)
             {
                 int n = r.I32(); b = n == -1 ? null : r.Bytes(n);
             }
             else { int n = r.U8(); b = n == 0 ? null : r.Bytes(n); }
-            if (b == null || (isFixed && Len == 0)) return null;
+            if (b == null) return null;
             var t = Out();
             switch (t.Type)
             {
                 case INTN: return b.Length == 1 ? b[0] : b.Length == 2 ? BitConverter.ToInt16(b, 0) : b.Length == 4 ? BitConverter.ToInt32(b, 0) : (object)BitConverter.ToInt64(b, 0);
                 case BITN: return b[0] != 0;
                 case FLTN: return b.Length == 4 ? BitConverter.ToSingle(b, 0) : (object)BitConverter.ToDouble(b, 0);
-                case MONEYN: return b.Length == 4 ? BitConverter.ToInt32(b, 0) / 10000m : (((long)BitConverter.ToInt32(b, 0) << 32) | BitConverter.ToUInt32(b, 4)) / 10000m;
                 case DATETIMN:
                     if (b.Length == 4) return Base1900.AddDays(BitConverter.ToUInt16(b, 0)).AddMinutes(BitConverter.ToUInt16(b, 2));
                     return Base1900.AddDays(BitConverter.ToInt32(b, 0)).AddTicks((long)Math.Round(BitConverter.ToUInt32(b, 4) * (10000000.0 / 300)));
-                case DECIMALN: case NUMERICN:
-                    {
-                        var m = new byte[16]; Buffer.BlockCopy(b, 1, m, 0, Math.Min(16, b.Length - 1));
-                        int[] x = { BitConverter.ToInt32(m, 0), BitConverter.ToInt32(m, 4), BitConverter.ToInt32(m, 8), BitConverter.ToInt32(m, 12) };
-                        return x[3] == 0 && Scale <= 28 ? new decimal(x[0], x[1], x[2], b[0] == 0, Scale) : (decimal)new SqlDecimal(Prec, Scale, b[0] != 0, x).ToDouble();
-                    }
-                case GUID: return new Guid(b).ToString();
-                case DATEN: return DateTime.MinValue.AddDays(b[0] | b[1] << 8 | b[2] << 16);
-                case TIMEN: return new TimeSpan(TimeTicks(b, b.Length));
-                case DATETIME2N: case DTON:
-                    {
-                        int tl = b.Length - (Type == DTON ? 5 : 3);
-                        var d = DateTime.MinValue.AddDays(b[tl] | b[tl + 1] << 8 | b[tl + 2] << 16).AddTicks(TimeTicks(b, tl));
-                        return Type == DTON ? d.AddMinutes(BitConverter.ToInt16(b, tl + 3)) : d;
-                    }
-                case BIGVARBIN: case BIGBINARY: return b;
-                default: return t.Ansi ? Enc(Coll).GetString(b) : Encoding.Unicode.GetString(b);
+                case BIGVARBIN: return b;
+                default: return t.Ansi ? Enc().GetString(b) : Encoding.Unicode.GetString(b);
             }
-        }
-
-        long TimeTicks(byte[] b, int n)
-        {
-            long v = 0;
-            for (int i = n - 1; i >= 0; i--) v = v << 8 | b[i];
-            for (int i = Scale; i < 7; i++) v *= 10;
-            return v;
         }
 
         static byte[] ReadPlp(Rd r)
@@ -210,13 +163,6 @@ namespace SqlServerStandIn
                 case FLTN:
                     if (v == null) { w.B(0); return; }
                     w.B((byte)Len); w.Bytes(Len == 4 ? BitConverter.GetBytes((float)ToDouble(v)) : BitConverter.GetBytes(ToDouble(v))); return;
-                case MONEYN:
-                    {
-                        if (v == null) { w.B(0); return; }
-                        long x = (long)Math.Round(ToDec(v) * 10000m);
-                        w.B((byte)Len); if (Len == 4) w.I32(x); else { w.I32(x >> 32); w.I32(x); }
-                        return;
-                    }
                 case DATETIMN:
                     {
                         if (v == null) { w.B(0); return; }
@@ -229,7 +175,7 @@ namespace SqlServerStandIn
                         w.I32(days); w.I32(ticks);
                         return;
                     }
-                case DECIMALN: case NUMERICN:
+                case DECIMALN:
                     {
                         if (v == null) { w.B(0); return; }
                         var sd = SqlDecimal.ConvertToPrecScale(new SqlDecimal(ToDec(v)), Prec, Scale);
@@ -237,24 +183,10 @@ namespace SqlServerStandIn
                         foreach (int part in sd.Data) w.I32(part);
                         return;
                     }
-                case GUID: if (v == null) { w.B(0); return; } w.B(16); w.Bytes(Guid.Parse(ToStr(v)).ToByteArray()); return;
-                case DATEN: if (v == null) { w.B(0); return; } w.B(3); { int dd = (ToDate(v).Date - DateTime.MinValue).Days; w.B((byte)dd); w.B((byte)(dd >> 8)); w.B((byte)(dd >> 16)); } return;
-                case TIMEN: case DATETIME2N: case DTON:
-                    {
-                        if (v == null) { w.B(0); return; }
-                        var d = v is TimeSpan ts ? DateTime.MinValue.Add(ts) : ToDate(v);
-                        int tl = Scale <= 2 ? 3 : Scale <= 4 ? 4 : 5;
-                        long t = d.TimeOfDay.Ticks; for (int i = Scale; i < 7; i++) t /= 10;
-                        w.B((byte)(tl + (Type == TIMEN ? 0 : 3) + (Type == DTON ? 2 : 0)));
-                        for (int i = 0; i < tl; i++) w.B((byte)(t >> (8 * i)));
-                        if (Type != TIMEN) { int dd = (d.Date - DateTime.MinValue).Days; w.B((byte)dd); w.B((byte)(dd >> 8)); w.B((byte)(dd >> 16)); }
-                        if (Type == DTON) w.U16(0);
-                        return;
-                    }
             }
             // strings and bytes
-            byte[] b = v == null ? null : Type == BIGVARBIN || Type == BIGBINARY || Type == IMAGE ? (v as byte[] ?? Encoding.UTF8.GetBytes(ToStr(v)))
-                : Ansi ? Enc(Coll).GetBytes(ToStr(v)) : Encoding.Unicode.GetBytes(ToStr(v));
+            byte[] b = v == null ? null : Type == BIGVARBIN ? (v as byte[] ?? Encoding.UTF8.GetBytes(ToStr(v)))
+                : Ansi ? Enc().GetBytes(ToStr(v)) : Encoding.Unicode.GetBytes(ToStr(v));
             if (Plp)
             {
                 if (b == null) { w.I64(-1); return; }
@@ -264,7 +196,7 @@ namespace SqlServerStandIn
                 return;
             }
             if (b == null) { w.U16(0xFFFF); return; }
-            int len = Math.Min(b.Length, Len & ~(Ansi || Type == BIGVARBIN || Type == BIGBINARY ? 0 : 1));
+            int len = Math.Min(b.Length, Len & ~(Ansi || Type == BIGVARBIN ? 0 : 1));
             w.U16(len); w.Bytes(b, 0, len);
         }
 
@@ -281,6 +213,6 @@ namespace SqlServerStandIn
         static long ToLong(object v) => v is bool x ? (x ? 1 : 0) : v is string || v is byte[] ? (long)decimal.Parse(ToStr(v), CultureInfo.InvariantCulture) : Convert.ToInt64(v, CultureInfo.InvariantCulture);
         static double ToDouble(object v) => v is string || v is byte[] ? double.Parse(ToStr(v), CultureInfo.InvariantCulture) : Convert.ToDouble(v, CultureInfo.InvariantCulture);
         static decimal ToDec(object v) => v is string || v is byte[] ? decimal.Parse(ToStr(v), NumberStyles.Float, CultureInfo.InvariantCulture) : Convert.ToDecimal(v, CultureInfo.InvariantCulture);
-        static DateTime ToDate(object v) => v is DateTime d ? d : v is DateTimeOffset o ? o.DateTime : DateTime.Parse(ToStr(v), CultureInfo.InvariantCulture);
+        static DateTime ToDate(object v) => v is DateTime d ? d : DateTime.Parse(ToStr(v), CultureInfo.InvariantCulture);
     }
 }
