@@ -1,5 +1,5 @@
 /* Stand-in for the GSM-modem SDK sms.dll (a vendor's native library driving a modem on a COM port; neither can be had
-   here). It has the entry points that ZenviVia.Role.SMS1 declares. The connection call receives the vendor's licence
+   here). It has the entry points that ZenviVia.Role.SMS1 calls. The connection call receives the vendor's licence
    string and always refuses it, so no connection is ever open and every send fails. */
 #include <stddef.h>
 
@@ -13,15 +13,3 @@ unsigned int Sms_Connection(const char *copyRight, unsigned int comPort, unsigne
 unsigned int Sms_Disconnection(void) { return 1; }
 
 unsigned int Sms_Send(const char *telNum, const char *text) { return 0; }
-
-unsigned int Sms_Receive(const char *type, char **text)
-{
-	*text = NULL;
-	return 0;
-}
-
-unsigned int Sms_Delete(const char *index) { return 0; }
-
-unsigned int Sms_AutoFlag(void) { return 0; }
-
-unsigned int Sms_NewFlag(void) { return 0; }
