@@ -138,7 +138,8 @@ namespace ZenviVia.Tests
             int dept = Db.NewDept();
             int a = Db.NewUser("甲成员", dept), b = Db.NewUser("乙成员", dept), person = Db.NewUser("丙个人");
             // a company of one department with one user; a user of the department whose code is the company's number
-            int company = Db.Insert("INSERT INTO oaptCompany (CompanyName,Sor) VALUES ('" + Db.Unique("转发公司") + "',0)");
+            int company; // not numbered as the department above, else the stranger would belong to it
+            do company = Db.Insert("INSERT INTO oaptCompany (CompanyName,Sor) VALUES ('" + Db.Unique("转发公司") + "',0)"); while (company == dept);
             int e = Db.NewUser("戊公司员", Db.Insert("INSERT INTO oaptDepartment (DepartmentName,CompanyCode) VALUES ('" + Db.Unique("公司部") + "'," + company + ")"));
             int stranger = Db.NewUser("己同号部门", company);
             int sender = Db.NewUser("褚转发");
