@@ -174,7 +174,7 @@ run_tests() {
   local runner
   runner="$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe"
   set +e
-  OA_ROOT="$ROOT" OA_HTTP_PORT="$HTTP_PORT" OA_POP3_PORT="$POP3_PORT" mono "$runner" "$VAR/build/tests/ZenviVia.Tests.dll" -parallel none -noshadow | tee "$VAR/log/tests.log"
+  OA_ROOT="$ROOT" OA_HTTP_PORT="$HTTP_PORT" OA_POP3_PORT="$POP3_PORT" OA_SMTP_PORT="$SMTP_PORT" mono "$runner" "$VAR/build/tests/ZenviVia.Tests.dll" -parallel none -noshadow | tee "$VAR/log/tests.log"
   local rc=${PIPESTATUS[0]}
   sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$VAR/log/tests.log" |
     while read -r t e f s; do echo "$((t - e - f - s)) passed, $((e + f)) failed, $s skipped"; done

@@ -64,6 +64,22 @@ namespace ZenviVia.Tests
             Assert.Equal(count, PopCount(box));
         }
 
+        /// <summary>Hands a mail, as its sender's program wrote it, to the SMTP server.</summary>
+        static void SendRaw(string to, string message)
+        {
+            using (var c = new TcpClient("127.0.0.1", int.Parse(Environment.GetEnvironmentVariable("OA_SMTP_PORT") ?? "2525")))
+            {
+                var r = new StreamReader(c.GetStream());
+                var w = new StreamWriter(c.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
+                r.ReadLine();
+                foreach (string line in new[] { "HELO localhost", "MAIL FROM:<outside@localhost>", "RCPT TO:<" + to + ">", "DATA", message + "\r\n.", "QUIT" })
+                {
+                    w.WriteLine(line);
+                    r.ReadLine();
+                }
+            }
+        }
+
         static object MailField(string column, int userId, string subject)
         {
             return Db.Scalar("SELECT " + column + " FROM oaMailBox WHERE UserID=" + userId + " AND Subject='" + subject + "'");
@@ -134,6 +150,24 @@ namespace ZenviVia.Tests
             sb.Get("/SubModule/MailBox/MailInBox.aspx");
             Assert.Equal(2, Convert.ToInt32(Db.Scalar("SELECT COUNT(*) FROM oaMailBox WHERE MailType=0 AND UserID=" + b)));
             Assert.Equal(DateTime.Now.Date, Convert.ToDateTime(MailField("MailDate", b, "第一封")).Date);
+        }
+
+        [Fact]
+        public void InboxKeepsTheSendTimeAndTheFilesOfAnAttachedMail()
+        {
+            int b;
+            string boxB;
+            Site sb = MailUser(out b, out boxB);
+            SendRaw(boxB + "@localhost", "From: outside@localhost\r\nTo: " + boxB + "@localhost\r\nSubject: forwarded\r\nDate: Thu, 10 Dec 2026 10:00:00 +0800 (CST)\r\n"
+                + "MIME-Version: 1.0\r\nContent-Type: multipart/mixed; boundary=\"o\"\r\n\r\n--o\r\nContent-Type: text/plain\r\n\r\nsee the attached mail\r\n"
+                + "--o\r\nContent-Type: message/rfc822\r\nContent-Disposition: attachment\r\n\r\nFrom: a@localhost\r\nSubject: inner\r\nMIME-Version: 1.0\r\nContent-Type: multipart/mixed; boundary=\"i\"\r\n\r\n"
+                + "--i\r\nContent-Type: text/plain\r\n\r\ninner text\r\n--i\r\nContent-Type: text/plain\r\nContent-Disposition: attachment; filename=\"plan.txt\"\r\n\r\nplan\r\n--i--\r\n--o--");
+            WaitFor(boxB, 1);
+            sb.Get("/SubModule/MailBox/MailInBox.aspx");
+            Assert.Equal(DateTimeOffset.Parse("2026-12-10 10:00:00 +08:00").LocalDateTime, Convert.ToDateTime(MailField("MailDate", b, "forwarded")));
+            string att = (string)MailField("MailATT", b, "forwarded");
+            Assert.Matches("^[0-9]+,$", att);
+            Assert.Equal("plan.txt", Db.Scalar("SELECT OriginFileName FROM oaAddons WHERE AddonID=" + att.TrimEnd(',')));
         }
 
         [Fact]

@@ -203,6 +203,13 @@ namespace ZenviVia.Tests
             Report r = new Report();
             Assert.True(r.GetPureReport(toColleague, manager.ToString()));
             Assert.Equal(new object[] { "给同事", "职员", clerk }, new object[] { r.SubjectAttribute, r.AuthorAttribute, r.FromIDAttribute });
+            // a colleague holding no position ranks below everyone; one holding two ranks by the higher
+            int unplaced = Db.NewUser("无职位", dept), twoRanks = Db.NewUser("兼职", dept);
+            new DataAccess().UpdateRow("DELETE FROM oaptPositionUser WHERE UserID=" + unplaced);
+            new DataAccess().UpdateRow("oaptPositionUser", "PositionCode=2 WHERE UserID=" + twoRanks);
+            Db.Insert("INSERT INTO oaptPositionUser (UserID,PositionCode) VALUES (" + twoRanks + ",3)");
+            Assert.Contains("alert('权限错误')", LoggedIn(unplaced).Get("/reports/read.aspx?nid=" + toColleague));
+            Assert.Contains("<span id=\"subject\">给同事</span>", LoggedIn(twoRanks).Get("/reports/read.aspx?nid=" + toColleague));
         }
     }
 }

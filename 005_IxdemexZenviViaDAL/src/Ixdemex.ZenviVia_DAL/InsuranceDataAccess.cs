@@ -3,6 +3,7 @@ using System.Data;
 using System.Configuration;
 using System.Collections;
 using System.Data.SqlClient;
+using System.Data.Common;
 using System.Collections.Generic;
 namespace ZenviVia.Data
 {
@@ -28,9 +29,9 @@ namespace ZenviVia.Data
                 ArrayList returnList = new ArrayList();
                 using (SqlDataReader reader = SqlHelper.ExecuteReader(ConnectionString, CommandType.StoredProcedure, "Insurance_Select_Pagination", parameters))
                 {
-                    while (reader.Read())
+                    foreach (DbDataRecord record in reader)
                     {
-                        returnList.Add("c");
+                        returnList.Add(record);
                     }
                 }
                 return returnList;

@@ -114,7 +114,7 @@ namespace ZenviVia.Plan
        {
            pureplan = new purePlan();
            SqlParameter[] sprm = new SqlParameter[1];
-           SqlDataReader dr;
+           SqlDataReader dr = null;
 
            //制作参数
            sprm[0] = new SqlParameter("PlanID", SqlDbType.Int);
@@ -140,6 +140,10 @@ namespace ZenviVia.Plan
            {
                this.ErrorMessage = e.Message;
                return null;
+           }
+           finally
+           {
+               if (dr != null) dr.Close();
            }
        }
                     

@@ -95,11 +95,12 @@ namespace ZenviVia.Role
         public string GetUserIDsByDeptID(int id)
         {
             StringBuilder sb = new StringBuilder();
+            SqlDataReader dr = null;
             SqlParameter[] paras = new SqlParameter[] { new SqlParameter("@DeptID", SqlDbType.Int) };
             paras[0].Value = id;
             try
             {
-                SqlDataReader dr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.StoredProcedure, "GetUserIDsByDeptID", paras);
+                dr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.StoredProcedure, "GetUserIDsByDeptID", paras);
                 while (dr.Read())
                 {
                     sb.Append(dr.GetValue(0) + ",");
@@ -110,6 +111,11 @@ namespace ZenviVia.Role
             {
                 ErrorMessage = err.Message;
                 return null;
+            }
+            finally
+            {
+                if (dr != null)
+                    dr.Dispose();
             }
 
         }

@@ -160,7 +160,7 @@ namespace ZenviVia.Role
 			da.RunProc("UserGetName",arParms);
 				
 
-			UserName = (string)arParms[1].Value;
+			string UserName = (string)arParms[1].Value;
 			
 			if(UserName == String.Empty) 
 			{
@@ -209,7 +209,7 @@ namespace ZenviVia.Role
 			
 			da.RunProc("UserGetID",arParms);
 			
-			UserID = arParms[1].Value.ToString();
+			string UserID = arParms[1].Value.ToString();
 			if(UserID == String.Empty) 
 			{
 				return null;
@@ -230,13 +230,12 @@ namespace ZenviVia.Role
         public static void SetDefaultRole(string UserID,string pos)
         {
             DataAccess da = new DataAccess();
+            SqlParameter[] arParms = { da.MakeInParam("@UserID", SqlDbType.Int, 4, UserID), da.MakeInParam("@Pos", SqlDbType.Int, 4, pos), da.MakeInParam("@PosList", SqlDbType.NVarChar, 50, pos + ",") };
 
-            da.insertRow("oaptUserPermit",
-                        "UserID,RoleCode,PositionCode,ProjectCode,PermitCode,LimitCode",
-                        UserID+",'1,','"+pos+",','1,','',''");
-            da.insertRow("oaptPositionUser",
-                        "UserID,PositionCode",
-                        UserID + "," +pos);
+            SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text,
+                        "INSERT INTO oaptUserPermit (UserID,RoleCode,PositionCode,ProjectCode,PermitCode,LimitCode) VALUES (@UserID,'1,',@PosList,'1,','','')", arParms);
+            SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text,
+                        "INSERT INTO oaptPositionUser (UserID,PositionCode) VALUES (@UserID,@Pos)", arParms);
         }
 
         public static void unReg(string UserName)
@@ -799,10 +798,9 @@ namespace ZenviVia.Role
             { 
                 DateTime d=Convert.ToDateTime(ds.Tables[0].Rows[0][0].ToString());
                 
-                if(d.Year.ToString()==DateTime.Now.Year.ToString())
-                    if(d.Month.ToString()==DateTime.Now.Month.ToString())
-                        if(d.Day.ToString()==DateTime.Now.Day.ToString())
-                            return true;
+                if(d.Month.ToString()==DateTime.Now.Month.ToString())
+                    if(d.Day.ToString()==DateTime.Now.Day.ToString())
+                        return true;
                 return false;
             }
             return false;

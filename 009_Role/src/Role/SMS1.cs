@@ -231,7 +231,7 @@ namespace ZenviVia.Role
 		{
 			try
 			{
-				SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.Text,"delete from oaSMS1 where SMSID='"+id+"'");
+				SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.Text,"delete from oaSMS1 where SMSID='"+id+"' and SenderID="+userid);
 				return true;
 			}
 			catch {throw ; }

@@ -217,11 +217,11 @@ namespace ZenviVia.Role
 					//发送账号和密码
 					string mailbody="您好，感谢您注册AoboSoft，下面为您的帐号和密码，您可以到http://203.0.113.10:8000 上直接登录试用</br>用户名："+UserName+"，密码："+Password;//正文
 					IsSucceed=da.insertUser(UserName,Tools.Encrypt(Password),MyMail,OfficeTel,Sex,RoleID,MyUserName);
-					SendMail(MyMail,mailbody);
 					if(IsSucceed)
 					{
+						SendMail(MyMail,mailbody);
 						set.Reset();
-						set=da.getDataSet("select top 1 UserID from oaUsers order by UserID desc","oaUsers");
+						set=da.getDataSet("select UserID from oaUsers where UserName='"+UserName+"'","oaUsers");
 						int UID=Convert.ToInt32(set.Tables[0].Rows[0][0].ToString());
 						DateTime nowT=System.DateTime.Now;
 						//设置默认权限

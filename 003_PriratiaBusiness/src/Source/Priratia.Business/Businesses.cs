@@ -273,9 +273,10 @@ namespace ZenviVia.Businesses
                 };
             paramArr[0].Value = id;
             paramArr[1].Value = u_id;
+            SqlDataReader reader = null;
             try
             {
-                SqlDataReader reader = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.StoredProcedure,
+                reader = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.StoredProcedure,
                     Business.GET_BUSINESSES_BY_BUSID, paramArr);
                 if (reader.Read())
                 {
@@ -310,6 +311,11 @@ namespace ZenviVia.Businesses
                 _error = ex.Message;
                 return false;
             }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+            }
         }
 
         /// <summary>
@@ -340,7 +346,7 @@ namespace ZenviVia.Businesses
 				new SqlParameter(ADDRESS, SqlDbType.NVarChar),				//地址
 				new SqlParameter(REMARKS, SqlDbType.NVarChar)				//备注
 			};
-            paramArr[0].Value = this.businessid;
+            paramArr[0].Value = id;
             paramArr[1].Value = this.customername;
             paramArr[2].Value = this.serialnumber;
             paramArr[3].Value = this.businessindustry;

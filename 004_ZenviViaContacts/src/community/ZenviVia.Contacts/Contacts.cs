@@ -92,9 +92,18 @@ namespace ZenviVia.Contacts
 			InsertCmd.Parameters["@UserMSN"].Value = UserMSN;
 			InsertCmd.Parameters["@UserRemarks"].Value = UserRemarks;
 			InsertCmd.Parameters["@IsPublic"].Value = IsPublic;
+			foreach (SqlParameter p in InsertCmd.Parameters)
+				if (p.Value == null) p.Value = DBNull.Value;
 			InsertCmd.Connection.Open();
-			InsertCmd.ExecuteNonQuery(); 
-			InsertCmd.Connection.Close();
+			try
+			{
+				InsertCmd.ExecuteNonQuery(); 
+			}
+			finally
+			{
+				InsertCmd.Connection.Close();
+				InsertCmd.Dispose();
+			}
 			return true;
 		}
 

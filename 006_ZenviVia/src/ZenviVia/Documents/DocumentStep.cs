@@ -79,7 +79,7 @@ namespace ZenviVia.Documents
 			string vals = "";
 			for (int i = 0; i < v.Length; i++)
 			{
-				p[i] = new SqlParameter("@p" + i, v[i]);
+				p[i] = new SqlParameter("@p" + i, v[i] ?? DBNull.Value);
 				vals += (i == 0 ? "@p" : ",@p") + i;
 			}
 			return Convert.ToInt32(SqlHelper.ExecuteScalar(SystemConfig.ConnectionString, CommandType.Text,

@@ -430,8 +430,9 @@ namespace ZenviVia.Documents
                 DataSet ds = new DataAccess().getDataSet(strSql);
                 return ds.Tables[0];
             }
-            catch 
+            catch (Exception error)
             {
+                ErrorMessage = error.Message;
                 return null;
             }
         }

@@ -113,12 +113,7 @@ namespace ZenviVia.Role
         private DateTime ToGMT(string time)
         {
             if (time.IndexOf('(') > -1)
-            {
-                if (time.ToUpper().Contains("GMT"))
-                    return Convert.ToDateTime(time.Split('(')[0]);
-                else
-                    return Convert.ToDateTime(time.Split('(')[0]).AddHours(+8);
-            }
+                return Convert.ToDateTime(time.Split('(')[0]);
             else
                 return Convert.ToDateTime(time);
         }
@@ -231,7 +226,7 @@ namespace ZenviVia.Role
                         da.MakeInParam ("@To",SqlDbType.NVarChar,255,objEmail.To),
                         da.MakeInParam ("@Cc",SqlDbType.NVarChar,255,objEmail.Cc),
                         da.MakeInParam ("@Subject",SqlDbType.NVarChar ,255,subj),
-                        da.MakeInParam ("@Date",SqlDbType.NVarChar,255,DateTime.Parse(objEmail.Date).ToString()),
+                        da.MakeInParam ("@Date",SqlDbType.NVarChar,255,ToGMT(objEmail.Date).ToString()),
                         da.MakeInParam ("@ContentType",SqlDbType.NVarChar,255,objEmail.ContentType),
                         da.MakeInParam ("@MessageID",SqlDbType.NVarChar,255,objEmail.GetCustomHeader("Message-ID") ),
                         da.MakeInParam ("@Size",SqlDbType.NVarChar,255,objEmail.Size),
@@ -240,7 +235,8 @@ namespace ZenviVia.Role
                         da.MakeInParam ("@UserID",SqlDbType.Int,4, userid),
                     };
 
-                    da.RunProc("MailInput", parm);
+                    if (!isDBin(ToGMT(objEmail.Date).ToString("yyyy-MM-dd HH:mm:ss"), subj, objEmail.GetCustomHeader("Message-ID"), userid))
+                        da.RunProc("MailInput", parm);
 
                     
                 }
@@ -282,7 +278,7 @@ namespace ZenviVia.Role
             {
                 for (int i = 0; i < att.Attachments.Count; i++)
                 {
-                    s += processAttachment((Attachment)att.Attachments[i], nesting * 2, userid);
+                    result += processAttachment((Attachment)att.Attachments[i], nesting * 2, userid);
                 }
             }
 

@@ -298,8 +298,8 @@ namespace ZenviVia.Roles
 					_subject=sda.GetString(3);
 					_content=sda.GetString(4);
 					_sendtime=sda.GetDateTime(5);
-					_filepath=sda.GetString(6);
-					_filename=sda.GetString(7);
+					_filepath=Convert.ToString(sda.GetValue(6));
+					_filename=Convert.ToString(sda.GetValue(7));
 					return true;
 				}
 				else
@@ -329,11 +329,12 @@ namespace ZenviVia.Roles
 					new SqlParameter("@RoleID",SqlDbType.Int)					
 				};
 			parms[0].Value=id;
+			SqlDataReader sdr = null;
 
 			try
 			{
 				
-				SqlDataReader sdr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString,
+				sdr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString,
 					CommandType.StoredProcedure, "GetRoleByRoleID", parms);
 
 				if (sdr.Read())
@@ -359,6 +360,13 @@ namespace ZenviVia.Roles
 			{
 				_error=e.Message;
 				return null;
+			}
+			finally
+			{
+				if (sdr != null)
+				{
+					sdr.Dispose();
+				}
 			}
 		}
 

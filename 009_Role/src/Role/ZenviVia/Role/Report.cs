@@ -475,10 +475,10 @@ namespace ZenviVia.Role
             SqlParameter[] sqlParms = { new SqlParameter(USERID, SqlDbType.Int) };
             sqlParms[0].Value = uid; //得到登陆者的职位级别
 
-            string ff = "-1";
+            string ff = "999";
             try
             {
-                SqlDataReader sqlReader = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, "select b.positionorder from oaptposition b inner join oaptpositionuser c on b.positioncode=c.positioncode and c.userid=" + USERID, sqlParms);
+                SqlDataReader sqlReader = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, "select b.positionorder from oaptposition b inner join oaptpositionuser c on b.positioncode=c.positioncode and c.userid=" + USERID + " order by b.positionorder desc", sqlParms);
                 while (sqlReader.Read())
                 {
                     ff = sqlReader.GetValue(0).ToString();
@@ -652,13 +652,13 @@ namespace ZenviVia.Role
             sqlParms[0].Value = uid;
             string strsql = "SELECT a.ReportId,a.Subject,a.Content,a.SendTime,(select username from oaUsers as sub where sub.userid=a.FromId) as FromName ,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers as sub where sub.userid=a.FromId)) as DeptName,ReportType= case a.TypeId when 1 then '日报' when 2 then '周报' when 3 then '月报' when 4 then '年报' end FROM oaReports a WHERE a.FromId=" + USERID;
             DateTime startmonth = new DateTime(year, month, 1);
-            DateTime endmonth = new DateTime(year, month, DateTime.DaysInMonth(year, month));
+            DateTime endmonth = startmonth.AddMonths(1);
 
             string fromdate = startmonth.ToString("yyyy-MM-dd");
             string todate = endmonth.ToString("yyyy-MM-dd");
 
             string startdate = "AND a.SendTime>='" + fromdate + "'";
-            string enddate = " AND a.SendTime<='" + todate + "'";
+            string enddate = " AND a.SendTime<'" + todate + "'";
 
             strsql = strsql + startdate + enddate;
 
