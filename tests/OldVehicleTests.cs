@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net.NetworkInformation;
 using Xunit;
 using ZenviVia.Data;
 using ZenviVia.Vehicle;
@@ -111,6 +113,9 @@ namespace ZenviVia.Tests
             Assert.Contains("value=\"2026-12-31\"", s.Html);
             Assert.Contains("<option selected=\"selected\" value=\"交强险\">", s.Html);
             Assert.Contains("value=\"administrator\" name=\"txtPolicyHolder\"", s.Html);
+            Insurance other = new Insurance { VehicleLicenses = plate + "乙", BeginDate = DateTime.Today, ExpireDate = DateTime.Today, PolicyHolder = 1 };
+            Assert.True(other.AddNewVehicleInsurance());
+            Site.LoggedIn().Get("/SubModule/Vehicles/AddInsuranceRecords.aspx?action=modi&id=" + Db.Scalar("SELECT PKID FROM oaVehicleInsurance WHERE VehicleLicenses='" + plate + "乙'"));
             form = InsuranceForm(plate, "太平洋保险", "1");
             form["sltInsuranceType"] = "承运人责任险";
             form["btnSubmit"] = "修改";
@@ -140,6 +145,10 @@ namespace ZenviVia.Tests
             Assert.Contains("value=\"" + Db.UserName(user) + "\" name=\"txtUserName\"", s.Html);
             Assert.Contains("value=\"2010-05-05\"", s.Html);
             Assert.Contains("<option selected=\"selected\" value=\"大学\">", s.Html);
+            Site b = Site.LoggedIn();
+            b.Get("/SubModule/Vehicles/AddDriverInfo.aspx");
+            b.Post(DriverForm(user.ToString(), workNum + "乙", "保存"));
+            b.Get("/SubModule/Vehicles/AddDriverInfo.aspx?action=modi&id=" + Db.Scalar("SELECT DriverID FROM oaVehicleDrivers WHERE WorkNum='" + workNum + "乙'"));
             var form = DriverForm(user.ToString(), workNum, "修改");
             form["sltStaffStatus"] = "离职";
             form["txtLicensesNum"] = "L999";
@@ -167,10 +176,13 @@ namespace ZenviVia.Tests
         {
             int applicant = Db.NewUser("周申请");
             int driver = Db.NewUser("吴司机");
+            int backup = Db.NewUser("冯司机");
             string plate = Db.Unique("京F");
             Site s = Site.LoggedIn();
             s.Get("/SubModule/Vehicles/AddVehicleUseRecords.aspx");
-            s.Post(UseForm(plate, "天津", applicant, driver, "保存"));
+            var add = UseForm(plate, "天津", applicant, driver, "保存");
+            add["txtDriverID2"] = backup.ToString();
+            s.Post(add);
             Assert.Contains("alert('新加操作成功')", s.Html);
             object id = Db.Scalar("SELECT PKID FROM oaVehicleUseRecord WHERE VehicleLicenses='" + plate + "' AND DriveType=1 AND UseDeptCode=0 AND UserID="
                 + applicant + " AND DriverID=" + driver + " AND UserID2nd=0");
@@ -180,18 +192,40 @@ namespace ZenviVia.Tests
             Assert.Contains("value=\"周申请\" name=\"txtUserName\"", s.Html);
             Assert.Contains("value=\"吴司机\" name=\"txtDriverName\"", s.Html);
             Assert.Contains("value=\"2026-03-02\"", s.Html);
+            Site b = Site.LoggedIn();
+            b.Get("/SubModule/Vehicles/AddVehicleUseRecords.aspx");
+            b.Post(UseForm(plate + "乙", "保定", applicant, driver, "保存"));
+            b.Get("/SubModule/Vehicles/AddVehicleUseRecords.aspx?action=modi&id=" + Db.Scalar("SELECT PKID FROM oaVehicleUseRecord WHERE VehicleLicenses='" + plate + "乙'"));
             int driver2 = Db.NewUser("郑司机");
             var form = UseForm(plate, "上海", applicant, driver2, "修改");
             form["sltDriveType"] = "私用";
+            form.Remove("txtDriverID2"); // the second driver is left as the page shows it
             s.Post(form);
             Assert.Contains("alert('资料更新成功')", s.Html);
             Assert.Equal("上海", Db.Scalar("SELECT Destination FROM oaVehicleUseRecord WHERE PKID=" + id));
             Assert.Equal(2, Convert.ToInt32(Db.Scalar("SELECT DriveType FROM oaVehicleUseRecord WHERE PKID=" + id)));
             Assert.Equal(1, Convert.ToInt32(Db.Scalar("SELECT UseDeptCode FROM oaVehicleUseRecord WHERE PKID=" + id)));
+            Assert.Equal(backup, Convert.ToInt32(Db.Scalar("SELECT DriverID2nd FROM oaVehicleUseRecord WHERE PKID=" + id)));
             Assert.Contains("value=\"郑司机\" name=\"txtDriverName\"", s.Get("/SubModule/Vehicles/AddVehicleUseRecords.aspx?action=modi&id=" + id));
 
             s.Get("/SubModule/Vehicles/AddVehicleUseRecords.aspx?action=modi");
             Assert.Contains("alert('错误的传入参数')", s.Html);
+        }
+
+        [Fact]
+        public void LoadingAUseApplicationOrADriverAndAddingADriverGiveTheirConnectionsBack()
+        {
+            DateTime day = new DateTime(2026, 5, 1);
+            UseRecord urc = new UseRecord { VehicleLicenses = Db.Unique("京H"), BeginDate = day, EndDate = day };
+            Assert.True(urc.AddNewVehicleUseRecord());
+            int id = Convert.ToInt32(Db.Scalar("SELECT PKID FROM oaVehicleUseRecord WHERE VehicleLicenses='" + urc.VehicleLicenses + "'"));
+            Driver dvr = new Driver { WorkNum = Db.Unique("D"), BirthDate = day, WorkDate = day, GetLicensesNum = day };
+            int driver = dvr.AddNewDriver();
+            Func<int> open = () => IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections().Count(c => c.RemoteEndPoint.Port.ToString() == (Environment.GetEnvironmentVariable("OA_TDS_PORT") ?? "14330"));
+            int before = open();
+            for (int i = 0; i < 10; i++)
+                Assert.True(urc.GetUseRecordByUrcID(id) && dvr.GetVehicleDriverByDrvID(driver) && dvr.AddNewDriver() != -1);
+            Assert.True(open() < before + 10, before + " -> " + open());
         }
 
         [Fact]

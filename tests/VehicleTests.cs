@@ -16,6 +16,9 @@ namespace ZenviVia.Tests
 
         static void Run(string sql) { new DataAccess().UpdateRow(sql); }
 
+        /// <summary>Another user opens a page (of another record) while the test's user is at work on the same kind of page.</summary>
+        static void Meanwhile(string page) { Site.LoggedIn().Get(V + page); }
+
         /// <summary>Ticks the grid row that shows the text, as a user would before clicking 删除选中.</summary>
         static Dictionary<string, string> Tick(Site s, string text)
         {
@@ -121,6 +124,7 @@ namespace ZenviVia.Tests
             int p = NewPolicy(id, plate, number);
             s.Get(V + "ViewVehicleProfile.aspx?id=" + id + "&pn=" + Uri.EscapeDataString(plate));
             Assert.Contains("<td>第三者责任险</td>", s.Html);
+            Meanwhile("ViewVehicleProfile.aspx?id=" + NewVehicle(Site.LoggedIn(), plate + "乙") + "&pn=" + Uri.EscapeDataString(plate + "乙"));
             s.Post(Tick(s, number));
             Assert.Contains("alert('投保信息成功删除1条！');window.location.href='ViewVehicleProfile.aspx?id=" + id + "&pn=" + System.Web.HttpUtility.UrlEncode(plate) + "'", s.Html);
             Assert.Equal(0, Int("SELECT COUNT(*) FROM oaVehicleInsurance1 WHERE PKID=" + p));
@@ -145,6 +149,9 @@ namespace ZenviVia.Tests
             s.Post(F("_UserName", name, "_BirthDate", "1990-13-45", "_Modify", "修改"));
             Assert.Contains("alert('请在有标注的位置填写数字')", s.Html);
             string photo = Photo(s, V + "AddVehicleDriverProfile.aspx?action=modi&id=" + id);
+            string name2 = Db.Unique("司机");
+            Run("INSERT INTO oaVehicleDriver1 (Name, SurveyDate) VALUES ('" + name2 + "','2030-01-01')");
+            Meanwhile("AddVehicleDriverProfile.aspx?action=modi&id=" + Int("SELECT PKID FROM oaVehicleDriver1 WHERE Name='" + name2 + "'"));
             s.Post(F("_UserName", name, "_BirthDate", "1990-01-01", "_LicenseID", "L2", "_ImageUrl", photo, "_Modify", "修改"));
             Assert.Contains("alert('驾驶员资料修改成功！')", s.Html);
 
@@ -172,15 +179,22 @@ namespace ZenviVia.Tests
             Run("INSERT INTO oaVehicleDriver1 (Name, SurveyDate) VALUES ('" + name + "','2030-01-01')");
             int driver = Int("SELECT PKID FROM oaVehicleDriver1 WHERE Name='" + name + "'");
             string reason = Db.Unique("闯红灯");
+            string name2 = Db.Unique("司机");
+            Run("INSERT INTO oaVehicleDriver1 (Name, SurveyDate) VALUES ('" + name2 + "','2030-01-01')");
+            int other = Int("SELECT PKID FROM oaVehicleDriver1 WHERE Name='" + name2 + "'");
+            Run("INSERT INTO oaVehicleDeductionReport1 (Reason, DriverID) VALUES ('超速'," + other + ")");
+            string otherEdit = "deductionreport/AddDeductionReport.aspx?vehicledriverprofileid=" + other + "&action=modi&id=" + Int("SELECT PKID FROM oaVehicleDeductionReport1 WHERE DriverID=" + other);
             s.Get(V + "deductionreport/AddDeductionReport.aspx?vehicledriverprofileid=" + driver);
             s.Post(F("_Reason", reason, "_Place", "二环", "_OccurDate", "2026-02-02", "_TakePoints", "六", "_Submit", "保存"));
             Assert.Contains("alert('请在有标注的位置填写数字')", s.Html);
+            Meanwhile(otherEdit);
             s.Post(F("_Reason", reason, "_Place", "二环", "_OccurDate", "2026-02-02", "_TakePoints", "6", "_Submit", "保存"));
             Assert.Contains("window.location.href='../ViewVehicleDriverProfile.aspx?id=" + driver + "'", s.Html);
             int id = Int("SELECT PKID FROM oaVehicleDeductionReport1 WHERE Reason='" + reason + "' AND DriverID=" + driver);
 
             s.Get(V + "deductionreport/AddDeductionReport.aspx?vehicledriverprofileid=" + driver + "&id=" + id + "&action=modi");
             Assert.Contains("value=\"二环\"", s.Html);
+            Meanwhile(otherEdit);
             s.Post(F("_Reason", reason, "_Place", "三环", "_OccurDate", "2026-02-03", "_TakePoints", "3.5", "_Modify", "修改"));
             Assert.Contains("alert('扣分记录修改成功！')", s.Html);
 
@@ -192,8 +206,9 @@ namespace ZenviVia.Tests
 
             s.Get(V + "ViewVehicleDriverProfile.aspx?id=" + driver);
             Assert.Contains("<td>三环</td><td>2026-02-03</td><td>3.5</td>", s.Html);
+            Meanwhile("ViewVehicleDriverProfile.aspx?id=" + other);
             s.Post(Tick(s, reason));
-            Assert.Contains("alert('扣分记录成功删除1条！')", s.Html);
+            Assert.Contains("alert('扣分记录成功删除1条！');window.location.href='ViewVehicleDriverProfile.aspx?id=" + driver + "'", s.Html);
             Assert.Equal(0, Int("SELECT COUNT(*) FROM oaVehicleDeductionReport1 WHERE PKID=" + id));
         }
 
@@ -220,6 +235,7 @@ namespace ZenviVia.Tests
 
             s.Get(V + "AddVehicleInsurance.aspx?action=modi&id=" + id);
             Assert.Contains("selected=\"selected\" value=\"" + vehicle + "\"", s.Html);
+            Meanwhile("AddVehicleInsurance.aspx?action=modi&id=" + NewPolicy(0, "", Db.Unique("P")));
             fields.Remove("_Submit");
             fields["_InsuranceCompany"] = "平安";
             fields["_InsuranceType2"] = "车辆损失险";
@@ -246,7 +262,12 @@ namespace ZenviVia.Tests
             Site s = Site.LoggedIn();
             int policy = NewPolicy(0, "", Db.Unique("P"));
             string reason = Db.Unique("追尾");
+            int other = NewPolicy(0, "", Db.Unique("P"));
+            s.Get(V + "accidentreport/AddVehicleAccidentReport.aspx?vehicleinsuranceid=" + other);
+            s.Post(F("_AccidentDate", "2026-03-01", "_Reason", "刮擦", "_Submit", "保存"));
+            string otherEdit = "accidentreport/AddVehicleAccidentReport.aspx?vehicleinsuranceid=" + other + "&action=modi&id=" + Int("SELECT PKID FROM oaVehicleAccidentReport1 WHERE VehicleInsuranceID=" + other);
             s.Get(V + "accidentreport/AddVehicleAccidentReport.aspx?vehicleinsuranceid=" + policy);
+            Meanwhile(otherEdit);
             s.Post(F("_AccidentDate", "2026-03-05", "_Reason", reason, "_Place", "长安街", "_IsPunish", "on", "_DriverName", "张师傅", "_ReporterName", "李会计",
                 "_Remarks", "已理赔", "_Submit", "保存"));
             Assert.Contains("alert('出险记录添加成功！');window.location.href='../ViewVehicleInsurance.aspx?id=" + policy + "'", s.Html);
@@ -256,6 +277,7 @@ namespace ZenviVia.Tests
             Assert.Contains("value=\"长安街\"", s.Html);
             s.Post(F("_AccidentDate", "2026/13/05", "_Modify", "修改"));
             Assert.Contains("alert('请在有标注的位置填写数字')", s.Html);
+            Meanwhile(otherEdit);
             s.Post(F("_AccidentDate", "2026-03-06", "_Reason", reason, "_Place", "西单", "_IsPunish", "on", "_Modify", "修改"));
             Assert.Contains("alert('出险记录修改成功！')", s.Html);
 
@@ -267,8 +289,9 @@ namespace ZenviVia.Tests
 
             s.Get(V + "ViewVehicleInsurance.aspx?id=" + policy);
             Assert.Contains(reason + "</a></td><td>西单</td><td>张师傅</td><td>李会计</td>", s.Html);
+            Meanwhile("ViewVehicleInsurance.aspx?id=" + other);
             s.Post(Tick(s, reason));
-            Assert.Contains("alert('出险记录成功删除1条！')", s.Html);
+            Assert.Contains("alert('出险记录成功删除1条！');window.location.href='ViewVehicleInsurance.aspx?id=" + policy + "'", s.Html);
             Assert.Equal(0, Int("SELECT COUNT(*) FROM oaVehicleAccidentReport1 WHERE PKID=" + id));
         }
 
@@ -291,6 +314,8 @@ namespace ZenviVia.Tests
 
             s.Get(V + "AddVehicleMaintenance.aspx?action=modi&id=" + id);
             Assert.Contains("value=\"顺达修理厂\"", s.Html);
+            Run("INSERT INTO oaVehicleMaintenance1 (LicensePlateNumber, LicensePlateNumberID, RepairType) VALUES ('" + plate + "'," + vehicle + ",1)");
+            Meanwhile("AddVehicleMaintenance.aspx?action=modi&id=" + Int("SELECT MAX(PKID) FROM oaVehicleMaintenance1 WHERE LicensePlateNumberID=" + vehicle));
             fields.Remove("_Submit");
             fields["_Modify"] = "修改";
             fields["_UnitPrice"] = "一百";

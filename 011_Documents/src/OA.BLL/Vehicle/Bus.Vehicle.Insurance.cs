@@ -242,6 +242,7 @@ namespace ZenviVia.Vehicle
             SqlParameter[] parms = new SqlParameter[]{
 				new SqlParameter("@pkid",SqlDbType.Int)
 									   };
+            n = 0;
             try
             {
                 foreach (string id in IDS)
@@ -249,6 +250,7 @@ namespace ZenviVia.Vehicle
                     parms[0].Value = Convert.ToInt32(id);
                     SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.StoredProcedure,
                         "DelVehicleInsuranceByID", parms);
+                    n++;
                 }
                 n = IDS.Length;
                 return true;
@@ -256,7 +258,6 @@ namespace ZenviVia.Vehicle
             catch (Exception ex)
             {
                 ErrorMessage = ex.Message;
-                n = 0;
                 return false;
             }
         }

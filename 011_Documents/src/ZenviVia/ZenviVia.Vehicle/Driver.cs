@@ -260,9 +260,10 @@ namespace ZenviVia.Vehicle
             parameters[17].Value = this.address;
             parameters[18].Value = this.remarks;
 
+            SqlDataReader dr = null;
             try
             {
-                SqlDataReader dr = ZenviVia.Data.SqlHelper.ExecuteReader(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"AddNewDriver",parameters);
+                dr = ZenviVia.Data.SqlHelper.ExecuteReader(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"AddNewDriver",parameters);
                 if (dr.Read())
                 {
                     int p = Convert.ToInt32(dr.GetValue(0));
@@ -277,6 +278,10 @@ namespace ZenviVia.Vehicle
             {
                 ErrorMessage = ex.Message;
                 return -1;
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
             }
         }
         /// <summary>
@@ -332,9 +337,10 @@ namespace ZenviVia.Vehicle
                                             new SqlParameter("@pkid",SqlDbType.Int,4)
                                         };
             parameters[0].Value = id;
+            SqlDataReader dr = null;
             try
             {
-                SqlDataReader dr = ZenviVia.Data.SqlHelper.ExecuteReader(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"GetVehicleDriverByDrvID",parameters);
+                dr = ZenviVia.Data.SqlHelper.ExecuteReader(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"GetVehicleDriverByDrvID",parameters);
                 if (dr.Read())
                 {
                     this.pkid = Convert.ToInt32(dr.GetValue(0));
@@ -365,6 +371,10 @@ namespace ZenviVia.Vehicle
             {
                 ErrorMessage = ex.Message;
                 return false;
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
             }
         }
 
@@ -440,12 +450,14 @@ namespace ZenviVia.Vehicle
             SqlParameter[] parameters = { 
                                             new SqlParameter("@pkid",SqlDbType.Int,4)
                                         };
+            n = 0;
             try
             {
                 foreach (string id in IDS)
                 {
                     parameters[0].Value = Convert.ToInt32(id);
                     ZenviVia.Data.SqlHelper.ExecuteNonQuery(Role.SystemConfig.ConnectionString, CommandType.StoredProcedure, "DelDriverByIDS",parameters);
+                    n++;
                 }
                 n = IDS.Length;
                 return true;
@@ -453,7 +465,6 @@ namespace ZenviVia.Vehicle
             catch(Exception ex)
             {
                 ErrorMessage = ex.Message;
-                n = 0;
                 return false;
             }
         }

@@ -168,9 +168,10 @@ namespace ZenviVia.Vehicle
                                             new SqlParameter("@pkid",SqlDbType.Int,4)
                                         };
             parameters[0].Value = id;
+            SqlDataReader dr = null;
             try
             {
-                SqlDataReader dr = ZenviVia.Data.SqlHelper.ExecuteReader(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"GetExpenseByExpID",parameters);
+                dr = ZenviVia.Data.SqlHelper.ExecuteReader(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"GetExpenseByExpID",parameters);
                 if (dr.Read())
                 {
                     this.pkid = Convert.ToInt32(dr.GetValue(0));
@@ -188,6 +189,10 @@ namespace ZenviVia.Vehicle
             {
                 ErrorMessage = ex.Message;
                 return false;
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
             }
         }
 
@@ -232,12 +237,14 @@ namespace ZenviVia.Vehicle
             SqlParameter[] parameters = { 
                                             new SqlParameter("@pkid",SqlDbType.Int,4)
                                         };
+            n = 0;
             try
             {
                 foreach (string id in IDS)
                 {
                     parameters[0].Value = Convert.ToInt32(id);
                     ZenviVia.Data.SqlHelper.ExecuteNonQuery(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"DelExpenseByExpID",parameters);
+                    n++;
                 }
                 n = IDS.Length;
                 return true;
@@ -245,7 +252,6 @@ namespace ZenviVia.Vehicle
             catch(Exception ex)
             {
                 ErrorMessage = ex.Message;
-                n = 0;
                 return false;
             }
         }

@@ -14,7 +14,7 @@ namespace ZenviVia.Web.vehiclemanagement
         private string name, licenseid, sex, address, nativeplace; 
         private string contactphone, mobilephone, remark, iconurl,allowvehiclemodel1;
         private DateTime birthdate, validperiod, collectioncarddate, annualverificationdate;
-        private static int id;
+        private int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
         private int  aptitudelevel, guarantorid, guarantorsex;
         private string  credentialno, guarantorname, guarantornativeplace,guarantorphone,notebook;
         private DateTime  validityperiod,surveydate;

@@ -14,7 +14,7 @@ namespace ZenviVia.Web.vehiclemanagement
         protected FormView FormViewInformation;
         protected SqlDataSource SqlDataSource1;
 
-        protected static int id;
+        protected int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!Page.IsPostBack)

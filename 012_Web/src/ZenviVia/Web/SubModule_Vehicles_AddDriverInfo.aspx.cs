@@ -11,7 +11,7 @@ using ZenviVia.Role;
 public partial class SubModule_Vehicles_AddDriverInfo : System.Web.UI.Page
 {
     protected Driver dvr = new Driver();
-    protected static int id;
+    protected int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
     protected DateTime saveDate = System.DateTime.Now.Date;
 
     protected void Page_Load(object sender, EventArgs e)

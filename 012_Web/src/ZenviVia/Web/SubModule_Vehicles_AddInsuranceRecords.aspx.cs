@@ -13,7 +13,7 @@ using ZenviVia.Contacts;
 public partial class SubModule_Vehicles_AddInsuranceRecords : System.Web.UI.Page
 {
     Insurance isr = new Insurance();
-    protected static int id;
+    protected int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
     private DateTime saveNow = System.DateTime.Now;
 
     protected void Page_Load(object sender, EventArgs e)

@@ -12,7 +12,7 @@ using ZenviVia.Role;
 public partial class SubModule_Vehicles_AddVehicleUseRecords : System.Web.UI.Page
 {
     UseRecord urc = new UseRecord();
-    protected static int id;
+    protected int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
     private DateTime saveNow = System.DateTime.Now;
 
     protected void Page_Load(object sender, EventArgs e)
@@ -67,6 +67,11 @@ public partial class SubModule_Vehicles_AddVehicleUseRecords : System.Web.UI.Pag
                     {
                         this.txtUserID2nd.Value = urc.UserID2nd.ToString();
                         this.txtUserName2nd.Text = Users.GetUserNameByUserID(urc.UserID2nd);
+                    }
+                    if (urc.DriverID2nd != 0)
+                    {
+                        this.txtDriverID2.Value = urc.DriverID2nd.ToString();
+                        this.txtDriver2Name.Text = Users.UserGetTrueName(urc.DriverID2nd.ToString());
                     }
                     this.txtReason.Text = urc.Reason;
                     this.txtKMNumber.Text = urc.KMNumber.ToString();

@@ -220,12 +220,14 @@ namespace ZenviVia.Vehicle
 				"Reason," +
                 "KMNumber,"+
 				"ExpenseCosts," +
-				"Remarks " +
+				"Remarks," +
+				"DriverID2nd " +
 				"FROM oaVehicleUseRecord WHERE PKID=" + id + " ORDER BY PKID DESC";
 
+			SqlDataReader reader = null;
 			try
 			{
-				SqlDataReader reader = SqlHelper.ExecuteReader(SystemConfig.ConnectionString,CommandType.Text,sql);
+				reader = SqlHelper.ExecuteReader(SystemConfig.ConnectionString,CommandType.Text,sql);
 
 				if(reader.Read())
 				{
@@ -244,6 +246,7 @@ namespace ZenviVia.Vehicle
 					kmnumber        = Convert.ToString(reader.GetValue(12));
 					expensecosts    = Convert.ToString(reader.GetValue(13));
 					remarks         = Convert.ToString(reader.GetValue(14));
+					driverid2nd     = Convert.ToInt32(reader.GetValue(15));
 				
 					return true;
 				}
@@ -255,6 +258,10 @@ namespace ZenviVia.Vehicle
 			catch(Exception)
 			{
 				return false;
+			}
+			finally
+			{
+				if (reader != null) reader.Close();
 			}
 		}
 
@@ -332,12 +339,14 @@ namespace ZenviVia.Vehicle
 								 {
 									 new SqlParameter("@pkid",SqlDbType.Int)
 								 };
+			n = 0;
 			try
 			{
 				foreach(string s in IDS)
 				{
 					sps[0].Value = Convert.ToInt32(s);
 					SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.StoredProcedure,"DelUseRecordByUrcID",sps);
+					n++;
 				}
 				n = IDS.Length;
 				return true;
@@ -345,7 +354,6 @@ namespace ZenviVia.Vehicle
 			catch(Exception e)
 			{
 				ErrorMessage = e.Message;
-				n = 0;
 				return false;
 			}
 		}

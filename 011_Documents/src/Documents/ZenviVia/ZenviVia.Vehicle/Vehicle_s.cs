@@ -226,9 +226,10 @@ namespace ZenviVia.Vehicle
 									 new SqlParameter("@pkid",SqlDbType.Int)
 								 };
 			sps[0].Value = id;
+			SqlDataReader reader = null;
 			try
 			{
-				SqlDataReader reader = SqlHelper.ExecuteReader(SystemConfig.ConnectionString,CommandType.StoredProcedure,"GetVehicleByVhcID",sps);
+				reader = SqlHelper.ExecuteReader(SystemConfig.ConnectionString,CommandType.StoredProcedure,"GetVehicleByVhcID",sps);
 				if(reader.Read())
 				{
 					pkid             = Convert.ToInt32(reader.GetValue(0));
@@ -259,6 +260,10 @@ namespace ZenviVia.Vehicle
 			{
 				ErrorMessage = e.Message;
 				return false;
+			}
+			finally
+			{
+				if (reader != null) reader.Close();
 			}
 		}
 		//根据车辆ID更新车辆信息
@@ -320,12 +325,14 @@ namespace ZenviVia.Vehicle
 								 {
 									 new SqlParameter("@pkid",SqlDbType.Int)
 								 };
+			n = 0;
 			try
 			{
 				foreach(string s in IDS)
 				{
 					sps[0].Value = Convert.ToInt32(s);
 					SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.StoredProcedure,"DelVehicleByVhcID",sps);
+					n++;
 				}
 				n = IDS.Length;
 				return true;
@@ -333,7 +340,6 @@ namespace ZenviVia.Vehicle
 			catch(Exception e)
 			{
 				ErrorMessage = e.Message;
-				n = 0;
 				return false;
 			}
 		}

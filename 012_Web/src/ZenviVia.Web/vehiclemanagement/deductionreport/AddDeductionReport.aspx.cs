@@ -12,8 +12,8 @@ namespace ZenviVia.Web.vehiclemanagement.deductionreport
         string place;
         string remarks;
         DateTime occurdate;
-        static int id;
-        static int vehicledriverprofileid;
+        int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
+        int vehicledriverprofileid { get { return Convert.ToInt32(ViewState["vehicledriverprofileid"]); } set { ViewState["vehicledriverprofileid"] = value; } }
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!Page.IsPostBack)

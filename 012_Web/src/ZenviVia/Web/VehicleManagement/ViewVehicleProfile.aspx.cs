@@ -15,8 +15,8 @@ namespace ZenviVia.Web.vehiclemanagement
 {
     public partial class ViewVehicleProfile : BasePage
     {
-        protected static int id = 0;
-        protected static string pn;
+        protected int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
+        protected string pn { get { return (string)ViewState["pn"]; } set { ViewState["pn"] = value; } }
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!this.Page.IsPostBack && Request.QueryString["id"] != null && Request.QueryString["id"].ToString() != String.Empty)

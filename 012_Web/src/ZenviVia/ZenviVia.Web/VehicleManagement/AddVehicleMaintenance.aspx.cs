@@ -48,7 +48,7 @@ namespace ZenviVia.Web.vehiclemanagement
         private float unitprice;
         private float totalmount;
         private DateTime repairdate;
-        private static int id;
+        private int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
 
         protected void Page_Load(object sender, EventArgs e)
         {

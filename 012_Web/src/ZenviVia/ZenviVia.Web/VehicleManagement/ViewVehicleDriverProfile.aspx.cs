@@ -18,7 +18,7 @@ namespace ZenviVia.Web.vehiclemanagement
         protected SqlDataSource SqlDataSource1;
 
         private Hashtable vehicleModel = new Hashtable();
-        protected static int id;
+        protected int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
 
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -49,7 +49,7 @@ namespace ZenviVia.Web.vehiclemanagement
 		string travelregion;
 		string servicephone;
 		string insurancetype1;
-		private static int id;
+		private int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
 		string policyholdername;
 		protected void Page_Load(object sender, EventArgs e)
 		{

@@ -15,8 +15,8 @@ namespace ZenviVia.Web.vehiclemanagement.accidentreport
         protected HtmlForm Form1;
         protected FormView FormViewInformation;
         protected SqlDataSource SqlDataSource1;
-        protected static int id = 0;
-        protected static int vehicleinsuranceid = 0;
+        protected int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
+        protected int vehicleinsuranceid { get { return Convert.ToInt32(ViewState["vehicleinsuranceid"]); } set { ViewState["vehicleinsuranceid"] = value; } }
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!this.Page.IsPostBack)

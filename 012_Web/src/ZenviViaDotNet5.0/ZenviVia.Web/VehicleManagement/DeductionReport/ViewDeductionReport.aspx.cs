@@ -12,8 +12,8 @@ namespace ZenviVia.Web.vehiclemanagement.deductionreport
 {
     public class ViewDeductionReport : BasePage
     {
-        protected static int id = 0;
-        protected static int vehicledriverprofileid = 0;
+        protected int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
+        protected int vehicledriverprofileid { get { return Convert.ToInt32(ViewState["vehicledriverprofileid"]); } set { ViewState["vehicledriverprofileid"] = value; } }
         protected HtmlForm Form1;
         protected FormView FormViewInformation;
         protected SqlDataSource SqlDataSource1;

@@ -37,8 +37,8 @@ namespace ZenviVia.Web.vehiclemanagement
 		public string reportername;
 		public string remarks;
 		public DateTime accidentdate;
-		public static int id;
-		public static int vehicleinsuranceid;
+		public int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
+		public int vehicleinsuranceid { get { return Convert.ToInt32(ViewState["vehicleinsuranceid"]); } set { ViewState["vehicleinsuranceid"] = value; } }
 		protected void Page_Load(object sender, EventArgs e)
 		{
 			if(!this.Page.IsPostBack)
