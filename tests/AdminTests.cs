@@ -74,6 +74,8 @@ namespace ZenviVia.Tests
             s.Post(F("ToIDS", a.ToString(), s.RowBox("<td>经理<", "CheckPos"), "on", "CheckBox1", "on", "ButtonSavePos", "设置职位"));
             Assert.Equal("2,", Str("select PositionCode from oaptUserPermit where UserID=" + a));
             Assert.Equal("3,", Str("select PositionCode from oaptUserPermit where UserID=" + b));
+            s.Post(F("ToIDS", "", "ButtonSaveProject", "设置项目"));
+            Assert.Contains("alert('请选择操作对象!');", s.Html);
         }
 
         [Fact]
@@ -127,13 +129,15 @@ namespace ZenviVia.Tests
         [Fact]
         public void OnlineCountsEachLoggedInUserOnce()
         {
-            int id = Member(Db.Unique("在线"));
+            int id = Member(Db.Unique("在线")), amp = Member("在&线");
             Site.LoggedIn(Db.UserName(id), "pw");
+            Site.LoggedIn(Db.UserName(amp), "pw");
             string html = Site.LoggedIn().Get("/PermitManage/Online.aspx");
             Match m = Regex.Match(html, "在线(\\d+)人,在线用户： (.*?)<!DOCTYPE", RegexOptions.Singleline);
             Assert.True(m.Success, html);
             string[] names = m.Groups[2].Value.TrimEnd(',').Split(',');
             Assert.Contains(Users.UserGetTrueName(id.ToString()), names);
+            Assert.Contains("在&amp;线", names);
             Assert.Contains("管理员", names);
             Assert.Equal(names.Length, int.Parse(m.Groups[1].Value));
         }

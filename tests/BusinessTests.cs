@@ -65,6 +65,12 @@ namespace ZenviVia.Tests
             Assert.DoesNotContain(a, s.Html);
             s.Post(new Dictionary<string, string> { { "DdlYear", "2025" }, { "DdlMonth", "3" }, { "DdlDay", "选择日期" }, { "btnSearchByDate", "按日期查询" } });
             Assert.Contains("没有业务记录", s.Html);
+            // paging keeps the search
+            for (int i = 0; i < 15; i++) da.insertRow("oaBusinesses", "CustomerName,ArchiveDate,UserID", "'" + a + "-" + i + "','2025-03-05'," + me);
+            s.Post(new Dictionary<string, string> { { "subject", a }, { "btnSearchBySubject", "按名称查询" } });
+            s.Post(new Dictionary<string, string> { { "subject", a }, { "__EVENTTARGET", "ctl00$ContentPlaceHolder1$grvBusinesses" }, { "__EVENTARGUMENT", "Page$2" } });
+            Assert.Single(Regex.Matches(s.Html, "<td>" + a));
+            Assert.DoesNotContain(b, s.Html);
         }
 
         [Fact]

@@ -92,13 +92,15 @@ namespace ZenviVia.Tests
         public void ForwardedRepliesShowInTheContentWithTheirType()
         {
             int sender = Db.NewUser("李转发"), to = Db.NewUser("周回复");
-            int step = NewDoc(sender, to, "带回复的公文", DateTime.Now);
-            new Comment().AddNewComment("RE:带回复的公文", "已阅,同意", DateTime.Now, DateTime.Now, to, step, 0, 0, 0, 0, to);
+            int step = NewDoc(sender, to, "带回复的公文<A&B>", DateTime.Now);
+            new Comment().AddNewComment("RE:带回复的公文", "已阅,<同意>", DateTime.Now, DateTime.Now, to, step, 0, 0, 0, 0, to);
             object cid = Db.Scalar("SELECT CommentID FROM oaComments WHERE MainID=" + step);
             SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, "UPDATE oaDocumentStep SET OriginalStepCmtIDS='" + cid + "," + cid + "' WHERE DocumentStepID=" + step);
             string html = Login(sender).Get("/document/docview.aspx?id=" + step);
             Assert.Contains("[回复人：周回复]", html);
-            Assert.Contains("已阅,同意", html);
+            Assert.Contains("已阅,&lt;同意&gt;", html);
+            Assert.DoesNotContain("<同意>", html);
+            Assert.Contains("带回复的公文&lt;A&amp;B&gt;&nbsp;", html);
         }
 
         [Fact]
@@ -114,9 +116,11 @@ namespace ZenviVia.Tests
             Assert.Equal("RE:放假安排", Db.Scalar("SELECT CommentTitle FROM oaComments WHERE MainID=" + step));
             Assert.Equal(1, Convert.ToInt32(Step(step, "StepStatus")));
             s.Get("/document/docview.aspx?id=" + step);
-            s.Post(new Dictionary<string, string> { { "txtContent", "收到,按时安排" }, { "btnComment", "再次回复" } });
-            Assert.Contains("收到,按时安排", s.Get("/document/docview.aspx?id=" + step));
+            s.Post(new Dictionary<string, string> { { "txtContent", "收到,按时安排 A&B" }, { "btnComment", "再次回复" } });
+            Assert.Contains("收到,按时安排 A&amp;B", s.Get("/document/docview.aspx?id=" + step));
             Assert.Equal(2, Convert.ToInt32(Db.Scalar("SELECT COUNT(*) FROM oaComments WHERE CommentType=0 AND MainID=" + step)));
+            // another user without an id sees none of it
+            Assert.DoesNotContain("收到,按时安排", Login(to).Get("/document/docview.aspx"));
         }
 
         [Fact]
@@ -197,6 +201,7 @@ namespace ZenviVia.Tests
             string name = Db.Unique("附件") + ".txt";
             int id = Db.Insert("INSERT INTO 结果 (filename,filevalue,inputdate) VALUES ('" + name + "',0x4F41,'2009-05-06 10:00:00')");
             Db.Insert("INSERT INTO 结果3 (filevalue) VALUES ('旧系统文本')");
+            Db.Insert("INSERT INTO 结果3 (filevalue) VALUES ('第二行')");
             int dept = Db.NewDept();
             int from = Db.NewUser("杨发文", dept), old = Db.NewUser("朱老员工", dept), late = Db.NewUser("秦新员工", dept);
             SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, "UPDATE oaUsers SET AddTime='2020-01-01' WHERE UserID IN (" + from + "," + old + ")");
@@ -212,7 +217,9 @@ namespace ZenviVia.Tests
             File.Delete(file);
 
             s.Post(new Dictionary<string, string> { { "Button1", "导出结果3文件" } });
-            Assert.Contains("旧系统文本", File.ReadAllText(Path.Combine(site, "结果3.txt"), System.Text.Encoding.GetEncoding("gb2312")));
+            string text = File.ReadAllText(Path.Combine(site, "结果3.txt"), System.Text.Encoding.GetEncoding("gb2312"));
+            Assert.Contains("旧系统文本", text);
+            Assert.Contains("第二行", text);
             File.Delete(Path.Combine(site, "结果3.txt"));
 
             s.Post(new Dictionary<string, string> { { "Button4", "生成所有人公文流程" } });

@@ -152,13 +152,13 @@ namespace ZenviVia.Tests
             int a, b;
             string boxA, boxB;
             Site sa = MailUser(out a, out boxA), sb = MailUser(out b, out boxB);
-            Send(sa, boxB + "@localhost", "会议通知", "周五下午三点开会");
+            Send(sa, boxB + "@localhost", "会议通知", "周五下午三点开会 A&B");
             WaitFor(boxB, 1);
             sb.Get("/SubModule/MailBox/MailInBox.aspx");
             object mailId = MailField("MailID", b, "会议通知");
             Assert.Contains("MailContent.aspx?id=" + mailId, sb.Html);
             sb.Get("/SubModule/MailBox/MailContent.aspx?id=" + mailId);
-            Assert.Contains("周五下午三点开会", sb.Html);
+            Assert.Contains("周五下午三点开会 A&amp;B", sb.Html);
             sa.Get("/SubModule/MailBox/MailContent.aspx?id=" + mailId);
             Assert.Contains("该邮件无内容", sa.Html);
             Assert.DoesNotContain("周五下午三点开会", sa.Html);

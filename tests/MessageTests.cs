@@ -64,13 +64,13 @@ namespace ZenviVia.Tests
         public void HistoryListsReceivedSentAndConversationAndDeletes()
         {
             int a = Db.NewUser("老王"), b = Db.NewUser("小李");
-            string t1 = Db.Unique("来"), t2 = Db.Unique("去");
+            string t1 = Db.Unique("来") + "&", t2 = Db.Unique("去");
             new SMS().SendSMSs(a.ToString(), new[] { b.ToString() }, t1, "甲到乙", "0");
             new SMS().SendSMSs(b.ToString(), new[] { a.ToString() }, t2, "乙到甲", "0");
             Site s = As(b);
             s.Get(M + "MessageBox.aspx?type=1");
             Assert.Contains("History.aspx?uid=" + b, s.Url);
-            Assert.Contains("<b>" + t1 + "</b>", s.Html);
+            Assert.Contains("<b>" + t1 + "amp;</b>", s.Html);
             Assert.Contains("未读", s.Html);
             Assert.DoesNotContain(t2, s.Html);
             s.Get(M + "MessageBox.aspx?type=2");
@@ -150,12 +150,12 @@ namespace ZenviVia.Tests
         {
             int a = Db.NewUser("看信人");
             string t1 = Db.Unique("v"), t2 = Db.Unique("v");
-            int id = NewSms(1, a.ToString(), "", t1, 1, 0), tel = NewSms(1, "", "13900000000", t2, 1, 1);
+            int id = NewSms(1, a.ToString(), "", t1 + "<b>", 1, 0), tel = NewSms(1, "", "13900000000", t2, 1, 1);
             Site s = Site.LoggedIn();
             s.Get(M + "sms_view.aspx?id=" + id);
             Assert.Contains("看信人", s.Html);
             Assert.Contains("办公室", s.Html);
-            Assert.Contains(t1 + "内容", s.Html);
+            Assert.Contains(t1 + "&lt;b&gt;内容", s.Html);
             Assert.Contains(DateTime.Now.ToString("yyyy-MM-dd"), s.Html);
             s.Get(M + "sms_view.aspx?id=" + tel);
             Assert.Contains("13900000000", s.Html);

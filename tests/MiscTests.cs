@@ -64,7 +64,7 @@ namespace ZenviVia.Tests
         [Fact]
         public void RulesListPagesThroughEveryPost()
         {
-            string stem = Db.Unique("规定");
+            string stem = Db.Unique("规定"), other = NewRule(Db.Unique("别的"), 1, "2023-01-01 08:00").ToString();
             for (int i = 1; i <= 16; i++) NewRule(stem + "-" + i + "号", 1, "2023-01-01 08:00");
             Site s = Site.LoggedIn();
             s.Get("/role/list.aspx");
@@ -73,6 +73,12 @@ namespace ZenviVia.Tests
             s.Post(F("__EVENTTARGET", "RoleGridView", "__EVENTARGUMENT", "Page$2"));
             Assert.Contains(stem + "-1号", s.Html);
             Assert.DoesNotContain(stem + "-16号", s.Html);
+            // paging keeps the search
+            s.Post(F("__EVENTTARGET", "RoleGridView", "__EVENTARGUMENT", "Page$1"));
+            s.Post(F("txtSltTitle", stem, "btnSearchBySubject", "按标题查询"));
+            s.Post(F("txtSltTitle", stem, "__EVENTTARGET", "RoleGridView", "__EVENTARGUMENT", "Page$2"));
+            Assert.Contains(stem + "-1号", s.Html);
+            Assert.DoesNotContain("Show.aspx?id=" + other + "\"", s.Html);
         }
 
         [Fact]
@@ -102,7 +108,7 @@ namespace ZenviVia.Tests
         public void BlogEntryShowsThePostToItsAuthorAndTakesAComment()
         {
             string title = Db.Unique("春游日记"), comment = Db.Unique("写得好");
-            int id = NewBlog(title, 1);
+            int id = NewBlog(title, 1, 1);
             Site s = Site.LoggedIn();
             s.Get("/Blog/Pages/BlogEntry.aspx?id=" + id);
             Assert.Matches("<title>\\s*" + title + "\\s*</title>", s.Html);
@@ -137,7 +143,7 @@ namespace ZenviVia.Tests
         public void BlogHidesPrivatePostsFromOthersAndPagesTheComments()
         {
             string secret = Db.Unique("草稿"), open = Db.Unique("公开");
-            int hidden = NewBlog(secret, 1, 0, 1), closed = NewBlog(open, 1, 1, 0);
+            int hidden = NewBlog(secret, 1, 0, 1), closed = NewBlog(open, 1);
             for (int i = 1; i <= 12; i++)
                 new DataAccess().insertRow("oaBlogComments", "blog_id,author,body,datemodified", closed + ",'路人','评论" + i + "号','2024-01-01'");
             Site s = Reader();
@@ -145,7 +151,11 @@ namespace ZenviVia.Tests
             Assert.Contains("文章还未发布，暂时不能查看。", s.Html);
             Assert.DoesNotContain("正文" + secret, s.Html);
             Assert.DoesNotContain("bodyTextBox", s.Html);
-            // another user's post: no edit panel; allowcomments set hides the comment form, as the code has it
+            // a reader whose session has ended (the login cookie kept) gets the same
+            s.Cookies.GetCookies(new Uri(Root))["ASP.NET_SessionId"].Expired = true;
+            s.Get("/Blog/Pages/BlogEntry.aspx?id=" + hidden);
+            Assert.DoesNotContain("正文" + secret, s.Html);
+            // another user's post: no edit panel; without allowcomments, no comment form
             s.Get("/Blog/Pages/BlogEntry.aspx?id=" + closed);
             Assert.Contains("正文" + open, s.Html);
             Assert.DoesNotContain("这是您的文章", s.Html);
@@ -169,8 +179,8 @@ namespace ZenviVia.Tests
             s.Get("/Upload.aspx?id=Addons&nm=AddonName&type=9");
             s.PostFile(F("Submit", "上传"), "Addon1", name + ".txt", data);
             int addon = Convert.ToInt32(Db.Scalar("select AddonID from oaAddons where OriginFileName='" + name + ".txt'"));
-            Assert.Contains("parent.aspnetForm.Addons.value='" + addon + "'", s.Html);
-            Assert.Contains("parent.aspnetForm.AddonName.value+'" + name + ",'", s.Html);
+            Assert.Contains("parent.aspnetForm['Addons'].value='" + addon + "'", s.Html);
+            Assert.Contains("parent.aspnetForm['AddonName'].value+'" + name + ",'", s.Html);
             Assert.Contains("附件上传成功!", s.Html);
             Assert.Equal(9, Convert.ToInt32(Db.Scalar("select Type from oaAddons where AddonID=" + addon)));
             Assert.Equal(1, Convert.ToInt32(Db.Scalar("select UserID from oaAddons where AddonID=" + addon)));
@@ -182,6 +192,8 @@ namespace ZenviVia.Tests
             s.PostFile(F("Submit", "上传"), "Addon1", bad + ".exe", data);
             Assert.Contains("不正确的上传文件!", s.Html);
             Assert.Null(Db.Scalar("select AddonID from oaAddons where OriginFileName='" + bad + ".exe'"));
+            s.PostFile(F("Submit", "上传"), "Addon1", "王's.txt", data);
+            Assert.Contains(".value+'王\\u0027s,'", s.Html);
         }
 
         [Fact]

@@ -178,6 +178,9 @@ namespace ZenviVia.Tests
             string name = Db.Unique("奖");
             int u = Db.NewUser(name, dept);
             new DataAccess().insertRow("oaRewpuninf", "userid,rewpunname,rewpuntype,rewpundate", u + ",'年度优秀','奖励','2026-01-10'");
+            string away = Db.Unique("外司表彰");
+            int o = Db.NewUser("外司人", Db.Insert("INSERT INTO oaptDepartment (DepartmentName,CompanyCode) VALUES ('外司部',999999)"));
+            new DataAccess().insertRow("oaRewpuninf", "userid,rewpunname", o + ",'" + away + "'");
             Site s = Site.LoggedIn();
             s.Get("/SubModule/Info/Rewpubinf.aspx?theuid=" + u);
             Assert.Contains("姓名 " + name + " 奖惩名称 年度优秀 类别 奖励 日期 2026-01-10", Text(s.Html));
@@ -185,6 +188,7 @@ namespace ZenviVia.Tests
             s.Post(CompanyOnly("btnSearch", "查询"));
             Assert.Contains("Rewpubinf.aspx?cpy=1&dept=&u=&from=1", s.Url);
             Assert.Contains("<td>年度优秀</td>", s.Html);
+            Assert.DoesNotContain(away, s.Html);
             s.Post(Pick(u, name, "btnSearch", "查询"));
             Assert.Contains("<td>年度优秀</td><td>奖励</td><td>2026-01-10</td>", s.Html);
             s.Post(new Dictionary<string, string> { { "GridView1$ctl02$CheckMeet", "on" }, { "BtnDel", "删除" } });

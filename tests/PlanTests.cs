@@ -36,12 +36,14 @@ namespace ZenviVia.Tests
             int u = Db.NewUser("日历用户");
             NewPlan(u, "未完成要事", important: 1);
             NewPlan(u, "已完成常事", done: 1);
+            NewPlan(u, "甲&乙");
             NewPlan(Db.NewUser("别人"), "别人的计划");
             Site s = LoggedIn(u);
             s.Get("/plan/plan_first.aspx");
             string today = DateTime.Now.ToString("yyyy-MM-dd");
             Assert.Contains("class=font-red target='_blank' onclick=\"javascript:wo('plan_list.aspx?action=edit&time=" + today + "',650,430,0,1,'yes');\" >未完成要事</a>", s.Html);
             Assert.Contains("class=font-blue", s.Html);
+            Assert.Contains(">甲&amp;乙</a>", s.Html);
             Assert.DoesNotContain("别人的计划", s.Html);
             Assert.Contains("plan_second.aspx?action=insert", s.Html);
             // months change through the lists only (no calendar arrows): 确定 goes to the chosen month with its plans
@@ -99,12 +101,22 @@ namespace ZenviVia.Tests
             Assert.Contains("<td>" + name + "</td>", s.Html);
             s.Post(F("txtPlanname", name, "txtPlantype", "1", "btnSearch", "查询"));
             Assert.Contains("没有计划", s.Html);
+            // paging keeps the search
+            NewPlan(u, name + "外");
+            for (int i = 0; i < 15; i++) NewPlan(u, name);
+            var q = F("txtPlanname", name, "txtPlantype", "0", "txtCreater", "", "txtAuthor", "", "txtBegindate", "", "btnSearch", "查询");
+            s.Post(q);
+            q.Remove("btnSearch");
+            q["__EVENTTARGET"] = "PlanManage";
+            q["__EVENTARGUMENT"] = "Page$2";
+            s.Post(q);
+            Assert.Single(Regex.Matches(s.Html, "<td>" + name + "</td>"));
         }
 
         [Fact]
         public void PlanScopeSavesTheUnitsTickedForAUser()
         {
-            int u = Db.NewUser("范围用户");
+            int u = Db.NewUser("范围用户"), v = Db.NewUser("范&围");
             Site s = Site.LoggedIn();
             s.Get("/PermitManage/PlanConfig.aspx");
             s.Post(F("__EVENTTARGET", "SelPart", "SelPart", "1"));
@@ -121,6 +133,7 @@ namespace ZenviVia.Tests
             Assert.Contains("type=3&deptid=1&userid=" + u, s.Url);
             Assert.Contains("范围用户 可查看的员工工作计划", s.Html);
             Assert.Contains("value=\"" + u + "\">范围用户</li>", s.Html);
+            Assert.Contains("value=\"" + v + "\">范&amp;围</li>", s.Html);
             // 保存权限 (savechk) adds the ticked ids to the address
             s.Get(s.Url + "&userper=1," + u + ",");
             Assert.Equal("1," + u + ",", Db.Scalar("SELECT ctluser FROM oaPlanView WHERE userid=" + u));

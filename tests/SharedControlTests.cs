@@ -43,15 +43,19 @@ namespace ZenviVia.Tests
         [Fact]
         public void PickersListPeopleDepartmentsAndCompanies()
         {
+            int odd = Db.NewUser("欧'阳", dept);
             Site s = Site.LoggedIn();
             Assert.Contains("new Array('" + person + "','" + personName + "')", s.Get("/Treelist.aspx?t=per&DepartmentCode=" + dept));
             Assert.Contains("new Array('" + dept + "','" + deptName + "')", s.Get("/Treelist.aspx?t=dept&CompanyCode=" + company));
             Assert.Contains("new Array('" + company + "','" + companyName + "')", s.Get("/Treelist.aspx?t=com"));
-            Assert.Contains(".DeptName.value=&#39;" + deptName + "&#39;;opener.document.aspnetForm.DeptCode.value=&#39;" + dept + "&#39;",
+            Assert.Contains("[&#39;DeptName&#39;].value=&#39;" + deptName + "&#39;;opener.document.aspnetForm[&#39;DeptCode&#39;].value=&#39;" + dept + "&#39;",
                 s.Get("/TreeView.aspx?name=DeptName&id=DeptCode"));
+            // the target fields are this visitor's own
+            Assert.DoesNotContain("DeptName", Site.LoggedIn().Get("/TreeView.aspx"));
             string tree = s.Get("/TreeViewTest.aspx");
             Assert.Contains(companyName, tree);
             Assert.Contains("var a=new Array('" + person + "','" + personName + "')", tree);
+            Assert.Contains("new Array('" + odd + "','欧\\u0027阳');window.returnValue = a;window.close();return false;\">欧&#39;阳</a>", tree);
         }
     }
 }

@@ -50,8 +50,8 @@ namespace ZenviVia.Tests
             Assert.Contains("name=\"" + Regex.Match(frame, "[?&]nm=([^&]*)").Groups[1].Value + "\"", s.Html);
             s.Get(V + frame);
             s.PostFile(F("Submit", "上传"), "Addon1", "car.jpg", new byte[] { 0xFF, 0xD8, 0xFF });
-            Assert.DoesNotContain("aspnetForm..", s.Html);
-            string id = Regex.Match(s.Html, "aspnetForm\\." + Regex.Escape(field) + "\\.value='(\\d+)'").Groups[1].Value;
+            Assert.DoesNotContain("aspnetForm[''].", s.Html);
+            string id = Regex.Match(s.Html, "aspnetForm\\['" + Regex.Escape(field) + "'\\]\\.value='(\\d+)'").Groups[1].Value;
             s.Get(page);
             return id;
         }

@@ -50,24 +50,24 @@ namespace ZenviVia.Web.document
         protected CheckBox chkIsSMS;
         protected PlaceHolder PlaceHolder1;
 
-        private static int currid;
-        private static int currdocumentid;
-        private static int curruserid;
-        private static int currsenderid;
-        private static int currrevertclass;
-        private static int currdepttype;
-        private static int currconversationid;
-        private static string curroriginalstepcmtids;
-        private static DateTime currbegintime;
+        private int currid { get { return Convert.ToInt32(ViewState["currid"]); } set { ViewState["currid"] = value; } }
+        private int currdocumentid { get { return Convert.ToInt32(ViewState["currdocumentid"]); } set { ViewState["currdocumentid"] = value; } }
+        private int curruserid { get { return Convert.ToInt32(ViewState["curruserid"]); } set { ViewState["curruserid"] = value; } }
+        private int currsenderid { get { return Convert.ToInt32(ViewState["currsenderid"]); } set { ViewState["currsenderid"] = value; } }
+        private int currrevertclass { get { return Convert.ToInt32(ViewState["currrevertclass"]); } set { ViewState["currrevertclass"] = value; } }
+        private int currdepttype { get { return Convert.ToInt32(ViewState["currdepttype"]); } set { ViewState["currdepttype"] = value; } }
+        private int currconversationid { get { return Convert.ToInt32(ViewState["currconversationid"]); } set { ViewState["currconversationid"] = value; } }
+        private string curroriginalstepcmtids { get { return (string)ViewState["curroriginalstepcmtids"]; } set { ViewState["curroriginalstepcmtids"] = value; } }
+        private DateTime currbegintime { get { return Convert.ToDateTime(ViewState["currbegintime"]); } set { ViewState["currbegintime"] = value; } }
 
-        private static int nextid;
+        private int nextid { get { return Convert.ToInt32(ViewState["nextid"]); } set { ViewState["nextid"] = value; } }
 
-        private static int originuserid;
-        private static int originstepid;
-        private static string documentsubject;
-        private static string commentcontent;
+        private int originuserid { get { return Convert.ToInt32(ViewState["originuserid"]); } set { ViewState["originuserid"] = value; } }
+        private int originstepid { get { return Convert.ToInt32(ViewState["originstepid"]); } set { ViewState["originstepid"] = value; } }
+        private string documentsubject { get { return (string)ViewState["documentsubject"]; } set { ViewState["documentsubject"] = value; } }
+        private string commentcontent { get { return (string)ViewState["commentcontent"]; } set { ViewState["commentcontent"] = value; } }
 
-        private static int currdeptid;
+        private int currdeptid { get { return Convert.ToInt32(ViewState["currdeptid"]); } set { ViewState["currdeptid"] = value; } }
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -134,7 +134,7 @@ namespace ZenviVia.Web.document
                 if(doc.GetDocument(currid))
                 {
                     documentsubject = doc.SubjectAttribute;
-                    lblSubject.Text = doc.SubjectAttribute + "&nbsp;";
+                    lblSubject.Text = Server.HtmlEncode(doc.SubjectAttribute) + "&nbsp;";
                     lblContent.Text = doc.ContentAttribute + "&nbsp;";
                     if (!String.IsNullOrEmpty(curroriginalstepcmtids))
                     {
@@ -143,9 +143,9 @@ namespace ZenviVia.Web.document
                         foreach (System.Data.DataRow dr in dt.Rows)
                         {
                             if (dr["CommentType"].ToString() == "0")
-                                lblContent.Text += "[回复人：" + dr["UserName"].ToString() + "] [回复时间：" + dr["AddDate"] + "]<br />" + dr["CommentContent"].ToString() + "<br /><br />";
+                                lblContent.Text += "[回复人：" + Server.HtmlEncode(dr["UserName"].ToString()) + "] [回复时间：" + dr["AddDate"] + "]<br />" + Server.HtmlEncode(dr["CommentContent"].ToString()) + "<br /><br />";
                             else
-                                lblContent.Text += "[转发人：" + dr["UserName"].ToString() + "] [转发时间：" + dr["AddDate"] + "]<br />" + dr["CommentContent"].ToString() + "<br /><br />";
+                                lblContent.Text += "[转发人：" + Server.HtmlEncode(dr["UserName"].ToString()) + "] [转发时间：" + dr["AddDate"] + "]<br />" + Server.HtmlEncode(dr["CommentContent"].ToString()) + "<br /><br />";
                         }
                         lblContent.Text += "----------------------------------------------------------------------";
                     }

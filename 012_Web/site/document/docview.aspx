@@ -26,7 +26,7 @@ function chkcomment() { return true; }
 <h4>讨论</h4>
 <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="false" EmptyDataText="暂无回复">
   <Columns><asp:BoundField DataField="UserName" HeaderText="回复人" /><asp:BoundField DataField="DeptName" HeaderText="部门" />
-    <asp:BoundField DataField="CommentContent" HeaderText="内容" HtmlEncode="false" /><asp:BoundField DataField="AddDate" HeaderText="时间" /></Columns>
+    <asp:BoundField DataField="CommentContent" HeaderText="内容" /><asp:BoundField DataField="AddDate" HeaderText="时间" /></Columns>
 </asp:GridView>
 <div id="proposal"><h4>转发意见</h4>
 <asp:GridView ID="GridView2" runat="server" AutoGenerateColumns="false">

@@ -50,14 +50,14 @@ namespace ZenviVia.Web
                 TreeNode newnode = new TreeNode();
                 newnode.Expanded = false;
                 newnode.Text = dr["DepartmentName"].ToString();
-                newnode.NavigateUrl = "javascript:opener.document.aspnetForm." + ctrname + ".value='" + dr["DepartmentName"] + "';opener.document.aspnetForm." + ctrid + ".value='" + dr["DepartmentCode"] + "';window.close();";
+                newnode.NavigateUrl = "javascript:opener.document.aspnetForm['" + HttpUtility.JavaScriptStringEncode(ctrname) + "'].value='" + HttpUtility.JavaScriptStringEncode(dr["DepartmentName"].ToString()) + "';opener.document.aspnetForm['" + HttpUtility.JavaScriptStringEncode(ctrid) + "'].value='" + dr["DepartmentCode"] + "';window.close();";
                 rootnode.ChildNodes.Add(newnode);
             }
 
         }     
             
-            private static string ctrname;
-            private static string ctrid;
+            private string ctrname { get { return (string)ViewState["ctrname"]; } set { ViewState["ctrname"] = value; } }
+            private string ctrid { get { return (string)ViewState["ctrid"]; } set { ViewState["ctrid"] = value; } }
 
     }
 }

@@ -99,7 +99,7 @@ namespace ZenviVia.Web.SubModule.Info
             string strWhere = "";
             if (flag == 1)
             {
-                strWhere = " where 1=1";
+                strWhere = " where b.userid in (" + new Company().GetUserIDsByCompanyID(Convert.ToInt32(fromid)) + "0)";
             }
             else if (flag == 2)
             {

@@ -182,7 +182,7 @@ namespace ZenviVia.Web.PermitManage
                     {
                         userper = string.Empty;
                     }
-                    sbUl.AppendFormat("<div>{0} 可查看的{1}工作计划</div>", ZenviVia.Role.Users.UserGetTrueName(Request.QueryString["userid"].ToString()), outtype);
+                    sbUl.AppendFormat("<div>{0} 可查看的{1}工作计划</div>", HttpUtility.HtmlEncode(ZenviVia.Role.Users.UserGetTrueName(Request.QueryString["userid"].ToString())), outtype);
                 }
 
                 switch (stype)
@@ -210,7 +210,7 @@ namespace ZenviVia.Web.PermitManage
                 }
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
-                    sbUl.AppendFormat("<li><input type=\"checkbox\" {2} name=\"chkpermit\"  value=\"{0}\">{1}</li>\n", dr[1].ToString(), dr[0].ToString(), ChkPer(al, dr[1].ToString()));
+                    sbUl.AppendFormat("<li><input type=\"checkbox\" {2} name=\"chkpermit\"  value=\"{0}\">{1}</li>\n", dr[1].ToString(), HttpUtility.HtmlEncode(dr[0].ToString()), ChkPer(al, dr[1].ToString()));
                 }
                 if (al.Count == 0)
                 {
@@ -246,7 +246,7 @@ namespace ZenviVia.Web.PermitManage
                     }
                     foreach (DataRow dr in ds.Tables[0].Rows)
                     {
-                        sbUl.AppendFormat("<li><input type=\"checkbox\" {2} name=\"chkpermit\"  value=\"{0}\">{1}</li>\n", dr[1].ToString(), dr[0].ToString(), ChkPer(al,dr[1].ToString()));
+                        sbUl.AppendFormat("<li><input type=\"checkbox\" {2} name=\"chkpermit\"  value=\"{0}\">{1}</li>\n", dr[1].ToString(), HttpUtility.HtmlEncode(dr[0].ToString()), ChkPer(al,dr[1].ToString()));
                     }
                 }
                     sbUl.Append(" </ul>\n  \n <div style=\" clear:both;\"></div>    <input id=\"chkpermit\" onclick=\"iCheckAll(this)\" title=\"全选/全不选\" type=\"checkbox\" /> 全选/全不选&nbsp;&nbsp; <input id=\"Button2\" type=\"button\" onclick=\"savechk();\" value=\"保存权限\" />");

@@ -50,10 +50,12 @@ namespace ZenviVia.Web
         {
             DataAccess da = new DataAccess();
             SqlDataReader dr = da.GetSqlDataReader("select filevalue from 结果3");
+            StringBuilder content = new StringBuilder();
             while (dr.Read())
             {
-                WriteFile(Convert.ToString(dr.GetValue(0)), Server.MapPath("~/Upload/结果3.txt"));
+                content.Append(Convert.ToString(dr.GetValue(0)));
             }
+            WriteFile(content.ToString(), Server.MapPath("~/Upload/结果3.txt"));
             dr.Close();
         }
 

@@ -49,8 +49,8 @@ namespace ZenviVia.Web
                                     DataRow dr3 = ds3.Tables[0].Rows[k];
                                     if (dr3["TrueName"].ToString() != string.Empty)
                                     {
-                                        _temp.AppendFormat(" <li><a i\"menuopen1\" onclick=\"var a=new Array('" + dr3["UserID"] + "','" + dr3["TrueName"] + "');window.returnValue = a;window.close();return false;\">"
-                                         + dr3["TrueName"] + "</a></li>\n");
+                                        _temp.AppendFormat(" <li><a i\"menuopen1\" onclick=\"var a=new Array('" + dr3["UserID"] + "','" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(dr3["TrueName"].ToString())) + "');window.returnValue = a;window.close();return false;\">"
+                                         + HttpUtility.HtmlEncode(dr3["TrueName"].ToString()) + "</a></li>\n");
                                     }
                                 }
                                 if (ds3.Tables[0].Rows.Count > 0)

@@ -17,11 +17,11 @@ namespace ZenviVia.Web.Blog.Masters
             {
                 if (Request.Url.ToString().IndexOf('?') > -1)
                 {
-                    Response.Redirect(Request.Url.ToString() + "&uid=" + Session["userid"].ToString(), true);
+                    Response.Redirect(Request.Url.ToString() + "&uid=" + Session["userid"], true);
                 }
                 else
                 {
-                    Response.Redirect(Request.Url.ToString() + "?uid=" + Session["userid"].ToString(), true);
+                    Response.Redirect(Request.Url.ToString() + "?uid=" + Session["userid"], true);
                 }
             }
         }

@@ -26,15 +26,25 @@ namespace ZenviVia.Web.business
         protected void grvBusinesses_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             grvBusinesses.PageIndex = e.NewPageIndex;
+            if ((string)ViewState["search"] == "date")
+            {
+                grvBusinesses.DataSource = bus.GetBusinessesBySearch (DdlYear.SelectedValue.ToString(), DdlMonth.SelectedValue.ToString(), DdlDay.SelectedValue.ToString(), Convert.ToInt32(Session["userid"]));
+            }
+            else if ((string)ViewState["search"] == "subject")
+            {
+                grvBusinesses.DataSource = bus.GetBusinessesBySearch(subject.Text.Trim(), Convert.ToInt32(Session["userid"]));
+            }
             grvBusinesses.DataBind();
         }
         protected void btnSearchByDate_Click(object sender, EventArgs e)
         {
+            ViewState["search"] = "date";
             grvBusinesses.DataSource = bus.GetBusinessesBySearch (DdlYear.SelectedValue.ToString(), DdlMonth.SelectedValue.ToString(), DdlDay.SelectedValue.ToString(), Convert.ToInt32(Session["userid"]));
             grvBusinesses.DataBind();
         }
         protected void btnSearchBySubject_Click(object sender, EventArgs e)
         {
+            ViewState["search"] = "subject";
             grvBusinesses.DataSource = bus.GetBusinessesBySearch(subject.Text.Trim(), Convert.ToInt32(Session["userid"]));
             grvBusinesses.DataBind();
         }

@@ -45,8 +45,8 @@ namespace ZenviVia.Web
                 return;
             }
 
-            if (HttpContext.Current.User.Identity.IsAuthenticated)
-                RemoveUnlineUser(HttpContext.Current.User.Identity.Name);
+            if (Session["userid"] != null)
+                RemoveUnlineUser((Session["myid"] ?? Session["userid"]).ToString());
 
         }
 

@@ -22,7 +22,7 @@ namespace ZenviVia.Web.PermitManage
             DataSet ds = da.getDataSet("select TrueName from oausers where userid in (" + Tools.GetDistValues(sqlstr) + ")");
             foreach (DataRow item in ds.Tables[0].Rows)
             {
-                Response.Write(item[0].ToString() + ",");
+                Response.Write(Server.HtmlEncode(item[0].ToString()) + ",");
             }
             da.Close();
         }

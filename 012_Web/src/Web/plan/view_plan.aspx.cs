@@ -43,6 +43,7 @@ public partial class view_plan : System.Web.UI.Page
 
     protected void btnSearch_Click(object sender, EventArgs e)
     {
+        ViewState["search"] = true;
         PlanManage.DataSource = planobj.GetPlanBySearch(txtPlanname.Text.Trim(), Convert.ToInt32(txtPlantype.SelectedValue), txtBegindate.Text.Trim(), txtEnddate.Text.Trim(), txtCreater.Text.Trim(), txtAuthor.Text.Trim());
         PlanManage.DataBind();
     }
@@ -55,6 +56,10 @@ public partial class view_plan : System.Web.UI.Page
     protected void PlanManage_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         this.PlanManage.PageIndex = e.NewPageIndex;
+        if (ViewState["search"] != null)
+        {
+            PlanManage.DataSource = planobj.GetPlanBySearch(txtPlanname.Text.Trim(), Convert.ToInt32(txtPlantype.SelectedValue), txtBegindate.Text.Trim(), txtEnddate.Text.Trim(), txtCreater.Text.Trim(), txtAuthor.Text.Trim());
+        }
         this.PlanManage.DataBind();
     }
 }

@@ -43,6 +43,7 @@ namespace ZenviVia.Web.reports
                 else
                 {
                     Response.Write("<script type='text/javascript'>alert('权限错误');window.close();</script>");
+                    return;
                 }
                 GridView1.DataSource = rc.GetReceiveComments(nid, Convert.ToInt32(Session["userid"]));
                 if (!IsPostBack)

@@ -15,19 +15,19 @@ namespace ZenviVia.Web {
 		protected FileUpload Addon1;
 		protected Button Submit;
 		private Addon ao = new Addon();
-		private static string id;
-		private static string nm;
+		private string id { get { return (string)ViewState["id"]; } set { ViewState["id"] = value; } }
+		private string nm { get { return (string)ViewState["nm"]; } set { ViewState["nm"] = value; } }
 		private string sm;
 
 		protected void Page_Load(object sender, EventArgs e) {
 			if (Request.QueryString["id"] != null && Request.QueryString["id"].ToString() != String.Empty) {
-				id = Request.QueryString["id"];
-				nm = Request.QueryString["nm"];
+				id = HttpUtility.JavaScriptStringEncode(Request.QueryString["id"]);
+				nm = HttpUtility.JavaScriptStringEncode(Request.QueryString["nm"]);
 			} else {
 				id = "ctl00$ContentPlaceHolder1$Addons";
 				nm = "ctl00$ContentPlaceHolder1$AddonName";
 			}
-			RunJs("function Clean(){parent.aspnetForm." + nm + ".value='';parent.aspnetForm." + id + ".value='';}", "UploadScript");
+			RunJs("function Clean(){parent.aspnetForm['" + nm + "'].value='';parent.aspnetForm['" + id + "'].value='';}", "UploadScript");
 		}
 		public void RunJs(string js, string csname1) {
 			Type cstype = this.GetType();
@@ -91,9 +91,9 @@ namespace ZenviVia.Web {
 
 					if (ao.AddNewAddon(out addonid)) {
 						if (nm != null && nm.ToString() != String.Empty) {
-							script = "parent.aspnetForm." + nm + ".value=parent.aspnetForm." + nm + ".value+'" + sm + ",';  ";
+							script = "parent.aspnetForm['" + nm + "'].value=parent.aspnetForm['" + nm + "'].value+'" + HttpUtility.JavaScriptStringEncode(sm) + ",';  ";
 						}
-						script +="if(parent.aspnetForm." + id + ".value==''){parent.aspnetForm." + id + ".value='" + addonid.ToString() + "';}else{parent.aspnetForm." + id + ".value=parent.aspnetForm." + id + ".value+',"+addonid.ToString()+"';}";
+						script +="if(parent.aspnetForm['" + id + "'].value==''){parent.aspnetForm['" + id + "'].value='" + addonid.ToString() + "';}else{parent.aspnetForm['" + id + "'].value=parent.aspnetForm['" + id + "'].value+',"+addonid.ToString()+"';}";
 						script += "alert('附件上传成功!'); ";
 
 					} else {

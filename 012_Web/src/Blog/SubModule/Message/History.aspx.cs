@@ -80,11 +80,11 @@ namespace ZenviVia.Web.SubModule.Message
         {
             if (r.ToString() != "1" && me.ToString() != Users.UserGetName(Session["userid"].ToString()))
             {
-                return "<b>" + t.ToString() + "</b>";
+                return "<b>" + HttpUtility.HtmlEncode(t.ToString()) + "</b>";
             }
             else
             {
-                return t.ToString();
+                return HttpUtility.HtmlEncode(t.ToString());
             }
         }
         protected string IsView(object r)

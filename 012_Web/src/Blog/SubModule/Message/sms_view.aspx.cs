@@ -13,7 +13,7 @@ namespace ZenviVia.Web.SubModule.Message
 {
     public partial class sms_view : System.Web.UI.Page
     {
-        private static int id;
+        private int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
         private DataTable dt;
 
         protected void Page_Load(object sender, EventArgs e)
@@ -25,10 +25,10 @@ namespace ZenviVia.Web.SubModule.Message
                 {
                     id = Convert.ToInt32(Request.QueryString["id"]);
                     dt = SMS1.GetSMS(Convert.ToInt32(this.Session["userid"]), id);
-                    this.lblReceiveUser.Text = dt.Rows[0]["ReceiverName"].ToString();
-                    this.lblReceiverDepartment.Text = Department.GetDeptNameByUserID(Convert.ToInt32(dt.Rows[0]["ReceiverID"]));
+                    this.lblReceiveUser.Text = Server.HtmlEncode(dt.Rows[0]["ReceiverName"].ToString());
+                    this.lblReceiverDepartment.Text = Server.HtmlEncode(Department.GetDeptNameByUserID(Convert.ToInt32(dt.Rows[0]["ReceiverID"])));
                     this.lblSentDate.Text = dt.Rows[0]["SendTime"].ToString();
-                    this.lblContent.Text = dt.Rows[0]["Content"].ToString();
+                    this.lblContent.Text = Server.HtmlEncode(dt.Rows[0]["Content"].ToString());
                 }
                 if (dt != null)
                 {

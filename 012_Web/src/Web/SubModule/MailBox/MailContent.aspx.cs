@@ -22,7 +22,7 @@ namespace ZenviVia.Web.SubModule.MailBox
                 sdr = da.GetSqlDataReader("SELECT   Body    From oaMailBox  WHERE   UserID = " + Session["userid"] + " and MailID= " + MailID);
                 if (sdr.Read())
                 {
-                    Response.Write(sdr.GetValue(0));
+                    Response.Write(Server.HtmlEncode(Convert.ToString(sdr.GetValue(0))));
                 }
                 else
                 {

@@ -45,18 +45,31 @@ namespace ZenviVia.Web.role
 
         protected void btnSearchByDate_Click(object sender, EventArgs e)
         {
+            ViewState["search"] = "date";
             RoleGridView.DataSource = rl.GetRoleDate(Convert.ToInt32(DdlYear.SelectedValue), Convert.ToInt32(DdlMonth.SelectedValue));
             RoleGridView.DataBind();
         }
         protected void btnSearchBySubject_Click(object sender, EventArgs e)
         {
+            ViewState["search"] = "subject";
             RoleGridView.DataSource = rl.GetRoleTxt(txtSltTitle.Text);
             RoleGridView.DataBind();
         }
         protected void RoleGridView_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             RoleGridView.PageIndex = e.NewPageIndex;
-            RoleGridView.DataSource = rl.GetRole();
+            if ((string)ViewState["search"] == "date")
+            {
+                RoleGridView.DataSource = rl.GetRoleDate(Convert.ToInt32(DdlYear.SelectedValue), Convert.ToInt32(DdlMonth.SelectedValue));
+            }
+            else if ((string)ViewState["search"] == "subject")
+            {
+                RoleGridView.DataSource = rl.GetRoleTxt(txtSltTitle.Text);
+            }
+            else
+            {
+                RoleGridView.DataSource = rl.GetRole();
+            }
             RoleGridView.DataBind();
         }
         public string GetAddonIconByMainID(int id)

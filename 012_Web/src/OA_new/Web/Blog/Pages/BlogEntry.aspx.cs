@@ -22,11 +22,11 @@ namespace ZenviVia.Web.Blog.Pages
                 DataSet dt = ds.getDataSet("SELECT b.*,u.truename FROM [oaBlogEntries]  b  inner join oausers u on u.userid=b.author_id WHERE  (b.[id] = " + Convert.ToInt32(Request.QueryString["id"]) + ") ");
                 FormView1.DataSource = dt.Tables[0];
                 FormView1.DataBind();
-                if (dt.Tables[0].Rows[0]["allowcomments"].ToString() == "True")
+                if (dt.Tables[0].Rows[0]["allowcomments"].ToString() != "True")
                 {
                     FormView2.Visible = false;
                 }
-                if (dt.Tables[0].Rows[0]["markprivate"].ToString() == "True" && Session["userid"] != null && dt.Tables[0].Rows[0]["author_id"].ToString() != Session["userid"].ToString())
+                if (dt.Tables[0].Rows[0]["markprivate"].ToString() == "True" && (Session["userid"] == null || dt.Tables[0].Rows[0]["author_id"].ToString() != Session["userid"].ToString()))
                 {
                     FormView1.Visible = false;
                     FormView2.Visible = false;

@@ -121,7 +121,7 @@ namespace ZenviVia.Web.plan
                 {
                     result = result + "<li>△<a class=" + pstr + " target='_blank' onclick=\"javascript:wo('plan_list.aspx?" +
                              "action=edit&time=" + string.Format("{0:yyyy-MM-dd}", e.Day.Date) +
-                             "',650,430,0,1,'yes');\" >" + r[1].ToString() + "</a></li>";
+                             "',650,430,0,1,'yes');\" >" + Server.HtmlEncode(r[1].ToString()) + "</a></li>";
                 }
             }
             result = result + "</ul>";

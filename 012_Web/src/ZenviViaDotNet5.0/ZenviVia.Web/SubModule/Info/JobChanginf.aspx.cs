@@ -92,7 +92,7 @@ namespace ZenviVia.Web.SubModule.Info
             string strSQL = "";
             if (flag == 1)
             {
-                strSQL = " where 1=1";
+                strSQL = " where b.userid in (" + new Company().GetUserIDsByCompanyID(Convert.ToInt32(fromid)) + "0)";
             }
             else if (flag == 2)
             {

@@ -89,7 +89,7 @@ namespace ZenviVia.Web.SubModule.Info
             string strSQL1 = "";
             if (flag == 1)
             {
-                strSQL = " where 1=1";
+                strSQL = " where info.userid in (" + new Company().GetUserIDsByCompanyID(Convert.ToInt32(fromid)) + "0)";
             }
             else if (flag == 2)
             {

@@ -69,7 +69,7 @@ namespace ZenviVia.Web.PermitManage
                 ((ZenviViaWeb)this.Master).RunJs("alert('请选择操作对象!');");
                 return;
             }
-            data.UpdateRow("oaUsers", " DeptCode = " + ListDepart.SelectedValue + " where userid in (" + ToIDS.Value + ")");
+            data.UpdateRow("oaUsers", " DeptCode = " + ListDepart.SelectedValue + " where userid in (" + string.Join(",", Array.ConvertAll(ToIDS.Value.Split(','), int.Parse)) + ")");
             ((ZenviViaWeb)this.Master).RunJs("alert('操作成功!');");
         }
         protected void ButtonSaveRole_Click(object sender, EventArgs e)
@@ -87,21 +87,31 @@ namespace ZenviVia.Web.PermitManage
             permitstr2 = Tools.GetIdstr(Tools.GetIds(part, checkname, gv2), 0);
             if (CheckBox1.Checked)
             {
-                data.UpdateRow("oaptUserPermit", part + "  = '" + permitstr2 + "' where userid in (" + ToIDS.Value + ")");
+                data.UpdateRow("oaptUserPermit", part + "  = '" + permitstr2 + "' where userid in (" + string.Join(",", Array.ConvertAll(ToIDS.Value.Split(','), int.Parse)) + ")");
             }
             else
             {
-                data.UpdateRow("oaptUserPermit", part + "  = " + part + "+'" + permitstr2 + "' where userid in (" + ToIDS.Value + ")");
+                data.UpdateRow("oaptUserPermit", part + "  = " + part + "+'" + permitstr2 + "' where userid in (" + string.Join(",", Array.ConvertAll(ToIDS.Value.Split(','), int.Parse)) + ")");
             }
             ((ZenviViaWeb)this.Master).RunJs("alert('操作成功!');");
         }
 
         protected void ButtonSavePos_Click(object sender, EventArgs e)
         {
+            if (ToIDS.Value == string.Empty)
+            {
+                ((ZenviViaWeb)this.Master).RunJs("alert('请选择操作对象!');");
+                return;
+            }
             CodeSave("PositionCode", "CheckPos", GridViewPos);
         }
         protected void ButtonSaveProject_Click(object sender, EventArgs e)
         {
+            if (ToIDS.Value == string.Empty)
+            {
+                ((ZenviViaWeb)this.Master).RunJs("alert('请选择操作对象!');");
+                return;
+            }
             CodeSave("ProjectCode", "CheckProject", GridViewProject);
         }
     }
