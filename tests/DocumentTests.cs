@@ -142,9 +142,11 @@ namespace ZenviVia.Tests
             int dept = Db.NewDept();
             int a = Db.NewUser("甲成员", dept), b = Db.NewUser("乙成员", dept), person = Db.NewUser("丙个人");
             // a company of one department with one user; a user of the department whose code is the company's number
-            int company; // not numbered as the department above, else the stranger would belong to it
-            do company = Db.Insert("INSERT INTO oaptCompany (CompanyName,Sor) VALUES ('" + Db.Unique("转发公司") + "',0)"); while (company == dept);
-            int e = Db.NewUser("戊公司员", Db.Insert("INSERT INTO oaptDepartment (DepartmentName,CompanyCode) VALUES ('" + Db.Unique("公司部") + "'," + company + ")"));
+            int comDept = Db.Insert("INSERT INTO oaptDepartment (DepartmentName,CompanyCode) VALUES ('" + Db.Unique("公司部") + "',0)");
+            int company; // numbered as neither department of the test, else the stranger would belong to one of them
+            do company = Db.Insert("INSERT INTO oaptCompany (CompanyName,Sor) VALUES ('" + Db.Unique("转发公司") + "',0)"); while (company == dept || company == comDept);
+            new DataAccess().UpdateRow("oaptDepartment", "CompanyCode=" + company + " WHERE DepartmentCode=" + comDept);
+            int e = Db.NewUser("戊公司员", comDept);
             int stranger = Db.NewUser("己同号部门", company);
             int sender = Db.NewUser("褚转发");
             int step = NewDoc(sender, Db.NewUser("卫收文"), "转发测试公文", DateTime.Now);
