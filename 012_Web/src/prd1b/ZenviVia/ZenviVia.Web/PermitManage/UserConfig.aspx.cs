@@ -20,6 +20,9 @@ namespace ZenviVia.Web.PermitManage
         string permitstr2;
         #endregion
 
+        //操作对象的用户ID, 逐个转为数字
+        string PickedIDs { get { return string.Join(",", Array.ConvertAll(ToIDS.Value.Split(','), int.Parse)); } }
+
         protected System.Web.UI.HtmlControls.HtmlForm form1;
         protected UserAllow UserAllow1;
         protected System.Web.UI.ScriptManager ScriptManager1;
@@ -69,7 +72,7 @@ namespace ZenviVia.Web.PermitManage
                 ((ZenviViaWeb)this.Master).RunJs("alert('请选择操作对象!');");
                 return;
             }
-            data.UpdateRow("oaUsers", " DeptCode = " + ListDepart.SelectedValue + " where userid in (" + string.Join(",", Array.ConvertAll(ToIDS.Value.Split(','), int.Parse)) + ")");
+            data.UpdateRow("oaUsers", " DeptCode = " + ListDepart.SelectedValue + " where userid in (" + PickedIDs + ")");
             ((ZenviViaWeb)this.Master).RunJs("alert('操作成功!');");
         }
         protected void ButtonSaveRole_Click(object sender, EventArgs e)
@@ -87,11 +90,11 @@ namespace ZenviVia.Web.PermitManage
             permitstr2 = Tools.GetIdstr(Tools.GetIds(part, checkname, gv2), 0);
             if (CheckBox1.Checked)
             {
-                data.UpdateRow("oaptUserPermit", part + "  = '" + permitstr2 + "' where userid in (" + string.Join(",", Array.ConvertAll(ToIDS.Value.Split(','), int.Parse)) + ")");
+                data.UpdateRow("oaptUserPermit", part + "  = '" + permitstr2 + "' where userid in (" + PickedIDs + ")");
             }
             else
             {
-                data.UpdateRow("oaptUserPermit", part + "  = " + part + "+'" + permitstr2 + "' where userid in (" + string.Join(",", Array.ConvertAll(ToIDS.Value.Split(','), int.Parse)) + ")");
+                data.UpdateRow("oaptUserPermit", part + "  = " + part + "+'" + permitstr2 + "' where userid in (" + PickedIDs + ")");
             }
             ((ZenviViaWeb)this.Master).RunJs("alert('操作成功!');");
         }
