@@ -1,17 +1,16 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using System.Configuration;
 using System.Text;
 using ZenviVia.Model;
 using ZenviVia.Data;
+using ZenviVia.Role;
 
 namespace ZenviVia.Alerts
 {
     public class Alerts
     {
         private DataAccess access = new DataAccess();
-        private pureAlert purealert;
         public string AlertTitle;
         public string AlertContent;
         public int AlertType;
@@ -55,34 +54,27 @@ namespace ZenviVia.Alerts
         /// </summary>
         public pureAlert GetPureAlert(int aid)
         {
-            this.purealert = new pureAlert();
-            SqlParameter[] Param = new SqlParameter[1];
-            Param[0] = new SqlParameter("AlertID", SqlDbType.Int);
-            Param[0].Value = aid;
-            //读出用
             try
             {
-                using (SqlConnection myConnection = new SqlConnection(System.Configuration.ConfigurationSettings.AppSettings[0].ToString()))
+                using (SqlConnection myConnection = new SqlConnection(SystemConfig.ConnectionString))
                 {
                     SqlCommand myCommand = new SqlCommand("GetAlertByAlertID", myConnection);
                     myCommand.CommandType = CommandType.StoredProcedure;
-                    myCommand.Parameters.Add(new SqlParameter("@AlertID", SqlDbType.Int, 4));
-
-                    SqlDataAdapter da = new SqlDataAdapter();
-                    da.SelectCommand = myCommand;
-                    da.SelectCommand.Parameters["@AlertID"].Value = aid;
+                    myCommand.Parameters.Add(new SqlParameter("@AlertID", SqlDbType.Int, 4)).Value = aid;
 
                     DataSet ds = new DataSet();
-                    da.Fill(ds);
+                    new SqlDataAdapter(myCommand).Fill(ds);
                     if (ds != null)
                     {
-                        purealert.Alerttitle = ds.Tables[0].Rows[0][1].ToString();
-                        purealert.Alerttime = ds.Tables[0].Rows[0][2].ToString();
-                        purealert.Alertcontent = ds.Tables[0].Rows[0][3].ToString();
-                        purealert.Alerttype = Convert.ToInt32(ds.Tables[0].Rows[0][4].ToString());
-                        purealert.Alertinterval = Convert.ToInt32(ds.Tables[0].Rows[0][5].ToString());
-                        purealert.Loopnumber = Convert.ToInt32(ds.Tables[0].Rows[0][6].ToString());
-                        purealert.AlertenLoop = Convert.ToInt32(ds.Tables[0].Rows[0][7].ToString());
+                        DataRow row = ds.Tables[0].Rows[0];
+                        pureAlert purealert = new pureAlert();
+                        purealert.Alerttitle = row[1].ToString();
+                        purealert.Alerttime = row[2].ToString();
+                        purealert.Alertcontent = row[3].ToString();
+                        purealert.Alerttype = Convert.ToInt32(row[4].ToString());
+                        purealert.Alertinterval = Convert.ToInt32(row[5].ToString());
+                        purealert.Loopnumber = Convert.ToInt32(row[6].ToString());
+                        purealert.AlertenLoop = Convert.ToInt32(row[7].ToString());
                         return purealert;
                     }
                     else
@@ -103,26 +95,20 @@ namespace ZenviVia.Alerts
         /// </summary>
         public DataSet GetAlertsBySearch(string alert_title, int alert_type)
         {
-            StringBuilder seaString = new StringBuilder("SELECT * FROM oaAlerts WHERE 1=1");
-
-            string s1 = " AND AlertTitle LIKE '" + (alert_title ?? "").Replace("'", "''") + "'";
-            string s2 = " AND AlertType=" + alert_type;
-
+            StringBuilder sql = new StringBuilder("SELECT * FROM oaAlerts WHERE 1=1");
             if (alert_title != "")
             {
-                seaString.Append(s1);
+                sql.Append(" AND AlertTitle LIKE '" + (alert_title ?? "").Replace("'", "''") + "'");
             }
             if (alert_type != 0)
             {
-                seaString.Append(s2);
+                sql.Append(" AND AlertType=" + alert_type);
             }
-            seaString.Append(" ORDER BY AlertTime DESC");
+            sql.Append(" ORDER BY AlertTime DESC");
             //搜索
             try
             {
-                DataSet relations = access.getDataSet(seaString.ToString(), "oaAlerts");
-
-                return relations;
+                return access.getDataSet(sql.ToString(), "oaAlerts");
             }
             catch (System.Exception e)
             {
