@@ -16,10 +16,10 @@ namespace ZenviVia.Archives {
 		public int UserStatus;					//user status
 		public int UserDescription;				//user info description
 
-		public int UserHelthyStatus;			//user healthy
+		public int UserHealthyStatus;			//user healthy
 		public int UserIsMarried;				//user ismarried
 		public int UserPolitical;				//user's political
-		public int UserNationnality;			//user's nationality
+		public int UserNationality;			//user's nationality
 
 		public string UserName;					//user name
 		public string UserPhoto;				//user photo
@@ -53,8 +53,6 @@ namespace ZenviVia.Archives {
 
 			SqlDataReader myReader;
 
-			DataAccess access = new DataAccess();
-
 			SqlParameter[] param = {
 				access.MakeInParam("@u_id",SqlDbType.Int,4,UserID),
 				access.MakeInParam("@u_infonumber",SqlDbType.Int,4,UserInfoNumber),
@@ -70,10 +68,10 @@ namespace ZenviVia.Archives {
 				access.MakeInParam("@u_position",SqlDbType.NVarChar,50,UserPosition),
 				access.MakeInParam("@u_job",SqlDbType.NVarChar,50,UserJob),
 				access.MakeInParam("@u_archiveadddate",SqlDbType.SmallDateTime,4,UserArchiveAddDate),
-				access.MakeInParam("@u_helthystatus",SqlDbType.Int,4,UserHelthyStatus),
+				access.MakeInParam("@u_helthystatus",SqlDbType.Int,4,UserHealthyStatus),
 				access.MakeInParam("@u_ismarried",SqlDbType.Int,4,UserIsMarried),
 				access.MakeInParam("@u_political",SqlDbType.Int,4,UserPolitical),
-				access.MakeInParam("@u_nationality",SqlDbType.Int,4,UserNationnality),
+				access.MakeInParam("@u_nationality",SqlDbType.Int,4,UserNationality),
 				access.MakeInParam("@u_tel",SqlDbType.NVarChar,50,UserTel),
 				access.MakeInParam("@u_mobile",SqlDbType.NVarChar,50,UserMobile),
 				access.MakeInParam("@u_address",SqlDbType.NVarChar,255,UserAddress),
@@ -104,20 +102,14 @@ namespace ZenviVia.Archives {
 
 			string sql = "SELECT * FROM oaArchives WHERE 1=1";
 
-			string sql_archive_id = " AND UserInfoNumber='" + EscapeSql(archive_id) + "'";
-			string sql_user_name = " AND UserName='" + EscapeSql(user_name) + "'"; ;
-			string sql_user_department = " AND UserDepartment='" + EscapeSql(user_department) + "'"; ;
-			string sql_user_status = " And UserStatus=" + user_status;
-
-
 			if (archive_id != "")
-				sql = sql + sql_archive_id;
+				sql += " AND UserInfoNumber='" + EscapeSql(archive_id) + "'";
 			if (user_name != "")
-				sql = sql + sql_user_name;
+				sql += " AND UserName='" + EscapeSql(user_name) + "'";
 			if (user_department != "")
-				sql = sql + sql_user_department;
+				sql += " AND UserDepartment='" + EscapeSql(user_department) + "'";
 			if (user_status != 0)
-				sql = sql + sql_user_status;
+				sql += " And UserStatus=" + user_status;
 
 			sql = sql + " ORDER BY UserArchiveAddDate DESC";
 
