@@ -252,8 +252,7 @@ namespace ZenviVia.Businesses
             paramArr[0].Value = u_id;
             try
             {
-                DataSet reader = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure, Business.GET_BUSINESSES_BY_USERID, paramArr);
-                return reader;
+                return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure, Business.GET_BUSINESSES_BY_USERID, paramArr);
             }
             catch (System.Exception ex)
             {
@@ -383,8 +382,7 @@ namespace ZenviVia.Businesses
         /// </summary>
         public bool DelBusinessByBusID(int id)
         {
-            SqlParameter[] paramArr = null;
-            paramArr = new SqlParameter[]{
+            SqlParameter[] paramArr = new SqlParameter[]{
                     new SqlParameter(BUSID,SqlDbType.Int)
             };
             paramArr[0].Value = id;
@@ -408,9 +406,8 @@ namespace ZenviVia.Businesses
         {
             try
             {
-                DataSet reader = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure,
+                return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure,
                     Business.GET_LST_CUSTOMERTYPE);
-                return reader;
             }
             catch (System.Exception ex)
             {
@@ -426,9 +423,8 @@ namespace ZenviVia.Businesses
         {
             try
             {
-                DataSet reader = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure,
+                return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure,
                     Business.GET_LST_CUSTOMER_CLASS);
-                return reader;
             }
             catch (System.Exception ex)
             {
@@ -444,9 +440,8 @@ namespace ZenviVia.Businesses
         {
             try
             {
-                DataSet reader = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure,
+                return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure,
                     Business.GET_LST_CLUESORIGIN);
-                return reader;
             }
             catch (System.Exception ex)
             {
@@ -462,9 +457,8 @@ namespace ZenviVia.Businesses
         {
             try
             {
-                DataSet reader = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure,
+                return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure,
                     Business.GET_LST_PERSONSCALE);
-                return reader;
             }
             catch (System.Exception ex)
             {
@@ -480,9 +474,8 @@ namespace ZenviVia.Businesses
         {
             try
             {
-                DataSet reader = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure,
+                return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure,
                     Business.GET_LST_CUSTOMER_STATUS);
-                return reader;
             }
             catch (System.Exception ex)
             {
@@ -504,8 +497,7 @@ namespace ZenviVia.Businesses
             paramArr[1].Value = u_id;
             try
             {
-                DataSet reader = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure, Business.GET_BUSINESSES_BY_TITLESEARCH, paramArr);
-                return reader;
+                return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure, Business.GET_BUSINESSES_BY_TITLESEARCH, paramArr);
             }
             catch (System.Exception ex)
             {
@@ -519,18 +511,15 @@ namespace ZenviVia.Businesses
         /// </summary>
         public DataSet GetBusinessesBySearch(string year, string month, string day, int u_id)
         {
-
-            string r_date = year + "-" + month + "-" + day;
             SqlParameter[] paramArr = new SqlParameter[]{
                     new SqlParameter(ARCHIVEDATE,SqlDbType.NVarChar),
                     new SqlParameter(USERID,SqlDbType.Int)
                 };
-            paramArr[0].Value = r_date;
+            paramArr[0].Value = year + "-" + month + "-" + day;
             paramArr[1].Value = u_id;
             try
             {
-                DataSet reader = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure, Business.GET_BUSINESSES_BY_DATESEARCH, paramArr);
-                return reader;
+                return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure, Business.GET_BUSINESSES_BY_DATESEARCH, paramArr);
             }
             catch (System.Exception ex)
             {
