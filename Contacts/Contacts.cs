@@ -1,12 +1,13 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using ZenviVia.Data;
 
 namespace ZenviVia.Contacts
 {
 	public class Contacts
 	{
-		ZenviVia.Data.DataAccess access=new ZenviVia.Data.DataAccess();
+		DataAccess access=new DataAccess();
 
 		public string ErrorMessage;
 		public string UserID;
@@ -53,8 +54,7 @@ namespace ZenviVia.Contacts
 
 		public bool AddNewClientContact()
 		{
-			ZenviVia.Data.DataAccess database_server = new ZenviVia.Data.DataAccess();
-			database_server.insertRow("oaClientContacts", "UserID, CompanyName, UserName, UserDeptCode, UserMinistration, UserTel, UserMSN, UserCredit, IsBlack , UserRemarks ,IsPublic",SqlNumber(UserID)+",'"+SqlString(UserEnterName)+"','"+SqlString(UserName)+"','"+SqlString(UserDept)+"','"+SqlString(UserMinistration)+"','"+SqlString(UserEnterTel)+"','"+SqlString(UserMSN)+"','"+SqlString(UserCredit)+"',"+this.IsBlack+",'"+SqlString(UserRemarks)+"',"+this.IsPublic+"");
+			access.insertRow("oaClientContacts", "UserID, CompanyName, UserName, UserDeptCode, UserMinistration, UserTel, UserMSN, UserCredit, IsBlack , UserRemarks ,IsPublic",SqlNumber(UserID)+",'"+SqlString(UserEnterName)+"','"+SqlString(UserName)+"','"+SqlString(UserDept)+"','"+SqlString(UserMinistration)+"','"+SqlString(UserEnterTel)+"','"+SqlString(UserMSN)+"','"+SqlString(UserCredit)+"',"+this.IsBlack+",'"+SqlString(UserRemarks)+"',"+this.IsPublic+"");
 			return true;
 		}
 	
@@ -112,7 +112,7 @@ namespace ZenviVia.Contacts
 		{
 			string SqlText;
 			//升企身份时调用显示该企业下的所有员工
-			if(Role.Users.UserUpPos(Convert.ToInt32(userid),"员工")==true)//是企业管理者调用的时候
+			if(Role.Users.UserUpPos(userid,"员工"))//是企业管理者调用的时候
 			{
 			SqlText = "select ContactID,UserName,(select CompanyName from oaptCompany where CompanyCode = UserCompany) as UserCompany,(select DepartmentName from oaptDepartment where DepartmentCode = UserDeptCode) as UserDeptCode,(SELECT PositionName FROM oaptPosition where PositionCode = UserMinistration) as UserMinistration,UserMobile,UserTel,UserMSN,UserRemarks from oaColleagueContacts order by UserCompany";
 			}
@@ -122,9 +122,7 @@ namespace ZenviVia.Contacts
 			}
 			try
 			{
-				DataSet ds;
-				ds = access.getDataSet(SqlText, "oaColleagueContacts");
-				return ds;
+				return access.getDataSet(SqlText, "oaColleagueContacts");
 			}
 			catch(Exception e)
 			{
@@ -151,9 +149,7 @@ namespace ZenviVia.Contacts
 			SqlText = "select ContactID,UserName,(select CompanyName from oaptCompany where CompanyCode = UserCompany) as UserCompany,(select DepartmentName from oaptDepartment where DepartmentCode = UserDeptCode) as UserDeptCode,(SELECT PositionName FROM oaptPosition where PositionCode = UserMinistration) as UserMinistration,UserMobile,UserTel,UserMSN,UserRemarks from oaColleagueContacts " + wherephrase + " order by UserCompany";
 			try
 			{
-				DataSet ds;
-				ds = access.getDataSet(SqlText, "oaColleagueContacts");
-				return ds;
+				return access.getDataSet(SqlText, "oaColleagueContacts");
 			}
 			catch(Exception e)
 			{
@@ -169,18 +165,15 @@ namespace ZenviVia.Contacts
 			string SqlText = "SELECT ContactID,UserName,(select CompanyName from oaptCompany where CompanyCode = UserCompany) as UserCompany,(select DepartmentName from oaptDepartment where DepartmentCode = UserDeptCode) as UserDeptCode,(SELECT PositionName FROM oaptPosition where PositionCode = UserMinistration) as UserMinistration,UserMobile,UserTel,UserMSN,UserRemarks from oaColleagueContacts WHERE 1=1 ";
           
 			contact_name = contact_name.Replace(";","");
-			string contact_name_strWhere = " AND UserName LIKE '%" + SqlString(contact_name) + "%'" ;
 			if( contact_name != "")
 			{
-				SqlText += contact_name_strWhere;
+				SqlText += " AND UserName LIKE '%" + SqlString(contact_name) + "%'";
 			}
 			SqlText = SqlText + " AND UserID = " + SqlNumber(uid)+" ORDER BY ContactID DESC";
 			
 			try
 			{
-				DataSet ds;
-				ds = access.getDataSet(SqlText, "oaColleagueContacts");
-				return ds;
+				return access.getDataSet(SqlText, "oaColleagueContacts");
 			}
 			catch(Exception e)
 			{
@@ -194,24 +187,19 @@ namespace ZenviVia.Contacts
 			string SqlText = "SELECT * FROM oaClientContacts WHERE 1=1";
 			contact_name = contact_name.Replace(";","");
 			contact_company = contact_company.Replace(";","");
-			string contact_name_strWhere = " AND UserName LIKE '%" + SqlString(contact_name) + "%'" ;
-			string contact_company_strWhere = " AND CompanyName LIKE '%" + SqlString(contact_company) + "%'";
-
 			if( contact_name != "")
 			{
-				SqlText += contact_name_strWhere;
+				SqlText += " AND UserName LIKE '%" + SqlString(contact_name) + "%'";
 			}
 			if(contact_company != "")
 			{
-				SqlText += contact_company_strWhere ;
+				SqlText += " AND CompanyName LIKE '%" + SqlString(contact_company) + "%'";
 			}
 			SqlText = SqlText + " AND UserID = " + SqlNumber(uid)+" ORDER BY ContactID DESC";
 			
 			try
 			{
-				DataSet ds;
-				ds = access.getDataSet(SqlText, "oaClientContacts");
-				return ds;
+				return access.getDataSet(SqlText, "oaClientContacts");
 			}
 			catch(Exception e)
 			{
@@ -224,24 +212,19 @@ namespace ZenviVia.Contacts
 		{   
 			//客户黑名单的统计
 			string SqlText = "SELECT * FROM oaClientContacts WHERE  IsBlack =1";
-			string contact_name_strWhere = " AND UserName LIKE '%" + SqlString(contact_name) + "%'" ;
-			string contact_company_strWhere = " AND CompanyName LIKE '%" + SqlString(contact_company) + "%'";
-
 			if( contact_name != "")
 			{
-				SqlText += contact_name_strWhere;
+				SqlText += " AND UserName LIKE '%" + SqlString(contact_name) + "%'";
 			}
 			if(contact_company != "")
 			{
-				SqlText += contact_company_strWhere ;
+				SqlText += " AND CompanyName LIKE '%" + SqlString(contact_company) + "%'";
 			}
 			SqlText = SqlText +  " ORDER BY ContactID DESC";
 			
 			try
 			{
-				DataSet ds;
-				ds = access.getDataSet(SqlText, "oaClientContacts");
-				return ds;
+				return access.getDataSet(SqlText, "oaClientContacts");
 			}
 			catch(Exception e)
 			{
@@ -254,20 +237,17 @@ namespace ZenviVia.Contacts
 			//员工的的
 			string SqlText = "SELECT * FROM oaColleagueContacts WHERE (1=1 ";
 			contact_name = contact_name.Replace(";","");
-			string contact_name_strWhere = " AND UserName LIKE '%" + SqlString(contact_name) + "%'" ;
 			SqlText = SqlText + " AND UserID = " + SqlNumber(uid)+" or IsPublic = 1 )";
 			if( contact_name != "")
 			{
-				SqlText += contact_name_strWhere;
+				SqlText += " AND UserName LIKE '%" + SqlString(contact_name) + "%'";
 			}
 						
 			SqlText = SqlText + " ORDER BY ContactID DESC";
 			
 			try
 			{
-				DataSet ds;
-				ds = access.getDataSet(SqlText, "oaColleagueContacts");
-				return ds;
+				return access.getDataSet(SqlText, "oaColleagueContacts");
 			}
 			catch(Exception e)
 			{
