@@ -1,22 +1,21 @@
 using System;
 using System.Data;
-using System.Configuration;
 using System.Collections;
 using System.Data.SqlClient;
 using System.Data.Common;
-using System.Collections.Generic;
+using ZenviVia.Role;
 namespace ZenviVia.Data
 {
     public class InsuranceDataAccess
     {
-        private string ConnectionString = Convert.ToString(ConfigurationSettings.AppSettings[0].ToString());
+        private string ConnectionString = SystemConfig.ConnectionString;
         public InsuranceDataAccess()
         { }
         public int CountTotalNumber()
         {
             return Convert.ToInt32(SqlHelper.ExecuteScalar(ConnectionString, CommandType.StoredProcedure, "Insurance_Select_TotalNumber"));
         }
-        public IEnumerable FindOrders(int startRowIndex, int maximumRows, Boolean isDataSet)
+        public IEnumerable FindOrders(int startRowIndex, int maximumRows, bool isDataSet)
         {
             SqlParameter[] parameters = new SqlParameter[]{
                     new SqlParameter("@StartRowIndex",SqlDbType.Int,4),
@@ -39,10 +38,6 @@ namespace ZenviVia.Data
 
             DataSet ds = SqlHelper.ExecuteDataset(ConnectionString, CommandType.StoredProcedure, "Insurance_Select_Pagination", parameters);
             return ds.Tables[0].DefaultView;
-
-
         }
-
-
     }
 }
