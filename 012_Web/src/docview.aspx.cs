@@ -120,14 +120,14 @@ namespace ZenviVia.Web.document
                     currdepttype = ds.DeptType;
                     currrevertclass = ds.RevertClass;
 
-                    if (ds.OriginalstepID == 0) { originstepid = currid; }
-                    else { originstepid = ds.OriginalstepID; }
+                    if (ds.OriginalStepID == 0) { originstepid = currid; }
+                    else { originstepid = ds.OriginalStepID; }
                     if (ds.OriginalUserID == 0) { originuserid = curruserid; }
                     else { originuserid = ds.OriginalUserID; }
 
                     curroriginalstepcmtids = ds.OriginalStepCmtIDS;
 
-                    currconversationid = ds.ConversationidID;
+                    currconversationid = ds.ConversationID;
                 }
 
                 //消息整合

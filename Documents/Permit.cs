@@ -27,19 +27,9 @@ namespace ZenviVia.Documents {
     /// <param name="mainid">The main message id of the current user want to get permit.</param>
     /// <param name="usrid">The current user id.</param>
     public void GetReceivePermit(int mainid, int usrid) {
-      string sqlstr = "SELECT [DocumentStepID] FROM [oaDocumentStep] WHERE [DocumentStepID]='" + Convert.ToString(mainid) + "' AND USERID='" + Convert.ToString(usrid) + "'";
-      try {
-        using (SqlDataReader dr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, sqlstr)) {
-          if (dr.HasRows) {
-            _havepermit = true;
-          }
-          else {
-            _havepermit = false;
-          }
-        }
-      }
-      catch {
-        throw;
+      string sqlstr = "SELECT [DocumentStepID] FROM [oaDocumentStep] WHERE [DocumentStepID]='" + mainid + "' AND USERID='" + usrid + "'";
+      using (SqlDataReader dr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, sqlstr)) {
+        _havepermit = dr.HasRows;
       }
     }
 
@@ -49,19 +39,9 @@ namespace ZenviVia.Documents {
     /// <param name="mainid">The id of the message that the current user want to get.</param>
     /// <param name="usrid">The current user id.</param>
     public void GetSentPermit(int mainid, int usrid) {
-      string sqlstr = "SELECT [DocumentStepID] FROM [oaDocumentStep] WHERE [DocumentStepID]='" + Convert.ToString(mainid) + "' AND SENDERID='" + Convert.ToString(usrid) + "'";
-      try {
-        using (SqlDataReader dr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, sqlstr)) {
-          if (dr.HasRows) {
-            _havepermit = true;
-          }
-          else {
-            _havepermit = false;
-          }
-        }
-      }
-      catch {
-        throw;
+      string sqlstr = "SELECT [DocumentStepID] FROM [oaDocumentStep] WHERE [DocumentStepID]='" + mainid + "' AND SENDERID='" + usrid + "'";
+      using (SqlDataReader dr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, sqlstr)) {
+        _havepermit = dr.HasRows;
       }
     }
 
@@ -71,19 +51,9 @@ namespace ZenviVia.Documents {
     /// <param name="conversationid">The id of thr message that the current user want to get.</param>
     /// <param name="usrid">The current user id.</param>
     public void GetSentDeptPermit(int conversationid, int usrid) {
-      string sqlstr = "SELECT [DocumentStepID] FROM [oaDocumentStep] WHERE [ConversationID]='" + Convert.ToString(conversationid) + "' AND SENDERID='" + Convert.ToString(usrid) + "'";
-      try {
-        using (SqlDataReader dr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, sqlstr)) {
-          if (dr.HasRows) {
-            _havepermit = true;
-          }
-          else {
-            _havepermit = false;
-          }
-        }
-      }
-      catch {
-        throw;
+      string sqlstr = "SELECT [DocumentStepID] FROM [oaDocumentStep] WHERE [ConversationID]='" + conversationid + "' AND SENDERID='" + usrid + "'";
+      using (SqlDataReader dr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, sqlstr)) {
+        _havepermit = dr.HasRows;
       }
     }
 

@@ -17,10 +17,10 @@ namespace ZenviVia.Documents
 		public int SenderID { get; set; }
 		public int DeptType { get; set; }
 		public int RevertClass { get; set; }
-		public int OriginalstepID { get; set; }
+		public int OriginalStepID { get; set; }
 		public int OriginalUserID { get; set; }
 		public string OriginalStepCmtIDS { get; set; }
-		public int ConversationidID { get; set; }
+		public int ConversationID { get; set; }
 
 		public bool GetDocumentStep(int id)
 		{
@@ -34,10 +34,10 @@ namespace ZenviVia.Documents
 			SenderID = Convert.ToInt32(dr[3]);
 			DeptType = Convert.ToInt32(dr[4]);
 			RevertClass = Convert.ToInt32(dr[5]);
-			OriginalstepID = Convert.ToInt32(dr[6]);
+			OriginalStepID = Convert.ToInt32(dr[6]);
 			OriginalUserID = Convert.ToInt32(dr[7]);
 			OriginalStepCmtIDS = Convert.ToString(dr[8]);
-			ConversationidID = Convert.ToInt32(dr[9]);
+			ConversationID = Convert.ToInt32(dr[9]);
 			return true;
 		}
 

@@ -163,22 +163,20 @@ namespace ZenviVia.Documents
 			{
 				SqlCommand cmd = new SqlCommand(ADD_NEW_DOCUMENT, conn);
 				cmd.CommandType = CommandType.StoredProcedure;
-				SqlParameter parm = null;
-				parm = cmd.Parameters.Add(FROMID,SqlDbType.Int);
-				parm = cmd.Parameters.Add(TOIDS,SqlDbType.NVarChar,255);
-				parm = cmd.Parameters.Add(SUBJECT,SqlDbType.NVarChar,255);
-				parm = cmd.Parameters.Add(CONTENT,SqlDbType.NText);
-				parm = cmd.Parameters.Add(SENDTIME,SqlDbType.SmallDateTime);
-				parm = cmd.Parameters.Add(BEGINDATE,SqlDbType.SmallDateTime);
-				parm = cmd.Parameters.Add(ENDDATE,SqlDbType.SmallDateTime);
-				parm = cmd.Parameters.Add(ATTACHMENTID,SqlDbType.NVarChar,255);
-				parm = cmd.Parameters.Add(DOCUMENTTYPE,SqlDbType.Int);
-				parm = cmd.Parameters.Add(DOCUMENTSTATUS,SqlDbType.Int);
-				parm = cmd.Parameters.Add(REPLYNUM,SqlDbType.Int);
-				parm = cmd.Parameters.Add(ISDEPT,SqlDbType.Int);
-				parm = cmd.Parameters.Add(ISMEETING,SqlDbType.Int);
-				parm = cmd.Parameters.Add(PKID,SqlDbType.Int);
-				parm.Direction = ParameterDirection.Output;
+				cmd.Parameters.Add(FROMID,SqlDbType.Int);
+				cmd.Parameters.Add(TOIDS,SqlDbType.NVarChar,255);
+				cmd.Parameters.Add(SUBJECT,SqlDbType.NVarChar,255);
+				cmd.Parameters.Add(CONTENT,SqlDbType.NText);
+				cmd.Parameters.Add(SENDTIME,SqlDbType.SmallDateTime);
+				cmd.Parameters.Add(BEGINDATE,SqlDbType.SmallDateTime);
+				cmd.Parameters.Add(ENDDATE,SqlDbType.SmallDateTime);
+				cmd.Parameters.Add(ATTACHMENTID,SqlDbType.NVarChar,255);
+				cmd.Parameters.Add(DOCUMENTTYPE,SqlDbType.Int);
+				cmd.Parameters.Add(DOCUMENTSTATUS,SqlDbType.Int);
+				cmd.Parameters.Add(REPLYNUM,SqlDbType.Int);
+				cmd.Parameters.Add(ISDEPT,SqlDbType.Int);
+				cmd.Parameters.Add(ISMEETING,SqlDbType.Int);
+				cmd.Parameters.Add(PKID,SqlDbType.Int).Direction = ParameterDirection.Output;
 
 				cmd.Parameters[FROMID].Value = fromid;
 				cmd.Parameters[TOIDS].Value = toids;
@@ -287,8 +285,7 @@ namespace ZenviVia.Documents
 			access = new DataAccess();
 			try
 			{
-				DataSet ds = access.getDataSet("SELECT a.DocumentID,DocumentStepID,Subject,FromID,UserID,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers as sub where sub.userid=a.fromid)) as DeptName,(select truename from oaUsers where oaUsers.userid=a.fromid) as FromName,SendTime,Type = CASE a.DocumentType WHEN 0 THEN '发送' WHEN 1 THEN '分发' END,Status = CASE DocumentStatus WHEN 0 THEN '<font color=blue>未读</font>' WHEN 1 THEN '已回复' WHEN 2 THEN '已转发' ELSE '不可识别' END FROM oaDocuments a,oaDocumentStep b WHERE a.DocumentID=b.DocumentID AND a.DocumentType=1 AND b.IsActive=1 ORDER BY DocumentStepID DESC");
-				return ds;
+				return access.getDataSet("SELECT a.DocumentID,DocumentStepID,Subject,FromID,UserID,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers as sub where sub.userid=a.fromid)) as DeptName,(select truename from oaUsers where oaUsers.userid=a.fromid) as FromName,SendTime,Type = CASE a.DocumentType WHEN 0 THEN '发送' WHEN 1 THEN '分发' END,Status = CASE DocumentStatus WHEN 0 THEN '<font color=blue>未读</font>' WHEN 1 THEN '已回复' WHEN 2 THEN '已转发' ELSE '不可识别' END FROM oaDocuments a,oaDocumentStep b WHERE a.DocumentID=b.DocumentID AND a.DocumentType=1 AND b.IsActive=1 ORDER BY DocumentStepID DESC");
 			}
 			catch(Exception ex)
 			{
@@ -302,8 +299,7 @@ namespace ZenviVia.Documents
 			access = new DataAccess();
 			try
 			{
-                DataSet ds = access.getDataSet("SELECT a.DocumentID,DocumentStepID,Subject,FromID,UserID,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers as sub where sub.userid=a.fromid)) as DeptName,(select truename from oaUsers where oaUsers.userid=a.fromid) as FromName,SendTime,Type = CASE a.DocumentType WHEN 0 THEN '发送' WHEN 1 THEN '分发' END,Status = CASE StepStatus WHEN 0 THEN '<font color=blue>未读</font>' WHEN 1 THEN '已回复' WHEN 2 THEN '已转发' ELSE '不可识别' END FROM oaDocuments a,oaDocumentStep b WHERE a.DocumentID=b.DocumentID AND a.DocumentType=1 AND b.UserID=" + uid + " AND b.IsActive=1 ORDER BY a.SendTime DESC");
-				return ds;
+                return access.getDataSet("SELECT a.DocumentID,DocumentStepID,Subject,FromID,UserID,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers as sub where sub.userid=a.fromid)) as DeptName,(select truename from oaUsers where oaUsers.userid=a.fromid) as FromName,SendTime,Type = CASE a.DocumentType WHEN 0 THEN '发送' WHEN 1 THEN '分发' END,Status = CASE StepStatus WHEN 0 THEN '<font color=blue>未读</font>' WHEN 1 THEN '已回复' WHEN 2 THEN '已转发' ELSE '不可识别' END FROM oaDocuments a,oaDocumentStep b WHERE a.DocumentID=b.DocumentID AND a.DocumentType=1 AND b.UserID=" + uid + " AND b.IsActive=1 ORDER BY a.SendTime DESC");
 			}
 			catch(Exception ex)
 			{
@@ -740,15 +736,8 @@ namespace ZenviVia.Documents
         
         public static DataSet GetManageDocuments()
 		{
-			try
-			{
-				string commandtext = "SELECT b.DocumentStepID, b.UserID, b.BeginTime, a.DocumentID, b.DeptType, b.SenderID, b.DeptName, b.UserName, a.Subject, a.DocumentType,b.StepStatus FROM oaDocuments AS a INNER JOIN oaDocumentStep AS b ON a.DocumentID = b.DocumentID WHERE a.DocumentType = 0 AND ((b.IsKill = 0 AND b.StepType = 0) OR (b.IsKill = 1 AND b.StepType = 1)) ORDER BY b.BeginTime DESC, b.DocumentStepID DESC";
-				return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,commandtext);
-			}
-			catch(Exception)
-			{
-				throw;
-			}
+			string commandtext = "SELECT b.DocumentStepID, b.UserID, b.BeginTime, a.DocumentID, b.DeptType, b.SenderID, b.DeptName, b.UserName, a.Subject, a.DocumentType,b.StepStatus FROM oaDocuments AS a INNER JOIN oaDocumentStep AS b ON a.DocumentID = b.DocumentID WHERE a.DocumentType = 0 AND ((b.IsKill = 0 AND b.StepType = 0) OR (b.IsKill = 1 AND b.StepType = 1)) ORDER BY b.BeginTime DESC, b.DocumentStepID DESC";
+			return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,commandtext);
 		}
 
         /// <summary>
@@ -756,15 +745,8 @@ namespace ZenviVia.Documents
         /// </summary>
         public static DataSet GetManageDocuments(DateTime sltdate)
         {
-            try
-			{
-				string commandtext = "SELECT b.DocumentStepID, b.UserID, b.BeginTime, a.DocumentID, b.DeptType, b.SenderID, b.DeptName, b.UserName, a.Subject, a.DocumentType,b.StepStatus FROM oaDocuments AS a INNER JOIN oaDocumentStep AS b ON a.DocumentID = b.DocumentID WHERE a.DocumentType = 0 AND ((b.IsKill = 0 AND b.StepType = 0) OR (b.IsKill = 1 AND b.StepType = 1)) AND datediff([month],b.BeginTime,'" + sltdate.ToString() + "')=0 ORDER BY b.BeginTime DESC, b.DocumentStepID DESC";
-				return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,commandtext);
-			}
-			catch(Exception)
-			{
-				throw;
-			}
+			string commandtext = "SELECT b.DocumentStepID, b.UserID, b.BeginTime, a.DocumentID, b.DeptType, b.SenderID, b.DeptName, b.UserName, a.Subject, a.DocumentType,b.StepStatus FROM oaDocuments AS a INNER JOIN oaDocumentStep AS b ON a.DocumentID = b.DocumentID WHERE a.DocumentType = 0 AND ((b.IsKill = 0 AND b.StepType = 0) OR (b.IsKill = 1 AND b.StepType = 1)) AND datediff([month],b.BeginTime,'" + sltdate.ToString() + "')=0 ORDER BY b.BeginTime DESC, b.DocumentStepID DESC";
+			return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,commandtext);
         }
 
         /// <summary>
@@ -772,15 +754,8 @@ namespace ZenviVia.Documents
         /// </summary>
         public static DataSet GetManageDocuments(string sltsubject)
         {
-            try
-			{
-				string commandtext = "SELECT b.DocumentStepID, b.UserID, b.BeginTime, a.DocumentID, b.DeptType, b.SenderID, b.DeptName, b.UserName, a.Subject, a.DocumentType,b.StepStatus FROM oaDocuments AS a INNER JOIN oaDocumentStep AS b ON a.DocumentID = b.DocumentID WHERE a.DocumentType = 0 AND ((b.IsKill = 0 AND b.StepType = 0) OR (b.IsKill = 1 AND b.StepType = 1)) AND a.Subject LIKE '%" + SqlText(sltsubject) +  "%' ORDER BY b.BeginTime DESC, b.DocumentStepID DESC";
-				return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,commandtext);
-			}
-			catch(Exception)
-			{
-				throw;
-			}
+			string commandtext = "SELECT b.DocumentStepID, b.UserID, b.BeginTime, a.DocumentID, b.DeptType, b.SenderID, b.DeptName, b.UserName, a.Subject, a.DocumentType,b.StepStatus FROM oaDocuments AS a INNER JOIN oaDocumentStep AS b ON a.DocumentID = b.DocumentID WHERE a.DocumentType = 0 AND ((b.IsKill = 0 AND b.StepType = 0) OR (b.IsKill = 1 AND b.StepType = 1)) AND a.Subject LIKE '%" + SqlText(sltsubject) +  "%' ORDER BY b.BeginTime DESC, b.DocumentStepID DESC";
+			return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,commandtext);
         }
 
         /// <summary>
@@ -788,15 +763,8 @@ namespace ZenviVia.Documents
         /// </summary>
         public static DataSet GetSentDocuments(int usrid)
         {
-            try
-            {
-                string commandtext = "SELECT b.DocumentStepID, b.UserID, b.BeginTime, a.DocumentID, b.DeptType, b.SenderID, b.DeptName, b.UserName, a.Subject, a.DocumentType,b.StepStatus FROM oaDocuments AS a INNER JOIN oaDocumentStep AS b ON a.DocumentID = b.DocumentID WHERE a.DocumentType = 0 AND ((b.IsKill = 0 AND b.StepType = 0) OR (b.IsKill = 1 AND b.StepType = 1)) AND b.SenderID=" + usrid + " ORDER BY b.BeginTime DESC, b.DocumentStepID DESC";
-                return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,commandtext);
-            }
-            catch(Exception)
-            {
-                throw;
-            }
+            string commandtext = "SELECT b.DocumentStepID, b.UserID, b.BeginTime, a.DocumentID, b.DeptType, b.SenderID, b.DeptName, b.UserName, a.Subject, a.DocumentType,b.StepStatus FROM oaDocuments AS a INNER JOIN oaDocumentStep AS b ON a.DocumentID = b.DocumentID WHERE a.DocumentType = 0 AND ((b.IsKill = 0 AND b.StepType = 0) OR (b.IsKill = 1 AND b.StepType = 1)) AND b.SenderID=" + usrid + " ORDER BY b.BeginTime DESC, b.DocumentStepID DESC";
+            return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,commandtext);
         }
 
         /// <summary>
@@ -804,15 +772,8 @@ namespace ZenviVia.Documents
         /// </summary>
         public static DataSet GetSentDocuments(int usrid , DateTime sltdate)
         {
-            try
-            {
-                string commandtext = "SELECT b.DocumentStepID, b.UserID, b.BeginTime, a.DocumentID, b.DeptType, b.SenderID, b.DeptName, b.UserName, a.Subject, a.DocumentType,b.StepStatus FROM oaDocuments AS a INNER JOIN oaDocumentStep AS b ON a.DocumentID = b.DocumentID WHERE a.DocumentType = 0 AND ((b.IsKill = 0 AND b.StepType = 0) OR (b.IsKill = 1 AND b.StepType = 1)) AND b.SenderID=" + usrid + " AND datediff([month],b.BeginTime,'" + sltdate.ToString() + "')=0 ORDER BY b.BeginTime DESC, b.DocumentStepID DESC";
-			    return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,commandtext);
-            }
-            catch(Exception)
-            {
-                throw;
-            }
+            string commandtext = "SELECT b.DocumentStepID, b.UserID, b.BeginTime, a.DocumentID, b.DeptType, b.SenderID, b.DeptName, b.UserName, a.Subject, a.DocumentType,b.StepStatus FROM oaDocuments AS a INNER JOIN oaDocumentStep AS b ON a.DocumentID = b.DocumentID WHERE a.DocumentType = 0 AND ((b.IsKill = 0 AND b.StepType = 0) OR (b.IsKill = 1 AND b.StepType = 1)) AND b.SenderID=" + usrid + " AND datediff([month],b.BeginTime,'" + sltdate.ToString() + "')=0 ORDER BY b.BeginTime DESC, b.DocumentStepID DESC";
+            return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,commandtext);
         }
 
         /// <summary>
@@ -820,15 +781,8 @@ namespace ZenviVia.Documents
         /// </summary>
         public static DataSet GetSentDocuments(int usrid , string sltsubject)
         {
-            try
-            {
-                string commandtext = "SELECT b.DocumentStepID, b.UserID, b.BeginTime, a.DocumentID, b.DeptType, b.SenderID, b.DeptName, b.UserName, a.Subject, a.DocumentType,b.StepStatus FROM oaDocuments AS a INNER JOIN oaDocumentStep AS b ON a.DocumentID = b.DocumentID WHERE a.DocumentType = 0 AND ((b.IsKill = 0 AND b.StepType = 0) OR (b.IsKill = 1 AND b.StepType = 1)) AND b.SenderID=" + usrid + " AND a.Subject LIKE '%" + SqlText(sltsubject) + "%' ORDER BY b.BeginTime DESC, b.DocumentStepID DESC";
-			    return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,commandtext);
-            }
-            catch(Exception)
-            {
-                throw;
-            }
+            string commandtext = "SELECT b.DocumentStepID, b.UserID, b.BeginTime, a.DocumentID, b.DeptType, b.SenderID, b.DeptName, b.UserName, a.Subject, a.DocumentType,b.StepStatus FROM oaDocuments AS a INNER JOIN oaDocumentStep AS b ON a.DocumentID = b.DocumentID WHERE a.DocumentType = 0 AND ((b.IsKill = 0 AND b.StepType = 0) OR (b.IsKill = 1 AND b.StepType = 1)) AND b.SenderID=" + usrid + " AND a.Subject LIKE '%" + SqlText(sltsubject) + "%' ORDER BY b.BeginTime DESC, b.DocumentStepID DESC";
+            return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,commandtext);
         }
 		
         /// <summary>
@@ -847,10 +801,6 @@ namespace ZenviVia.Documents
 				this.sendtime = Convert.ToDateTime(dt.Rows[0]["sendtime"]);
 				this.documenttype = Convert.ToInt32(dt.Rows[0]["documenttype"]);
 				return true;
-			}
-			catch(Exception)
-			{
-				throw;
 			}
 			finally
 			{
@@ -981,8 +931,7 @@ namespace ZenviVia.Documents
 			access = new DataAccess();
 			try
 			{
-				DataSet ds = access.getDataSet("SELECT DocumentStepID,a.DocumentID,Subject,FromID,UserID,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=a.fromid)) as FromDept,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=b.userid)) as ToDept,(select truename from oaUsers where oaUsers.userid=a.fromid) as FromName,(select truename from oaUsers where oaUsers.userid=b.userid) as ToName,SendTime,Type = CASE DocumentType WHEN 0 THEN '发送' WHEN 1 THEN '分发' END,Status = CASE DocumentStatus WHEN 0 THEN '<font color=blue>未读</font>' WHEN 1 THEN '已回复' WHEN 2 THEN '已转发' ELSE '不可识别' END FROM oaDocuments a,oaDocumentStep b WHERE a.DocumentID=b.DocumentID AND DocumentType=" + t + " AND b.IsActive=0 ORDER BY DocumentStepID DESC");
-				return ds;
+				return access.getDataSet("SELECT DocumentStepID,a.DocumentID,Subject,FromID,UserID,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=a.fromid)) as FromDept,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=b.userid)) as ToDept,(select truename from oaUsers where oaUsers.userid=a.fromid) as FromName,(select truename from oaUsers where oaUsers.userid=b.userid) as ToName,SendTime,Type = CASE DocumentType WHEN 0 THEN '发送' WHEN 1 THEN '分发' END,Status = CASE DocumentStatus WHEN 0 THEN '<font color=blue>未读</font>' WHEN 1 THEN '已回复' WHEN 2 THEN '已转发' ELSE '不可识别' END FROM oaDocuments a,oaDocumentStep b WHERE a.DocumentID=b.DocumentID AND DocumentType=" + t + " AND b.IsActive=0 ORDER BY DocumentStepID DESC");
 			}
 			catch(Exception ex)
 			{

@@ -266,15 +266,7 @@ namespace ZenviVia.Documents
         public static DataTable GetReverterProposal(int id)
         {
             string strSql = "SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,(SELECT TrueName FROM oaUsers WHERE UserID=oaComments.CommentUser) AS UserName,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=oaComments.CommentUser)) as DeptName,CommentUser,MainID,State = CASE CommentState WHEN 0 THEN '正常' WHEN 1 THEN '错误' END,IsDel,IsRead,(select documentid from oadocumentstep where documentstepid=mainid) as documentid" + " FROM oaComments WHERE MainID=" + id + " AND CommentType=1 ORDER BY CommentID DESC";
-            try
-            {
-                DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
-                return ds.Tables[0];
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql).Tables[0];
         }
 
         /// <summary>
@@ -286,15 +278,7 @@ namespace ZenviVia.Documents
         public static DataTable GetReverterProposal(int docid, int revertcls)
         {
             string strSql = "SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,(SELECT TrueName FROM oaUsers WHERE UserID=oaComments.CommentUser) AS UserName,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=oaComments.CommentUser)) as DeptName,CommentUser,MainID,State = CASE CommentState WHEN 0 THEN '正常' WHEN 1 THEN '错误' END,IsDel,IsRead,(select documentid from oadocumentstep where documentstepid=mainid) as documentid" + " FROM oaComments WHERE MainID in (select documentstepid from oadocumentstep where documentid='" + docid + "' and revertclass='" + revertcls + "') AND CommentType=1 ORDER BY CommentID DESC";
-            try
-            {
-                DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
-                return ds.Tables[0];
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql).Tables[0];
         }
 
         /// <summary>
@@ -306,15 +290,8 @@ namespace ZenviVia.Documents
         public static int GetProposalCount(int id)
         {
             string strSql = "SELECT COUNT(CommentID) FROM oaComments WHERE MainID=" + id + " AND CommentType=1";
-            try
-            {
-                DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
-              return  Convert.ToInt32(ds.Tables[0].Rows[0][0]);                
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
+            return Convert.ToInt32(ds.Tables[0].Rows[0][0]);
         }
         /// <summary>
         /// 讨论统计
@@ -325,15 +302,8 @@ namespace ZenviVia.Documents
         public static int GetCommentCount(int id)
         {
             string strSql = "SELECT COUNT(CommentID) FROM oaComments WHERE MainID=" + id + " AND CommentType=0";
-            try
-            {
-                DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
-              return  Convert.ToInt32(ds.Tables[0].Rows[0][0]);                
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
+            return Convert.ToInt32(ds.Tables[0].Rows[0][0]);
         }
         /// <summary>
         /// 讨论统计
@@ -344,15 +314,8 @@ namespace ZenviVia.Documents
         public static int GetCommentCountWithOutCurrCommentID(int id,int commentid)
         {
             string strSql = "SELECT COUNT(CommentID) FROM oaComments WHERE MainID=" + id + " AND CommentID<>"+ commentid +" AND CommentType=0";
-            try
-            {
-              DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
-              return  Convert.ToInt32(ds.Tables[0].Rows[0][0]);
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
+            return Convert.ToInt32(ds.Tables[0].Rows[0][0]);
         }
         /// <summary>
         /// 获得当前流转的讨论信息
@@ -364,15 +327,7 @@ namespace ZenviVia.Documents
         {
             string strSql = "SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,(SELECT TrueName FROM oaUsers WHERE UserID=oaComments.CommentUser) AS UserName,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=oaComments.CommentUser)) as DeptName,CommentUser,MainID,State = CASE CommentState WHEN 0 THEN '正常' WHEN 1 THEN '错误' END,IsDel,IsRead,(select documentid from oadocumentstep where documentstepid=mainid) as documentid" + " FROM oaComments WHERE MainID IN ("+
             "select documentstepid from oadocumentstep where conversationid="+cvrid+") AND CommentType=0 ORDER BY CommentID DESC";
-            try
-            {
-                DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
-                return ds.Tables[0];
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql).Tables[0];
         }
 
         /// <summary>
@@ -384,15 +339,7 @@ namespace ZenviVia.Documents
         public static DataTable GetComments(int id)
         {
             string strSql = "SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,(SELECT TrueName FROM oaUsers WHERE UserID=oaComments.CommentUser) AS UserName,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=oaComments.CommentUser)) as DeptName,CommentUser,MainID,State = CASE CommentState WHEN 0 THEN '正常' WHEN 1 THEN '错误' END,IsDel,IsRead" + " FROM oaComments WHERE MainID=" + id + " AND CommentType=0 ORDER BY CommentID DESC";
-            try
-            {
-                DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
-                return ds.Tables[0];
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql).Tables[0];
         }
 
         /// <summary>
@@ -404,15 +351,7 @@ namespace ZenviVia.Documents
         public static DataTable GetComments(int id,int documentid,int todeptid)
         {
             string strSql = "SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,(SELECT TrueName FROM oaUsers WHERE UserID=oaComments.CommentUser) AS UserName,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=oaComments.CommentUser)) as DeptName,CommentUser,MainID,State = CASE CommentState WHEN 0 THEN '正常' WHEN 1 THEN '错误' END,IsDel,IsRead" + " FROM oaComments WHERE MainID in (select documentstepid from oadocumentstep where documentid="+documentid+" and deptid="+todeptid+") AND CommentType=0 ORDER BY CommentID DESC";
-            try
-            {
-                DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
-                return ds.Tables[0];
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql).Tables[0];
         }
 
 
@@ -427,8 +366,7 @@ namespace ZenviVia.Documents
             string strSql = "SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,(SELECT TrueName FROM oaUsers WHERE UserID=oaComments.CommentUser) AS UserName,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=oaComments.CommentUser)) as DeptName,CommentUser,MainID,State = CASE CommentState WHEN 0 THEN '正常' WHEN 1 THEN '错误' END,IsDel,IsRead" + " FROM oaComments WHERE MainID=" + docid + " AND CommentUser=" + usrid + " AND CommentType=0 ORDER BY CommentID DESC";
             try
             {
-                DataSet ds = new DataAccess().getDataSet(strSql);
-                return ds.Tables[0];
+                return new DataAccess().getDataSet(strSql).Tables[0];
             }
             catch (Exception error)
             {
@@ -448,8 +386,7 @@ namespace ZenviVia.Documents
                 " FROM oaComments WHERE MainID=" + id + " AND CommentID<>"+cid+" AND CommentType=0 ORDER BY CommentID DESC";
             try
             {
-                DataSet ds = new DataAccess().getDataSet(strSql);
-                return ds.Tables[0];
+                return new DataAccess().getDataSet(strSql).Tables[0];
             }
             catch 
             {
@@ -467,8 +404,7 @@ namespace ZenviVia.Documents
             string strSql = "SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,(SELECT TrueName FROM oaUsers WHERE UserID=oaComments.CommentUser) AS UserName,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=oaComments.CommentUser)) as DeptName,CommentUser,MainID,State = CASE CommentState WHEN 0 THEN '正常' WHEN 1 THEN '错误' END,IsDel,IsRead" + " FROM oaComments WHERE MainID=" + docid + " AND CommentType=0 ORDER BY AddDate DESC";
             try
             {
-                DataSet ds = new DataAccess().getDataSet(strSql);
-                return ds.Tables[0];
+                return new DataAccess().getDataSet(strSql).Tables[0];
             }
             catch 
             {
@@ -486,8 +422,7 @@ namespace ZenviVia.Documents
             string strSql = "SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,(SELECT TrueName FROM oaUsers WHERE UserID=oaComments.CommentUser) AS UserName,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=oaComments.CommentUser)) as DeptName,CommentUser,MainID,State = CASE CommentState WHEN 0 THEN '正常' WHEN 1 THEN '错误' END,IsDel,IsRead" + " FROM oaComments WHERE MainID=" + docid+ " AND MainUser=" + usrid + " ORDER BY CommentID DESC";
             try
             {
-                DataSet ds = new DataAccess().getDataSet(strSql);
-                return ds.Tables[0];
+                return new DataAccess().getDataSet(strSql).Tables[0];
             }
             catch (Exception error)
             {
@@ -506,15 +441,7 @@ namespace ZenviVia.Documents
         {
             string strSql = "SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,(SELECT TrueName FROM oaUsers WHERE UserID=oaComments.CommentUser) AS UserName,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=oaComments.CommentUser)) as DeptName,CommentUser,MainID,State = CASE CommentState WHEN 0 THEN '正常' WHEN 1 THEN '错误' END,IsDel,IsRead,(select documentid from oadocumentstep where documentstepid=mainid) as documentid" + " FROM oaComments WHERE MainID IN ("+
             "select documentstepid from oadocumentstep where conversationid="+cvrid+") AND CommentType=1 ORDER BY CommentID DESC";
-            try
-            {
-                DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
-                return ds.Tables[0];
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql).Tables[0];
         }
         /// <summary>
         /// 获得被直接阅知的讨论
@@ -525,15 +452,7 @@ namespace ZenviVia.Documents
         public static DataTable GetCurrentComment(int cid)
         {
             string strSql = "SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,(SELECT TrueName FROM oaUsers WHERE UserID=oaComments.CommentUser) AS UserName,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=oaComments.CommentUser)) as DeptName,CommentUser,MainID,State = CASE CommentState WHEN 0 THEN '正常' WHEN 1 THEN '错误' END,IsDel,IsRead" + " FROM oaComments WHERE CommentID=" + cid + " AND CommentType=0 ORDER BY CommentID DESC";
-            try
-            {
-                DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
-                return ds.Tables[0];
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql).Tables[0];
         }
         /// <summary>
         /// 获得被直接阅知的讨论
@@ -541,7 +460,7 @@ namespace ZenviVia.Documents
         /// <remarks>
         /// 获得被直接阅知的类型为0的讨论
         /// </remarks>
-        public static DataTable GetCurrentComment(String cids)
+        public static DataTable GetCurrentComment(string cids)
         {
             List<string> idList = new List<string>();
             foreach (string part in (cids ?? string.Empty).Split(','))
@@ -552,28 +471,18 @@ namespace ZenviVia.Documents
             }
             string safeIds = string.Join(",", idList.ToArray());
             string strSql = "SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,(SELECT TrueName FROM oaUsers WHERE UserID=oaComments.CommentUser) AS UserName,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers where oaUsers.userid=oaComments.CommentUser)) as DeptName,CommentUser,MainID,State = CASE CommentState WHEN 0 THEN '正常' WHEN 1 THEN '错误' END,IsDel,IsRead,CommentType" + " FROM oaComments WHERE CommentID in (" + safeIds + " )" + "AND CommentType=0 ORDER BY CommentID DESC";
-            try
-            {
-                DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql);
-                return ds.Tables[0];
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, strSql).Tables[0];
         }
 
         /// <summary>
 				/// 获取指定公文的讨论
 				/// </summary>
 				/// <returns>dataset</returns>
-				public DataSet GetCommentsByDosID(int id)
+				public DataSet GetCommentsByDocID(int id)
 				{
 					try
 					{
-                        DataSet ds = access.getDataSet("SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,CommentUser,(select truename from oaUsers where userid=oaComments.CommentUser) AS TrueName,MainID,CommentState,IsDel,IsRead,MainUser" + " FROM oaComments WHERE MainID=" + id + " AND CommentType=0 ORDER BY CommentID DESC");
-
-						return ds;
+                        return access.getDataSet("SELECT CommentID,CommentTitle,CommentContent,AddDate,ModifyDate,CommentUser,(select truename from oaUsers where userid=oaComments.CommentUser) AS TrueName,MainID,CommentState,IsDel,IsRead,MainUser" + " FROM oaComments WHERE MainID=" + id + " AND CommentType=0 ORDER BY CommentID DESC");
 					}
 					catch(Exception error) 
 					{
@@ -589,15 +498,8 @@ namespace ZenviVia.Documents
 				public static bool SetDocumentIsRead(int cid)
 				{
                     string strSql = "update oacomments set isread=1 where commentid=" + cid;
-					try 
-					{
-                        SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, strSql);
-						return true;
-					}
-					catch 
-					{
-						throw;
-					}
+                    SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, strSql);
+					return true;
 				}
 				/// <summary>
 				/// 设置公文是否已读？
@@ -634,10 +536,6 @@ namespace ZenviVia.Documents
                 else
                     return 0;
             }
-            catch(Exception)
-            {
-                throw;
-            }
             finally
             {
                 if (dr!=null) dr.Dispose();
@@ -660,10 +558,6 @@ namespace ZenviVia.Documents
                     return Convert.ToInt32(dr.GetValue(0));
                 else
                     return 0;
-            }
-            catch (Exception)
-            {
-                throw;
             }
             finally
             {
