@@ -121,7 +121,7 @@ namespace ZenviVia.Web.SubModule.MailBox
         bool mailSent = false;
         protected void SendDo_Click(object sender, EventArgs e)
         {
-            memail.setMail(Session["userid"].ToString());
+            memail.SetMail(Session["userid"].ToString());
             SendSMTPEMail(memail.Smtp, memail.Email, memail.Name, memail.Pass);            
         }
 
@@ -164,7 +164,7 @@ namespace ZenviVia.Web.SubModule.MailBox
         
         protected void SendSave_Click(object sender, EventArgs e)
         {
-            memail.setMail(Session["userid"].ToString());
+            memail.SetMail(Session["userid"].ToString());
             data.insertRow("oaMailBox","UserID,MailFrom,MailTo,Subject,Body,MailCC,MailATT,MailType",Session["userid"].ToString()+",'"+SqlText(memail.Email)+"','"+SqlText(MailTo.Text)+"','"+SqlText(MailSubject.Text)+"','"+SqlText(MailBody.Text)+"','"+SqlText(MailCC.Text)+"','"+SqlText(AttFile.FileName)+"',1");
                     
         }

@@ -19,7 +19,7 @@ namespace ZenviVia.Web.SubModule.MailBox
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            memail.setMail(Session["userid"].ToString());
+            memail.SetMail(Session["userid"].ToString());
 
             if (!IsPostBack)
             {
@@ -39,7 +39,7 @@ namespace ZenviVia.Web.SubModule.MailBox
         protected void ButtonPop_Click(object sender, EventArgs e)
         {
            
-            memail.setMail(Session["userid"].ToString());
+            memail.SetMail(Session["userid"].ToString());
             mymail.Login(memail.Pop, memail.Name, memail.Pass, Convert.ToInt32(Session["userid"]), Convert.ToInt32(TextBox1.Text));
             GridViewInBox.DataBind();
         }

@@ -11,7 +11,6 @@ namespace ZenviVia.Model
 
         }
         DataAccess data = new DataAccess();
-        DataSet ds = new DataSet();
         private string id;
         public string Id
         {
@@ -108,24 +107,25 @@ namespace ZenviVia.Model
                 name = value;
             }
         }
-        public void setMail(string uid)
+        public void SetMail(string uid)
         {
             int numericUid;
             if (!int.TryParse(uid == null ? null : uid.Trim(), out numericUid))
             {
                 return;
             }
-            ds = data.GetDataSet(" * ", "oaMailSet", "  IsDefault=1 AND UserId=" + numericUid.ToString());
+            DataSet ds = data.GetDataSet(" * ", "oaMailSet", "  IsDefault=1 AND UserId=" + numericUid);
             if (ds.Tables[0].Rows.Count > 0)
             {
-                id = ds.Tables[0].Rows[0][0].ToString().Trim();
+                DataRow row = ds.Tables[0].Rows[0];
+                id = row[0].ToString().Trim();
                 userid = uid;
-                email = ds.Tables[0].Rows[0][2].ToString().Trim();
-                pass = ds.Tables[0].Rows[0][3].ToString();
-                smtp = ds.Tables[0].Rows[0][4].ToString().Trim();
-                pop = ds.Tables[0].Rows[0][5].ToString().Trim();
-                isdefault = ds.Tables[0].Rows[0][6].ToString();
-                name = ds.Tables[0].Rows[0][7].ToString().Trim();
+                email = row[2].ToString().Trim();
+                pass = row[3].ToString();
+                smtp = row[4].ToString().Trim();
+                pop = row[5].ToString().Trim();
+                isdefault = row[6].ToString();
+                name = row[7].ToString().Trim();
             }
 
         }

@@ -1,5 +1,4 @@
 namespace ZenviVia.Model
-
 {
     public class pureContact
     {

@@ -34,11 +34,11 @@ namespace ZenviVia.Model
             get { return userdescription; }
             set { userdescription = value; }
         }
-        private int userhelthystatus;
-        public int Userhelthystatus
+        private int userhealthystatus;
+        public int Userhealthystatus
         {
-            get { return userhelthystatus; }
-            set { userhelthystatus = value; }
+            get { return userhealthystatus; }
+            set { userhealthystatus = value; }
         }
         private int userismarried;
         public int Userismarried
@@ -52,11 +52,11 @@ namespace ZenviVia.Model
             get { return userpolitical; }
             set { userpolitical = value; }
         }
-        private int usernationnality;
-        public int Usernationnality
+        private int usernationality;
+        public int Usernationality
         {
-            get { return usernationnality; }
-            set { usernationnality = value; }
+            get { return usernationality; }
+            set { usernationality = value; }
         }
         private string username;
         public string Username

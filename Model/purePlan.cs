@@ -1,5 +1,3 @@
-using ZenviVia.Data;
-
 namespace ZenviVia.Model
 {
     public class purePlan
