@@ -31,7 +31,6 @@ namespace ZenviVia.Plan
     public string plan_remarks;                        // 备注
     public int plan_completepercent;                     // 完成百分比
     public int plan_status;                            // 状态
-    private purePlan pureplan;                         //赋值获得purePlan
        //-------- End 数据定义区 --------//
 
     // 类的构造器
@@ -112,7 +111,7 @@ namespace ZenviVia.Plan
        /// <returns>返回计划数据, 未找到或出错时返回null</returns>
        public purePlan GetPurePlan(int pid)
        {
-           pureplan = new purePlan();
+           purePlan pureplan = new purePlan();
            SqlParameter[] sprm = new SqlParameter[1];
            SqlDataReader dr = null;
 
@@ -150,36 +149,29 @@ namespace ZenviVia.Plan
        public DataSet GetPlanBySearch(string plan_name, int plan_type, string plan_begindate, string plan_enddate, string plan_creater, string plan_author)
        {
            string strSql = "SELECT * FROM oaPlan WHERE 1=1";
-           string str_plan_name = " AND PlanName LIKE @PlanName";
-           string str_plan_type = " AND PlanType=" + plan_type;
-           string str_plan_begindate = " AND PlanBeginDate>@PlanBeginDate";
-           string str_plan_enddate = " AND PlanEndDate<@PlanEndDate";
-           string str_plan_creater = " AND PlanCreaterName=@PlanCreaterName";
-           string str_plan_author = " AND PlanManagerName=@PlanManagerName";
-
            if (plan_name != "")
            {
-               strSql += str_plan_name;
+               strSql += " AND PlanName LIKE @PlanName";
            }
            if (plan_type != 0)
            {
-               strSql += str_plan_type;
+               strSql += " AND PlanType=" + plan_type;
            }
            if (plan_begindate != "")
            {
-               strSql += str_plan_begindate;
+               strSql += " AND PlanBeginDate>@PlanBeginDate";
            }
            if (plan_enddate != "")
            {
-               strSql += str_plan_enddate;
+               strSql += " AND PlanEndDate<@PlanEndDate";
            }
            if (plan_creater != "")
            {
-               strSql += str_plan_creater;
+               strSql += " AND PlanCreaterName=@PlanCreaterName";
            }
            if (plan_author != "")
            {
-               strSql += str_plan_author;
+               strSql += " AND PlanManagerName=@PlanManagerName";
            }
 
            strSql += " ORDER BY PlanCreateTime DESC";
@@ -223,9 +215,9 @@ namespace ZenviVia.Plan
         /// <summary>
         /// 按时间搜索相应的执行事务
         /// </summary>
-        /// <param name="p">日期条件</param>
-        /// <param name="p_2">创建人ID</param>
-        public DataSet GetPlanByDataSearch(string p, string p_2)
+        /// <param name="date">日期条件</param>
+        /// <param name="createrid">创建人ID</param>
+        public DataSet GetPlanByDataSearch(string date, string createrid)
         {
             try
             {
@@ -234,8 +226,8 @@ namespace ZenviVia.Plan
                     SqlDataAdapter dataAdapter = new SqlDataAdapter(
                         "SELECT * FROM oaPlan WHERE 1=1 AND PlanCreateTime like @CreateTime"
                         + " AND PlanCreaterID=@CreaterID ORDER BY PlanID DESC", conn);
-                    dataAdapter.SelectCommand.Parameters.AddWithValue("@CreateTime", "%" + p + "%");
-                    dataAdapter.SelectCommand.Parameters.AddWithValue("@CreaterID", (object)p_2 ?? DBNull.Value);
+                    dataAdapter.SelectCommand.Parameters.AddWithValue("@CreateTime", "%" + date + "%");
+                    dataAdapter.SelectCommand.Parameters.AddWithValue("@CreaterID", (object)createrid ?? DBNull.Value);
                     DataSet dataset = new DataSet();
                     dataAdapter.Fill(dataset, "oaPlan");
                     return dataset;
