@@ -7,10 +7,6 @@ using System.Web;
 using System.Text.RegularExpressions;
 using System.Security.Cryptography;
 using System.Web.Security;
-
-
-
-
 using ZenviVia.Data;
 
 namespace ZenviVia.Role
@@ -58,8 +54,7 @@ namespace ZenviVia.Role
 			if(arParms[2].Value != null && arParms[2].Value.ToString() != String.Empty) 
 			{
 				//不活跃-半天忽悠一次
-				DataSet ds= null;
-				ds=da.getDataSet("select count(*) from oaLoginCount where userid="+arParms[2].Value.ToString()+" and LoginDate>='"+DateTime.Now.Date.ToString("yyyy-MM-dd")+"' and   LoginDate<'"+DateTime.Now.Date.AddDays(1).ToString("yyyy-MM-dd")+"'");
+				DataSet ds=da.getDataSet("select count(*) from oaLoginCount where userid="+arParms[2].Value.ToString()+" and LoginDate>='"+DateTime.Now.Date.ToString("yyyy-MM-dd")+"' and   LoginDate<'"+DateTime.Now.Date.AddDays(1).ToString("yyyy-MM-dd")+"'");
 				if(ds.Tables[0].Rows[0][0].ToString()=="0")
 					da.insertRow("oaLoginCount","userid,ip",arParms[2].Value.ToString()+",'"+SqlText(ip)+"'");
 				return (string)arParms[2].Value;
@@ -139,11 +134,6 @@ namespace ZenviVia.Role
 			catch(Exception e)
 			{
 				throw new Exception("发送错误!",e);
-			}
-			finally
-			{
-				da=null;
-				
 			}
 		}
 		
@@ -318,8 +308,7 @@ namespace ZenviVia.Role
 
                 da.RunProc("UserGetDept", arParms, out datarea);
 
-                if (datarea == null) return null;
-                else return datarea;
+                return datarea;
             }
             else
                 return null;
@@ -347,9 +336,7 @@ namespace ZenviVia.Role
 
                 da.RunProc("UserGetCompany", arParms, out datarea);
 
-                if (datarea == null) return null;
-                else
-                    return datarea;
+                return datarea;
             }
             else
                 return null;
@@ -388,9 +375,8 @@ namespace ZenviVia.Role
             if (Convert.ToInt32(UserID) <= 0){return string.Empty;}
 
             DataAccess da = new DataAccess();
-            DataSet sdr=new DataSet();
+            DataSet ds;
 
-            ArrayList arrp = new ArrayList();
             StringBuilder sbrole = new StringBuilder();
             StringBuilder sbpos = new StringBuilder();
             StringBuilder sbproject = new StringBuilder();
@@ -400,55 +386,55 @@ namespace ZenviVia.Role
             StringBuilder sblimit = new StringBuilder();
 
             //UserPermit
-            sdr = da.GetDataSet("*", "oaptUserPermit", "Userid=" + UserID);
-            if (sdr.Tables[0].Rows.Count == 0) return string.Empty;
+            ds = da.GetDataSet("*", "oaptUserPermit", "Userid=" + UserID);
+            if (ds.Tables[0].Rows.Count == 0) return string.Empty;
 
-            for (int i = 0; i < sdr.Tables[0].Rows.Count; i++)
+            for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                sbrole.Append(sdr.Tables[0].Rows[i][1].ToString());
-                sbpos.Append(sdr.Tables[0].Rows[i][2].ToString());
-                sbproject.Append(sdr.Tables[0].Rows[i][3].ToString());
-                sbpermit.Append(sdr.Tables[0].Rows[i][4].ToString());                
-                sblimit.Append(sdr.Tables[0].Rows[i][5].ToString());
+                sbrole.Append(ds.Tables[0].Rows[i][1].ToString());
+                sbpos.Append(ds.Tables[0].Rows[i][2].ToString());
+                sbproject.Append(ds.Tables[0].Rows[i][3].ToString());
+                sbpermit.Append(ds.Tables[0].Rows[i][4].ToString());                
+                sblimit.Append(ds.Tables[0].Rows[i][5].ToString());
             }
-            sdr.Reset();
+            ds.Reset();
 
             //每当一个人的sbrole里放入一个"," 就要 pos里放入一个","
 
             //PositionUser
-            sdr = da.GetDataSet("PositionCode", "oaptPositionUser", "Userid=" + UserID);
-            for (int i = 0; i < sdr.Tables[0].Rows.Count; i++)
+            ds = da.GetDataSet("PositionCode", "oaptPositionUser", "Userid=" + UserID);
+            for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                sbpos.Append(sdr.Tables[0].Rows[i][0].ToString());
+                sbpos.Append(ds.Tables[0].Rows[i][0].ToString());
                 sbpos.Append(",");
             }
             sbrole.Append("0");
             sbpos.Append("0"); sbproject.Append("0");
-            sdr.Reset();
+            ds.Reset();
 
             
             //RolePermit
-            sdr = da.GetDataSet("  PermitCode", "oaptRolePermit", string.Format("RoleCode in ({0})", sbrole.ToString()));
-            for (int i = 0; i < sdr.Tables[0].Rows.Count; i++)
+            ds = da.GetDataSet("  PermitCode", "oaptRolePermit", string.Format("RoleCode in ({0})", sbrole.ToString()));
+            for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                sbpermit.Append(sdr.Tables[0].Rows[i][0].ToString());
+                sbpermit.Append(ds.Tables[0].Rows[i][0].ToString());
             }
 
             //PositionPermit
-            sdr = da.GetDataSet(" PermitCode ", "oaptPositionPermit", string.Format(" PositionCode in ({0})", sbpos.ToString()));
-            for (int i = 0; i < sdr.Tables[0].Rows.Count; i++)
+            ds = da.GetDataSet(" PermitCode ", "oaptPositionPermit", string.Format(" PositionCode in ({0})", sbpos.ToString()));
+            for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                sbpermit.Append(sdr.Tables[0].Rows[i][0].ToString());
+                sbpermit.Append(ds.Tables[0].Rows[i][0].ToString());
             }
 
             //ProjectPermit
-            sdr = da.GetDataSet(" PermitCode ", "oaptProjectPermit", string.Format(" ProjectCode in ({0})", sbproject.ToString()));
-            for (int i = 0; i < sdr.Tables[0].Rows.Count; i++)
+            ds = da.GetDataSet(" PermitCode ", "oaptProjectPermit", string.Format(" ProjectCode in ({0})", sbproject.ToString()));
+            for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                sbpermit.Append(sdr.Tables[0].Rows[i][0].ToString());
+                sbpermit.Append(ds.Tables[0].Rows[i][0].ToString());
             }
 
-            arrp = Tools.GetDistValueArrayList(sbpermit.ToString());//排序去重			
+            ArrayList arrp = Tools.GetDistValueArrayList(sbpermit.ToString());//排序去重			
 			
 
             //去除无限制权限
@@ -457,7 +443,7 @@ namespace ZenviVia.Role
                 arrp.Remove(s);
             }	
 
-            return string.Join(",",(String[])arrp.ToArray(Type.GetType("System.String")));
+            return string.Join(",",(string[])arrp.ToArray(typeof(string)));
         }
 
         //获取用户没有限制的所拥有的权限
@@ -466,9 +452,8 @@ namespace ZenviVia.Role
             if (Convert.ToInt32(UserID) <= 0) { return string.Empty; }
 
             DataAccess da = new DataAccess();
-            DataSet sdr = new DataSet();
-            
-          
+            DataSet ds;
+
             StringBuilder sbrole = new StringBuilder();
             StringBuilder sbpos = new StringBuilder();
             StringBuilder sbproject = new StringBuilder();
@@ -477,52 +462,52 @@ namespace ZenviVia.Role
           
 
             //UserPermit
-            sdr = da.GetDataSet("*", "oaptUserPermit", "Userid=" + UserID);
-            if (sdr.Tables[0].Rows.Count == 0) return string.Empty;
+            ds = da.GetDataSet("*", "oaptUserPermit", "Userid=" + UserID);
+            if (ds.Tables[0].Rows.Count == 0) return string.Empty;
 
-            for (int i = 0; i < sdr.Tables[0].Rows.Count; i++)
+            for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                sbrole.Append(sdr.Tables[0].Rows[i][1].ToString());
-                sbpos.Append(sdr.Tables[0].Rows[i][2].ToString());
-                sbproject.Append(sdr.Tables[0].Rows[i][3].ToString());
-                sbpermit.Append(sdr.Tables[0].Rows[i][4].ToString());
+                sbrole.Append(ds.Tables[0].Rows[i][1].ToString());
+                sbpos.Append(ds.Tables[0].Rows[i][2].ToString());
+                sbproject.Append(ds.Tables[0].Rows[i][3].ToString());
+                sbpermit.Append(ds.Tables[0].Rows[i][4].ToString());
                
             }
-            sdr.Reset();
+            ds.Reset();
 
             //每当一个人的sbrole里放入一个"," 就要 pos里放入一个","
 
             //PositionUser
-            sdr = da.GetDataSet("PositionCode", "oaptPositionUser", "Userid=" + UserID);
-            for (int i = 0; i < sdr.Tables[0].Rows.Count; i++)
+            ds = da.GetDataSet("PositionCode", "oaptPositionUser", "Userid=" + UserID);
+            for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                sbpos.Append(sdr.Tables[0].Rows[i][0].ToString());
+                sbpos.Append(ds.Tables[0].Rows[i][0].ToString());
                 sbpos.Append(",");
             }
             sbrole.Append("0");
             sbpos.Append("0"); sbproject.Append("0");
-            sdr.Reset();
+            ds.Reset();
 
 
             //RolePermit
-            sdr = da.GetDataSet("  PermitCode", "oaptRolePermit", string.Format("RoleCode in ({0})", sbrole.ToString()));
-            for (int i = 0; i < sdr.Tables[0].Rows.Count; i++)
+            ds = da.GetDataSet("  PermitCode", "oaptRolePermit", string.Format("RoleCode in ({0})", sbrole.ToString()));
+            for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                sbpermit.Append(sdr.Tables[0].Rows[i][0].ToString());
+                sbpermit.Append(ds.Tables[0].Rows[i][0].ToString());
             }
 
             //PositionPermit
-            sdr = da.GetDataSet(" PermitCode ", "oaptPositionPermit", string.Format(" PositionCode in ({0})", sbpos.ToString()));
-            for (int i = 0; i < sdr.Tables[0].Rows.Count; i++)
+            ds = da.GetDataSet(" PermitCode ", "oaptPositionPermit", string.Format(" PositionCode in ({0})", sbpos.ToString()));
+            for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                sbpermit.Append(sdr.Tables[0].Rows[i][0].ToString());
+                sbpermit.Append(ds.Tables[0].Rows[i][0].ToString());
             }
 
             //ProjectPermit
-            sdr = da.GetDataSet(" PermitCode ", "oaptProjectPermit", string.Format(" ProjectCode in ({0})", sbproject.ToString()));
-            for (int i = 0; i < sdr.Tables[0].Rows.Count; i++)
+            ds = da.GetDataSet(" PermitCode ", "oaptProjectPermit", string.Format(" ProjectCode in ({0})", sbproject.ToString()));
+            for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
-                sbpermit.Append(sdr.Tables[0].Rows[i][0].ToString());
+                sbpermit.Append(ds.Tables[0].Rows[i][0].ToString());
             }                       
 
 
@@ -535,11 +520,9 @@ namespace ZenviVia.Role
 		public static string PerValueToCode(string pervalue)
 		{
 			DataAccess da=new DataAccess();
-			DataSet sdr=new DataSet();
-			
-			sdr=da.GetDataSet("PermitCode","oaptPermit","PermitValue='"+SqlText(pervalue)+"'");
-			if(sdr.Tables["oaptPermit"].Rows.Count>0)
-				return sdr.Tables[0].Rows[0][0].ToString();			
+			DataSet ds=da.GetDataSet("PermitCode","oaptPermit","PermitValue='"+SqlText(pervalue)+"'");
+			if(ds.Tables["oaptPermit"].Rows.Count>0)
+				return ds.Tables[0].Rows[0][0].ToString();			
 			else 
 				return "0";
 		}
@@ -569,119 +552,104 @@ namespace ZenviVia.Role
          */
         public static bool UserUpPos(int userid, string pos)
         {
-            try
+            int posid = 999;
+            DataAccess da = new DataAccess();
+            //根据人员取岗位
+            SqlDataReader sdr = da.GetSqlDataReader("SELECT   TOP 1  p.PositionOrder  FROM      oaptPositionUser AS u INNER JOIN                 oaptPosition AS p ON p.PositionCode = u.PositionCode WHERE   (u.UserID = " + userid.ToString() + " ) ORDER BY p.PositionOrder ");
+            if (sdr.Read())
             {
-                int posid = 999;
-                DataAccess da = new DataAccess();
-                //根据人员取岗位
-                SqlDataReader sdr = da.GetSqlDataReader("SELECT   TOP 1  p.PositionOrder  FROM      oaptPositionUser AS u INNER JOIN                 oaptPosition AS p ON p.PositionCode = u.PositionCode WHERE   (u.UserID = " + userid.ToString() + " ) ORDER BY p.PositionOrder ");
-                if (sdr.Read())
-                {
-                    userid = Convert.ToInt32(sdr.GetValue(0));
-                }
-                else
-                {
-                    userid = 999;
-                }
-                da.Close();
-
-                //根据岗位取岗位序号
-                sdr = da.GetSqlDataReader("SELECT   TOP 1  PositionOrder  FROM     oaptPosition  WHERE   ( PositionName = '" + SqlText(pos) + "' )  ");
-                if (sdr.Read())
-                {
-                    posid = Convert.ToInt32(sdr.GetValue(0));
-                }
-                else
-                {
-                    posid = 999;
-                }
-                da.Close();
-
-                if (posid == 999 && userid != 999)
-                {
-                    return true;
-                }
-                if (userid == 999 && posid != 999)
-                {
-                    return false;
-                }
-                if (userid == 999 && posid == 999)
-                {
-                    return false;
-                }
-                if (userid < posid)
-                {
-                    return true;
-                }
-                else
-                {
-                    return false;
-                }
-
+                userid = Convert.ToInt32(sdr.GetValue(0));
             }
-            catch (Exception)
+            else
             {
-                throw;
+                userid = 999;
             }
+            da.Close();
+
+            //根据岗位取岗位序号
+            sdr = da.GetSqlDataReader("SELECT   TOP 1  PositionOrder  FROM     oaptPosition  WHERE   ( PositionName = '" + SqlText(pos) + "' )  ");
+            if (sdr.Read())
+            {
+                posid = Convert.ToInt32(sdr.GetValue(0));
+            }
+            else
+            {
+                posid = 999;
+            }
+            da.Close();
+
+            if (posid == 999 && userid != 999)
+            {
+                return true;
+            }
+            if (userid == 999 && posid != 999)
+            {
+                return false;
+            }
+            if (userid == 999 && posid == 999)
+            {
+                return false;
+            }
+            if (userid < posid)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+
         }
 
         public static bool FirstPosMore(int fid, int sid)
         {
-            try
+            DataAccess da = new DataAccess();
+            //根据人员取岗位
+            SqlDataReader sdr = da.GetSqlDataReader("SELECT   TOP 1  p.PositionOrder  FROM      oaptPositionUser AS u INNER JOIN                 oaptPosition AS p ON p.PositionCode = u.PositionCode WHERE   (u.UserID = " + fid.ToString() + " ) ORDER BY p.PositionOrder ");
+            if (sdr.Read())
             {
-                DataAccess da = new DataAccess();
-                //根据人员取岗位
-                SqlDataReader sdr = da.GetSqlDataReader("SELECT   TOP 1  p.PositionOrder  FROM      oaptPositionUser AS u INNER JOIN                 oaptPosition AS p ON p.PositionCode = u.PositionCode WHERE   (u.UserID = " + fid.ToString() + " ) ORDER BY p.PositionOrder ");
-                if (sdr.Read())
-                {
-                    fid = Convert.ToInt32(sdr.GetValue(0));
-                }
-                else
-                {
-                    fid = 999;
-                }
-                da.Close();
-                sdr = da.GetSqlDataReader("SELECT   TOP 1  p.PositionOrder  FROM      oaptPositionUser AS u INNER JOIN                 oaptPosition AS p ON p.PositionCode = u.PositionCode WHERE   (u.UserID = " + sid.ToString() + " ) ORDER BY p.PositionOrder ");
-                if (sdr.Read())
-                {
-                    sid = Convert.ToInt32(sdr.GetValue(0));
-                }
-                else
-                {
-                    sid = 999;
-                }
-                da.Close();
-
-                if (fid == 999 && sid != 999)
-                {
-                    return false;
-                }
-                if (sid == 999 && fid != 999)
-                {
-                    return true;
-                }
-                if (sid == 999 && fid == 999)
-                {
-                    return false;
-                }
-                if (fid < sid)
-                {
-                    return true;
-                }
-                else
-                {
-                    return false;
-                }
+                fid = Convert.ToInt32(sdr.GetValue(0));
             }
-            catch (Exception)
+            else
             {
+                fid = 999;
+            }
+            da.Close();
+            sdr = da.GetSqlDataReader("SELECT   TOP 1  p.PositionOrder  FROM      oaptPositionUser AS u INNER JOIN                 oaptPosition AS p ON p.PositionCode = u.PositionCode WHERE   (u.UserID = " + sid.ToString() + " ) ORDER BY p.PositionOrder ");
+            if (sdr.Read())
+            {
+                sid = Convert.ToInt32(sdr.GetValue(0));
+            }
+            else
+            {
+                sid = 999;
+            }
+            da.Close();
 
-                throw;
+            if (fid == 999 && sid != 999)
+            {
+                return false;
+            }
+            if (sid == 999 && fid != 999)
+            {
+                return true;
+            }
+            if (sid == 999 && fid == 999)
+            {
+                return false;
+            }
+            if (fid < sid)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
             }
         }
 
         //一般员工只能对下级进行操作
-        public static bool ReceverIsPermit(string ids, string permitvalue, int uid)
+        public static bool ReceiverIsPermit(string ids, string permitvalue, int uid)
         {
             string[] s = Regex.Split(ids, ",");
               //过滤后前的
@@ -702,7 +670,7 @@ namespace ZenviVia.Role
                     {
                         try
                         {
-                            string[] dep = new Department().GetUserIDsByDeptID(Int32.Parse(s[i].Replace("dep", "").ToString())).Split(',');
+                            string[] dep = new Department().GetUserIDsByDeptID(Int32.Parse(s[i].Replace("dep", ""))).Split(',');
                             foreach (string d in dep)
                             {
                                 if (receiver.Contains(d) == false && d.Trim() != "")
@@ -721,7 +689,7 @@ namespace ZenviVia.Role
                         {
                             try
                             {
-                                string[] com = new Company().GetUserIDsByCompanyID(Int32.Parse(s[i].Replace("com", "").ToString())).Split(',');
+                                string[] com = new Company().GetUserIDsByCompanyID(Int32.Parse(s[i].Replace("com", ""))).Split(',');
                                 foreach (string c in com)
                                 {
                                     if (receiver.Contains(c) == false && c.Trim() != "")
@@ -773,8 +741,7 @@ namespace ZenviVia.Role
         public static int GetAlertType(int uid)
         {
 			DataAccess da=new DataAccess();
-			DataSet ds=null;
-			ds=da.getDataSet("SELECT AlertType FROM oaUsers WHERE UserID="+uid);
+			DataSet ds=da.getDataSet("SELECT AlertType FROM oaUsers WHERE UserID="+uid);
 			if(ds.Tables[0].Rows.Count>0)
 				return Convert.ToInt32(ds.Tables[0].Rows[0][0]);
 			return 0;
@@ -783,8 +750,7 @@ namespace ZenviVia.Role
         //sms
         public static string GetTelNumber(int userid)
         {
-            DataSet ds = null;
-            ds = new DataAccess().getDataSet("SELECT UserMobile FROM oaColleagueContacts WHERE UserID ='" + userid + "'");
+            DataSet ds = new DataAccess().getDataSet("SELECT UserMobile FROM oaColleagueContacts WHERE UserID ='" + userid + "'");
             if (ds.Tables[0].Rows.Count > 0)
                 return ds.Tables[0].Rows[0][0].ToString();
             else
@@ -798,10 +764,7 @@ namespace ZenviVia.Role
             { 
                 DateTime d=Convert.ToDateTime(ds.Tables[0].Rows[0][0].ToString());
                 
-                if(d.Month.ToString()==DateTime.Now.Month.ToString())
-                    if(d.Day.ToString()==DateTime.Now.Day.ToString())
-                        return true;
-                return false;
+                return d.Month == DateTime.Now.Month && d.Day == DateTime.Now.Day;
             }
             return false;
         }
@@ -838,7 +801,6 @@ namespace ZenviVia.Role
             Hashtable receiver = new Hashtable();
             StringBuilder sbId = new StringBuilder();
             StringBuilder sbNumber = new StringBuilder();
-            DataSet ds = new DataSet();
             try
             {
                 for (int i = 0; i < s.Length; i++)
@@ -848,7 +810,7 @@ namespace ZenviVia.Role
                     {
                         try
                         {
-                            string[] dep = new Department().GetUserIDsByDeptID(Int32.Parse(s[i].Replace("dep", "").ToString())).Split(',');
+                            string[] dep = new Department().GetUserIDsByDeptID(Int32.Parse(s[i].Replace("dep", ""))).Split(',');
                             foreach (string d in dep)
                             {
                                 if (receiver.Contains(d) == false && d.Trim() != "")
@@ -867,7 +829,7 @@ namespace ZenviVia.Role
                         {
                             try
                             {
-                                string[] com = new Company().GetUserIDsByCompanyID(Int32.Parse(s[i].Replace("com", "").ToString())).Split(',');
+                                string[] com = new Company().GetUserIDsByCompanyID(Int32.Parse(s[i].Replace("com", ""))).Split(',');
                                 foreach (string c in com)
                                 {
                                     if (receiver.Contains(c) == false && c.Trim() != "")
@@ -902,7 +864,7 @@ namespace ZenviVia.Role
             }
 
             //都是用户ID
-            ds = new DataAccess().getDataSet("SELECT UserMobile FROM oaColleagueContacts WHERE UserID IN (" + sbId + "0)");
+            DataSet ds = new DataAccess().getDataSet("SELECT UserMobile FROM oaColleagueContacts WHERE UserID IN (" + sbId + "0)");
 
             if (ds.Tables[0].Rows.Count > 0)
                 for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
