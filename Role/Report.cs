@@ -225,20 +225,18 @@ namespace ZenviVia.Role
 			{
 				SqlCommand myCommand = new SqlCommand(ADD_NEW_REPORT,myConnection);
 				myCommand.CommandType=CommandType.StoredProcedure ;
-				SqlParameter parameter = null;
-				parameter = myCommand.Parameters.Add(FROMID,SqlDbType.Int);
-				parameter = myCommand.Parameters.Add(TYPEID,SqlDbType.Int);
-				parameter = myCommand.Parameters.Add (TOIDS,SqlDbType.NVarChar,255);
-				parameter = myCommand.Parameters.Add (SUBJECT,SqlDbType.NVarChar,255);
-				parameter = myCommand.Parameters.Add (CONTENT,SqlDbType.NText);
-				parameter = myCommand.Parameters.Add (SENDTIME,SqlDbType.SmallDateTime);
-				parameter = myCommand.Parameters.Add (ATTACHMENTID,SqlDbType.NVarChar,255);
-				parameter = myCommand.Parameters.Add (THEYEAR,SqlDbType.NVarChar,50);
-				parameter = myCommand.Parameters.Add (THEMONTH,SqlDbType.NVarChar,50);
-				parameter = myCommand.Parameters.Add (THEWEEK,SqlDbType.NVarChar,50);
-				parameter = myCommand.Parameters.Add (THEDAY,SqlDbType.NVarChar,50);
-				parameter = myCommand.Parameters.Add (PKID,SqlDbType.Int);
-				parameter.Direction = ParameterDirection.Output;
+				myCommand.Parameters.Add(FROMID,SqlDbType.Int);
+				myCommand.Parameters.Add(TYPEID,SqlDbType.Int);
+				myCommand.Parameters.Add (TOIDS,SqlDbType.NVarChar,255);
+				myCommand.Parameters.Add (SUBJECT,SqlDbType.NVarChar,255);
+				myCommand.Parameters.Add (CONTENT,SqlDbType.NText);
+				myCommand.Parameters.Add (SENDTIME,SqlDbType.SmallDateTime);
+				myCommand.Parameters.Add (ATTACHMENTID,SqlDbType.NVarChar,255);
+				myCommand.Parameters.Add (THEYEAR,SqlDbType.NVarChar,50);
+				myCommand.Parameters.Add (THEMONTH,SqlDbType.NVarChar,50);
+				myCommand.Parameters.Add (THEWEEK,SqlDbType.NVarChar,50);
+				myCommand.Parameters.Add (THEDAY,SqlDbType.NVarChar,50);
+				myCommand.Parameters.Add (PKID,SqlDbType.Int).Direction = ParameterDirection.Output;
 				
 				myCommand.Parameters[FROMID].Value = from_id ; 
                 myCommand.Parameters[TYPEID].Value = typeid;
@@ -273,11 +271,9 @@ namespace ZenviVia.Role
 			{
 				SqlCommand myCommand = new SqlCommand(ADD_NEW_REPORTBOARD,myConnection);
 				myCommand.CommandType=CommandType.StoredProcedure ;
-				SqlParameter parameter = null;
-				parameter = myCommand.Parameters.Add (SUBJECT,SqlDbType.NVarChar,255);
-				parameter = myCommand.Parameters.Add (CONTENT,SqlDbType.NText);
-				parameter = myCommand.Parameters.Add(PKID,SqlDbType.Int);
-				parameter.Direction = ParameterDirection.Output;
+				myCommand.Parameters.Add (SUBJECT,SqlDbType.NVarChar,255);
+				myCommand.Parameters.Add (CONTENT,SqlDbType.NText);
+				myCommand.Parameters.Add(PKID,SqlDbType.Int).Direction = ParameterDirection.Output;
 				
 				myCommand.Parameters[SUBJECT].Value = subject ; 
 				myCommand.Parameters[CONTENT].Value = content ;
@@ -303,9 +299,7 @@ namespace ZenviVia.Role
 		{
 			access = new DataAccess();
             //权限检查,只有参与人员和上级可以查看
-            bool p = CheckReportPermit(nid, uid);
-
-            if (p)
+            if (CheckReportPermit(nid, uid))
             {
                 string sql = "SELECT a.Subject,a.Content,a.SendTime,a.AttachmentID,(select TrueName from oaUsers as sub where sub.userid=a.FromID) as FromName,a.FromID FROM oaReports a WHERE a.ReportId=" + nid;
                 try
@@ -358,19 +352,19 @@ namespace ZenviVia.Role
             else
             {
                 string[] userinfos = Users.UserGetInfo(uid);
-                string ff = GetUserPositionOrder(uid);//判断自己级别
+                string positionorder = GetUserPositionOrder(uid);//判断自己级别
                 try
                 {
                     //找符合条件的人，该人比自己级别低，同部门，该人对自己的日报有权限
-                    SqlDataReader sqlReader = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, "select distinct a.userid from oaUsers a ,oaptpositionuser b ,oaptposition c where a.deptcode=" + userinfos[2] + " and b.positioncode=c.positioncode and b.userid=a.userid and c.positionorder>" + ff + " and c.positionorder!='999' order by a.userid  ", sqlParms);
+                    SqlDataReader sqlReader = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, "select distinct a.userid from oaUsers a ,oaptpositionuser b ,oaptposition c where a.deptcode=" + userinfos[2] + " and b.positioncode=c.positioncode and b.userid=a.userid and c.positionorder>" + positionorder + " and c.positionorder!='999' order by a.userid  ", sqlParms);
                     string userids = "0";
                     while (sqlReader.Read())
                     {
-                        userids = userids + ',' + GetReceiveReports2(sqlReader.GetValue(0).ToString());
+                        userids = userids + ',' + GetReceivedReportIDs(sqlReader.GetValue(0).ToString());
                     }
                     sqlReader.Close();
 
-                    userids = userids + "," + GetReceiveReports2(uid);
+                    userids = userids + "," + GetReceivedReportIDs(uid);
 
                     userids = Tools.GetDistValues(userids);
 
@@ -395,7 +389,7 @@ namespace ZenviVia.Role
 		public DataSet GetReceiveReports(string uid)
 		{
             string[] userinfos = Users.UserGetInfo(uid);
-            string ff = GetUserPositionOrder(uid); //得到登陆者的职位级别
+            string positionorder = GetUserPositionOrder(uid); //得到登陆者的职位级别
 
             SqlParameter[] sqlParms = { new SqlParameter(USERID, SqlDbType.Int) };
             sqlParms[0].Value = uid;
@@ -403,20 +397,19 @@ namespace ZenviVia.Role
             //所有职位级别大且在同部门的员工其可以见到下级的日报
             try
             {
-                SqlDataReader sqlReader = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, "select distinct a.userid from oaUsers a ,oaptpositionuser b ,oaptposition c where a.deptcode=" + userinfos[2] + " and b.positioncode=c.positioncode and b.userid=a.userid and c.positionorder>" + ff + " and c.positionorder!='999' order by a.userid  ", sqlParms);
+                SqlDataReader sqlReader = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, "select distinct a.userid from oaUsers a ,oaptpositionuser b ,oaptposition c where a.deptcode=" + userinfos[2] + " and b.positioncode=c.positioncode and b.userid=a.userid and c.positionorder>" + positionorder + " and c.positionorder!='999' order by a.userid  ", sqlParms);
 
                 string userids = "0";
                 while (sqlReader.Read())
                 {
-                    userids = userids + ',' + GetReceiveReports2(sqlReader.GetValue(0).ToString());
+                    userids = userids + ',' + GetReceivedReportIDs(sqlReader.GetValue(0).ToString());
                 }
                 sqlReader.Close();
-                userids = userids + "," + GetReceiveReports2(uid);
+                userids = userids + "," + GetReceivedReportIDs(uid);
 
                 userids = Tools.GetDistValues(userids);
 
-                DataSet ds = access.getDataSet("SELECT a.ReportId,a.Subject,a.Content,a.SendTime,(select TrueName from oaUsers as sub where sub.userid=a.FromId) as FromName ,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers as sub where sub.userid=a.FromId)) as DeptName, ReportType= case a.TypeId when 1 then '日报' when 2 then '周报' when 3 then '月报' when 4 then '年报' end FROM oaReports a where a.ReportId in (" + userids + ")  ORDER BY a.ReportId DESC", "oaReports");
-                return ds;
+                return access.getDataSet("SELECT a.ReportId,a.Subject,a.Content,a.SendTime,(select TrueName from oaUsers as sub where sub.userid=a.FromId) as FromName ,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers as sub where sub.userid=a.FromId)) as DeptName, ReportType= case a.TypeId when 1 then '日报' when 2 then '周报' when 3 then '月报' when 4 then '年报' end FROM oaReports a where a.ReportId in (" + userids + ")  ORDER BY a.ReportId DESC", "oaReports");
             }
             catch (Exception ex)
             {
@@ -430,7 +423,7 @@ namespace ZenviVia.Role
         /// </summary>
         /// <param name="uid">接收人ID</param>
         /// <returns>报告ID</returns>
-        public string GetReceiveReports2(string uid)
+        public string GetReceivedReportIDs(string uid)
         {
             SqlParameter[] sqlParms = { new SqlParameter(USERID, SqlDbType.Int) };
             sqlParms[0].Value = uid;
@@ -475,16 +468,16 @@ namespace ZenviVia.Role
             SqlParameter[] sqlParms = { new SqlParameter(USERID, SqlDbType.Int) };
             sqlParms[0].Value = uid; //得到登陆者的职位级别
 
-            string ff = "999";
+            string positionorder = "999";
             try
             {
                 SqlDataReader sqlReader = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, "select b.positionorder from oaptposition b inner join oaptpositionuser c on b.positioncode=c.positioncode and c.userid=" + USERID + " order by b.positionorder desc", sqlParms);
                 while (sqlReader.Read())
                 {
-                    ff = sqlReader.GetValue(0).ToString();
+                    positionorder = sqlReader.GetValue(0).ToString();
                 }
                 sqlReader.Close();
-                return ff;
+                return positionorder;
             }
             catch (Exception ex)
             {
@@ -500,11 +493,8 @@ namespace ZenviVia.Role
 		/// <param name="fromid">查看的人</param>
 		/// <param name="datestr">报告类型及日期</param>
 		/// <returns></returns>
-		public DataSet GetReceiveReportsf(string uid, string fromid, string datestr)
+		public DataSet GetReportsFrom(string uid, string fromid, string datestr)
 		{
-			SqlParameter[] sqlParms2 = {  new SqlParameter(USERID, SqlDbType.Int) };
-			sqlParms2[0].Value = uid;
-
 			string[] datess = datestr.Split('-');//2004-1-1
 
 			string strsql = "";
@@ -583,8 +573,7 @@ namespace ZenviVia.Role
 			
 			try
 			{
-				DataSet ds = GetReportDataSet(strsql, parms.ToArray());
-				return ds;
+				return GetReportDataSet(strsql, parms.ToArray());
 			}
 			catch (Exception ex)
 			{
@@ -618,8 +607,7 @@ namespace ZenviVia.Role
 		{
 			SqlParameter[] sqlParms = { new SqlParameter(USERID, SqlDbType.Int) };
 			sqlParms[0].Value = uid;
-			DataSet ds = GetReportDataSet("SELECT a.ReportId,a.Subject,a.Content,a.SendTime,(select username from oaUsers as sub where sub.userid=a.FromId) as FromName ,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers as sub where sub.userid=a.FromId)) as DeptName,ReportType= case a.TypeId when 1 then '日报' when 2 then '周报' when 3 then '月报' when 4 then '年报' end FROM oaReports a WHERE a.FromId=" + USERID + "  ORDER BY a.ReportId DESC", sqlParms);
-			return ds;
+			return GetReportDataSet("SELECT a.ReportId,a.Subject,a.Content,a.SendTime,(select username from oaUsers as sub where sub.userid=a.FromId) as FromName ,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers as sub where sub.userid=a.FromId)) as DeptName,ReportType= case a.TypeId when 1 then '日报' when 2 then '周报' when 3 then '月报' when 4 then '年报' end FROM oaReports a WHERE a.FromId=" + USERID + "  ORDER BY a.ReportId DESC", sqlParms);
 		}
         //取发出的报告  根据标题关键字搜索
         public DataSet GetSendReportsBySearch(string notify_subject, string uid)
@@ -627,17 +615,14 @@ namespace ZenviVia.Role
             SqlParameter[] sqlParms = { new SqlParameter(USERID, SqlDbType.Int) };
             sqlParms[0].Value = uid;
             string strsql = "SELECT a.ReportId,a.Subject,a.Content,a.SendTime,(select username from oaUsers as sub where sub.userid=a.FromId) as FromName ,(select DepartmentName from oaptDepartment where DepartmentCode=(select DeptCode from oaUsers as sub where sub.userid=a.FromId)) as DeptName,ReportType= case a.TypeId when 1 then '日报' when 2 then '周报' when 3 then '月报' when 4 then '年报' end FROM oaReports a WHERE a.FromId=" + USERID;
-            string subject = " AND Subject LIKE '%" + (notify_subject ?? "").Replace("'", "''") + "%'";
-
             if (notify_subject != "")
             {
-                strsql = strsql + subject;
+                strsql = strsql + " AND Subject LIKE '%" + (notify_subject ?? "").Replace("'", "''") + "%'";
             }
             strsql = strsql + " ORDER BY ReportId DESC";
             try
             {
-                DataSet ds = GetReportDataSet(strsql, sqlParms);
-                return ds;
+                return GetReportDataSet(strsql, sqlParms);
             }
             catch (Exception ex)
             {
@@ -646,7 +631,7 @@ namespace ZenviVia.Role
             }
         }
         //取发出的报告  根据年和月搜索
-        public DataSet GetSendReportsBySearch2(int year, int month, string uid)
+        public DataSet GetSendReportsByMonth(int year, int month, string uid)
         {
             SqlParameter[] sqlParms = { new SqlParameter(USERID, SqlDbType.Int) };
             sqlParms[0].Value = uid;
@@ -654,19 +639,12 @@ namespace ZenviVia.Role
             DateTime startmonth = new DateTime(year, month, 1);
             DateTime endmonth = startmonth.AddMonths(1);
 
-            string fromdate = startmonth.ToString("yyyy-MM-dd");
-            string todate = endmonth.ToString("yyyy-MM-dd");
-
-            string startdate = "AND a.SendTime>='" + fromdate + "'";
-            string enddate = " AND a.SendTime<'" + todate + "'";
-
-            strsql = strsql + startdate + enddate;
+            strsql = strsql + "AND a.SendTime>='" + startmonth.ToString("yyyy-MM-dd") + "' AND a.SendTime<'" + endmonth.ToString("yyyy-MM-dd") + "'";
 
             strsql = strsql + " ORDER BY ReportId DESC";
             try
             {
-                DataSet ds = GetReportDataSet(strsql, sqlParms);
-                return ds;
+                return GetReportDataSet(strsql, sqlParms);
             }
             catch (Exception ex)
             {
@@ -676,118 +654,102 @@ namespace ZenviVia.Role
         }
 		public bool CheckPermit(int fid, int sid)
 		{
-			try
+			//取fid的PositionCode
+            DataAccess dal = new DataAccess();
+			SqlDataReader dr = dal.GetSqlDataReader("SELECT   TOP 1  p.PositionOrder  FROM      oaptPositionUser AS u INNER JOIN                 oaptPosition AS p ON p.PositionCode = u.PositionCode WHERE   (u.UserID = "+fid.ToString()+" ) ORDER BY p.PositionOrder ");
+			if(dr.Read())
 			{
-				//取fid的PositionCode
-                DataAccess dal = new DataAccess();
-				SqlDataReader dr = dal.GetSqlDataReader("SELECT   TOP 1  p.PositionOrder  FROM      oaptPositionUser AS u INNER JOIN                 oaptPosition AS p ON p.PositionCode = u.PositionCode WHERE   (u.UserID = "+fid.ToString()+" ) ORDER BY p.PositionOrder ");
-				if(dr.Read())
-				{
-					fid = Convert.ToInt32(dr.GetValue(0));
-				}
-				else
-				{
-					fid = 999;
-				}
-				dal.Close(); 
-				dr = dal.GetSqlDataReader("SELECT   TOP 1  p.PositionOrder  FROM      oaptPositionUser AS u INNER JOIN                 oaptPosition AS p ON p.PositionCode = u.PositionCode WHERE  u.userid in (select UserID from oaUsers where DeptCode = "+sid.ToString()+" ) ORDER BY p.PositionOrder");
-				if(dr.Read())
-				{
-					sid = Convert.ToInt32(dr.GetValue(0));
-				}
-				else
-				{
-					sid = 999;
-				}
-				dr.Close(); 
-				dal.Close(); 
-
-				if ( fid == 999 && sid != 999)
-				{
-					return false;
-				}
-				if ( sid == 999 && fid != 999)
-				{
-					return true;
-				}
-				if (sid == 999 && fid == 999)
-				{
-					return false;
-				}
-				if (fid <= sid)
-				{
-					return true;
-				}
-				else
-				{
-					return false;
-				}
+				fid = Convert.ToInt32(dr.GetValue(0));
 			}
-			catch (Exception)
+			else
 			{
-			
-				throw;
+				fid = 999;
+			}
+			dal.Close(); 
+			dr = dal.GetSqlDataReader("SELECT   TOP 1  p.PositionOrder  FROM      oaptPositionUser AS u INNER JOIN                 oaptPosition AS p ON p.PositionCode = u.PositionCode WHERE  u.userid in (select UserID from oaUsers where DeptCode = "+sid.ToString()+" ) ORDER BY p.PositionOrder");
+			if(dr.Read())
+			{
+				sid = Convert.ToInt32(dr.GetValue(0));
+			}
+			else
+			{
+				sid = 999;
+			}
+			dr.Close(); 
+			dal.Close(); 
+
+			if ( fid == 999 && sid != 999)
+			{
+				return false;
+			}
+			if ( sid == 999 && fid != 999)
+			{
+				return true;
+			}
+			if (sid == 999 && fid == 999)
+			{
+				return false;
+			}
+			if (fid <= sid)
+			{
+				return true;
+			}
+			else
+			{
+				return false;
 			}
 		}
 
 
-		public bool CheckPermit2(int fid, int sid)
+		public bool CheckUserPermit(int fid, int sid)
 		{
-			try
+			if (fid == sid)
 			{
-				if (fid == sid)
-				{
-					return true;
-				}
-				//取fid的PositionCode
-				DataAccess dal = new DataAccess();
-				SqlDataReader dr = dal.GetSqlDataReader("SELECT   TOP 1  p.PositionOrder  FROM      oaptPositionUser AS u INNER JOIN                 oaptPosition AS p ON p.PositionCode = u.PositionCode WHERE   (u.UserID = "+fid.ToString()+" ) ORDER BY p.PositionOrder ");
-				if(dr.Read())
-				{
-					fid = Convert.ToInt32(dr.GetValue(0));
-				}
-				else
-				{
-					fid = 999;
-				}
-				dal.Close(); 
-				dr = dal.GetSqlDataReader("SELECT   TOP 1  p.PositionOrder  FROM      oaptPositionUser AS u INNER JOIN                 oaptPosition AS p ON p.PositionCode = u.PositionCode WHERE   (u.UserID = "+sid.ToString()+" ) ORDER BY p.PositionOrder ");
-				if(dr.Read())
-				{
-					sid = Convert.ToInt32(dr.GetValue(0));
-				}
-				else
-				{
-					sid = 999;
-				}
-				dr.Close(); 
-				dal.Close(); 
-
-				if ( fid == 999 && sid != 999)
-				{
-					return false;
-				}
-				if ( sid == 999 && fid != 999)
-				{
-					return true;
-				}
-				if (sid == 999 && fid == 999)
-				{
-					return false;
-				}
-				if (fid < sid)
-				{
-					return true;
-				}
-				else
-				{
-					return false;
-				}
+				return true;
 			}
-			catch (Exception)
+			//取fid的PositionCode
+			DataAccess dal = new DataAccess();
+			SqlDataReader dr = dal.GetSqlDataReader("SELECT   TOP 1  p.PositionOrder  FROM      oaptPositionUser AS u INNER JOIN                 oaptPosition AS p ON p.PositionCode = u.PositionCode WHERE   (u.UserID = "+fid.ToString()+" ) ORDER BY p.PositionOrder ");
+			if(dr.Read())
 			{
-			
-				throw;
+				fid = Convert.ToInt32(dr.GetValue(0));
+			}
+			else
+			{
+				fid = 999;
+			}
+			dal.Close(); 
+			dr = dal.GetSqlDataReader("SELECT   TOP 1  p.PositionOrder  FROM      oaptPositionUser AS u INNER JOIN                 oaptPosition AS p ON p.PositionCode = u.PositionCode WHERE   (u.UserID = "+sid.ToString()+" ) ORDER BY p.PositionOrder ");
+			if(dr.Read())
+			{
+				sid = Convert.ToInt32(dr.GetValue(0));
+			}
+			else
+			{
+				sid = 999;
+			}
+			dr.Close(); 
+			dal.Close(); 
+
+			if ( fid == 999 && sid != 999)
+			{
+				return false;
+			}
+			if ( sid == 999 && fid != 999)
+			{
+				return true;
+			}
+			if (sid == 999 && fid == 999)
+			{
+				return false;
+			}
+			if (fid < sid)
+			{
+				return true;
+			}
+			else
+			{
+				return false;
 			}
 		}
        //返回该作者是否有未读的报告记录（最多为1）

@@ -137,8 +137,7 @@ namespace ZenviVia.Role
 			sqlParams[1].Value = uid;
 			try
 			{
-				DataSet MySet = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.StoredProcedure,"GetCommentsByReportIDANDUserID",sqlParams);
-				return MySet;
+				return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.StoredProcedure,"GetCommentsByReportIDANDUserID",sqlParams);
 			}
 			catch(Exception e)
 			{
@@ -156,7 +155,6 @@ namespace ZenviVia.Role
 		/// <returns></returns>
 		public bool AddNewReportStep()
 		{
-			DataAccess access = new DataAccess();
 			access.insertRow("oaReportStep","ReportID, ReportAuthorID,CommentUid, IsRead",ReportID+","+ReportAuthorID+","+CommentUid+","+IsRead);
 			access.UpdateRow("oaReportStep","IsRead =1 WHERE ReportAuthorID="+CommentUid+" and ReportID="+ReportID);
 
