@@ -209,12 +209,12 @@ namespace ZenviVia.Data
 			return where == null || where.Trim().Length == 0 ? "" : " WHERE " + where;
 		}
 
-		public int PriratiaExecuteNonQuery(string sql)
+		public int ExecuteNonQuery(string sql)
 		{
 			return Execute(sql);
 		}
 
-		public DataSet PriratiaExecuteDataSet(string sql)
+		public DataSet ExecuteDataSet(string sql)
 		{
 			return getDataSet(sql);
 		}

@@ -163,29 +163,27 @@ namespace ZenviVia.Role
             {
                 SqlCommand cmd = new SqlCommand("AddNewAddon", conn);
                 cmd.CommandType = CommandType.StoredProcedure;
-                SqlParameter parameter = null;
-                parameter = cmd.Parameters.Add("@userid", SqlDbType.Int);
-                parameter = cmd.Parameters.Add("@filename", SqlDbType.NVarChar, 255);
-                parameter = cmd.Parameters.Add("@filepath", SqlDbType.NVarChar, 255);
-                parameter = cmd.Parameters.Add("@fileext", SqlDbType.NVarChar, 255);
-                parameter = cmd.Parameters.Add("@filesize", SqlDbType.Int);
-                parameter = cmd.Parameters.Add("@filereadme", SqlDbType.NVarChar, 255);
-                parameter = cmd.Parameters.Add("@isphoto", SqlDbType.Int);
-                parameter = cmd.Parameters.Add("@addtime", SqlDbType.SmallDateTime);
-                parameter = cmd.Parameters.Add("@fileremark", SqlDbType.NText);
-                parameter = cmd.Parameters.Add("@issave", SqlDbType.Int);
-                parameter = cmd.Parameters.Add("@photofile", SqlDbType.NVarChar, 255);
-                parameter = cmd.Parameters.Add("@documentid", SqlDbType.Int);
-                parameter = cmd.Parameters.Add("@photowidth", SqlDbType.Int);
-                parameter = cmd.Parameters.Add("@photoheight", SqlDbType.Int);
-                parameter = cmd.Parameters.Add("@viewnum", SqlDbType.Int);
-                parameter = cmd.Parameters.Add("@isdel", SqlDbType.Int);
-                parameter = cmd.Parameters.Add("@phototitle", SqlDbType.NVarChar, 255);
-                parameter = cmd.Parameters.Add("@originfilename", SqlDbType.NVarChar, 255);
-                parameter = cmd.Parameters.Add("@addonType", SqlDbType.Int);
-                parameter = cmd.Parameters.Add("@mainid", SqlDbType.Int);
-                parameter = cmd.Parameters.Add("@PKID", SqlDbType.Int);
-                parameter.Direction = ParameterDirection.Output;
+                cmd.Parameters.Add("@userid", SqlDbType.Int);
+                cmd.Parameters.Add("@filename", SqlDbType.NVarChar, 255);
+                cmd.Parameters.Add("@filepath", SqlDbType.NVarChar, 255);
+                cmd.Parameters.Add("@fileext", SqlDbType.NVarChar, 255);
+                cmd.Parameters.Add("@filesize", SqlDbType.Int);
+                cmd.Parameters.Add("@filereadme", SqlDbType.NVarChar, 255);
+                cmd.Parameters.Add("@isphoto", SqlDbType.Int);
+                cmd.Parameters.Add("@addtime", SqlDbType.SmallDateTime);
+                cmd.Parameters.Add("@fileremark", SqlDbType.NText);
+                cmd.Parameters.Add("@issave", SqlDbType.Int);
+                cmd.Parameters.Add("@photofile", SqlDbType.NVarChar, 255);
+                cmd.Parameters.Add("@documentid", SqlDbType.Int);
+                cmd.Parameters.Add("@photowidth", SqlDbType.Int);
+                cmd.Parameters.Add("@photoheight", SqlDbType.Int);
+                cmd.Parameters.Add("@viewnum", SqlDbType.Int);
+                cmd.Parameters.Add("@isdel", SqlDbType.Int);
+                cmd.Parameters.Add("@phototitle", SqlDbType.NVarChar, 255);
+                cmd.Parameters.Add("@originfilename", SqlDbType.NVarChar, 255);
+                cmd.Parameters.Add("@addonType", SqlDbType.Int);
+                cmd.Parameters.Add("@mainid", SqlDbType.Int);
+                cmd.Parameters.Add("@PKID", SqlDbType.Int).Direction = ParameterDirection.Output;
                 cmd.Parameters["@userid"].Value = this.userid;
                 cmd.Parameters["@filename"].Value = this.filename + this.fileext;
                 cmd.Parameters["@filepath"].Value = this.filepath;
@@ -324,7 +322,7 @@ namespace ZenviVia.Role
         /// <param name="IDS">附件ID字符串</param>
         public static string GetAddonIconByAddonIDS(int nid, string IDS, int type)
         {
-            if (IDS != "" && IDS != string.Empty && IDS != "0")
+            if (IDS != "" && IDS != "0")
             {
                 StringBuilder sb = new StringBuilder();
                 string[] arrID = IDS.Split(',');
@@ -339,11 +337,11 @@ namespace ZenviVia.Role
                 return "&nbsp;";
             }
         }
-        public void DeleteAddon(string[] p, int more, string spath)
+        public void DeleteAddon(string[] ids, int more, string spath)
         {
             if (more == 1)
             {
-                foreach (string s in p)
+                foreach (string s in ids)
                 {
                     foreach (string ss in s.Split(','))
                     {
@@ -358,7 +356,7 @@ namespace ZenviVia.Role
             }
             else
             {
-                foreach (string s in p)
+                foreach (string s in ids)
                 {
                     if (s != "")
                     {
@@ -368,10 +366,10 @@ namespace ZenviVia.Role
             }
         }
 
-        private void DelAddon(int p, string spath)
+        private void DelAddon(int id, string spath)
         {
             DataAccess da = new DataAccess();
-            SqlDataReader dr = da.GetSqlDataReader("select FilePath, FileName ,FileExt,OriginFileName from oaAddons  where AddonID= " + p);
+            SqlDataReader dr = da.GetSqlDataReader("select FilePath, FileName ,FileExt,OriginFileName from oaAddons  where AddonID= " + id);
             if (dr.Read())
             {
                 try
@@ -379,7 +377,7 @@ namespace ZenviVia.Role
                     System.IO.File.Delete(spath + dr[0].ToString() + dr[1].ToString());
                 }
                 catch (Exception) { }
-                da.PriratiaExecuteNonQuery("delete from oaaddons where addonid=" + p.ToString());
+                da.ExecuteNonQuery("delete from oaaddons where addonid=" + id);
             }
             dr.Close();
             da.Close();
@@ -404,11 +402,6 @@ namespace ZenviVia.Role
                     str = str + "<a href='../DownFile.aspx?type=2&id=" + Convert.ToString(dr.GetValue(4)) + "'><img alt='点此下载附件：" + EncodeAttribute(Convert.ToString(dr.GetValue(3))) + "' src='../Images/folder.gif' border='0' /></a>&nbsp;";
                 }
                 return str;
-            }
-            catch (Exception)
-            {
-
-                throw;
             }
             finally
             {

@@ -8,22 +8,22 @@ namespace ZenviVia.Role
     public class Assets
     {
 
-        public System.Data.DataSet GetAssetInfo()
+        public DataSet GetAssetInfo()
         {
             DataAccess da = new DataAccess();
             string strSql = "select * from oaAssets";
-            return da.PriratiaExecuteDataSet(strSql);
+            return da.ExecuteDataSet(strSql);
         }
-        public System.Data.DataSet GetAssetInfoByID(int AssetID)
+        public DataSet GetAssetInfoByID(int AssetID)
         {
             DataAccess da = new DataAccess();
             string strSql = "select * from oaAssets where AssetID=" + AssetID;
-            return da.PriratiaExecuteDataSet(strSql);
+            return da.ExecuteDataSet(strSql);
         }
         public int AddAssetInfo()
         {
             int result = 0;
-            DataAccess da = new DataAccess(); ;
+            DataAccess da = new DataAccess();
             SqlParameter[] parameters = {
 					da.MakeInParam("@AssetName", SqlDbType.NVarChar,50, AssetName),
 					da.MakeInParam("@AssetNum", SqlDbType.NVarChar,50, AssetNum),
@@ -37,10 +37,6 @@ namespace ZenviVia.Role
             catch (Exception ex)
             {
                 Error.Log(ex.ToString());
-            }
-            finally
-            {
-                da = null;
             }
             return result;
         }
@@ -62,10 +58,6 @@ namespace ZenviVia.Role
                 Error.Log(ex.ToString());
                 return false;
             }
-            finally
-            {
-                da = null;
-            }
         }
 
 
@@ -85,24 +77,10 @@ namespace ZenviVia.Role
         public static void Log(string message)
         {
 
-            System.IO.StreamWriter log = null;
-            if (System.IO.File.Exists(FILE_NAME))
+            using (System.IO.StreamWriter log = System.IO.File.AppendText(FILE_NAME))
             {
-                log = System.IO.File.AppendText(FILE_NAME);
                 log.WriteLine(DateTime.Now.ToString() + "\t" + message);
                 log.WriteLine();
-                log.Close();
-            }
-            else
-            {
-                log = System.IO.File.CreateText(FILE_NAME);
-                log.WriteLine(DateTime.Now.ToString() + "\t" + message);
-                log.WriteLine();
-                log.Close();
-            }
-            if (log != null)
-            {
-                log.Dispose();
             }
 
         }
