@@ -33,11 +33,11 @@ namespace ZenviVia.Role
 		/// <summary>
 		/// 收到的消息,Type "0" 新消息(读出后标为已读),"1" 已读消息
 		/// </summary>
-		public SqlDataReader RevceivSMS(string UserID, string Type)
+		public SqlDataReader ReceiveSMS(string UserID, string Type)
 		{
 			DataAccess da = new DataAccess();
 			SqlDataReader dr;
-			da.RunProc("RevceivSMS", new SqlParameter[] {
+			da.RunProc("ReceiveSMS", new SqlParameter[] {
 				da.MakeInParam("@UserID", SqlDbType.Int, 4, Convert.ToInt32(UserID)),
 				da.MakeInParam("@Type", SqlDbType.Int, 4, Convert.ToInt32(Type)) }, out dr);
 			return dr;

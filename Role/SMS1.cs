@@ -1,10 +1,7 @@
 using System.Data.SqlClient;
 using ZenviVia.Data;
-using System.Web;
-using System.Web.Hosting;
 using System;
 using System.Data;
-using ZenviVia.Role;
 namespace ZenviVia.Role
 {
 	public class SMS1
@@ -64,7 +61,7 @@ namespace ZenviVia.Role
 			}
 			catch (Exception ex)
 			{
-				ZenviVia.Role.Error.Log(ex.Message);
+				Error.Log(ex.Message);
 				return false;
 			}
 			
@@ -83,21 +80,14 @@ namespace ZenviVia.Role
 				Connection();
 			}
 
-			if(Sms_Send(TelNumber,SMSText)==1) 
-			{ 
-				return true;
-			}
-			else
-			{
-				return false;
-			}
+			return Sms_Send(TelNumber,SMSText)==1;
 		}
 
 		/// <summary>
 		/// 添加短信
 		/// </summary>
 		/// <param name="SenderID"></param>
-		/// <param name="RevceiverID"></param>
+		/// <param name="ReceiverID"></param>
 		/// <param name="ReceiverTEL"></param>
 		/// <param name="Topic"></param>
 		/// <param name="Content"></param>
@@ -105,12 +95,12 @@ namespace ZenviVia.Role
 		/// <param name="Type"></param>
 		/// <param name="Sendtime"></param>
 		/// <returns></returns>
-		public bool AddSMS(string SenderID,string RevceiverID,string ReceiverTEL,string Topic,string Content,int Status,int Type,DateTime Sendtime)
+		public bool AddSMS(string SenderID,string ReceiverID,string ReceiverTEL,string Topic,string Content,int Status,int Type,DateTime Sendtime)
 		{
 			DataAccess da=new DataAccess();
 			SqlParameter[] sqlParams ={
 											  da.MakeInParam("@SenderID",  SqlDbType.VarChar, 10000, SenderID),
-										      da.MakeInParam("@ReceiverID",  SqlDbType.VarChar, 10000, RevceiverID),
+										      da.MakeInParam("@ReceiverID",  SqlDbType.VarChar, 10000, ReceiverID),
    										      da.MakeInParam("@ReceiverTEL",  SqlDbType.VarChar, 1000, ReceiverTEL),
 											  da.MakeInParam("@Topic",  SqlDbType.VarChar, 10000, Topic),
 											  da.MakeInParam("@Content",  SqlDbType.VarChar, 10000, Content),
@@ -146,7 +136,6 @@ namespace ZenviVia.Role
 				MySet = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text,cmdText);
 				return MySet.Tables[0];
 			}
-			catch {throw;}
 			finally
 			{
 				if(MySet!=null)
@@ -168,7 +157,6 @@ namespace ZenviVia.Role
 				MySet = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text,cmdText);
 				return MySet.Tables[0];
 			}
-			catch {throw;}
 			finally
 			{
 				if(MySet!=null)
@@ -192,7 +180,6 @@ namespace ZenviVia.Role
 				MySet = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text,cmdText);
 				return MySet.Tables[0];
 			}
-			catch {throw;}
 			finally
 			{
 				if(MySet!=null)
@@ -209,16 +196,12 @@ namespace ZenviVia.Role
 		/// <returns>返回真或者假</returns>
 		public bool DelSMS(string[] IDS, out int n)
 		{
-			try
+			foreach(string i in IDS)
 			{
-				foreach(string i in IDS)
-				{
-					SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.Text,"delete from oaSMS1 where SMSID=@SMSID",new SqlParameter[]{new SqlParameter("@SMSID",(object)i ?? DBNull.Value)});
-				}
-				n = IDS.Length;
-				return true;
+				SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.Text,"delete from oaSMS1 where SMSID=@SMSID",new SqlParameter[]{new SqlParameter("@SMSID",(object)i ?? DBNull.Value)});
 			}
-			catch {throw ; }
+			n = IDS.Length;
+			return true;
 		}
 
 
@@ -229,12 +212,8 @@ namespace ZenviVia.Role
 		/// <returns>返回真或者假</returns>
 		public bool DelSMS(int userid,int id)
 		{
-			try
-			{
-				SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.Text,"delete from oaSMS1 where SMSID='"+id+"' and SenderID="+userid);
-				return true;
-			}
-			catch {throw ; }
+			SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.Text,"delete from oaSMS1 where SMSID='"+id+"' and SenderID="+userid);
+			return true;
 		}
 			
 	}

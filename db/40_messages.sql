@@ -36,7 +36,7 @@ BEGIN
 END //
 
 -- Type 0: new messages, which become read once given out; Type 1: read messages
-CREATE PROCEDURE RevceivSMS(IN UserID INT, IN Type INT)
+CREATE PROCEDURE ReceiveSMS(IN UserID INT, IN Type INT)
 BEGIN
   DECLARE m INT;
   SELECT MAX(s.SMSID) INTO m FROM oaSMS s WHERE s.ReceiverID = UserID;

@@ -109,7 +109,7 @@ namespace ZenviVia.Web.SubModule.Message
 
         protected void ViewSMS(string smstype)
         {
-            DataTable dtt = Tools.ConvertDataReaderToDataTable(smsbox.RevceivSMS(Session["userid"].ToString(), smstype));
+            DataTable dtt = Tools.ConvertDataReaderToDataTable(smsbox.ReceiveSMS(Session["userid"].ToString(), smstype));
             if (dtt == null || dtt.Rows.Count == 0)
             {
                 ButtonDel.Visible = false;
