@@ -12,7 +12,7 @@ namespace ZenviVia.Role
     /// </summary>
     public class Department
     {
-        #region 架构函数
+        #region 构造函数
         public Department()
         {
 

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Text;
 using System.Data;
 using Email.POP3;
@@ -15,7 +14,6 @@ namespace ZenviVia.Role
         public bool Login(string serveraddress, string username, string password,int userid, int count)
         {
             objPOP3 = new POP3(serveraddress, username, password);
-            DataTable dt = (new DataTable());
 
             String s = "";
             if (objPOP3.Connect())
@@ -157,7 +155,7 @@ namespace ZenviVia.Role
             String att = "";
             String subj = "";
             String body;
-            DataTable dt = (new DataTable());
+            DataTable dt = new DataTable();
             if (objPOP3.Connect())
                 s = "Connected";
             else s = "Can't connect";
@@ -297,7 +295,7 @@ namespace ZenviVia.Role
         //附件保存
         static string processAttSave(Attachment att, int userid)
         {
-            Role.Addon addon = new Addon();
+            Addon addon = new Addon();
             int OutFileID;
             DateTime dt = DateTime.Now;
             string strPath = SystemConfig.EmailPath + dt.Year + "/" + dt.Month + "/" + dt.Day + "/";
@@ -395,7 +393,7 @@ namespace ZenviVia.Role
             objPOP3 = new POP3(serveraddress, username, password);
             String s = "";
             String sx;
-            DataTable dt = (new DataTable());
+            DataTable dt = new DataTable();
             if (objPOP3.Connect())
                 s = "Connected";
             else s = "Can't connect";
@@ -456,7 +454,7 @@ namespace ZenviVia.Role
             objPOP3 = new POP3(serveraddress, username, password);
             String s = "";
             String sx;
-            DataTable dt = (new DataTable());
+            DataTable dt = new DataTable();
 
             if (objPOP3.Connect())
                 s = "Connected";

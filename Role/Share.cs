@@ -1,7 +1,5 @@
 using System;
-using System.Linq;
 using System.Data;
-using Email.POP3;
 
 namespace ZenviVia.Role
 {
@@ -19,14 +17,10 @@ namespace ZenviVia.Role
         /// <returns>数据集</returns>
         public DataSet GetReceiveDoc(string uid)
         {
-            System.Data.SqlClient.SqlParameter[] parameter = new System.Data.SqlClient.SqlParameter[1]{
-                    new System.Data.SqlClient.SqlParameter("@UserID", SqlDbType.Int),
-            };
-            parameter[0].Value = uid;
             try
             {
                 string safeUid = (uid ?? "").Replace("'", "''");
-                DataSet m_ds = access.getDataSet("SELECT a.DocumentId,a.Name,a.FileSize,a.CreateTime,a.ModifyTime,a.Hash,(select TrueName from oaUsers as sub where sub.userid=a.CreatorId) as Author " +
+                return access.getDataSet("SELECT a.DocumentId,a.Name,a.FileSize,a.CreateTime,a.ModifyTime,a.Hash,(select TrueName from oaUsers as sub where sub.userid=a.CreatorId) as Author " +
                     " ,ContentType=case ContentType " +
                     " when 'application/msword' then 'doc' " +
                     " when 'application/vnd.ms-excel' then 'xls'" +
@@ -40,7 +34,6 @@ namespace ZenviVia.Role
                     + " OR a.ToIDS LIKE '%," + safeUid + "' OR a.ToIDS ='" + safeUid + "' OR " +
                     "     a.ToIDS = '所有人' " +
                     " ORDER BY a.DocumentId DESC", "Document");
-                return m_ds;
             }
             catch (Exception Ex)
             {

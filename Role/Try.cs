@@ -138,25 +138,23 @@ namespace ZenviVia.Role
 			{
 				SqlCommand myCmd = new SqlCommand(ADD_NEW_TRY,myConn);
 				myCmd.CommandType = CommandType.StoredProcedure;
-				SqlParameter myPara = null;
-				myPara = myCmd.Parameters.Add(COMPANY,SqlDbType.NVarChar,50);
-				myPara = myCmd.Parameters.Add(NAME,SqlDbType.NVarChar,50);
-				myPara = myCmd.Parameters.Add(STATION,SqlDbType.NVarChar,50);
-				myPara = myCmd.Parameters.Add(EMAIL,SqlDbType.NVarChar,50);
-				myPara = myCmd.Parameters.Add(PHONE,SqlDbType.NVarChar,50);
+				myCmd.Parameters.Add(COMPANY,SqlDbType.NVarChar,50);
+				myCmd.Parameters.Add(NAME,SqlDbType.NVarChar,50);
+				myCmd.Parameters.Add(STATION,SqlDbType.NVarChar,50);
+				myCmd.Parameters.Add(EMAIL,SqlDbType.NVarChar,50);
+				myCmd.Parameters.Add(PHONE,SqlDbType.NVarChar,50);
 			
-				myPara = myCmd.Parameters.Add(WebSite,SqlDbType.NVarChar,50);
-				myPara = myCmd.Parameters.Add(GSATT,SqlDbType.NVarChar,50);
-				myPara = myCmd.Parameters.Add(GSGM,SqlDbType.NVarChar,50);
-				myPara = myCmd.Parameters.Add(YEAR,SqlDbType.NVarChar,50);
-				myPara = myCmd.Parameters.Add(XMYS,SqlDbType.NVarChar,50);
-				myPara = myCmd.Parameters.Add(PROVINCE,SqlDbType.NVarChar,50);
-				myPara = myCmd.Parameters.Add(ADDRESS,SqlDbType.NVarChar,255);
-				myPara = myCmd.Parameters.Add(SUMMARY,SqlDbType.NText);
-				myPara = myCmd.Parameters.Add(VISITFROM,SqlDbType.NVarChar,50);
-				myPara = myCmd.Parameters.Add(NOTE,SqlDbType.NText);
-				myPara = myCmd.Parameters.Add(PKID,SqlDbType.Int);
-				myPara.Direction = ParameterDirection.Output;
+				myCmd.Parameters.Add(WebSite,SqlDbType.NVarChar,50);
+				myCmd.Parameters.Add(GSATT,SqlDbType.NVarChar,50);
+				myCmd.Parameters.Add(GSGM,SqlDbType.NVarChar,50);
+				myCmd.Parameters.Add(YEAR,SqlDbType.NVarChar,50);
+				myCmd.Parameters.Add(XMYS,SqlDbType.NVarChar,50);
+				myCmd.Parameters.Add(PROVINCE,SqlDbType.NVarChar,50);
+				myCmd.Parameters.Add(ADDRESS,SqlDbType.NVarChar,255);
+				myCmd.Parameters.Add(SUMMARY,SqlDbType.NText);
+				myCmd.Parameters.Add(VISITFROM,SqlDbType.NVarChar,50);
+				myCmd.Parameters.Add(NOTE,SqlDbType.NText);
+				myCmd.Parameters.Add(PKID,SqlDbType.Int).Direction = ParameterDirection.Output;
 				myCmd.Parameters[COMPANY].Value = company;
 				myCmd.Parameters[NAME].Value = name;
 				myCmd.Parameters[STATION].Value = station;
@@ -189,7 +187,7 @@ namespace ZenviVia.Role
 			}
 		}
 		//审核
-		public bool CheckPass(int p1)
+		public bool CheckPass(int id)
 		{
 			DataAccess da;
 			string strSql;
@@ -198,16 +196,15 @@ namespace ZenviVia.Role
 			try
 			{
 				da=new DataAccess();
-				strSql="Select Email,Name from oaTrial WHERE id="+p1 +" AND IsPass=0";
-				set=da.getDataSet(strSql,"oaNotify");
+				strSql="Select Email,Name from oaTrial WHERE id="+id +" AND IsPass=0";
+				set=da.getDataSet(strSql,"oaTrial");
 				if(set.Tables[0].Rows.Count>0)
 				{
 					IsSucceed=false;
 					string MyMail=set.Tables[0].Rows[0][0].ToString();
 					string MyUserName=set.Tables[0].Rows[0][1].ToString();
-					string JhCode="";
 					Random MyIdGen=new Random();
-					JhCode=MyIdGen.Next(1000000000).ToString();
+					string JhCode=MyIdGen.Next(1000000000).ToString();
 					string UserName="priratia_"+JhCode;
 					string chars="abcdefghijklmnopqrstuvwxyz0123456789";
 					string Password=MakePassword(chars,6);
@@ -227,7 +224,7 @@ namespace ZenviVia.Role
 						//设置默认权限
 						da.insertRow("oaptUserPermit","UserID,RoleCode,PositionCode,ProjectCode,PermitCode",UID+",'13,','3,','1,',''");
 						da.insertRow("oaptPositionUser","UserID,PositionCode",UID+",'3'");
-						da.UpdateRow("oaTrial"," IsPass=1,UserID="+UID+",PassTime='"+nowT.ToString("yyyy-MM-dd")+"' WHERE id="+p1);
+						da.UpdateRow("oaTrial"," IsPass=1,UserID="+UID+",PassTime='"+nowT.ToString("yyyy-MM-dd")+"' WHERE id="+id);
 					
 					}
 					else
@@ -242,7 +239,7 @@ namespace ZenviVia.Role
 			}
 			catch(Exception e)
 			{
-				ErrorMessage=e.Message.ToString();
+				ErrorMessage=e.Message;
 				IsSucceed=false;
 			}
 			return IsSucceed;

@@ -1,6 +1,3 @@
-using ZenviVia.Role;
-using System.Web;
-
 namespace ZenviVia.Role
 {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Data;
 using System.Data.SqlClient;
-using Microsoft.Win32;
 using ZenviVia.Data;
 
 namespace ZenviVia.Role
@@ -25,14 +24,7 @@ namespace ZenviVia.Role
 			sqlParams[0] = new SqlParameter("@UserName",u_name ?? "");
 			sqlParams[1] = new SqlParameter("@Password",u_pass ?? "");
 			DataSet set=SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,"select UserName,Password from oaUsers where UserName=@UserName AND Password=@Password",sqlParams);
-			if(set.Tables[0].Rows.Count>0)
-			{
-				return true;
-			}
-			else
-			{
-				return false;
-			}
+			return set.Tables[0].Rows.Count>0;
 		}
 		/// <summary>
 		/// 获取Plan 
