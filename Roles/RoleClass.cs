@@ -25,7 +25,7 @@ namespace ZenviVia.Roles
 		private const string ATTACHMENTID="@AttachmentId";
 		private const string VIEWCOUNT="@ViewCount";
 		private const string READERS="@Readers";
-		private const    string NEWSID	="@RoleId";
+		private const    string ROLEID	="@RoleId";
 		private  const    string FILEPATH    ="@FilePath";
 		private  const    string FILENAME    ="@FileName";
         
@@ -127,8 +127,7 @@ namespace ZenviVia.Roles
         {
             try
             {
-                DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure, GET_LST_ROLETYPE);
-                return ds.Tables[0];
+                return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure, GET_LST_ROLETYPE).Tables[0];
             }
             catch (Exception e)
             {
@@ -148,22 +147,20 @@ namespace ZenviVia.Roles
 			{
 				SqlCommand cm=new SqlCommand(ADD_ROLE,sc);
 				cm.CommandType=CommandType.StoredProcedure;				
-				SqlParameter pm=null;
-				pm=cm.Parameters.Add(TYPEID,SqlDbType.Int);
-				pm=cm.Parameters.Add(FROMID,SqlDbType.Int);
-				pm=cm.Parameters.Add(TOID,SqlDbType.NVarChar,255);
-				pm=cm.Parameters.Add(TOPRIV,SqlDbType.NVarChar,255);
-				pm=cm.Parameters.Add(TOUSER,SqlDbType.NVarChar,255);
-				pm=cm.Parameters.Add(SUBJECT,SqlDbType.NVarChar,255);
-				pm=cm.Parameters.Add(CONTENT,SqlDbType.NText);
-				pm=cm.Parameters.Add(SENDTIME,SqlDbType.SmallDateTime);
-				pm=cm.Parameters.Add(ATTACHMENTID,SqlDbType.NVarChar,255);
-				pm=cm.Parameters.Add(VIEWCOUNT,SqlDbType.Int);
-				pm=cm.Parameters.Add(READERS,SqlDbType.NVarChar,255);
-				pm=cm.Parameters.Add(FILEPATH,SqlDbType.NVarChar,50);
-				pm=cm.Parameters.Add(FILENAME,SqlDbType.NVarChar,50);				
-				pm=cm.Parameters.Add(NEWSID,SqlDbType.Int);
-				pm.Direction=ParameterDirection.Output;
+				cm.Parameters.Add(TYPEID,SqlDbType.Int);
+				cm.Parameters.Add(FROMID,SqlDbType.Int);
+				cm.Parameters.Add(TOID,SqlDbType.NVarChar,255);
+				cm.Parameters.Add(TOPRIV,SqlDbType.NVarChar,255);
+				cm.Parameters.Add(TOUSER,SqlDbType.NVarChar,255);
+				cm.Parameters.Add(SUBJECT,SqlDbType.NVarChar,255);
+				cm.Parameters.Add(CONTENT,SqlDbType.NText);
+				cm.Parameters.Add(SENDTIME,SqlDbType.SmallDateTime);
+				cm.Parameters.Add(ATTACHMENTID,SqlDbType.NVarChar,255);
+				cm.Parameters.Add(VIEWCOUNT,SqlDbType.Int);
+				cm.Parameters.Add(READERS,SqlDbType.NVarChar,255);
+				cm.Parameters.Add(FILEPATH,SqlDbType.NVarChar,50);
+				cm.Parameters.Add(FILENAME,SqlDbType.NVarChar,50);				
+				cm.Parameters.Add(ROLEID,SqlDbType.Int).Direction=ParameterDirection.Output;
 				
 				cm.Parameters[TYPEID].Value=_typeid;
 				cm.Parameters[FROMID].Value=_fromid;
@@ -181,7 +178,7 @@ namespace ZenviVia.Roles
 				
 				sc.Open();
 				cm.ExecuteNonQuery();				
-				id=Convert.ToInt32(cm.Parameters[NEWSID].Value);
+				id=Convert.ToInt32(cm.Parameters[ROLEID].Value);
 				return true;
 			}
 			catch(Exception e)
@@ -202,14 +199,7 @@ namespace ZenviVia.Roles
 		{
 			string sql="SELECT RoleID,FromID,(select TypeName from oaRoleType where oaRoleType.TypeID=oaRoles.TypeID) AS TypeName,(SELECT TrueName from oaUsers where oaUsers.UserID=oaRoles.FromID) as FromName,Subject,Content,SendTime,FilePath,FileName FROM oaRoles Where oaRoles.TypeID=" + type + " ORDER BY RoleID DESC";
 
-			try
-			{
-				return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,sql);
-			}
-			catch
-			{
-				throw;
-			}
+			return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,sql);
 		}
 
 		/// <summary>
@@ -218,14 +208,7 @@ namespace ZenviVia.Roles
 		public DataSet GetRole()
 		{
 			string sql="SELECT RoleID,FromID,(select TypeName from oaRoleType where oaRoleType.TypeID=oaRoles.TypeID) AS TypeName,(SELECT TrueName from oaUsers where oaUsers.UserID=oaRoles.FromID) as FromName,Subject,Content,SendTime,FilePath,FileName FROM oaRoles ORDER BY RoleID DESC";
-			try
-			{
-				return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,sql);
-			}
-			catch
-			{
-				throw;
-			}
+			return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,sql);
 		}				
 
 		/// <summary>
@@ -236,8 +219,7 @@ namespace ZenviVia.Roles
 			access=new DataAccess();
 			try
 			{
-				DataSet ds=new DataSet();
-				ds=access.getDataSet("SELECT RoleID,FromID,(select TypeName from oaRoleType where oaRoleType.TypeID=oaRoles.TypeID) AS TypeName,(SELECT TrueName from oaUsers where oaUsers.UserID=oaRoles.FromID) as FromName,Subject,Content,SendTime,FilePath,FileName FROM oaRoles where "+MakeSearchDateParam(year,month)+"  ORDER BY RoleID DESC");
+				DataSet ds=access.getDataSet("SELECT RoleID,FromID,(select TypeName from oaRoleType where oaRoleType.TypeID=oaRoles.TypeID) AS TypeName,(SELECT TrueName from oaUsers where oaUsers.UserID=oaRoles.FromID) as FromName,Subject,Content,SendTime,FilePath,FileName FROM oaRoles where "+MakeSearchDateParam(year,month)+"  ORDER BY RoleID DESC");
 				access.Close();
 				return ds;
 			}
@@ -252,13 +234,7 @@ namespace ZenviVia.Roles
 		{
 			DateTime sday=new DateTime(year,month,1);
 			DateTime eday=new DateTime(year,month,DateTime.DaysInMonth(year,month));
-			string sdaystr=sday.ToString("yyyy-MM-dd");
-			sdaystr+=" 0:0:0";
-			string edaystr=eday.ToString("yyyy-MM-dd");
-			edaystr+=" 23:59:59";
-			string p;
-			p="  SendTime>='" + sdaystr +"' AND SendTime<='" + edaystr +"'";
-			return p;
+			return "  SendTime>='" + sday.ToString("yyyy-MM-dd") + " 0:0:0' AND SendTime<='" + eday.ToString("yyyy-MM-dd") + " 23:59:59'";
 		}
 
 		//根据分工记录的标题模糊查询
@@ -268,8 +244,7 @@ namespace ZenviVia.Roles
 			try
 			{
 				string safeTxt=txt==null?"":txt.Replace("'","''");
-				DataSet ds=new DataSet();
-				ds=access.getDataSet("SELECT RoleID,FromID,(select TypeName from oaRoleType where oaRoleType.TypeID=oaRoles.TypeID) AS TypeName,(SELECT TrueName from oaUsers where oaUsers.UserID=oaRoles.FromID) as FromName,Subject,Content,SendTime,FilePath,FileName FROM oaRoles where Subject like '%" + safeTxt + "%' ORDER BY RoleID DESC");
+				DataSet ds=access.getDataSet("SELECT RoleID,FromID,(select TypeName from oaRoleType where oaRoleType.TypeID=oaRoles.TypeID) AS TypeName,(SELECT TrueName from oaUsers where oaUsers.UserID=oaRoles.FromID) as FromName,Subject,Content,SendTime,FilePath,FileName FROM oaRoles where Subject like '%" + safeTxt + "%' ORDER BY RoleID DESC");
 				access.Close();
 				return ds;
 			}
@@ -285,21 +260,21 @@ namespace ZenviVia.Roles
 		/// </summary>
 		public bool GetSingleRole(int id)
 		{
-            SqlDataReader sda = null;
+            SqlDataReader sdr = null;
 			string sql="SELECT RoleID,FromID,TypeID,Subject,Content,SendTime,FilePath,FileName,(select TypeName from oaRoleType where oaRoleType.TypeID=oaRoles.TypeID) AS TypeName,(SELECT TrueName from oaUsers where oaUsers.UserID=oaRoles.FromID) as FromName FROM oaRoles Where oaRoles.RoleID=" + id;
 			try
 			{
-				sda=SqlHelper.ExecuteReader(SystemConfig.ConnectionString,CommandType.Text,sql);
-				if(sda.Read())
+				sdr=SqlHelper.ExecuteReader(SystemConfig.ConnectionString,CommandType.Text,sql);
+				if(sdr.Read())
 				{
-					_roleid=sda.GetInt32(0);
-					_fromid=sda.GetInt32(1);
-					_typeid=sda.GetInt32(2);
-					_subject=sda.GetString(3);
-					_content=sda.GetString(4);
-					_sendtime=sda.GetDateTime(5);
-					_filepath=Convert.ToString(sda.GetValue(6));
-					_filename=Convert.ToString(sda.GetValue(7));
+					_roleid=sdr.GetInt32(0);
+					_fromid=sdr.GetInt32(1);
+					_typeid=sdr.GetInt32(2);
+					_subject=sdr.GetString(3);
+					_content=sdr.GetString(4);
+					_sendtime=sdr.GetDateTime(5);
+					_filepath=Convert.ToString(sdr.GetValue(6));
+					_filename=Convert.ToString(sdr.GetValue(7));
 					return true;
 				}
 				else
@@ -307,15 +282,11 @@ namespace ZenviVia.Roles
 					return false;
 				}
 			}
-			catch
-			{
-				throw;
-			}
             finally
             {
-                if (sda != null)
+                if (sdr != null)
                 {
-                    sda.Dispose();
+                    sdr.Dispose();
                 }
             }
 
@@ -375,7 +346,7 @@ namespace ZenviVia.Roles
 		{
 			SqlParameter[] parms=new SqlParameter[]
 				{
-					new SqlParameter(NEWSID,SqlDbType.Int),
+					new SqlParameter(ROLEID,SqlDbType.Int),
 					new SqlParameter(TYPEID,SqlDbType.Int),
 					new SqlParameter(FROMID,SqlDbType.NVarChar),
 					new SqlParameter(TOID,SqlDbType.NVarChar),
