@@ -94,17 +94,15 @@ namespace ZenviVia.Vehicle
             {
                 SqlCommand com = new SqlCommand(ADD_NEW_ACCIDENT, cn);
                 com.CommandType = CommandType.StoredProcedure;
-                SqlParameter p = null;
-                p = com.Parameters.Add(ACCIDENTDATE, SqlDbType.SmallDateTime);
-                p = com.Parameters.Add(ACCIDENTPLACE, SqlDbType.NVarChar);
-                p = com.Parameters.Add(DAMAGEPART, SqlDbType.NVarChar);
-                p = com.Parameters.Add(INDEMNITYMONEY, SqlDbType.NVarChar);
-                p = com.Parameters.Add(INSURANCEDEPARTMENT, SqlDbType.NVarChar);
-                p = com.Parameters.Add(RESPONSIBILITYCONFIRM, SqlDbType.NVarChar);
-                p = com.Parameters.Add(USERID, SqlDbType.Int);
-                p = com.Parameters.Add(VEHICLEID, SqlDbType.Int);
-                p = com.Parameters.Add(_PKID, SqlDbType.Int);
-                p.Direction = ParameterDirection.Output;
+                com.Parameters.Add(ACCIDENTDATE, SqlDbType.SmallDateTime);
+                com.Parameters.Add(ACCIDENTPLACE, SqlDbType.NVarChar);
+                com.Parameters.Add(DAMAGEPART, SqlDbType.NVarChar);
+                com.Parameters.Add(INDEMNITYMONEY, SqlDbType.NVarChar);
+                com.Parameters.Add(INSURANCEDEPARTMENT, SqlDbType.NVarChar);
+                com.Parameters.Add(RESPONSIBILITYCONFIRM, SqlDbType.NVarChar);
+                com.Parameters.Add(USERID, SqlDbType.Int);
+                com.Parameters.Add(VEHICLEID, SqlDbType.Int);
+                com.Parameters.Add(_PKID, SqlDbType.Int).Direction = ParameterDirection.Output;
                 com.Parameters[ACCIDENTDATE].Value = this.accidentdate;
                 com.Parameters[ACCIDENTPLACE].Value = this.accidentplace;
                 com.Parameters[DAMAGEPART].Value = this.damagepart ;

@@ -1,7 +1,8 @@
 using System;
-using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
+using ZenviVia.Data;
+using ZenviVia.Role;
 
 namespace ZenviVia.Vehicle
 {
@@ -263,11 +264,10 @@ namespace ZenviVia.Vehicle
             SqlDataReader dr = null;
             try
             {
-                dr = ZenviVia.Data.SqlHelper.ExecuteReader(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"AddNewDriver",parameters);
+                dr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString,CommandType.StoredProcedure,"AddNewDriver",parameters);
                 if (dr.Read())
                 {
-                    int p = Convert.ToInt32(dr.GetValue(0));
-                    return p;
+                    return Convert.ToInt32(dr.GetValue(0));
                 }
                 else
                 {
@@ -292,8 +292,7 @@ namespace ZenviVia.Vehicle
         {
             try
             {
-                DataSet ds = ZenviVia.Data.SqlHelper.ExecuteDataset(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"GetAllVehicleDrivers");
-                return ds;
+                return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.StoredProcedure,"GetAllVehicleDrivers");
             }
             catch(Exception ex)
             {
@@ -315,12 +314,8 @@ namespace ZenviVia.Vehicle
             DataSet ds = null;
             try
             {
-                ds = ZenviVia.Data.SqlHelper.ExecuteDataset(Role.SystemConfig.ConnectionString,CommandType.Text,sqlstr);
+                ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,sqlstr);
                 return ds;
-            }
-            catch(Exception ex)
-            {
-                throw ex;
             }
             finally
             {
@@ -340,7 +335,7 @@ namespace ZenviVia.Vehicle
             SqlDataReader dr = null;
             try
             {
-                dr = ZenviVia.Data.SqlHelper.ExecuteReader(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"GetVehicleDriverByDrvID",parameters);
+                dr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString,CommandType.StoredProcedure,"GetVehicleDriverByDrvID",parameters);
                 if (dr.Read())
                 {
                     this.pkid = Convert.ToInt32(dr.GetValue(0));
@@ -429,7 +424,7 @@ namespace ZenviVia.Vehicle
             parameters[19].Value = this.remarks;
             try
             {
-                ZenviVia.Data.SqlHelper.ExecuteNonQuery(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"UpdateDriverByDrvID",parameters);
+                SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.StoredProcedure,"UpdateDriverByDrvID",parameters);
                 return true;
             }
             catch(Exception ex)
@@ -456,10 +451,9 @@ namespace ZenviVia.Vehicle
                 foreach (string id in IDS)
                 {
                     parameters[0].Value = Convert.ToInt32(id);
-                    ZenviVia.Data.SqlHelper.ExecuteNonQuery(Role.SystemConfig.ConnectionString, CommandType.StoredProcedure, "DelDriverByIDS",parameters);
+                    SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.StoredProcedure, "DelDriverByIDS",parameters);
                     n++;
                 }
-                n = IDS.Length;
                 return true;
             }
             catch(Exception ex)

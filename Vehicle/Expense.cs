@@ -1,7 +1,7 @@
 using System;
-using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
+using ZenviVia.Data;
 using ZenviVia.Role;
 
 namespace ZenviVia.Vehicle
@@ -104,7 +104,7 @@ namespace ZenviVia.Vehicle
 
             try
             {
-                ZenviVia.Data.SqlHelper.ExecuteNonQuery(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"AddNewVehicleExpense",parameters);
+                SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.StoredProcedure,"AddNewVehicleExpense",parameters);
                 return true;
             }
             catch (Exception ex)
@@ -124,7 +124,7 @@ namespace ZenviVia.Vehicle
                             " ORDER BY PKID DESC";
             try
             {
-                return ZenviVia.Data.SqlHelper.ExecuteDataset(Role.SystemConfig.ConnectionString,CommandType.Text,sqlstr);
+                return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,sqlstr);
             }
             catch (Exception ex)
             {
@@ -143,18 +143,7 @@ namespace ZenviVia.Vehicle
             string sqlstr = @"select PKID,VehicleLicenses,ExpenseType=CASE ExpenseType WHEN 1 THEN '油耗' WHEN 2 THEN '工资' WHEN 3 THEN '修理费' WHEN 4 THEN '停车费' WHEN 5 THEN '车辆保养'" +
                             " WHEN 6 THEN '洗车费' WHEN 7 THEN '交通费' WHEN 8 THEN '过路费' WHEN 9 THEN '的士费' WHEN 10 THEN '长途补助' WHEN 11 THEN '办理车辆手续费' WHEN 12 THEN '住宿费'" +
                             " WHEN 13 THEN '长途补助' END,CONVERT(char(10), ExpenseDate, 20) AS ExpenseDate,ExpenseCosts,Remarks,(select truename from oausers where userid=oaVehicleExpenses.UserID) AS UserID FROM oaVehicleExpenses WHERE PKID=" + id;
-            DataSet ds = null;
-            try
-            {
-                ds = ZenviVia.Data.SqlHelper.ExecuteDataset(Role.SystemConfig.ConnectionString,CommandType.Text,sqlstr);
-                return ds;
-            }
-            catch
-            {
-                if (ds != null)
-                    ds.Dispose();
-                throw;
-            }
+            return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString,CommandType.Text,sqlstr);
         }
 
         /// <summary>
@@ -171,7 +160,7 @@ namespace ZenviVia.Vehicle
             SqlDataReader dr = null;
             try
             {
-                dr = ZenviVia.Data.SqlHelper.ExecuteReader(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"GetExpenseByExpID",parameters);
+                dr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString,CommandType.StoredProcedure,"GetExpenseByExpID",parameters);
                 if (dr.Read())
                 {
                     this.pkid = Convert.ToInt32(dr.GetValue(0));
@@ -216,7 +205,7 @@ namespace ZenviVia.Vehicle
             parameters[6].Value = this.userid;
             try
             {
-                ZenviVia.Data.SqlHelper.ExecuteNonQuery(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"UpdateExpenseByExpID",parameters);
+                SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.StoredProcedure,"UpdateExpenseByExpID",parameters);
                 return true;
             }
             catch (Exception ex)
@@ -243,10 +232,9 @@ namespace ZenviVia.Vehicle
                 foreach (string id in IDS)
                 {
                     parameters[0].Value = Convert.ToInt32(id);
-                    ZenviVia.Data.SqlHelper.ExecuteNonQuery(Role.SystemConfig.ConnectionString,CommandType.StoredProcedure,"DelExpenseByExpID",parameters);
+                    SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.StoredProcedure,"DelExpenseByExpID",parameters);
                     n++;
                 }
-                n = IDS.Length;
                 return true;
             }
             catch(Exception ex)

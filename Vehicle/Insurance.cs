@@ -74,7 +74,7 @@ namespace ZenviVia.Vehicle
         /// </summary>
         public bool AddNewVehicleInsurance()
         {
-            SqlParameter[] parms1 = new SqlParameter[]{
+            SqlParameter[] parms = new SqlParameter[]{
 				new SqlParameter("@vehiclelicenses",SqlDbType.NVarChar),
 				new SqlParameter("@insurancetype",SqlDbType.Int) ,
 				new SqlParameter("@insurancecompany",SqlDbType.NVarChar),
@@ -86,21 +86,21 @@ namespace ZenviVia.Vehicle
 				new SqlParameter("@expireremind",SqlDbType.Int),
 				new SqlParameter("@remarks",SqlDbType.NVarChar)
 									   };
-            parms1[0].Value = this.vehiclelicenses;
-            parms1[1].Value = this.insurancetype;
-            parms1[2].Value = this.insurancecompany;
-            parms1[3].Value = this.policynumber;
-            parms1[4].Value = this.begindate;
-            parms1[5].Value = this.expiredate;
-            parms1[6].Value = this.insuremoney;
-            parms1[7].Value = this.policyholder;
-            parms1[8].Value = this.expireremind;
-            parms1[9].Value = this.remarks;
+            parms[0].Value = this.vehiclelicenses;
+            parms[1].Value = this.insurancetype;
+            parms[2].Value = this.insurancecompany;
+            parms[3].Value = this.policynumber;
+            parms[4].Value = this.begindate;
+            parms[5].Value = this.expiredate;
+            parms[6].Value = this.insuremoney;
+            parms[7].Value = this.policyholder;
+            parms[8].Value = this.expireremind;
+            parms[9].Value = this.remarks;
 
             try
             {
                 SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.StoredProcedure,
-                    "AddNewVehicleInsurance", parms1);
+                    "AddNewVehicleInsurance", parms);
                 return true;
             }
             catch (Exception ex)
@@ -116,8 +116,7 @@ namespace ZenviVia.Vehicle
         {
             try
             {
-                DataSet ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure, "GetAllInsurances");
-                return ds;
+                return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.StoredProcedure, "GetAllInsurances");
             }
             catch (Exception ex)
             {
@@ -130,14 +129,14 @@ namespace ZenviVia.Vehicle
         /// </summary>
         public bool GetInsuranceByIsrID(int id)
         {
-            SqlParameter[] parms3 = new SqlParameter[]{
+            SqlParameter[] parms = new SqlParameter[]{
 				new SqlParameter("@pkid",SqlDbType.Int)
 									   };
-            parms3[0].Value = id;
+            parms[0].Value = id;
             try
             {
                 using (SqlDataReader reader = SqlHelper.ExecuteReader(SystemConfig.ConnectionString,
-                   CommandType.StoredProcedure, "GetInsuranceByIsrID", parms3))
+                   CommandType.StoredProcedure, "GetInsuranceByIsrID", parms))
                 {
                     if (reader.Read())
                     {
@@ -170,7 +169,7 @@ namespace ZenviVia.Vehicle
         /// </summary>
         public bool UpdateInsuranceByIsrID(int id)
         {
-            SqlParameter[] parms2 = new SqlParameter[]{
+            SqlParameter[] parms = new SqlParameter[]{
 				new SqlParameter("@pkid",SqlDbType.Int),
 				new SqlParameter("@vehiclelicenses",SqlDbType.NVarChar),
 				new SqlParameter("@insurancetype",SqlDbType.Int) ,
@@ -183,21 +182,21 @@ namespace ZenviVia.Vehicle
 				new SqlParameter("@expireremind",SqlDbType.Int),
 				new SqlParameter("@remarks",SqlDbType.NVarChar)
 									   };
-            parms2[0].Value = id;
-            parms2[1].Value = this.vehiclelicenses;
-            parms2[2].Value = this.insurancetype;
-            parms2[3].Value = this.insurancecompany;
-            parms2[4].Value = this.policynumber;
-            parms2[5].Value = this.begindate;
-            parms2[6].Value = this.expiredate;
-            parms2[7].Value = this.insuremoney;
-            parms2[8].Value = this.policyholder;
-            parms2[9].Value = this.expireremind;
-            parms2[10].Value = this.remarks;
+            parms[0].Value = id;
+            parms[1].Value = this.vehiclelicenses;
+            parms[2].Value = this.insurancetype;
+            parms[3].Value = this.insurancecompany;
+            parms[4].Value = this.policynumber;
+            parms[5].Value = this.begindate;
+            parms[6].Value = this.expiredate;
+            parms[7].Value = this.insuremoney;
+            parms[8].Value = this.policyholder;
+            parms[9].Value = this.expireremind;
+            parms[10].Value = this.remarks;
             try
             {
                 SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.StoredProcedure,
-                    "UpdateInsuranceByIsrID",parms2);
+                    "UpdateInsuranceByIsrID",parms);
                 return true;
             }
             catch (Exception ex)
@@ -219,18 +218,7 @@ namespace ZenviVia.Vehicle
 				new SqlParameter("@pkid",SqlDbType.Int)
 									   };
             parms[0].Value = id;
-            DataSet ds = null;
-            try
-            {
-                ds = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, sql, parms);
-                return ds;
-            }
-            catch
-            {
-                if (ds != null)
-                    ds.Dispose();
-                throw;
-            }
+            return SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, sql, parms);
         }
         /// <summary>
         /// 删除多个记录
@@ -252,7 +240,6 @@ namespace ZenviVia.Vehicle
                         "DelVehicleInsuranceByID", parms);
                     n++;
                 }
-                n = IDS.Length;
                 return true;
             }
             catch (Exception ex)

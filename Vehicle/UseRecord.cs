@@ -29,7 +29,6 @@ namespace ZenviVia.Vehicle
 		private string kmnumber;	//公里数
 		private string expensecosts;//费用
 
-		private ZenviVia.Data.DataAccess dta = new ZenviVia.Data.DataAccess();
 
 		public int PKID
 		{
@@ -348,7 +347,6 @@ namespace ZenviVia.Vehicle
 					SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.StoredProcedure,"DelUseRecordByUrcID",sps);
 					n++;
 				}
-				n = IDS.Length;
 				return true;
 			}
 			catch(Exception e)

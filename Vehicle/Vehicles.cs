@@ -9,7 +9,7 @@ namespace ZenviVia.Vehicle
 	/// <summary>
 	/// 车辆资料
 	/// </summary>
-	public class Vehicle_s
+	public class Vehicles
 	{
 		public string ErrorMessage;
 		private int pkid;				//车辆ID
@@ -334,7 +334,6 @@ namespace ZenviVia.Vehicle
 					SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString,CommandType.StoredProcedure,"DelVehicleByVhcID",sps);
 					n++;
 				}
-				n = IDS.Length;
 				return true;
 			}
 			catch(Exception e)

@@ -13,7 +13,7 @@ namespace ZenviVia.Web.vehicle
     public partial class ManVehicleInfo : System.Web.UI.Page
     {
         protected GridView grvVehicleInfo;
-        private Vehicle_s vhc = new Vehicle_s();
+        private Vehicles vhc = new Vehicles();
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!this.Page.IsPostBack)

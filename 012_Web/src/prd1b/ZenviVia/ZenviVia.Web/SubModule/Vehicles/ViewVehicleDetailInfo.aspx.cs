@@ -25,7 +25,7 @@ public class SubModule_Vehicles_ViewVehicleDetailInfo : System.Web.UI.Page
             {
                 throw new Exception(ex.Message);
             }
-            DetailsView1.DataSource = new Vehicle_s().GetVehicleInfoByVhcID(id);
+            DetailsView1.DataSource = new Vehicles().GetVehicleInfoByVhcID(id);
             DetailsView1.DataBind();
         }
     }
