@@ -16,10 +16,10 @@ mkdir -p "$VAR/log"
 
 build() {
   dotnet build "$ROOT/ZenviVia.csproj" -nologo -v q -clp:ErrorsOnly
-  gcc -shared -fPIC -o "$ROOT/012_Web/site/bin/libsms.so" "$ROOT/stubs/sms/sms.c"
-  echo "<configuration><dllmap dll=\"sms.dll\" target=\"$ROOT/012_Web/site/bin/libsms.so\"/></configuration>" \
-    >"$ROOT/012_Web/site/bin/ZenviVia.dll.config"
-  mkdir -p "$ROOT/012_Web/site/Images" && cp "$ROOT/stubs/ajaxrequest/ajaxrequest.js" "$ROOT/012_Web/site/Images/"
+  gcc -shared -fPIC -o "$ROOT/Web/bin/libsms.so" "$ROOT/stubs/sms/sms.c"
+  echo "<configuration><dllmap dll=\"sms.dll\" target=\"$ROOT/Web/bin/libsms.so\"/></configuration>" \
+    >"$ROOT/Web/bin/ZenviVia.dll.config"
+  mkdir -p "$ROOT/Web/Images" && cp "$ROOT/stubs/ajaxrequest/ajaxrequest.js" "$ROOT/Web/Images/"
   dotnet build "$ROOT/stubs/SqlServer/SqlServer.csproj" -nologo -v q -clp:ErrorsOnly -c Release -o "$VAR/build/SqlServer"
 }
 
@@ -120,8 +120,8 @@ start() {
   echo $! >"$VAR/sqlserver.pid"
   wait_for "$VAR/log/sqlserver.log" "listening" 60
   start_mail
-  mkdir -p "$VAR/mail" "$VAR/nginx" "$ROOT/012_Web/site/Upload"
-  (cd "$ROOT/012_Web/site" && exec nohup fastcgi-mono-server4 --applications="/:$ROOT/012_Web/site" --socket="tcp:127.0.0.1:$FCGI_PORT" \
+  mkdir -p "$VAR/mail" "$VAR/nginx" "$ROOT/Web/Upload"
+  (cd "$ROOT/Web" && exec nohup fastcgi-mono-server4 --applications="/:$ROOT/Web" --socket="tcp:127.0.0.1:$FCGI_PORT" \
     >"$VAR/log/fastcgi.log" 2>&1) &
   echo $! >"$VAR/fastcgi.pid"
   cat >"$VAR/nginx/nginx.conf" <<CONF
@@ -142,7 +142,7 @@ http {
       fastcgi_param PATH_INFO "";
       fastcgi_pass 127.0.0.1:$FCGI_PORT;
     }
-    root $ROOT/012_Web/site;
+    root $ROOT/Web;
   }
 }
 CONF

@@ -213,7 +213,7 @@ namespace ZenviVia.Tests
             s.Get("/Transformer.aspx");
             s.Post(new Dictionary<string, string> { { "Button3", "导出附件" } });
             Assert.Contains("alert('success1')", s.Html);
-            string site = Path.Combine(Environment.GetEnvironmentVariable("OA_ROOT"), "012_Web", "site", "Upload");
+            string site = Path.Combine(Environment.GetEnvironmentVariable("OA_ROOT"), "Web", "Upload");
             string file = Path.Combine(site, "2009", "5", "6", id + "_" + name);
             Assert.Equal("OA", File.ReadAllText(file));
             File.Delete(file);

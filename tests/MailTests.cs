@@ -122,7 +122,7 @@ namespace ZenviVia.Tests
             Assert.Matches("^[0-9]+,$", att);
             string addon = att.TrimEnd(',');
             Assert.Equal("说明.txt", Db.Scalar("SELECT OriginFileName FROM oaAddons WHERE AddonID=" + addon));
-            string file = Path.Combine(Environment.GetEnvironmentVariable("OA_ROOT"), "012_Web/site",
+            string file = Path.Combine(Environment.GetEnvironmentVariable("OA_ROOT"), "Web",
                 Db.Scalar("SELECT CONCAT(FilePath, FileName) FROM oaAddons WHERE AddonID=" + addon).ToString());
             Assert.Equal("附件内容", File.ReadAllText(file));
             Assert.StartsWith(Path.GetFullPath(Path.Combine(Environment.GetEnvironmentVariable("OA_ROOT"), "var/mail")), Path.GetFullPath(file));
@@ -208,7 +208,7 @@ namespace ZenviVia.Tests
             WaitFor(boxB, 1);
             sb.Get("/SubModule/MailBox/MailInBox.aspx");
             string addon = ((string)MailField("MailATT", b, "待删除")).TrimEnd(',');
-            string file = Path.Combine(Environment.GetEnvironmentVariable("OA_ROOT"), "012_Web/site",
+            string file = Path.Combine(Environment.GetEnvironmentVariable("OA_ROOT"), "Web",
                 Db.Scalar("SELECT CONCAT(FilePath, FileName) FROM oaAddons WHERE AddonID=" + addon).ToString());
             Assert.True(File.Exists(file));
             // ticked rows and the button

@@ -30,7 +30,7 @@ namespace ZenviVia.Tests
 
         static string Disk(string sitePath)
         {
-            return Path.Combine(Environment.GetEnvironmentVariable("OA_ROOT") ?? "..", "012_Web/site" + sitePath);
+            return Path.Combine(Environment.GetEnvironmentVariable("OA_ROOT") ?? "..", "Web" + sitePath);
         }
 
         [Fact]
