@@ -1,4 +1,4 @@
-<%@ Control Language="C#" Inherits="System.Web.UI.UserControls.LeftMenu" %>
+<%@ Control Language="C#" Inherits="ZenviVia.Web.LeftMenu" %>
 <script type="text/javascript">
 function showMenu(n, prefix, a) {
   var d = document.getElementById(prefix + n);

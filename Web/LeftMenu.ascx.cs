@@ -1,6 +1,6 @@
-using ZenviVia.Web;
+using System.Web.UI;
 
-namespace System.Web.UI.UserControls
+namespace ZenviVia.Web
 {
     /// <summary>
     /// 左侧菜单:用户权限内的模块和页面(TreeViewTest.outMenu)

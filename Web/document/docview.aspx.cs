@@ -4,7 +4,6 @@ using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
-using System.Web.UI.UserControls;
 using System.Data.SqlClient;
 using System.Collections;
 using System.Web.UI.WebControls;
