@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="contact_view" %>
+<%@ Page Language="C#" Inherits="contract_view" %>
 <!DOCTYPE html>
 <html>
 <head><title>劳动合同</title></head>

@@ -1,4 +1,4 @@
-public partial class contact_view
+public partial class contract_view
 {
     protected global::System.Web.UI.HtmlControls.HtmlForm form1;
     protected global::System.Web.UI.WebControls.FormView FormView1;
