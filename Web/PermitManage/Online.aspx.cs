@@ -16,10 +16,10 @@ namespace ZenviVia.Web.PermitManage
         protected void Page_Load(object sender, EventArgs e)
         {
             Response.Write(string.Format("在线{0}人,在线用户： ", Application["userslogin"].ToString().Split(new Char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Length));
-            string sqlstr = Application["userslogin"].ToString();
+            string loginIds = Application["userslogin"].ToString();
 
             DataAccess da = new DataAccess();
-            DataSet ds = da.getDataSet("select TrueName from oausers where userid in (" + Tools.GetDistValues(sqlstr) + ")");
+            DataSet ds = da.getDataSet("select TrueName from oausers where userid in (" + Tools.GetDistValues(loginIds) + ")");
             foreach (DataRow item in ds.Tables[0].Rows)
             {
                 Response.Write(Server.HtmlEncode(item[0].ToString()) + ",");
