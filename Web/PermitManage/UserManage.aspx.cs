@@ -24,7 +24,6 @@ namespace ZenviVia.Web.PermitManage
         string uidstr;
         string ids;
         DataAccess data = new DataAccess();
-        DataSet ds = new DataSet();
 
         protected void Page_Load(object sender, EventArgs e)
         {
