@@ -24,7 +24,7 @@ namespace ZenviVia.Web.role
                 {
                     lblSubject.Text = rc.Subject;
                     lblContent.Text = rc.Content;
-                    lblSender.Text = Users.GetUserNameByUserID(Convert.ToInt32(rc.FromID));
+                    lblSender.Text = Users.GetUserNameByUserID(rc.FromID);
                     lblSendTime.Text = Convert.ToString(rc.SendTime);
                     if (rc.TypeId == 1)
                         lblClass.Text = "公司制度";
