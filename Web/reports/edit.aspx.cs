@@ -18,11 +18,11 @@ namespace ZenviVia.Web.reports
             {
                 if (Request.QueryString["action"] != null)
                 {
-                    if (Request.QueryString["action"].ToString() == "edit")
+                    if (Request.QueryString["action"] == "edit")
                     {
                         FormView1.ChangeMode(FormViewMode.Edit);
                     }
-                    else if (Request.QueryString["action"].ToString() == "insert")
+                    else if (Request.QueryString["action"] == "insert")
                     {
                         FormView1.ChangeMode(FormViewMode.Insert);
                     }

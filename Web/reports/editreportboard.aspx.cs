@@ -16,14 +16,14 @@ namespace ZenviVia.Web.reports
                 if (Request.QueryString["action"] != null)
                 {
 
-                    if (Request.QueryString["action"].ToString() == "edit")
+                    if (Request.QueryString["action"] == "edit")
                     {
                         if (!string.IsNullOrEmpty(Request.QueryString["nid"]))
                         {
                             this.FormView1.ChangeMode(FormViewMode.Edit);
                         }
                     }
-                    else if (Request.QueryString["action"].ToString() == "view")
+                    else if (Request.QueryString["action"] == "view")
                     {
                         this.FormView1.ChangeMode(FormViewMode.ReadOnly);
                     }
