@@ -14,18 +14,16 @@ protected FormView FormView1;
 protected SqlDataSource SqlDataSource1;
 
 private Try tr = new Try();
-private bool flag;
  protected void Page_Load(object sender, EventArgs e)
  {
  if (!IsPostBack)
  {
 
-if ( Request.QueryString["nid"] != null && Request.QueryString["nid"].ToString() != string.Empty)
+if ( Request.QueryString["nid"] != null && Request.QueryString["nid"] != string.Empty)
 {
-if ( Request.QueryString["action"] != null && Request.QueryString["action"].ToString()=="pass")
+if ( Request.QueryString["action"] != null && Request.QueryString["action"]=="pass")
 {
-  flag = tr.CheckPass(Convert.ToInt32(Request.QueryString["nid"].ToString()));
-  if (flag)
+  if (tr.CheckPass(Convert.ToInt32(Request.QueryString["nid"])))
   {
  Response.Write("<script type='text/javascript'>alert('已通过审核');window.location.href='../SubModule/Trial_Manage/trial_manage.aspx';</script>");
   }
