@@ -13,7 +13,6 @@ namespace ZenviVia.Web.trial
 {
     public partial class sq : System.Web.UI.Page
     {
-        DataAccess data=new DataAccess ();
         
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -45,9 +44,8 @@ namespace ZenviVia.Web.trial
             {
                 IsSuccess = try1.AddNewTry(out TryID);
             }
-            catch(Exception ex)
+            catch (Exception)
             {
-                string temp = ex.ToString();
                 IsSuccess = false;
             }
             if (IsSuccess&&TryID>0)
