@@ -28,7 +28,7 @@ namespace ZenviVia.Web.business
             grvBusinesses.PageIndex = e.NewPageIndex;
             if ((string)ViewState["search"] == "date")
             {
-                grvBusinesses.DataSource = bus.GetBusinessesBySearch (DdlYear.SelectedValue.ToString(), DdlMonth.SelectedValue.ToString(), DdlDay.SelectedValue.ToString(), Convert.ToInt32(Session["userid"]));
+                grvBusinesses.DataSource = bus.GetBusinessesBySearch (DdlYear.SelectedValue, DdlMonth.SelectedValue, DdlDay.SelectedValue, Convert.ToInt32(Session["userid"]));
             }
             else if ((string)ViewState["search"] == "subject")
             {
@@ -39,7 +39,7 @@ namespace ZenviVia.Web.business
         protected void btnSearchByDate_Click(object sender, EventArgs e)
         {
             ViewState["search"] = "date";
-            grvBusinesses.DataSource = bus.GetBusinessesBySearch (DdlYear.SelectedValue.ToString(), DdlMonth.SelectedValue.ToString(), DdlDay.SelectedValue.ToString(), Convert.ToInt32(Session["userid"]));
+            grvBusinesses.DataSource = bus.GetBusinessesBySearch (DdlYear.SelectedValue, DdlMonth.SelectedValue, DdlDay.SelectedValue, Convert.ToInt32(Session["userid"]));
             grvBusinesses.DataBind();
         }
         protected void btnSearchBySubject_Click(object sender, EventArgs e)
