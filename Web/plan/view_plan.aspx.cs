@@ -29,18 +29,6 @@ public partial class view_plan : System.Web.UI.Page
             PlanManage.DataBind();
         }
     }
-    private SqlCommand GetLoadCommand()
-    {
-        SqlCommand cmd = null;
-        if (cmd == null)
-        {
-            cmd = new SqlCommand("GetPlanByUserID", new SqlConnection(SystemConfig.ConnectionString));
-            cmd.CommandType = System.Data.CommandType.StoredProcedure;
-            cmd.Parameters.Add("@Parameters", System.Data.SqlDbType.Char, 1000);
-        }
-        return cmd;
-    }
-
     protected void btnSearch_Click(object sender, EventArgs e)
     {
         ViewState["search"] = true;
