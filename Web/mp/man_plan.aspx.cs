@@ -19,7 +19,6 @@ public class man_plan : System.Web.UI.Page
     protected Wuqi.Webdiyer.AspNetPager AspNetPager1;
     protected Button Button2;
 
-    plan planobj = new plan();
 
 
     protected void Page_Load(object sender, EventArgs e)
@@ -29,7 +28,7 @@ public class man_plan : System.Web.UI.Page
 
             if (txtTitle.Text != "" || Request.QueryString["s"] != null)
             {
-                txtTitle.Text = Request.QueryString["s"].ToString();
+                txtTitle.Text = Request.QueryString["s"];
                 ViewState["PlanTitleCount"] = 0;
                 BindPostSearch(txtTitle.Text.Trim());
 
