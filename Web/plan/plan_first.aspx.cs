@@ -26,8 +26,8 @@ namespace ZenviVia.Web.plan
                 }
                 else
                 {
-                    this.DdlYear.SelectedValue = Request.QueryString["y"].ToString();
-                    this.DdlMonth.SelectedValue = Request.QueryString["m"].ToString();
+                    this.DdlYear.SelectedValue = Request.QueryString["y"];
+                    this.DdlMonth.SelectedValue = Request.QueryString["m"];
                     Calendar1.VisibleDate = new System.DateTime(int.Parse(Request.QueryString["y"]), int.Parse(Request.QueryString["m"]), 1);
 
                 }               
