@@ -13,7 +13,6 @@ namespace ZenviVia.Web.PermitManage
     public partial class PushPermit : System.Web.UI.Page
     {
         DataAccess data = new DataAccess();
-        DataSet ds = new DataSet();
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!IsPostBack)
@@ -23,7 +22,7 @@ namespace ZenviVia.Web.PermitManage
                 {
                     #region 绑定权限
 
-                    ds = data.GetDataSet(" distinct [PermitCode], [PermitName], [PermitValue]", " [oaptPermit]  ", "[PermitCode] in (" + Session["PermitCode"].ToString() + " )");
+                    DataSet ds = data.GetDataSet(" distinct [PermitCode], [PermitName], [PermitValue]", " [oaptPermit]  ", "[PermitCode] in (" + Session["PermitCode"].ToString() + " )");
                     this.ListBox2.DataSource = ds.Tables[0];
                     this.ListBox2.DataBind();
 
