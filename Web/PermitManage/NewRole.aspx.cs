@@ -14,8 +14,6 @@ namespace ZenviVia.Web.PermitManage
     public partial class NewRole : System.Web.UI.Page
     {
        private ZenviVia.Data.DataAccess data=new Data.DataAccess ();
-       private DataSet ds=new DataSet ();
-       private string permitstr;
        private string dtype;
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -57,7 +55,7 @@ namespace ZenviVia.Web.PermitManage
 
         protected void GetList(string tName)
         {
-            ds = data.GetDataSet("*", "oapt" + tName, "1=1 order by " + tName + "Code desc");
+            DataSet ds = data.GetDataSet("*", "oapt" + tName, "1=1 order by " + tName + "Code desc");
             ListRole.DataSource = ds.Tables[0];
             ListRole.DataTextField = tName + "Name";
             ListRole.DataValueField = tName + "Code";
@@ -67,7 +65,7 @@ namespace ZenviVia.Web.PermitManage
         protected void ButtonRoleOK_Click(object sender, EventArgs e)
         {
             selectType();
-            permitstr = Tools.GetIdstr(Tools.GetIds("PermitCode","CheckRow",GridViewUser),0);
+            string permitstr = Tools.GetIdstr(Tools.GetIds("PermitCode","CheckRow",GridViewUser),0);
             data.insertRow("oapt"+dtype+"Permit", "PermitCode," + dtype + "Code", "'" + permitstr + "','" + ListRole.SelectedValue + "'");
 
             Response.Redirect(Request.Url.ToString());
