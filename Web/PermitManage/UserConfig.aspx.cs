@@ -16,8 +16,6 @@ namespace ZenviVia.Web.PermitManage
     {
         #region 参数、
         DataAccess data = new DataAccess();
-        DataSet ds = new DataSet();
-        string permitstr2;
         #endregion
 
         //操作对象的用户ID, 逐个转为数字
@@ -59,7 +57,7 @@ namespace ZenviVia.Web.PermitManage
 
         private void FirstIn()
         {
-            ds = data.GetDataSet("*", "oaptDepartment", " 1=1 order by Sor desc,DepartmentCode desc");
+            DataSet ds = data.GetDataSet("*", "oaptDepartment", " 1=1 order by Sor desc,DepartmentCode desc");
             ListDepart.DataSource = ds.Tables[0];
             ListDepart.DataTextField = "DepartmentName";
             ListDepart.DataValueField = "DepartmentCode";
@@ -85,16 +83,16 @@ namespace ZenviVia.Web.PermitManage
             CodeSave("RoleCode", "CheckRole", GridViewRole);
         }
 
-        private void CodeSave(string part, string checkname, GridView gv2)
+        private void CodeSave(string part, string checkname, GridView gv)
         {
-            permitstr2 = Tools.GetIdstr(Tools.GetIds(part, checkname, gv2), 0);
+            string codes = Tools.GetIdstr(Tools.GetIds(part, checkname, gv), 0);
             if (CheckBox1.Checked)
             {
-                data.UpdateRow("oaptUserPermit", part + "  = '" + permitstr2 + "' where userid in (" + PickedIDs + ")");
+                data.UpdateRow("oaptUserPermit", part + "  = '" + codes + "' where userid in (" + PickedIDs + ")");
             }
             else
             {
-                data.UpdateRow("oaptUserPermit", part + "  = " + part + "+'" + permitstr2 + "' where userid in (" + PickedIDs + ")");
+                data.UpdateRow("oaptUserPermit", part + "  = " + part + "+'" + codes + "' where userid in (" + PickedIDs + ")");
             }
             ((ZenviViaWeb)this.Master).RunJs("alert('操作成功!');");
         }
