@@ -14,19 +14,16 @@ namespace ZenviVia.Web.reports
     {
         private int type = 2;
         private Report nt = new Report();
-        private Addon add = new Addon();
         private ReportComment rc = new ReportComment();
-        private bool flags;
         private int nid;
         private string uid;
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (Request.QueryString["nid"] != null && Request.QueryString["nid"].ToString() != string.Empty)
+            if (Request.QueryString["nid"] != null && Request.QueryString["nid"] != string.Empty)
             {
-                nid = Convert.ToInt32(Request.QueryString["nid"].ToString());
-                uid = Session["userid"].ToString() as string;
-                flags = nt.GetPureReport(nid,uid);
-                if(flags)
+                nid = Convert.ToInt32(Request.QueryString["nid"]);
+                uid = Session["userid"].ToString();
+                if (nt.GetPureReport(nid, uid))
                 {
                 author.Text = nt.AuthorAttribute;
                 subject.Text = nt.SubjectAttribute;
@@ -59,11 +56,7 @@ namespace ZenviVia.Web.reports
         //添加报告评论
         protected void btnComment_Click(object sender, EventArgs e)
         {
-            bool flags;
-            bool b;
-            DateTime time = DateTime.Now;
-            string timeStr = time.ToString();
-            if (txtContent.Text.Trim().ToString() == string.Empty ||txtContent.Text.Trim()==null)
+            if (txtContent.Text.Trim() == string.Empty)
             {
                 rc.CommentContent = "我知道了";
             }
@@ -71,14 +64,14 @@ namespace ZenviVia.Web.reports
             {
                 rc.CommentContent = txtContent.Text;
             }
-            rc.Addtime = timeStr;
+            rc.Addtime = DateTime.Now.ToString();
             rc.CommentUid = Convert.ToInt32(Session["userid"]);
             rc.ReportID = nid;
-            flags = rc.AddNewReportComment();
+            bool commentAdded = rc.AddNewReportComment();
             rc.ReportAuthorID = nt.FromIDAttribute;
            
-            b = rc.AddNewReportStep();
-            if (flags && b)
+            bool stepAdded = rc.AddNewReportStep();
+            if (commentAdded && stepAdded)
             {
                 Response.Write("<script type='text/javascript'>alert('回复成功添加');window.location.href='read.aspx?nid=" + nid + "';</script>");
             }
