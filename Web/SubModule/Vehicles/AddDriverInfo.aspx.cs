@@ -12,7 +12,6 @@ public partial class SubModule_Vehicles_AddDriverInfo : System.Web.UI.Page
 {
     protected Driver dvr = new Driver();
     protected int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
-    protected DateTime saveDate = System.DateTime.Now.Date;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -45,7 +44,7 @@ public partial class SubModule_Vehicles_AddDriverInfo : System.Web.UI.Page
         this.PlaceHolder1.Controls.Add(hRest);
 
         //更新
-        if ((!this.IsPostBack) && (Request.QueryString["action"] != null) && (Request.QueryString["action"].ToString() != string.Empty) && (Request.QueryString["action"].Trim().ToLower() == "modi") && (Request.QueryString["id"] != null) && (Request.QueryString["id"].ToString() != string.Empty))
+        if ((!this.IsPostBack) && (Request.QueryString["action"] != null) && (Request.QueryString["action"] != string.Empty) && (Request.QueryString["action"].Trim().ToLower() == "modi") && (Request.QueryString["id"] != null) && (Request.QueryString["id"] != string.Empty))
         {
             bool result = dvr.GetVehicleDriverByDrvID(Convert.ToInt32(Request.QueryString["id"]));
 
@@ -82,20 +81,20 @@ public partial class SubModule_Vehicles_AddDriverInfo : System.Web.UI.Page
         dvr.UserID = Convert.ToInt32(this.txtUserID.Value);
         dvr.UserName = this.txtUserName.Text;
         dvr.WorkNum = this.txtWorkNum.Text;
-        dvr.Sex = Convert.ToInt32(this.sltSex.SelectedIndex);//0表示男
+        dvr.Sex = this.sltSex.SelectedIndex;//0表示男
         dvr.IDNum = this.txtIDNum.Text;
-        dvr.Academic = Convert.ToInt32(this.sltAcademic.SelectedIndex);//0表示初中
+        dvr.Academic = this.sltAcademic.SelectedIndex;//0表示初中
         dvr.BirthDate = Convert.ToDateTime(this.txtBirthDate.Text);
         dvr.NativePlace = this.txtNativePlace.Text;
         dvr.TelNumber = this.txtTelNumber.Text;
         dvr.CellPhoneNum = this.txtCellPhoneNum.Text;
         dvr.DepartCode = 1;
         dvr.WorkDate = Convert.ToDateTime(this.txtWorkDate.Text);
-        dvr.StaffStatus = Convert.ToInt32(this.sltStaffStatus.SelectedIndex);//0表示员工
+        dvr.StaffStatus = this.sltStaffStatus.SelectedIndex;//0表示员工
         dvr.LicensesNum = this.txtLicensesNum.Text;
         dvr.GetLicensesNum = Convert.ToDateTime(this.txtGetLicensesNum.Text);
         dvr.MotorCycleType = this.txtMotorCycleType.Text;
-        dvr.DriveTimes = Convert.ToInt32(this.sltDriveTimes.SelectedIndex);//0表示小于1年
+        dvr.DriveTimes = this.sltDriveTimes.SelectedIndex;//0表示小于1年
         dvr.Address = this.txtAddress.Text;
         dvr.Remarks = this.txtRemarks.Text;
 
@@ -115,20 +114,20 @@ public partial class SubModule_Vehicles_AddDriverInfo : System.Web.UI.Page
         dvr.UserID = Convert.ToInt32(this.txtUserID.Value);
         dvr.UserName = this.txtUserName.Text;
         dvr.WorkNum = this.txtWorkNum.Text;
-        dvr.Sex = Convert.ToInt32(this.sltSex.SelectedIndex);//0表示男
+        dvr.Sex = this.sltSex.SelectedIndex;//0表示男
         dvr.IDNum = this.txtIDNum.Text;
-        dvr.Academic = Convert.ToInt32(this.sltAcademic.SelectedIndex);//0表示初中
+        dvr.Academic = this.sltAcademic.SelectedIndex;//0表示初中
         dvr.BirthDate = Convert.ToDateTime(this.txtBirthDate.Text);
         dvr.NativePlace = this.txtNativePlace.Text;
         dvr.TelNumber = this.txtTelNumber.Text;
         dvr.CellPhoneNum = this.txtCellPhoneNum.Text;
         dvr.DepartCode = 1;
         dvr.WorkDate = Convert.ToDateTime(this.txtWorkDate.Text);
-        dvr.StaffStatus = Convert.ToInt32(this.sltStaffStatus.SelectedIndex);//0表示员工
+        dvr.StaffStatus = this.sltStaffStatus.SelectedIndex;//0表示员工
         dvr.LicensesNum = this.txtLicensesNum.Text;
         dvr.GetLicensesNum = Convert.ToDateTime(this.txtGetLicensesNum.Text);
         dvr.MotorCycleType = this.txtMotorCycleType.Text;
-        dvr.DriveTimes = Convert.ToInt32(this.sltDriveTimes.SelectedIndex);//0表示小于1年
+        dvr.DriveTimes = this.sltDriveTimes.SelectedIndex;//0表示小于1年
         dvr.Address = this.txtAddress.Text;
         dvr.Remarks = this.txtRemarks.Text;
 
