@@ -14,7 +14,6 @@ public partial class SubModule_Vehicles_AddInsuranceRecords : System.Web.UI.Page
 {
     Insurance isr = new Insurance();
     protected int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
-    private DateTime saveNow = System.DateTime.Now;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -47,7 +46,7 @@ public partial class SubModule_Vehicles_AddInsuranceRecords : System.Web.UI.Page
         this.PlaceHolder1.Controls.Add(hRest);
 
         //更新
-        if ((!this.Page.IsPostBack) && (Request.QueryString["action"] != null) && (Request.QueryString["action"].ToString() != string.Empty) && (Request.QueryString["action"].Trim().ToLower() == "modi") && (Request.QueryString["id"] != null) && (Request.QueryString["id"].ToString() != string.Empty))
+        if ((!this.Page.IsPostBack) && (Request.QueryString["action"] != null) && (Request.QueryString["action"] != string.Empty) && (Request.QueryString["action"].Trim().ToLower() == "modi") && (Request.QueryString["id"] != null) && (Request.QueryString["id"] != string.Empty))
         {
             bool result = isr.GetInsuranceByIsrID(Convert.ToInt32(Request.QueryString["id"]));
 

@@ -13,7 +13,6 @@ public partial class SubModule_Vehicles_AddVehicleUseRecords : System.Web.UI.Pag
 {
     UseRecord urc = new UseRecord();
     protected int id { get { return Convert.ToInt32(ViewState["id"]); } set { ViewState["id"] = value; } }
-    private DateTime saveNow = System.DateTime.Now;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -46,9 +45,9 @@ public partial class SubModule_Vehicles_AddVehicleUseRecords : System.Web.UI.Pag
         this.PlaceHolder1.Controls.Add(hRest);
 
         //更新
-        if ((!this.Page.IsPostBack) && (Request.QueryString["action"] != null) && (Request.QueryString["action"].ToString() != string.Empty) && (Request.QueryString["action"].Trim().ToLower() == "modi"))
+        if ((!this.Page.IsPostBack) && (Request.QueryString["action"] != null) && (Request.QueryString["action"] != string.Empty) && (Request.QueryString["action"].Trim().ToLower() == "modi"))
         {
-            if ((Request.QueryString["id"] != null) && (Request.QueryString["id"].ToString() != string.Empty))
+            if ((Request.QueryString["id"] != null) && (Request.QueryString["id"] != string.Empty))
             {
                 bool result = urc.GetUseRecordByUrcID(Convert.ToInt32(Request.QueryString["id"]));
                 if (result)
