@@ -23,7 +23,7 @@ public class contact_editcolleague : System.Web.UI.Page
         {
             if (Request.QueryString["action"] != null)
             {
-                if (Request.QueryString["action"].ToString() == "edit")
+                if (Request.QueryString["action"] == "edit")
                 {
                     FormView1.ChangeMode(FormViewMode.Edit);
                     string cid = Request.QueryString["cid"].ToString();
@@ -31,7 +31,7 @@ public class contact_editcolleague : System.Web.UI.Page
                     if (!string.IsNullOrEmpty(cid) && int.TryParse(cid, out contactId))
                     {
                         string strSql = "SELECT [UserCompany], [UserDeptCode],[UserMinistration] FROM [oaColleagueContacts] WHERE [ContactID] = "
-                                        + contactId.ToString();
+                                        + contactId;
                         DataSet ds = data.getDataSet(strSql, "oaColleagueContacts");
                         if (ds.Tables[0].Rows.Count > 0)
                         {
@@ -41,15 +41,15 @@ public class contact_editcolleague : System.Web.UI.Page
                         }
                     }
                 }
-                else if (Request.QueryString["action"].ToString() == "insert")
+                else if (Request.QueryString["action"] == "insert")
                 {
                     FormView1.ChangeMode(FormViewMode.Insert);
                 }
-                else if (Request.QueryString["action"].ToString() == "view")
+                else if (Request.QueryString["action"] == "view")
                 {
                     FormView1.ChangeMode(FormViewMode.ReadOnly);
                 }
-                else if (Request.QueryString["action"].ToString() == "del")
+                else if (Request.QueryString["action"] == "del")
                 {
                     data.DeleteRow(Request.QueryString["cid"].ToString(), "ContactID", "oaColleagueContacts");
                     string js = "<script language='javascript'>alert('删除成功!');window.close();</script>";
