@@ -16,7 +16,6 @@ using ZenviVia.Web;
 using ZenviVia.Data;
 using ZenviVia.Role;
 using ZenviVia.Documents;
-using Convert = System.Convert;
 
 namespace ZenviVia.Web.PermitManage
 {
@@ -48,19 +47,19 @@ namespace ZenviVia.Web.PermitManage
         {
             if (Request.QueryString["cpy"] != null)
             {
-                CascadingDropDown1.SelectedValue = Request.QueryString["cpy"].ToString();
+                CascadingDropDown1.SelectedValue = Request.QueryString["cpy"];
             }
             if (Request.QueryString["dept"] != null)
             {
-                CascadingDropDown2.SelectedValue = Request.QueryString["dept"].ToString();
+                CascadingDropDown2.SelectedValue = Request.QueryString["dept"];
             }
             if (Request.QueryString["u"] != null)
             {
-                CascadingDropDown3.SelectedValue = Request.QueryString["u"].ToString();
+                CascadingDropDown3.SelectedValue = Request.QueryString["u"];
             }
             if (Request.QueryString["type"] != null)
             {
-                type = Request.QueryString["type"].ToString();
+                type = Request.QueryString["type"];
             }
             switch (type)
             {
@@ -80,14 +79,14 @@ namespace ZenviVia.Web.PermitManage
             if (Request.QueryString["userper"] != null && Request.QueryString["userid"] != null)      //生成权限
             {
                 DataAccess da = new DataAccess();
-                DataSet dsdept = da.getDataSet("select top 1 " + stype + " from oaPlanView where userid=" + SqlInt(Request.QueryString["userid"].ToString()));
+                DataSet dsdept = da.getDataSet("select top 1 " + stype + " from oaPlanView where userid=" + SqlInt(Request.QueryString["userid"]));
                 if (dsdept.Tables[0].Rows.Count > 0)
                 {
-                    da.UpdateRow("oaPlanView", stype + " ='" + SqlText(Request.QueryString["userper"].ToString()) + "' where userid=" + SqlInt(Request.QueryString["userid"].ToString()));
+                    da.UpdateRow("oaPlanView", stype + " ='" + SqlText(Request.QueryString["userper"]) + "' where userid=" + SqlInt(Request.QueryString["userid"]));
                 }
                 else                               //如果不存在
                 {
-                    da.insertRow("oaPlanView", " userid," + stype + "  ", SqlInt(Request.QueryString["userid"].ToString()) + ",'" + SqlText(Request.QueryString["userper"].ToString()) + "'");
+                    da.insertRow("oaPlanView", " userid," + stype + "  ", SqlInt(Request.QueryString["userid"]) + ",'" + SqlText(Request.QueryString["userper"]) + "'");
                 }
                 switch (stype)
                 {
@@ -166,14 +165,13 @@ namespace ZenviVia.Web.PermitManage
             {
                 DataAccess da = new DataAccess();
                 DataSet ds=new DataSet();
-                UserAllow onequan=new UserAllow();
                 if (Request.QueryString["userid"] == null)
                 {
                     userper = string.Empty;
                 }
                 else
                 {
-                    DataSet dsper = da.getDataSet("select top 1 " + stype + " from oaPlanView where userid=" + SqlInt(Request.QueryString["userid"].ToString()));
+                    DataSet dsper = da.getDataSet("select top 1 " + stype + " from oaPlanView where userid=" + SqlInt(Request.QueryString["userid"]));
                     if (dsper.Tables[0].Rows.Count > 0)
                     {
                         userper = dsper.Tables[0].Rows[0][0].ToString();
@@ -182,7 +180,7 @@ namespace ZenviVia.Web.PermitManage
                     {
                         userper = string.Empty;
                     }
-                    sbUl.AppendFormat("<div>{0} 可查看的{1}工作计划</div>", HttpUtility.HtmlEncode(ZenviVia.Role.Users.UserGetTrueName(Request.QueryString["userid"].ToString())), outtype);
+                    sbUl.AppendFormat("<div>{0} 可查看的{1}工作计划</div>", HttpUtility.HtmlEncode(ZenviVia.Role.Users.UserGetTrueName(Request.QueryString["userid"])), outtype);
                 }
 
                 switch (stype)
@@ -191,10 +189,10 @@ namespace ZenviVia.Web.PermitManage
                         ds = da.GetDataSet("CompanyName,CompanyCode", "oaptCompany", "1=1  Order by Sor desc");
                         break;
                     case "ctldept":
-                        ds = da.GetDataSet("DepartmentName,DepartmentCode", "oaptDepartment"," CompanyCode=" + SqlInt(Request.QueryString["cpyid"].ToString()) + " Order by Sor desc");
+                        ds = da.GetDataSet("DepartmentName,DepartmentCode", "oaptDepartment"," CompanyCode=" + SqlInt(Request.QueryString["cpyid"]) + " Order by Sor desc");
                         break;
                     default:
-                        ds = da.GetDataSet("TrueName,UserId", "oaUsers", " DeptCode=" + SqlInt(Request.QueryString["deptid"].ToString()));
+                        ds = da.GetDataSet("TrueName,UserId", "oaUsers", " DeptCode=" + SqlInt(Request.QueryString["deptid"]));
                         break;
                 }
                 sbUl.Append("<ul>\n \n");                        //权限列表
@@ -216,10 +214,10 @@ namespace ZenviVia.Web.PermitManage
                 {
                     return sbUl.ToString() + "</ul><div style=\" clear:both;\"></div>    <input id=\"chkpermit\" onclick=\"iCheckAll(this)\" title=\"全选/全不选\" type=\"checkbox\" /> 全选/全不选&nbsp;&nbsp; <input id=\"Button2\" type=\"button\" onclick=\"savechk();\" value=\"保存权限\" />";
                 }
-                foreach (string dr in al)
+                foreach (string code in al)
                 {
-                      if (dr != null && dr != string.Empty && IsInt(dr))
-                        arrme = arrme + dr + ",";
+                      if (code != null && code != string.Empty && IsInt(code))
+                        arrme = arrme + code + ",";
                 }
                 if (arrme != null && arrme != string.Empty)
                 {
