@@ -80,14 +80,14 @@ namespace ZenviVia.Web.plan
 
                     else
                     {
-                        items.Add(prefixText+"0"+i.ToString());
+                        items.Add(prefixText+"0"+i);
                     }
 
                 }
 
                 else
                 {
-                    items.Add(prefixText+"9" +  i.ToString());
+                    items.Add(prefixText+"9" +  i);
                 }
             }
 
@@ -98,9 +98,8 @@ namespace ZenviVia.Web.plan
         [WebMethod]
         public CascadingDropDownNameValue[] GetDropDownMethod()
         {
-            DataTable dtControler = new DataTable();
             DataAccess da = new DataAccess();
-            dtControler = da.GetDataSet("CompanyName,CompanyCode", "oaptCompany", " 1=1 Order by Sor desc,CompanyName").Tables[0];
+            DataTable dtControler = da.GetDataSet("CompanyName,CompanyCode", "oaptCompany", " 1=1 Order by Sor desc,CompanyName").Tables[0];
             List<CascadingDropDownNameValue> values = new List<CascadingDropDownNameValue>();
             foreach (DataRow dr in dtControler.Rows)
             {
@@ -112,9 +111,8 @@ namespace ZenviVia.Web.plan
         [WebMethod]
         public CascadingDropDownNameValue[] GetDropDownMethod3()
         {
-            DataTable dtControler = new DataTable();
             DataAccess da = new DataAccess();
-            dtControler = da.GetDataSet("CompanyName,CompanyCode", "oaptCompany", " 1=1 Order by Sor desc,CompanyName").Tables[0];
+            DataTable dtControler = da.GetDataSet("CompanyName,CompanyCode", "oaptCompany", " 1=1 Order by Sor desc,CompanyName").Tables[0];
             List<CascadingDropDownNameValue> values = new List<CascadingDropDownNameValue>();
             values.Add(new CascadingDropDownNameValue("请选择公司", "0"));
             foreach (DataRow dr in dtControler.Rows)
@@ -127,9 +125,8 @@ namespace ZenviVia.Web.plan
         [WebMethod]
         public CascadingDropDownNameValue[] GetDropDownMethod2()
         {
-            DataTable dtControler = new DataTable();
             DataAccess da = new DataAccess();
-            dtControler = da.GetDataSet("CompanyName,CompanyCode", "oaptCompany", " 1=1 Order by Sor desc,CompanyName").Tables[0];
+            DataTable dtControler = da.GetDataSet("CompanyName,CompanyCode", "oaptCompany", " 1=1 Order by Sor desc,CompanyName").Tables[0];
             List<CascadingDropDownNameValue> values = new List<CascadingDropDownNameValue>();
             values.Add(new CascadingDropDownNameValue("请选择公司", "0"));
             foreach (DataRow dr in dtControler.Rows)
@@ -291,8 +288,7 @@ namespace ZenviVia.Web.plan
         [WebMethod(EnableSession = true)]
         public CascadingDropDownNameValue[] GetPermitCompany()
         {
-            DataTable dt = new DataTable();
-            dt = Tools.ConvertDataReaderToDataTable(Users.GetMyCompy(Session["userid"].ToString(), "69", Session["PermitCode"].ToString()));
+            DataTable dt = Tools.ConvertDataReaderToDataTable(Users.GetMyCompy(Session["userid"].ToString(), "69", Session["PermitCode"].ToString()));
             List<CascadingDropDownNameValue> values = new List<CascadingDropDownNameValue>();
             values.Add(new CascadingDropDownNameValue("请选择公司", "0"));
             if (dt != null)
@@ -309,10 +305,9 @@ namespace ZenviVia.Web.plan
         [WebMethod(EnableSession = true)]
         public CascadingDropDownNameValue[] GetPermitPlanCompany()
         {
-            DataTable dt = new DataTable();
             DataAccess da = new DataAccess();
             
-            dt = Tools.ConvertDataReaderToDataTable(Users.GetMyCompy(Session["userid"].ToString(), "69", Session["PermitCode"].ToString()));
+            DataTable dt = Tools.ConvertDataReaderToDataTable(Users.GetMyCompy(Session["userid"].ToString(), "69", Session["PermitCode"].ToString()));
             List<CascadingDropDownNameValue> values = new List<CascadingDropDownNameValue>();            
             if (dt != null)
             {
