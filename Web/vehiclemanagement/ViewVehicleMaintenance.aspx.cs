@@ -19,7 +19,7 @@ namespace ZenviVia.Web.vehiclemanagement
         {
             if (!Page.IsPostBack)
             {
-                if ((Request.QueryString["id"] != null) && (Request.QueryString["id"].ToString() != String.Empty))
+                if ((Request.QueryString["id"] != null) && (Request.QueryString["id"] != String.Empty))
                 {
                     id = Convert.ToInt32(Request.QueryString["id"]);
                     this.SqlDataSource1.SelectParameters["PKID"].DefaultValue = id.ToString();

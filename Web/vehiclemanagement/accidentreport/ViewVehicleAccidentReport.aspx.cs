@@ -21,7 +21,7 @@ namespace ZenviVia.Web.vehiclemanagement.accidentreport
         {
             if (!this.Page.IsPostBack)
             {
-                if (Request.QueryString["id"] != null && Request.QueryString["id"].ToString() != String.Empty)
+                if (Request.QueryString["id"] != null && Request.QueryString["id"] != String.Empty)
                 {
                     id = Convert.ToInt32(Request.QueryString["id"]);
                     vehicleinsuranceid = Convert.ToInt32(Request.QueryString["vehicleinsuranceid"]);

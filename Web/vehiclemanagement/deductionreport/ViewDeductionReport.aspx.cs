@@ -22,7 +22,7 @@ namespace ZenviVia.Web.vehiclemanagement.deductionreport
         {
             if (!this.Page.IsPostBack)
             {
-                if (Request.QueryString["id"] != null && Request.QueryString["id"].ToString() != String.Empty)
+                if (Request.QueryString["id"] != null && Request.QueryString["id"] != String.Empty)
                 {
                     id = Convert.ToInt32(Request.QueryString["id"]);
                     vehicledriverprofileid = Convert.ToInt32(Request.QueryString["vehicledriverprofileid"]);
