@@ -10,18 +10,11 @@ namespace ZenviVia.Web.vehiclemanagement
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            string mysql = "SELECT LicensePlateNumber, PolicyNumber, InsuranceType1, PKID, InsuranceCompany, IsExpireAlert, PolicyHolder, CASE PolicyHolder WHEN 0 THEN PolicyHolderName ELSE (SELECT TrueName FROM oaUsers WHERE UserID = PolicyHolder) END AS PolicyHolderName, InsuranceDate, ExpireDate FROM oaVehicleInsurance1 ORDER BY PKID DESC";
-            try
+            string sql = "SELECT LicensePlateNumber, PolicyNumber, InsuranceType1, PKID, InsuranceCompany, IsExpireAlert, PolicyHolder, CASE PolicyHolder WHEN 0 THEN PolicyHolderName ELSE (SELECT TrueName FROM oaUsers WHERE UserID = PolicyHolder) END AS PolicyHolderName, InsuranceDate, ExpireDate FROM oaVehicleInsurance1 ORDER BY PKID DESC";
+            _VehicleInsurance.DataSource = Data.SqlHelper.ExecuteDataset(Role.SystemConfig.ConnectionString, System.Data.CommandType.Text,sql).Tables[0];
+            if (!IsPostBack)
             {
-                _VehicleInsurance.DataSource = Data.SqlHelper.ExecuteDataset(Role.SystemConfig.ConnectionString, System.Data.CommandType.Text,mysql).Tables[0];
-                if (!IsPostBack)
-                {
-                    _VehicleInsurance.DataBind();                    
-                }
-            }
-            catch
-            {
-                throw;
+                _VehicleInsurance.DataBind();                    
             }
         }
 
@@ -33,43 +26,32 @@ namespace ZenviVia.Web.vehiclemanagement
 
         protected void DelSelectedItem_Click(object sender, EventArgs e)
         {
-            string mysql = "DELETE FROM oaVehicleInsurance1 WHERE PKID=";
+            string sql = "DELETE FROM oaVehicleInsurance1 WHERE PKID=";
             string[] ids = Role.Tools.GetIds("PKID", "CheckIDS", _VehicleInsurance);
-            try
+            foreach (string id in ids)
             {
-                foreach (string id in ids)
-                {
-                    Data.SqlHelper.ExecuteNonQuery(Role.SystemConfig.ConnectionString, System.Data.CommandType.Text, mysql + "'" + id + "'");
-                }
-                RunJs("ShowMessage","alert('投保资料成功删除"+ids.Length.ToString()+"条！');window.location.href='ManageVehicleInsurance.aspx';");
+                Data.SqlHelper.ExecuteNonQuery(Role.SystemConfig.ConnectionString, System.Data.CommandType.Text, sql + "'" + id + "'");
             }
-            catch
-            {
-                throw;
-            }
+            RunJs("ShowMessage","alert('投保资料成功删除"+ids.Length+"条！');window.location.href='ManageVehicleInsurance.aspx';");
         }
 
         protected string GetAlertIfInsuranceExpire(string isexpirealert, DateTime expiredate)
         {
-            DateTime _expiredate = expiredate.AddDays(-7);
-            TimeSpan ts = new TimeSpan();
-            string imgurl = "";
+            DateTime alertdate = expiredate.AddDays(-7);
             if (isexpirealert == "1")
             {
-                ts = DateTime.Now - _expiredate;
+                TimeSpan ts = DateTime.Now - alertdate;
                 if (ts.Days >= 1)
                 {
-                    imgurl = "<img alt='投保已到期' src='../Images/alert.gif' />";
-                    return imgurl;
+                    return "<img alt='投保已到期' src='../Images/alert.gif' />";
                 }
             }
-            return imgurl;
+            return "";
         }
 
         protected string GetInsuranceType(string insurancetypeid)
         {
-            string insurancetypename = insurancetypeid;
-            return insurancetypename;
+            return insurancetypeid;
         }
     }
 }
