@@ -14,22 +14,13 @@ namespace ZenviVia.Web.vehiclemanagement
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            //显示资料   连接数据库  dll类文件可进行数据库的连接  获取连接字符串
-            string connectiostring = SystemConfig.ConnectionString;
             //sql语句    查询表中所有字段   
             string msSqlString = "SELECT PKID, LicensePlateNumber, RepairType, RepairPart, ReplacedPart, RepairDate FROM oaVehicleMaintenance1 ORDER BY PKID DESC";
 
-            try
+            _VehicleMaintenance.DataSource = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, msSqlString).Tables[0];
+            if (!IsPostBack)
             {
-                _VehicleMaintenance.DataSource = SqlHelper.ExecuteDataset(connectiostring, CommandType.Text, msSqlString).Tables[0];
-                if (!IsPostBack)
-                {
-                    _VehicleMaintenance.DataBind();
-                }
-            }
-            catch
-            {
-                throw;
+                _VehicleMaintenance.DataBind();
             }
         }
 
@@ -58,18 +49,11 @@ namespace ZenviVia.Web.vehiclemanagement
             string msSqlString = "DELETE FROM oaVehicleMaintenance1 WHERE PKID=@PKID";//sql语法
 
             string[] ids = Tools.GetIds("PKID", "CheckIDS", _VehicleMaintenance);
-            try
+            foreach (string PKID in ids)
             {
-                foreach (string PKID in ids)
-                {
-                    SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, msSqlString, new SqlParameter("@PKID", PKID));
-                }
-                RunJs("ShowMessage", "alert('维修资料成功删除" + ids.Length.ToString() + "条！');window.location.href='ManageVehicleMaintenance.aspx';");
+                SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, msSqlString, new SqlParameter("@PKID", PKID));
             }
-            catch
-            {
-                throw;
-            }
+            RunJs("ShowMessage", "alert('维修资料成功删除" + ids.Length + "条！');window.location.href='ManageVehicleMaintenance.aspx';");
         }
     }
 }
