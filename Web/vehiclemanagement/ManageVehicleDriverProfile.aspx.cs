@@ -20,45 +20,27 @@ namespace ZenviVia.Web.vehiclemanagement
            
             //驾驶员列表
             string sql = "SELECT PKID, BirthDate, CASE DriverID WHEN 0 THEN Name ELSE (SELECT TrueName FROM oaUsers WHERE UserID = DriverID) END AS DriverName, LicenseID, AllowVehicleModel, AllowVehicleModel1, ContactPhone, MobilePhone, SurveyDate FROM oaVehicleDriver1 ORDER BY PKID DESC";
-            DataSet ds;
-            try
+            _VehicleDriverInfo.DataSource = ZenviVia.Data.SqlHelper.ExecuteDataset(ZenviVia.Role.SystemConfig.ConnectionString, CommandType.Text, sql).Tables[0];
+            if (!IsPostBack)
             {
-                ds = ZenviVia.Data.SqlHelper.ExecuteDataset(ZenviVia.Role.SystemConfig.ConnectionString, CommandType.Text, sql);
-                _VehicleDriverInfo.DataSource = ds.Tables[0];
-                if (!IsPostBack)
-                {
-                    _VehicleDriverInfo.DataBind();
-                }
-            }
-            catch
-            {
-                throw;
+                _VehicleDriverInfo.DataBind();
             }
         }
         protected void DelSelectedItem_Click(object sender, EventArgs e)
         {
-            string _sql = "DELETE FROM oaVehicleDeductionReport1 WHERE DriverID= ";
+            string deductionSql = "DELETE FROM oaVehicleDeductionReport1 WHERE DriverID= ";
             
-            string _sql1 = "DELETE FROM oaVehicleDriver1 WHERE PKID=";
+            string driverSql = "DELETE FROM oaVehicleDriver1 WHERE PKID=";
 
-            string[] ids;
-            ids = ZenviVia.Role.Tools.GetIds("PKID", "CheckIDS", _VehicleDriverInfo);
-            try
+            string[] ids = ZenviVia.Role.Tools.GetIds("PKID", "CheckIDS", _VehicleDriverInfo);
+
+            foreach (string id in ids)
             {
-
-                foreach (string _id in ids)
-                {
-                    string safeId = _id.Replace("'", "''");
-                    ZenviVia.Data.SqlHelper.ExecuteNonQuery(ZenviVia.Role.SystemConfig.ConnectionString, CommandType.Text, _sql + "'" + safeId + "'");
-                    ZenviVia.Data.SqlHelper.ExecuteNonQuery(ZenviVia.Role.SystemConfig.ConnectionString, CommandType.Text, _sql1 + "'" + safeId + "'");
-                }
-                RunJs("ShowMessage", "alert('驾驶员资料成功删除" + ids.Length.ToString() + "条！');window.location.href='ManageVehicleDriverProfile.aspx';");
+                string safeId = id.Replace("'", "''");
+                ZenviVia.Data.SqlHelper.ExecuteNonQuery(ZenviVia.Role.SystemConfig.ConnectionString, CommandType.Text, deductionSql + "'" + safeId + "'");
+                ZenviVia.Data.SqlHelper.ExecuteNonQuery(ZenviVia.Role.SystemConfig.ConnectionString, CommandType.Text, driverSql + "'" + safeId + "'");
             }
-            catch
-            {
-
-                throw;
-            }
+            RunJs("ShowMessage", "alert('驾驶员资料成功删除" + ids.Length + "条！');window.location.href='ManageVehicleDriverProfile.aspx';");
         }
         protected void _VehicleDriverInfo_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
@@ -74,13 +56,12 @@ namespace ZenviVia.Web.vehiclemanagement
 
         protected string GetAlertIfSurveyDateExpire(DateTime surveydate)
         {
-            DateTime expiredate = surveydate.AddDays(-7);
+            DateTime alertdate = surveydate.AddDays(-7);
 
-            TimeSpan end = new TimeSpan();
-            end = DateTime.Now - expiredate;
+            TimeSpan ts = DateTime.Now - alertdate;
 
             string str = "";
-            if (end.Days >= 1)
+            if (ts.Days >= 1)
             {
                 str = "<img alt='审验日期已到期' src='../Images/alert.gif' />";
             }
