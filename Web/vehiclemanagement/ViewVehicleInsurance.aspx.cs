@@ -22,27 +22,18 @@ namespace ZenviVia.Web.vehiclemanagement
         {
             if (!this.Page.IsPostBack)
             {
-                if ((Request.QueryString["id"] != null) && (Request.QueryString["id"].ToString() != string.Empty))
+                if ((Request.QueryString["id"] != null) && (Request.QueryString["id"] != string.Empty))
                 {
                     id = Convert.ToInt32(Request.QueryString["id"]);
                     this.SqlDataSource1.SelectParameters["PKID"].DefaultValue = id.ToString();
                 }
             }
             //出险记录列表
-            string sql = "SELECT PKID, AccidentDate, Reason, Place, IsPunish, DriverID, DriverName, ReporterID, ReporterName, Remarks, VehicleInsuranceID FROM oaVehicleAccidentReport1 WHERE (VehicleInsuranceID = " + id.ToString() + ")";
-            DataSet ds;
-            try
+            string sql = "SELECT PKID, AccidentDate, Reason, Place, IsPunish, DriverID, DriverName, ReporterID, ReporterName, Remarks, VehicleInsuranceID FROM oaVehicleAccidentReport1 WHERE (VehicleInsuranceID = " + id + ")";
+            _VehicleAccidentReport.DataSource = ZenviVia.Data.SqlHelper.ExecuteDataset(ZenviVia.Role.SystemConfig.ConnectionString, CommandType.Text, sql).Tables[0];
+            if (!IsPostBack)
             {
-                ds = ZenviVia.Data.SqlHelper.ExecuteDataset(ZenviVia.Role.SystemConfig.ConnectionString, CommandType.Text, sql);
-                _VehicleAccidentReport.DataSource = ds.Tables[0];
-                if (!IsPostBack)
-                {
-                    _VehicleAccidentReport.DataBind();
-                }
-            }
-            catch
-            {
-                throw;
+                _VehicleAccidentReport.DataBind();
             }
 
         }
@@ -74,24 +65,15 @@ namespace ZenviVia.Web.vehiclemanagement
         }
         protected void DelSelectedItem_Click(object sender, EventArgs e)
         {
-            string _sql = "DELETE FROM oaVehicleAccidentReport1 WHERE PKID=";
-            string[] ids;
+            string sql = "DELETE FROM oaVehicleAccidentReport1 WHERE PKID=";
 
-            ids = ZenviVia.Role.Tools.GetIds("PKID", "CheckIDS", _VehicleAccidentReport);
-            try
+            string[] ids = ZenviVia.Role.Tools.GetIds("PKID", "CheckIDS", _VehicleAccidentReport);
+
+            foreach (string pkid in ids)
             {
-
-                foreach (string _id in ids)
-                {
-                    ZenviVia.Data.SqlHelper.ExecuteNonQuery(ZenviVia.Role.SystemConfig.ConnectionString, CommandType.Text, _sql + "'" + _id.Replace("'", "''") + "'");
-                }
-                RunJs("ShowMessage", "alert('出险记录成功删除"+ids.Length.ToString() + "条！');window.location.href='ViewVehicleInsurance.aspx?id=" + id.ToString() + "';");
+                ZenviVia.Data.SqlHelper.ExecuteNonQuery(ZenviVia.Role.SystemConfig.ConnectionString, CommandType.Text, sql + "'" + pkid.Replace("'", "''") + "'");
             }
-            catch
-            {
-
-                throw;
-            }
+            RunJs("ShowMessage", "alert('出险记录成功删除"+ids.Length + "条！');window.location.href='ViewVehicleInsurance.aspx?id=" + id + "';");
         }
     }
 }
