@@ -26,40 +26,26 @@ namespace ZenviVia.Web.vehiclemanagement
 
             if (!Page.IsPostBack)
             {
-                if (Request.QueryString["id"] != null && Request.QueryString["id"].ToString() != string.Empty)
+                if (Request.QueryString["id"] != null && Request.QueryString["id"] != string.Empty)
                 {
                     id = Convert.ToInt32(Request.QueryString["id"]);
                     SqlDataSource1.SelectParameters["PKID"].DefaultValue = id.ToString();
                 }
 
                 sql = "SELECT PKID, VehicleModel FROM oaVehicleProfile1";
-                try
+                SqlDataReader dr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, sql);
+                while (dr.Read())
                 {
-                    SqlDataReader dr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, sql);
-                    while (dr.Read())
-                    {
-                        vehicleModel.Add(dr.GetInt32(0), dr.GetString(1));
-                    }
-                    dr.Dispose();
+                    vehicleModel.Add(dr.GetInt32(0), dr.GetString(1));
                 }
-                catch
-                {
-                    throw;
-                }               
+                dr.Dispose();
             }
 
-            sql = "SELECT PKID, Reason, Place, OccurDate, TakePoints, Remarks, DriverID FROM oaVehicleDeductionReport1 WHERE (DriverID = " + id.ToString() + ")";
-            try
+            sql = "SELECT PKID, Reason, Place, OccurDate, TakePoints, Remarks, DriverID FROM oaVehicleDeductionReport1 WHERE (DriverID = " + id + ")";
+            _VehicleDeductionReport.DataSource = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, System.Data.CommandType.Text, sql).Tables[0];
+            if (!IsPostBack)
             {
-                _VehicleDeductionReport.DataSource = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, System.Data.CommandType.Text, sql).Tables[0];
-                if (!IsPostBack)
-                {
-                    _VehicleDeductionReport.DataBind();
-                }
-            }
-            catch
-            {
-                throw;
+                _VehicleDeductionReport.DataBind();
             }
         }
 
@@ -94,8 +80,7 @@ namespace ZenviVia.Web.vehiclemanagement
         }
         protected string GetAllowVehicleModel(string allowvehiclemodelid)
         {
-            string s = allowvehiclemodelid;            
-            switch (s)
+            switch (allowvehiclemodelid)
             {
                 case "1": return "A1";
                 case "2": return "A2";
@@ -121,18 +106,11 @@ namespace ZenviVia.Web.vehiclemanagement
             string sql = "DELETE FROM oaVehicleDeductionReport1 WHERE PKID=@PKID";
             string[] Ids = Tools.GetIds("PKID", "CheckIDS", _VehicleDeductionReport);
 
-            try
+            foreach (string pkid in Ids)
             {
-                foreach (string pkid in Ids)
-                {
-                    SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, System.Data.CommandType.Text, sql, new SqlParameter("@PKID", pkid));
-                }
-                RunJs("ShowMessage", "alert('扣分记录成功删除" + Ids.Length.ToString() + "条！');" + "window.location.href='ViewVehicleDriverProfile.aspx?id=" + id.ToString() + "';");
+                SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, System.Data.CommandType.Text, sql, new SqlParameter("@PKID", pkid));
             }
-            catch
-            {
-                throw;
-            }
+            RunJs("ShowMessage", "alert('扣分记录成功删除" + Ids.Length + "条！');" + "window.location.href='ViewVehicleDriverProfile.aspx?id=" + id + "';");
         }
     }
 }
