@@ -18,11 +18,11 @@ namespace ZenviVia.Web.vehiclemanagement.deductionreport
         {
             if (!Page.IsPostBack)
             {
-                if (Request.QueryString["id"] != null && Request.QueryString["id"].ToString() != string.Empty)
+                if (Request.QueryString["id"] != null && Request.QueryString["id"] != string.Empty)
                 {
                     id = Convert.ToInt32(Request.QueryString["id"]);
                 }
-                if (Request.QueryString["vehicledriverprofileid"] != null && Request.QueryString["vehicledriverprofileid"].ToString() != string.Empty)
+                if (Request.QueryString["vehicledriverprofileid"] != null && Request.QueryString["vehicledriverprofileid"] != string.Empty)
                 {
                     vehicledriverprofileid = Convert.ToInt32(Request.QueryString["vehicledriverprofileid"]);
                 }
@@ -56,23 +56,16 @@ namespace ZenviVia.Web.vehiclemanagement.deductionreport
             {
                 id = Convert.ToInt32(Request.QueryString["id"]);
                 string strSql = "SELECT PKID, Reason, Place, OccurDate, TakePoints, Remarks, DriverID FROM oaVehicleDeductionReport1 "
-    + " WHERE (PKID = " + id.ToString() + ")";
-                try
-                {
-                    System.Data.DataTable myData = ZenviVia.Data.SqlHelper.ExecuteDataset(
-                        SystemConfig.ConnectionString,
-                        System.Data.CommandType.Text, strSql).Tables[0];
-                    _Reason.Text = myData.Rows[0]["Reason"].ToString();
-                    _Place.Text = myData.Rows[0]["Place"].ToString();
-                    _OccurDate.Text = string.Format("{0:yyyy-MM-dd}", myData.Rows[0]["OccurDate"]);
-                    _TakePoints.Text = myData.Rows[0]["TakePoints"].ToString();
-                    _Remarks.Text = myData.Rows[0]["Remarks"].ToString();
-                    myData.Dispose();
-                }
-                catch
-                {
-                    throw;
-                }
+    + " WHERE (PKID = " + id + ")";
+                System.Data.DataTable myData = ZenviVia.Data.SqlHelper.ExecuteDataset(
+                    SystemConfig.ConnectionString,
+                    System.Data.CommandType.Text, strSql).Tables[0];
+                _Reason.Text = myData.Rows[0]["Reason"].ToString();
+                _Place.Text = myData.Rows[0]["Place"].ToString();
+                _OccurDate.Text = string.Format("{0:yyyy-MM-dd}", myData.Rows[0]["OccurDate"]);
+                _TakePoints.Text = myData.Rows[0]["TakePoints"].ToString();
+                _Remarks.Text = myData.Rows[0]["Remarks"].ToString();
+                myData.Dispose();
 
             }
         }
@@ -98,9 +91,9 @@ namespace ZenviVia.Web.vehiclemanagement.deductionreport
                     + occurdate + "'," 
                     + takepoints + ",'"
                     + remarks.Replace("'", "''") + "',"
-                    + vehicledriverprofileid.ToString() + ")";
+                    + vehicledriverprofileid + ")";
                 SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sql);
-                RunJs("AlertMessage", "alert('扣分记录添加成功！');window.location.href='../ViewVehicleDriverProfile.aspx?id=" + vehicledriverprofileid.ToString() + "';");
+                RunJs("AlertMessage", "alert('扣分记录添加成功！');window.location.href='../ViewVehicleDriverProfile.aspx?id=" + vehicledriverprofileid + "';");
             }
             catch (FormatException)
             {
@@ -132,9 +125,9 @@ namespace ZenviVia.Web.vehiclemanagement.deductionreport
                     + place.Replace("'", "''") + "', OccurDate ='"
                     + occurdate + "', TakePoints ='"
                     + takepoints + "', Remarks ='"
-                    + remarks.Replace("'", "''") + "' WHERE (PKID = " + id.ToString() + ")";
+                    + remarks.Replace("'", "''") + "' WHERE (PKID = " + id + ")";
                 SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sql);
-                RunJs("AlertMessage", "alert('扣分记录修改成功！');window.location.href='../ViewVehicleDriverProfile.aspx?id=" + vehicledriverprofileid.ToString() + "';");
+                RunJs("AlertMessage", "alert('扣分记录修改成功！');window.location.href='../ViewVehicleDriverProfile.aspx?id=" + vehicledriverprofileid + "';");
             }
             catch (FormatException)
             {
