@@ -20,18 +20,11 @@ namespace ZenviVia.Web.vehiclemanagement
         {
             string sql = "SELECT PKID, LicensePlateNumber, VehicleType, VehicleModel, InspectionRecordDate, CASE OwnUserID WHEN 0 THEN OwnUserName ELSE (SELECT TrueName FROM oaUsers WHERE UserID = OwnUserID) END AS OwnUser, SeatNumber, IsInUse FROM oaVehicleProfile1 ORDER BY PKID DESC";
 
-            try
-            {
-                _VehicleInfo.DataSource = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, sql).Tables[0];
+            _VehicleInfo.DataSource = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, sql).Tables[0];
 
-                if (!IsPostBack)
-                {
-                    _VehicleInfo.DataBind();
-                }
-            }
-            catch
+            if (!IsPostBack)
             {
-                throw;
+                _VehicleInfo.DataBind();
             }
         }
 
@@ -88,57 +81,48 @@ namespace ZenviVia.Web.vehiclemanagement
         }
         protected void DelSelectedItem_Click(object sender, EventArgs e)
         {
-            string sql = "DELETE FROM oaVehicleProfile1 WHERE PKID=";
+            string sql;
             string[] strids = Tools.GetIds("PKID", "CheckIDS", _VehicleInfo);
 
-            try
+            foreach (string pkid in strids)
             {
-                foreach (string pkid in strids)
-                {
-                    //删除车辆事故信息
-                    sql = "DELETE FROM oaVehicleAccidentReport1 " +
-                            "WHERE (VehicleInsuranceID IN (SELECT PKID  " +
-                            "FROM oaVehicleInsurance1 " +
-                            "WHERE (LicensePlateNumberID  = '" + pkid + "')))";
+                //删除车辆事故信息
+                sql = "DELETE FROM oaVehicleAccidentReport1 " +
+                        "WHERE (VehicleInsuranceID IN (SELECT PKID  " +
+                        "FROM oaVehicleInsurance1 " +
+                        "WHERE (LicensePlateNumberID  = '" + pkid + "')))";
 
-                    SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sql);
+                SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sql);
 
-                    //删除车辆保险信息
-                    sql = "DELETE FROM oaVehicleInsurance1 " +
-                            "WHERE (LicensePlateNumberID = '" + pkid + "')";
+                //删除车辆保险信息
+                sql = "DELETE FROM oaVehicleInsurance1 " +
+                        "WHERE (LicensePlateNumberID = '" + pkid + "')";
 
-                    SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sql);
+                SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sql);
 
-                    //删除车辆保养信息
-                    sql = "DELETE FROM oaVehicleMaintenance1 " +
-                            "WHERE (LicensePlateNumberID = '" + pkid + "')";
+                //删除车辆保养信息
+                sql = "DELETE FROM oaVehicleMaintenance1 " +
+                        "WHERE (LicensePlateNumberID = '" + pkid + "')";
 
-                    SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sql);
+                SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sql);
 
-                    //删除车辆信息
+                //删除车辆信息
 
-                    sql = "DELETE FROM oaVehicleProfile1 " +
-                            "WHERE (PKID = '" + pkid + "')";
+                sql = "DELETE FROM oaVehicleProfile1 " +
+                        "WHERE (PKID = '" + pkid + "')";
 
-                    SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sql);
-                }
-
-                RunJs("ShowMessage", "alert('车辆资料成功删除" + strids.Length.ToString() + "条！');window.location.href='ManageVehicleProfile.aspx';");
-
+                SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sql);
             }
-            catch
-            {
-                throw;
-            }
+
+            RunJs("ShowMessage", "alert('车辆资料成功删除" + strids.Length + "条！');window.location.href='ManageVehicleProfile.aspx';");
+
         }
 
         protected string GetAlertIfInspectionRecordDateExpire(DateTime expiredate)
         {
             DateTime alertdate = expiredate.AddDays(-7);
-            TimeSpan timespan;
+            TimeSpan timespan = DateTime.Now - alertdate;
             string alertout = "";
-
-            timespan = DateTime.Now - alertdate;
 
             if (timespan.Days >= 1)
             {
