@@ -19,27 +19,20 @@ namespace ZenviVia.Web.vehiclemanagement
         protected string pn { get { return (string)ViewState["pn"]; } set { ViewState["pn"] = value; } }
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!this.Page.IsPostBack && Request.QueryString["id"] != null && Request.QueryString["id"].ToString() != String.Empty)
+            if (!this.Page.IsPostBack && Request.QueryString["id"] != null && Request.QueryString["id"] != String.Empty)
             {
                 id = Convert.ToInt32(Request.QueryString["id"]);
-                pn = Convert.ToString(Request.QueryString["pn"]);
+                pn = Request.QueryString["pn"];
                 SqlDataSource1.SelectParameters["PKID"].DefaultValue = id.ToString();
             }
 
             string sql = "SELECT LicensePlateNumber, InsuranceType1, InsuredAmount, ExpireDate, InsuranceCompany, ServicePhone, PKID, PolicyNumber FROM oaVehicleInsurance1 WHERE (LicensePlateNumber = @LicensePlateNumber)";
 
-            try
+            this._VehicleInsurance.DataSource = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, sql, new SqlParameter("@LicensePlateNumber", pn ?? string.Empty)).Tables[0];
+            if (!IsPostBack)
             {
-                this._VehicleInsurance.DataSource = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, sql, new SqlParameter("@LicensePlateNumber", (object)pn ?? string.Empty)).Tables[0];
-                if (!IsPostBack)
-                {
-                    this._VehicleInsurance.DataBind();
-                }
+                this._VehicleInsurance.DataBind();
             }
-            catch
-            {
-                throw;
-            }  
         }
 
         /// <summary>
@@ -131,20 +124,13 @@ namespace ZenviVia.Web.vehiclemanagement
         protected void DelSelectedItem_Click(object sender, EventArgs e)
         {
             string sql = "DELETE FROM oaVehicleInsurance1 WHERE PKID=@PKID";
-            string[] hfelectedIndex = Tools.GetIds("PKID", "CheckIDS", this._VehicleInsurance);
+            string[] ids = Tools.GetIds("PKID", "CheckIDS", this._VehicleInsurance);
 
-            try
+            foreach (string pkid in ids)
             {
-                foreach (string hindex in hfelectedIndex)
-                {
-                    SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sql, new SqlParameter("@PKID", (object)hindex ?? string.Empty));
-                }
-                RunJs("ShowMessage", "alert('投保信息成功删除" + hfelectedIndex.Length.ToString() + "条！');window.location.href='ViewVehicleProfile.aspx?id=" + id.ToString() + "&pn=" + Server.UrlEncode(pn) + "';");
+                SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sql, new SqlParameter("@PKID", pkid ?? string.Empty));
             }
-            catch
-            {
-                throw;
-            }
+            RunJs("ShowMessage", "alert('投保信息成功删除" + ids.Length + "条！');window.location.href='ViewVehicleProfile.aspx?id=" + id + "&pn=" + Server.UrlEncode(pn) + "';");
         }
         #endregion
     }
