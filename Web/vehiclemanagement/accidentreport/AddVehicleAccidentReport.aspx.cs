@@ -43,12 +43,12 @@ namespace ZenviVia.Web.vehiclemanagement
 		{
 			if(!this.Page.IsPostBack)
 			{
-				if(Request.QueryString["id"] != null && Request.QueryString["id"].ToString() != string.Empty)
+				if(Request.QueryString["id"] != null && Request.QueryString["id"] != string.Empty)
 				{
 					id = Convert.ToInt32(Request.QueryString["id"]);
 				}
 
-				if(Request.QueryString["vehicleinsuranceid"] != null && Request.QueryString["vehicleinsuranceid"].ToString() != string.Empty)
+				if(Request.QueryString["vehicleinsuranceid"] != null && Request.QueryString["vehicleinsuranceid"] != string.Empty)
 				{
 					vehicleinsuranceid = Convert.ToInt32(Request.QueryString["vehicleinsuranceid"]);
 				}
@@ -85,35 +85,21 @@ namespace ZenviVia.Web.vehiclemanagement
 				id = Convert.ToInt32(Request.QueryString["id"]);
 				string sqlCmd =
 					"SELECT PKID, AccidentDate, Reason, Place, IsPunish, DriverID, DriverName, ReporterID, ReporterName, Remarks, VehicleInsuranceID FROM oaVehicleAccidentReport1 WHERE (PKID = "
-					+ id.ToString() + ")";
-				try
+					+ id + ")";
+				SqlDataReader sqldr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, sqlCmd);
+				if(sqldr.Read())
 				{
-					SqlDataReader sqldr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, sqlCmd);
-					if(sqldr.Read())
-					{
-						_AccidentDate.Text = string.Format("{0:yyyy-MM-dd}", sqldr.GetDateTime(1));
-						_Reason.Text = sqldr.GetString(2);
-						_Place.Text = sqldr.GetString(3);
-						if(sqldr.GetInt32(4) == 1)
-						{
-							_IsPunish.Checked = true;
-						}
-						else
-						{
-							_IsPunish.Checked = false;
-						}
-						_DriverID.Value = sqldr.GetInt32(5).ToString();
-						_DriverName.Text = sqldr.GetString(6);
-						_ReporterID.Value = sqldr.GetInt32(7).ToString();
-						_ReporterName.Text = sqldr.GetString(8);
-						_Remarks.Text = sqldr.GetString(9);
-					}
-					sqldr.Close();
+					_AccidentDate.Text = string.Format("{0:yyyy-MM-dd}", sqldr.GetDateTime(1));
+					_Reason.Text = sqldr.GetString(2);
+					_Place.Text = sqldr.GetString(3);
+					_IsPunish.Checked = sqldr.GetInt32(4) == 1;
+					_DriverID.Value = sqldr.GetInt32(5).ToString();
+					_DriverName.Text = sqldr.GetString(6);
+					_ReporterID.Value = sqldr.GetInt32(7).ToString();
+					_ReporterName.Text = sqldr.GetString(8);
+					_Remarks.Text = sqldr.GetString(9);
 				}
-				catch
-				{
-					throw;
-				}
+				sqldr.Close();
 			}
 		}
 
@@ -165,7 +151,7 @@ namespace ZenviVia.Web.vehiclemanagement
 															CommandType.Text,
 															sqlstr,
 															parameters);
-					RunJs("AlertMessage", "alert('出险记录添加成功！');window.location.href='../ViewVehicleInsurance.aspx?id=" + vehicleinsuranceid.ToString() + "';");
+				RunJs("AlertMessage", "alert('出险记录添加成功！');window.location.href='../ViewVehicleInsurance.aspx?id=" + vehicleinsuranceid + "';");
 			}
 			catch(FormatException)
 			{
@@ -226,7 +212,7 @@ namespace ZenviVia.Web.vehiclemanagement
 															CommandType.Text,
 															sqlstr,
 															parameters);
-				RunJs("AlertMessage", "alert('出险记录修改成功！');window.location.href='../ViewVehicleInsurance.aspx?id=" + vehicleinsuranceid.ToString() + "';");
+				RunJs("AlertMessage", "alert('出险记录修改成功！');window.location.href='../ViewVehicleInsurance.aspx?id=" + vehicleinsuranceid + "';");
 			}
 			catch(FormatException)
 			{
