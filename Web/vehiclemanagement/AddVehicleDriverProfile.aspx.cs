@@ -56,7 +56,7 @@ namespace ZenviVia.Web.vehiclemanagement
                                   + "                      AptitudeLevel, ValidityPeriod, SurveyDate, GuarantorID, GuarantorName, "
                                   + "                      GuarantorSex, GuarantorNativePlace, GuarantorPhone, Notebook,AllowVehicleModel1,FileNumber "
                                   + "FROM         oaVehicleDriver1 "
-                                  + "WHERE     (PKID = " + id.ToString() + ")";
+                                  + "WHERE     (PKID = " + id + ")";
                     try
                     {
                         DataTable myDb = SqlHelper.ExecuteDataset(Role.SystemConfig.ConnectionString, CommandType.Text, sqlStr).Tables[0];
@@ -139,8 +139,6 @@ namespace ZenviVia.Web.vehiclemanagement
         protected void _Submit_Click(object sender, EventArgs e)
         {
             DateTime defaultTime = DateTime.Now;                //默认时间
-            try
-            {
             driverid = int.Parse(_UserID.Value);//调入
             name = this._UserName.Text;
             licenseid = this._LicenseID.Text;
@@ -211,24 +209,19 @@ namespace ZenviVia.Web.vehiclemanagement
             notebook = this._Notebook.Text;
 
 
-                string strSql = "INSERT INTO oaVehicleDriver1"
-                              + "           (DriverID, Name, LicenseID, Sex, BirthDate, Address, AllowVehicleModel, ValidPeriod, "
-                              + "             CollectionCardDate, AnnualVerificationDate, NativePlace, ContactPhone, MobilePhone, "
-                              + "             Remark, IconUrl, CredentialNO, AptitudeLevel, ValidityPeriod, SurveyDate,"
-                              + "             GuarantorID, GuarantorName,GuarantorSex, GuarantorNativePlace, GuarantorPhone, Notebook,"
-                              + "             AllowVehicleModel1,FileNumber)"
-                              + "             VALUES (@DriverID, @Name, @LicenseID, @Sex, @BirthDate, @Address, @AllowVehicleModel, "
-                              + "             @ValidPeriod, @CollectionCardDate, @AnnualVerificationDate, @NativePlace, @ContactPhone, "
-                              + "             @MobilePhone, @Remark, @IconUrl, @CredentialNO, @AptitudeLevel, @ValidityPeriod, @SurveyDate, "
-                              + "             @GuarantorID, @GuarantorName, @GuarantorSex, @GuarantorNativePlace, @GuarantorPhone, @Notebook, "
-                              + "             @AllowVehicleModel1, @FileNumber)";
-                SqlHelper.ExecuteNonQuery(Role.SystemConfig.ConnectionString, CommandType.Text, strSql, GetDriverParameters());
-                RunJs("AlertMessage", "alert('驾驶员资料添加成功！');window.location.href='ManageVehicleDriverProfile.aspx';");
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            string strSql = "INSERT INTO oaVehicleDriver1"
+                          + "           (DriverID, Name, LicenseID, Sex, BirthDate, Address, AllowVehicleModel, ValidPeriod, "
+                          + "             CollectionCardDate, AnnualVerificationDate, NativePlace, ContactPhone, MobilePhone, "
+                          + "             Remark, IconUrl, CredentialNO, AptitudeLevel, ValidityPeriod, SurveyDate,"
+                          + "             GuarantorID, GuarantorName,GuarantorSex, GuarantorNativePlace, GuarantorPhone, Notebook,"
+                          + "             AllowVehicleModel1,FileNumber)"
+                          + "             VALUES (@DriverID, @Name, @LicenseID, @Sex, @BirthDate, @Address, @AllowVehicleModel, "
+                          + "             @ValidPeriod, @CollectionCardDate, @AnnualVerificationDate, @NativePlace, @ContactPhone, "
+                          + "             @MobilePhone, @Remark, @IconUrl, @CredentialNO, @AptitudeLevel, @ValidityPeriod, @SurveyDate, "
+                          + "             @GuarantorID, @GuarantorName, @GuarantorSex, @GuarantorNativePlace, @GuarantorPhone, @Notebook, "
+                          + "             @AllowVehicleModel1, @FileNumber)";
+            SqlHelper.ExecuteNonQuery(Role.SystemConfig.ConnectionString, CommandType.Text, strSql, GetDriverParameters());
+            RunJs("AlertMessage", "alert('驾驶员资料添加成功！');window.location.href='ManageVehicleDriverProfile.aspx';");
         }
 
         protected void _Modify_Click(object sender, EventArgs e)
