@@ -66,8 +66,8 @@ namespace ZenviVia.Web.vehiclemanagement
 			litem.Value = "0";
 			this._LicensePlateNumber.Items.Add(litem);
 
-			string sqlstr1 = "SELECT PKID, LicensePlateNumber FROM oaVehicleProfile1";
-			SqlDataReader sqldr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, sqlstr1);
+			string sqlstr = "SELECT PKID, LicensePlateNumber FROM oaVehicleProfile1";
+			SqlDataReader sqldr = SqlHelper.ExecuteReader(SystemConfig.ConnectionString, CommandType.Text, sqlstr);
 			while(sqldr.Read())
 			{
 				ListItem vhc = new ListItem();
@@ -101,38 +101,24 @@ namespace ZenviVia.Web.vehiclemanagement
 			if(!IsPostBack && !string.IsNullOrEmpty(Request.QueryString["id"]))
 			{
 				id = Convert.ToInt32(Request.QueryString["id"]);
-				string sqlCmd = "SELECT PKID, LicensePlateNumber, VehicleModel, PersonInsured, InsuranceType1, InsuranceCompany, InsuranceDate, PolicyNumber, ExpireDate, InsuredAmount, PolicyHolder, TravelRegion, ServicePhone, IsExpireAlert, PolicyHolderName, LicensePlateNumberID FROM oaVehicleInsurance1 WHERE (PKID = " + id.ToString() + ")";
-				try
-				{
-					DataTable dt = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, sqlCmd).Tables[0];
-					this._LicensePlateNumber.SelectedValue = dt.Rows[0]["LicensePlateNumberID"].ToString();
-					this._VehicleModel.Text = dt.Rows[0]["VehicleModel"].ToString();
-					this._PersonInsured.Text = dt.Rows[0]["PersonInsured"].ToString();
-					_InsuranceType2.Text = dt.Rows[0]["InsuranceType1"].ToString();
-					_InsuranceCompany.Text = dt.Rows[0]["InsuranceCompany"].ToString();
-					_InsuranceDate.Text = String.Format("{0:yyyy-MM-dd}", dt.Rows[0]["InsuranceDate"]);
-					_PolicyNumber.Text = dt.Rows[0]["PolicyNumber"].ToString();
-					_ExpireDate.Text = String.Format("{0:yyyy-MM-dd}", dt.Rows[0]["ExpireDate"]);
-					_InsuredAmount.Text = dt.Rows[0]["InsuredAmount"].ToString();
-					_PolicyHolder.Value = dt.Rows[0]["PolicyHolder"].ToString();
-					_TravelRegion.Text = dt.Rows[0]["TravelRegion"].ToString();
-					_ServicePhone.Text = dt.Rows[0]["ServicePhone"].ToString();
-					if(dt.Rows[0]["IsExpireAlert"].ToString() == "1")
-					{
-						_IsExpireAlert.Checked = true;
-					}
-					else
-					{
-						_IsExpireAlert.Checked = false;
-					}
-					_PolicyHolderName.Text = dt.Rows[0]["PolicyHolderName"].ToString();
+				string sqlCmd = "SELECT PKID, LicensePlateNumber, VehicleModel, PersonInsured, InsuranceType1, InsuranceCompany, InsuranceDate, PolicyNumber, ExpireDate, InsuredAmount, PolicyHolder, TravelRegion, ServicePhone, IsExpireAlert, PolicyHolderName, LicensePlateNumberID FROM oaVehicleInsurance1 WHERE (PKID = " + id + ")";
+				DataTable dt = SqlHelper.ExecuteDataset(SystemConfig.ConnectionString, CommandType.Text, sqlCmd).Tables[0];
+				this._LicensePlateNumber.SelectedValue = dt.Rows[0]["LicensePlateNumberID"].ToString();
+				this._VehicleModel.Text = dt.Rows[0]["VehicleModel"].ToString();
+				this._PersonInsured.Text = dt.Rows[0]["PersonInsured"].ToString();
+				_InsuranceType2.Text = dt.Rows[0]["InsuranceType1"].ToString();
+				_InsuranceCompany.Text = dt.Rows[0]["InsuranceCompany"].ToString();
+				_InsuranceDate.Text = String.Format("{0:yyyy-MM-dd}", dt.Rows[0]["InsuranceDate"]);
+				_PolicyNumber.Text = dt.Rows[0]["PolicyNumber"].ToString();
+				_ExpireDate.Text = String.Format("{0:yyyy-MM-dd}", dt.Rows[0]["ExpireDate"]);
+				_InsuredAmount.Text = dt.Rows[0]["InsuredAmount"].ToString();
+				_PolicyHolder.Value = dt.Rows[0]["PolicyHolder"].ToString();
+				_TravelRegion.Text = dt.Rows[0]["TravelRegion"].ToString();
+				_ServicePhone.Text = dt.Rows[0]["ServicePhone"].ToString();
+				_IsExpireAlert.Checked = dt.Rows[0]["IsExpireAlert"].ToString() == "1";
+				_PolicyHolderName.Text = dt.Rows[0]["PolicyHolderName"].ToString();
 
-					dt.Dispose();
-				}
-				catch
-				{
-					throw;
-				}
+				dt.Dispose();
 			}
 		}
 
@@ -295,7 +281,7 @@ namespace ZenviVia.Web.vehiclemanagement
 				policyholdername = _PolicyHolderName.Text;
 				licenseplatenumberid = int.Parse(this._LicensePlateNumber.SelectedItem.Value);
 
-				string sqlstr1 = "UPDATE oaVehicleInsurance1 SET LicensePlateNumber = @LicensePlateNumber, VehicleModel = @VehicleModel, PersonInsured = @PersonInsured, InsuranceType1 = @InsuranceType1, InsuranceCompany = @InsuranceCompany, PolicyNumber = @PolicyNumber, InsuranceDate = @InsuranceDate, ExpireDate = @ExpireDate, InsuredAmount = @InsuredAmount, PolicyHolder = @PolicyHolder, TravelRegion = @TravelRegion, ServicePhone = @ServicePhone, IsExpireAlert = @IsExpireAlert, PolicyHolderName = @PolicyHolderName, LicensePlateNumberID = @LicensePlateNumberID WHERE PKID = @PKID";
+				string sqlstr = "UPDATE oaVehicleInsurance1 SET LicensePlateNumber = @LicensePlateNumber, VehicleModel = @VehicleModel, PersonInsured = @PersonInsured, InsuranceType1 = @InsuranceType1, InsuranceCompany = @InsuranceCompany, PolicyNumber = @PolicyNumber, InsuranceDate = @InsuranceDate, ExpireDate = @ExpireDate, InsuredAmount = @InsuredAmount, PolicyHolder = @PolicyHolder, TravelRegion = @TravelRegion, ServicePhone = @ServicePhone, IsExpireAlert = @IsExpireAlert, PolicyHolderName = @PolicyHolderName, LicensePlateNumberID = @LicensePlateNumberID WHERE PKID = @PKID";
 				SqlParameter[] parameters =
 				{
 					new SqlParameter("@LicensePlateNumber", licenseplatenumber),
@@ -315,7 +301,7 @@ namespace ZenviVia.Web.vehiclemanagement
 					new SqlParameter("@LicensePlateNumberID", licenseplatenumberid),
 					new SqlParameter("@PKID", id)
 				};
-				SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sqlstr1, parameters);
+				SqlHelper.ExecuteNonQuery(SystemConfig.ConnectionString, CommandType.Text, sqlstr, parameters);
 				RunJs("AlertMessage", "alert('投保资料修改成功！');window.location.href='ManageVehicleInsurance.aspx';");
 			}
 			catch(FormatException)
