@@ -81,7 +81,7 @@ namespace ZenviVia.Web.vehiclemanagement
             if (!IsPostBack && !string.IsNullOrEmpty(Request.QueryString["id"]))
             {
                 id = Convert.ToInt32(Request.QueryString["id"]);
-                string sql = "SELECT PKID, MaintenanceID, LicensePlateNumber, Mileage, RepairDate, RepairType, RepairPart, ReplacedPart, MaintenanceCompany, ContactTelNumber, ContactPerson, ContactPersonName, MaintenanceCompanyAddress, DetailsOfCharges, RepairPartNumber, UnitPrice, TotalMount, Remarks, LicensePlateNumberID FROM oaVehicleMaintenance1 WHERE (PKID = " + id.ToString() + ")";
+                string sql = "SELECT PKID, MaintenanceID, LicensePlateNumber, Mileage, RepairDate, RepairType, RepairPart, ReplacedPart, MaintenanceCompany, ContactTelNumber, ContactPerson, ContactPersonName, MaintenanceCompanyAddress, DetailsOfCharges, RepairPartNumber, UnitPrice, TotalMount, Remarks, LicensePlateNumberID FROM oaVehicleMaintenance1 WHERE (PKID = " + id + ")";
 
                 try
                 {
