@@ -469,11 +469,11 @@ namespace ZenviVia.Web.vehiclemanagement
                 this.RunJs("AlertMessage", "alert('车辆资料添加成功！');window.location.href='ManageVehicleProfile.aspx';");
 
             }
-            catch (FormatException formatException)
+            catch (FormatException)
             {
                 RunJs("ErrorMsg", "alert('请在有标注的位置填写数字');");
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 RunJs("ErrorMsg", "alert('发生错误');");
             }
@@ -755,11 +755,11 @@ namespace ZenviVia.Web.vehiclemanagement
 
             }
 
-            catch (FormatException formatException)
+            catch (FormatException)
             {
                 RunJs("ErrorMsg", "alert('请在有标注的位置填写数字');");
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 RunJs("ErrorMsg", "alert('发生错误');");
             }
