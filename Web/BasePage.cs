@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Web;
-using System.Web;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
@@ -80,7 +79,7 @@ namespace ZenviVia.Web {
 
 		protected string GetImageUrl(string _id) {
             string mysql = "SELECT [FileName],[FilePath],[FileExt] FROM [oaAddons] WHERE AddonID=@AddonID";
-            DataSet ds = Data.SqlHelper.ExecuteDataset(Role.SystemConfig.ConnectionString, CommandType.Text, mysql, new SqlParameter("@AddonID", (object)_id ?? string.Empty));
+            DataSet ds = Data.SqlHelper.ExecuteDataset(Role.SystemConfig.ConnectionString, CommandType.Text, mysql, new SqlParameter("@AddonID", _id ?? string.Empty));
             if (ds.Tables[0].Rows.Count > 0)
               {
                 return ".." + ds.Tables[0].Rows[0][1].ToString() + ds.Tables[0].Rows[0][0].ToString();
