@@ -46,11 +46,11 @@ namespace ZenviVia.Web
             }
 
             if (Session["userid"] != null)
-                RemoveUnlineUser((Session["myid"] ?? Session["userid"]).ToString());
+                RemoveOnlineUser((Session["myid"] ?? Session["userid"]).ToString());
 
         }
 
-        protected void RemoveUnlineUser(string userid)
+        protected void RemoveOnlineUser(string userid)
         {
             System.Text.StringBuilder strTemp = new System.Text.StringBuilder();
 
@@ -85,7 +85,7 @@ namespace ZenviVia.Web
 
             if (Request.QueryString["time"] != null)
             {
-                DateTime dtime = DateTime.Parse(Request.QueryString["time"].ToString());
+                DateTime dtime = DateTime.Parse(Request.QueryString["time"]);
                 if (string.Format("{0:yyyy-MM-dd}", dtime) == string.Format("{0:yyyy-MM-dd}", System.DateTime.Now))
                 {
                     lblTime.Text = System.DateTime.Now.ToString();
@@ -108,11 +108,10 @@ namespace ZenviVia.Web
             if (null == authCookie)
                 return;
 
-            FormsAuthenticationTicket authTicket = null;
             if (string.IsNullOrEmpty(authCookie.Value))
                 return;
 
-            authTicket = FormsAuthentication.Decrypt(authCookie.Value);
+            FormsAuthenticationTicket authTicket = FormsAuthentication.Decrypt(authCookie.Value);
             if (null == authTicket)
                 return;
 
