@@ -26,7 +26,7 @@ public partial class LoginCount : System.Web.UI.Page
     }
     protected void btnSearch_Click(object sender, EventArgs e)
     {
-        DataTable dt = new DataTable();
+        DataTable dt;
         HtmlTableRow thr = new HtmlTableRow();
         HtmlTableCell thc1 = new HtmlTableCell();
         HtmlTableCell thc2 = new HtmlTableCell();
@@ -75,8 +75,7 @@ public partial class LoginCount : System.Web.UI.Page
     }
     protected HtmlTableRow OutRow(string year, string month, string userid)
     {
-        DataSet ds = new DataSet();
-        ds = data.getDataSet("select DATEPART(day,LoginDate)  from oaLoginCount where DATEPART(month,LoginDate)=" + Convert.ToInt32(month)
+        DataSet ds = data.getDataSet("select DATEPART(day,LoginDate)  from oaLoginCount where DATEPART(month,LoginDate)=" + Convert.ToInt32(month)
                                                                                      + " and DATEPART(year,LoginDate)=" + Convert.ToInt32(year)
                             + " and userid=" + Convert.ToInt32(userid));
         int[] dates = new int[32];
@@ -97,8 +96,7 @@ public partial class LoginCount : System.Web.UI.Page
                 }
                 else
                 {
-                    DateTime dtime = new DateTime();
-                    dtime = Convert.ToDateTime(year + "-" + month + "-" + i);
+                    DateTime dtime = Convert.ToDateTime(year + "-" + month + "-" + i);
                     if (dtime.DayOfWeek == DayOfWeek.Saturday)
                     {
                         lm.AppendFormat("&nbsp{0}日({1})", i, "六");
