@@ -15,8 +15,6 @@ namespace ZenviVia.Web
 {
     public class Main_Default : BasePage
     {
-        private const string HEADER_PREFIX = "OA 系统 :: {0}";
-
         protected LeftMenu LeftMenu1;
         protected HtmlForm Form1;
 
