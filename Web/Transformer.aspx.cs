@@ -43,7 +43,6 @@ namespace ZenviVia.Web
             MyFs.Write(MyByte, 0, MyByte.Length);
             //关闭所有资源。
             MyFs.Close();
-            MyFs = null;
         }
 
         protected void Button1_Click(object sender, EventArgs e)
@@ -66,7 +65,7 @@ namespace ZenviVia.Web
         protected void Button3_Click(object sender, EventArgs e)
         {
             DateTime dt;
-            string connStr = System.Configuration.ConfigurationManager.AppSettings[0].ToString();
+            string connStr = Role.SystemConfig.ConnectionString;
             SqlConnection conn = new SqlConnection(connStr);
             string GetDataAttachSql = "select id,filename,filevalue,inputdate from 结果 where filename<>'' and inputdate>'2008-03-01'";
             SqlCommand comm1 = new SqlCommand(GetDataAttachSql, conn);
@@ -75,13 +74,13 @@ namespace ZenviVia.Web
             while (sdr.Read())
             {
                 dt=(DateTime)sdr["inputdate"];
-                string filename = Server.MapPath("~/Upload/"+dt.Year+"/"+dt.Month+"/"+dt.Day+"/");
-                if (!Directory.Exists(filename))
+                string folder = Server.MapPath("~/Upload/"+dt.Year+"/"+dt.Month+"/"+dt.Day+"/");
+                if (!Directory.Exists(folder))
                 {
-                    Directory.CreateDirectory(filename);
+                    Directory.CreateDirectory(folder);
                 }
                 byte[] file = (byte[])sdr["filevalue"];
-                FileStream fs = new FileStream(filename + sdr["id"] + "_" + sdr["filename"], FileMode.Create, FileAccess.Write);
+                FileStream fs = new FileStream(folder + sdr["id"] + "_" + sdr["filename"], FileMode.Create, FileAccess.Write);
                 fs.Write(file, 0, file.Length);
                 fs.Flush();
                 fs.Close();
@@ -93,7 +92,7 @@ namespace ZenviVia.Web
 
         protected void Button4_Click(object sender, EventArgs e)
         {
-            string connStr = System.Configuration.ConfigurationManager.AppSettings[0].ToString();
+            string connStr = Role.SystemConfig.ConnectionString;
             SqlConnection conn = new SqlConnection(connStr);
             string GetDataAttachSql = "SELECT DocumentID,FromID,ToIDS,SendTime,ToDeptID FROM oaDocuments WHERE ToIDS='所有人' AND ToDeptID IS NOT NULL";
             SqlCommand comm1 = new SqlCommand(GetDataAttachSql, conn);
@@ -114,7 +113,7 @@ namespace ZenviVia.Web
         //产生包含发件人的相应数据至公文流程中
         protected void MakeResult(int docid,int fromid,string toids,DateTime sdate,int deptid)
         {
-            string connStr = System.Configuration.ConfigurationManager.AppSettings[0].ToString();
+            string connStr = Role.SystemConfig.ConnectionString;
             Hashtable ht = new Hashtable();
             string sqlstr = "select userid,AddTime from oaUsers where deptcode =" + deptid;
             SqlConnection conn = new SqlConnection(connStr);
@@ -130,14 +129,14 @@ namespace ZenviVia.Web
             conn.Close();
             
             //发件人数据
-             SqlHelper.ExecuteNonQuery(conn, System.Data.CommandType.Text, "insert   into   oaDocumentStep   (DocumentID,UserID,BeginTime,EndTime,IsActive,IsKill,StepType,SenderID,DeptID) values (" + docid.ToString() + "," + fromid + ",'" + sdate + "','" + sdate + "',0,1,1," + fromid + "," + deptid + ")");
+             SqlHelper.ExecuteNonQuery(conn, System.Data.CommandType.Text, "insert   into   oaDocumentStep   (DocumentID,UserID,BeginTime,EndTime,IsActive,IsKill,StepType,SenderID,DeptID) values (" + docid + "," + fromid + ",'" + sdate + "','" + sdate + "',0,1,1," + fromid + "," + deptid + ")");
             foreach (DictionaryEntry DE in ht)
             {
 
                 //如果日期小于 做为接收者的数据
                 if (Convert.ToString(DE.Key).Trim() != "" && Convert.ToDateTime(DE.Value) <= sdate && fromid != Convert.ToInt32(DE.Key))
                 {
-                    SqlHelper.ExecuteNonQuery(conn, System.Data.CommandType.Text, "insert   into   oaDocumentStep   (DocumentID,UserID,BeginTime,EndTime,IsActive,IsKill,StepType,SenderID,DeptID) values (" + docid.ToString() + "," + Convert.ToString(DE.Key) + ",'" + sdate + "','" + sdate + "',0,1,0," + fromid + "," + deptid + ")");
+                    SqlHelper.ExecuteNonQuery(conn, System.Data.CommandType.Text, "insert   into   oaDocumentStep   (DocumentID,UserID,BeginTime,EndTime,IsActive,IsKill,StepType,SenderID,DeptID) values (" + docid + "," + Convert.ToString(DE.Key) + ",'" + sdate + "','" + sdate + "',0,1,0," + fromid + "," + deptid + ")");
                 }
             }
            
