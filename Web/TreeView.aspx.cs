@@ -16,8 +16,8 @@ namespace ZenviVia.Web
         {
             if (!this.Page.IsPostBack)
             {
-                if (Request.QueryString["name"] != null && Request.QueryString["name"].ToString() != string.Empty
-                    && Request.QueryString["id"] != null && Request.QueryString["id"].ToString() != string.Empty)
+                if (Request.QueryString["name"] != null && Request.QueryString["name"] != string.Empty
+                    && Request.QueryString["id"] != null && Request.QueryString["id"] != string.Empty)
                 {
                     ctrname = Request.QueryString["name"];
                     ctrid = Request.QueryString["id"];
