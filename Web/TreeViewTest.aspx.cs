@@ -77,7 +77,7 @@ namespace ZenviVia.Web
             string Category = "";
             string Category2name = "";
             string orderby = "";
-            string sqlStr = "";
+            string openScript = "";
             int _num1 = 0;
             int _num2 = 0;
             int _i = 0;
@@ -105,7 +105,7 @@ namespace ZenviVia.Web
                     {
                         if (dr["IsOpen"].ToString() == "1")
                         {
-                            sqlStr = "showMenu(" + _i + ",'content',document.getElementById('menuopen" + _k + "'));";
+                            openScript = "showMenu(" + _i + ",'content',document.getElementById('menuopen" + _k + "'));";
                             menuopen = "id=menuopen" + _k;
                             _k++;
                         }
@@ -123,7 +123,7 @@ namespace ZenviVia.Web
                         {
                             if (dr["IsOpen"].ToString() == "1")
                             {
-                                sqlStr = "showMenu(" + _i + ",'content',document.getElementById('menuopen" + _k + "'));";
+                                openScript = "showMenu(" + _i + ",'content',document.getElementById('menuopen" + _k + "'));";
                                 menuopen = "id=menuopen" + _k;
                                 _k++;
                             }
@@ -147,7 +147,7 @@ namespace ZenviVia.Web
                             _num1 = 0;
                             if (dr["IsOpen"].ToString() == "1")
                             {
-                                sqlStr = sqlStr + "showMenu(" + _j + ",'" + _i + "subcontent',document.getElementById('menuopen" + _k + "'));";
+                                openScript = openScript + "showMenu(" + _j + ",'" + _i + "subcontent',document.getElementById('menuopen" + _k + "'));";
                                 menuopen = "id=menuopen" + _k;
                                 _k++;
                             }
@@ -159,11 +159,11 @@ namespace ZenviVia.Web
                     }
                     if (_num1 == 1)
                     {
-                        _menu2.AppendFormat("<li><a href=\"javascript:fGotoifm('{0}');\">{2}</a></li>\n", dr[2].ToString(), _i, dr["PermitName"].ToString());
+                        _menu2.AppendFormat("<li><a href=\"javascript:fGotoifm('{0}');\">{2}</a></li>\n", dr["LinkUrl"].ToString(), _i, dr["PermitName"].ToString());
                     }
                     else
                     {
-                        _content.AppendFormat("<li><a href=\"javascript:fGotoifm('{0}');\">{2}</a></li>\n", dr[2].ToString(), _i, dr["PermitName"].ToString());
+                        _content.AppendFormat("<li><a href=\"javascript:fGotoifm('{0}');\">{2}</a></li>\n", dr["LinkUrl"].ToString(), _i, dr["PermitName"].ToString());
                     }
 
                     if (i < _objDs.Tables[0].Rows.Count - 1 && dr["ModuleName"].ToString() != _objDs.Tables[0].Rows[i + 1]["ModuleName"].ToString())
@@ -212,7 +212,7 @@ namespace ZenviVia.Web
                     }
                 }
                 _menu.AppendFormat("{0}{1}{2}", _menu3.ToString(), _menu2.ToString(), _content.ToString());
-                _menu.AppendFormat("<script type=\"text/javascript\">{0}</script>", sqlStr);
+                _menu.AppendFormat("<script type=\"text/javascript\">{0}</script>", openScript);
                 Session["menu"] = _menu.ToString();
                 Session["ismenu"] = "2";
             }
