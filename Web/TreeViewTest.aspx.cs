@@ -27,7 +27,6 @@ namespace ZenviVia.Web
                     DataRow dr1 = ds1.Tables[0].Rows[i];
                     if (dr1["CompanyName"].ToString() != string.Empty)
                     {
-                        int x = 0;
                         _Html.AppendFormat("<h1  class=\"title\"><a id=menuopen{0} onclick=\"showMenu({1},'content',this);\"><span style=\" filter:progid:DXImageTransform.Microsoft.AlphaImageLoader(src='/images/menu/menu3.png',sizingMethod='image');\"></span>{2}</a></h1>\n", menuopen, i, dr1["CompanyName"].ToString());
                         _Html.AppendFormat("<div  class=\"content\" id=\"content{0}\" style=\"display:none\">", i);
                         DataSet ds2 = Data.getDataSet("SELECT DepartmentCode,DepartmentName,ParentDepartment,CompanyCode,Sor"
@@ -76,7 +75,6 @@ namespace ZenviVia.Web
             string pkname = "";
             string Category = "";
             string Category2name = "";
-            string orderby = "";
             string openScript = "";
             int _num1 = 0;
             int _num2 = 0;
