@@ -20,7 +20,7 @@ namespace ZenviVia.Web
         {
             string sqldefault = "";
             string f = "";
-            if(Request.QueryString["t"]!="" && Request.QueryString["t"]!=string.Empty && Request.QueryString["t"]!=null)
+            if(!string.IsNullOrEmpty(Request.QueryString["t"]))
             {
                  f=Request.QueryString["t"];
                 if(f=="per")
