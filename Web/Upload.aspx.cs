@@ -20,7 +20,7 @@ namespace ZenviVia.Web {
 		private string sm;
 
 		protected void Page_Load(object sender, EventArgs e) {
-			if (Request.QueryString["id"] != null && Request.QueryString["id"].ToString() != String.Empty) {
+			if (Request.QueryString["id"] != null && Request.QueryString["id"] != String.Empty) {
 				id = HttpUtility.JavaScriptStringEncode(Request.QueryString["id"]);
 				nm = HttpUtility.JavaScriptStringEncode(Request.QueryString["nm"]);
 			} else {
@@ -29,11 +29,11 @@ namespace ZenviVia.Web {
 			}
 			RunJs("function Clean(){parent.aspnetForm['" + nm + "'].value='';parent.aspnetForm['" + id + "'].value='';}", "UploadScript");
 		}
-		public void RunJs(string js, string csname1) {
+		public void RunJs(string js, string csname) {
 			Type cstype = this.GetType();
 			ClientScriptManager cs = this.Page.ClientScript;
-			if (!cs.IsClientScriptBlockRegistered(cstype, csname1)) {
-				cs.RegisterClientScriptBlock(cstype, csname1, js, true);
+			if (!cs.IsClientScriptBlockRegistered(cstype, csname)) {
+				cs.RegisterClientScriptBlock(cstype, csname, js, true);
 			}
 		}
 
@@ -50,19 +50,19 @@ namespace ZenviVia.Web {
 
 			//判断文件路径
 			if (Addon1.PostedFile.ContentLength != 0 && Addon1.HasFile) {
-				string fileexit = Path.GetExtension(Addon1.FileName).ToLower();
+				string fileext = Path.GetExtension(Addon1.FileName).ToLower();
 				string[] keysExt = { ".gif", ".png", ".jpeg", ".jpg", ".zip", ".doc", ".rar", ".xls", ".wps", ".docx", ".ppt", ".pps", ".txt", ".swf", ".bmp", ".xlsx", ".pdf" };
 				for (int i = 0; i < keysExt.Length; i++) {
-					if (fileexit == keysExt[i]) { flag = true; }
+					if (fileext == keysExt[i]) { flag = true; }
 				}
 
-				if (flag == true) {
+				if (flag) {
 					Addon1.PostedFile.SaveAs(manpath +dnow.ToString("yyyyMMddHHmmss")+"_"+ Addon1.FileName);
 
 					ao.Userid = Convert.ToInt32(Session["userid"]);
 					ao.FileName = dnow.ToString("yyyyMMddHHmmss")+"_"+Path.GetFileNameWithoutExtension(Addon1.FileName);
 					ao.FilePath = "/Upload/" + dnow.Year + "/" + dnow.Month + "/" + dnow.Day + "/";
-					ao.FileExt = fileexit;
+					ao.FileExt = fileext;
 					ao.FileSize = 0;
 					ao.FileReadme = "";
 					ao.IsPhoto = 0;
@@ -90,10 +90,10 @@ namespace ZenviVia.Web {
 					}
 
 					if (ao.AddNewAddon(out addonid)) {
-						if (nm != null && nm.ToString() != String.Empty) {
+						if (nm != null && nm != String.Empty) {
 							script = "parent.aspnetForm['" + nm + "'].value=parent.aspnetForm['" + nm + "'].value+'" + HttpUtility.JavaScriptStringEncode(sm) + ",';  ";
 						}
-						script +="if(parent.aspnetForm['" + id + "'].value==''){parent.aspnetForm['" + id + "'].value='" + addonid.ToString() + "';}else{parent.aspnetForm['" + id + "'].value=parent.aspnetForm['" + id + "'].value+',"+addonid.ToString()+"';}";
+						script +="if(parent.aspnetForm['" + id + "'].value==''){parent.aspnetForm['" + id + "'].value='" + addonid + "';}else{parent.aspnetForm['" + id + "'].value=parent.aspnetForm['" + id + "'].value+',"+addonid+"';}";
 						script += "alert('附件上传成功!'); ";
 
 					} else {

@@ -26,15 +26,15 @@ namespace ZenviVia.Web
             string upFileLoad = Server.MapPath("~/Upload/");
             if (FileUpload1.HasFile)
             {
-                string fileexit = Path.GetExtension(FileUpload1.FileName).ToLower();
+                string fileext = Path.GetExtension(FileUpload1.FileName).ToLower();
                 string[] keysExt = { ".gif", ".png", ".jpeg", ".jpg", ".zip", ".doc", ".rar", ".xls", ".wps", ".docx", ".ppt", ".pps", ".txt", ".swf", ".bmp", ".xlsx", ".pdf" };
                 for (int i = 0; i < keysExt.Length; i++)
                 {
-                    if (fileexit == keysExt[i]) { flag = true; }
+                    if (fileext == keysExt[i]) { flag = true; }
                 }
 
             }
-            if (flag == true)
+            if (flag)
             {
                 try
                 {
