@@ -11,7 +11,7 @@ namespace ZenviVia.Web
         {
             if (!IsPostBack && !string.IsNullOrEmpty(Request.QueryString["info"]))
             {
-                if (Request.QueryString["info"].ToString() == "repassfail")
+                if (Request.QueryString["info"] == "repassfail")
                     Label2.Text = "原始密码错误！";
                 TabContainer1.ActiveTabIndex = 2;
             }
@@ -19,7 +19,7 @@ namespace ZenviVia.Web
             {
                 Response.End();
             }
-            if (Request.QueryString["t"] != null && Request.QueryString["t"].ToString().Equals("2"))
+            if (Request.QueryString["t"] != null && Request.QueryString["t"].Equals("2"))
             {
                 this.TabContainer1.ActiveTabIndex = 1;
             }
