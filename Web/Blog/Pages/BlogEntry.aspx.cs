@@ -17,16 +17,16 @@ namespace ZenviVia.Web.Blog.Pages
         {
             if (!IsPostBack)
             {
-                DataAccess ds = new DataAccess();
-                ds.UpdateRow("update oaBlogEntries set num=num+1 where ([id] = " + Convert.ToInt32(Request.QueryString["id"]) + ") ");
-                DataSet dt = ds.getDataSet("SELECT b.*,u.truename FROM [oaBlogEntries]  b  inner join oausers u on u.userid=b.author_id WHERE  (b.[id] = " + Convert.ToInt32(Request.QueryString["id"]) + ") ");
-                FormView1.DataSource = dt.Tables[0];
+                DataAccess da = new DataAccess();
+                da.UpdateRow("update oaBlogEntries set num=num+1 where ([id] = " + Convert.ToInt32(Request.QueryString["id"]) + ") ");
+                DataSet ds = da.getDataSet("SELECT b.*,u.truename FROM [oaBlogEntries]  b  inner join oausers u on u.userid=b.author_id WHERE  (b.[id] = " + Convert.ToInt32(Request.QueryString["id"]) + ") ");
+                FormView1.DataSource = ds.Tables[0];
                 FormView1.DataBind();
-                if (dt.Tables[0].Rows[0]["allowcomments"].ToString() != "True")
+                if (ds.Tables[0].Rows[0]["allowcomments"].ToString() != "True")
                 {
                     FormView2.Visible = false;
                 }
-                if (dt.Tables[0].Rows[0]["markprivate"].ToString() == "True" && (Session["userid"] == null || dt.Tables[0].Rows[0]["author_id"].ToString() != Session["userid"].ToString()))
+                if (ds.Tables[0].Rows[0]["markprivate"].ToString() == "True" && (Session["userid"] == null || ds.Tables[0].Rows[0]["author_id"].ToString() != Session["userid"].ToString()))
                 {
                     FormView1.Visible = false;
                     FormView2.Visible = false;
@@ -35,7 +35,7 @@ namespace ZenviVia.Web.Blog.Pages
 
                 if (Session["userid"] != null)
                 {
-                    if (dt.Tables[0].Rows[0]["author_id"].ToString() == Session["userid"].ToString())
+                    if (ds.Tables[0].Rows[0]["author_id"].ToString() == Session["userid"].ToString())
                     {
                          ((HtmlControl )this.FormView1.FindControl("editpanel")).Visible=true; 
                     }
@@ -46,7 +46,7 @@ namespace ZenviVia.Web.Blog.Pages
                 {
                     author.Text = Users.UserGetTrueName(Session["userid"].ToString());
                 }
-                this.Title = dt.Tables[0].Rows[0]["title"].ToString();
+                this.Title = ds.Tables[0].Rows[0]["title"].ToString();
                 BlogData(" blog_id = " + Convert.ToInt32(Request.QueryString["id"]));
             }
         }
@@ -58,13 +58,13 @@ namespace ZenviVia.Web.Blog.Pages
 
         protected void BlogData(string whstr)
         {
-            DataAccess ds = new DataAccess();
+            DataAccess da = new DataAccess();
             if (Convert.ToInt32(this.ViewState["oaBlogComments"]) == 0)
             {
-                this.ViewState["oaBlogComments"] = ds.RunProcPageCount("oaBlogComments  ", "id", "0", whstr);
+                this.ViewState["oaBlogComments"] = da.RunProcPageCount("oaBlogComments  ", "id", "0", whstr);
             }
             AspNetPager1.RecordCount = Convert.ToInt32(this.ViewState["oaBlogComments"]);
-            DataList1.DataSource = ds.RunProcPageList("oaBlogComments", "[author], [datemodified], [body], [id]", AspNetPager1.PageSize, AspNetPager1.CurrentPageIndex, "id", "0", "1", whstr);
+            DataList1.DataSource = da.RunProcPageList("oaBlogComments", "[author], [datemodified], [body], [id]", AspNetPager1.PageSize, AspNetPager1.CurrentPageIndex, "id", "0", "1", whstr);
             DataList1.DataBind();
         }
 
