@@ -21,8 +21,6 @@ namespace ZenviVia.Web.document
         //根据公文id取得相关信息
         Document doc = new Document();
         Comment cmt = new Comment();
-        DocumentStep ds_curr = new DocumentStep();
-        DocumentStep ds_next = new DocumentStep();
 
         protected HtmlForm aspnetform;
         protected ScriptManager ScriptManager1;
@@ -70,11 +68,9 @@ namespace ZenviVia.Web.document
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            string str1 = "../Images/ajaxrequest.js";
-            string str2 = "";
-
-            str2 += "var ajax=new AJAXRequest;";
-            str2 += "ajax.get('ajax.aspx?uid="+Session["userid"].ToString().Trim()+"',function(obj){if(obj.responseText=='True')trl.style.display='none';else trl.style.display='block';});"; //屏蔽某人转发之后浮动框显示的功能
+            string scriptUrl = "../Images/ajaxrequest.js";
+            string script = "var ajax=new AJAXRequest;";
+            script += "ajax.get('ajax.aspx?uid="+Session["userid"].ToString().Trim()+"',function(obj){if(obj.responseText=='True')trl.style.display='none';else trl.style.display='block';});"; //屏蔽某人转发之后浮动框显示的功能
             if (!String.IsNullOrEmpty(Request.QueryString["id"]))
             {
                 currid = Convert.ToInt32(Request.QueryString["id"]);
@@ -93,11 +89,11 @@ namespace ZenviVia.Web.document
 
                 if (Comment.GetProposalCount(currid) == 0)
                 {
-                    str2 += "document.getElementById('proposal').style.display='none';";
+                    script += "document.getElementById('proposal').style.display='none';";
                 }
 
-                this.Page.ClientScript.RegisterClientScriptInclude("myKey", str1);
-                RunJsPageEnd("Startup", str2);
+                this.Page.ClientScript.RegisterClientScriptInclude("myKey", scriptUrl);
+                RunJsPageEnd("Startup", script);
 
                 DocumentStep ds=new DocumentStep();
                 //取得相关信息
@@ -243,61 +239,45 @@ namespace ZenviVia.Web.document
             {
                 if (new Regex(@"^dep(.)*").IsMatch(userarr[i]))   //发送给部门
                 {
-                    try
+                    string[] revertuserarr = Tools.GetDistValues(new Department().GetUserIDsByDeptID(int.Parse(userarr[i].Replace("dep", "")))).Split(',');        //根据部门列表取得相关员工列表
+                    nextid = ds.AddNewStep(currdocumentid, currid.ToString(), "", curruserid.ToString(), "", Convert.ToInt32(Session["userid"]), 0, 0, currdate, currdate, 0, 1, 1, 0, smscount, int.Parse(userarr[i].Replace("dep", "")), 2, originstepid, originuserid, Convert.ToInt32(Session["userid"]), Tools.GetDistValues(new Department().GetUserIDsByDeptID(int.Parse(userarr[i].Replace("dep", "")))), currrevertclass + 1, "", 0);
+                    DocumentStep.UpdateDocumentStepConversationID(nextid, nextid);
+                    bl=cmt.AddNewComment("&nbsp;",txtContent.Text.Trim(), currdate, currdate, Convert.ToInt32(Session["userid"]),nextid, 1, 0, 0, 0, Convert.ToInt32(Session["userid"]));
+                    foreach (string ruid in revertuserarr)
                     {
-                        string[] revertuserarr = Tools.GetDistValues(new Department().GetUserIDsByDeptID(int.Parse(userarr[i].Replace("dep", "").ToString()))).Split(',');        //根据部门列表取得相关员工列表
-                        nextid = ds.AddNewStep(currdocumentid, currid.ToString(), "", curruserid.ToString(), "", Convert.ToInt32(Session["userid"]), 0, 0, currdate, currdate, 0, 1, 1, 0, smscount, int.Parse(userarr[i].Replace("dep", "").ToString()), 2, originstepid, originuserid, Convert.ToInt32(Session["userid"]), Tools.GetDistValues(new Department().GetUserIDsByDeptID(int.Parse(userarr[i].Replace("dep", "").ToString()))), currrevertclass + 1, "", 0);
-                        DocumentStep.UpdateDocumentStepConversationID(nextid, nextid);
-                        bl=cmt.AddNewComment("&nbsp;",txtContent.Text.Trim(), currdate, currdate, Convert.ToInt32(Session["userid"]),nextid, 1, 0, 0, 0, Convert.ToInt32(Session["userid"]));
-                        foreach (string ruid in revertuserarr)
+                        if (!ht.Contains(ruid) && !String.IsNullOrEmpty(ruid))
                         {
-                            if (!ht.Contains(ruid) && !String.IsNullOrEmpty(ruid))
-                            {
-                                ht.Add(ruid, "1");
+                            ht.Add(ruid, "1");
 
-                                ds.AddNewStep(currdocumentid, "", "", "", "", Convert.ToInt32(ruid), 0, 0, currdate, currdate, 0, 1, 0, 0, smscount, int.Parse(userarr[i].Replace("dep", "").ToString()), 0, 0, 0, Convert.ToInt32(Session["userid"]),ruid , currrevertclass + 1, "", nextid);
-                            }
+                            ds.AddNewStep(currdocumentid, "", "", "", "", Convert.ToInt32(ruid), 0, 0, currdate, currdate, 0, 1, 0, 0, smscount, int.Parse(userarr[i].Replace("dep", "")), 0, 0, 0, Convert.ToInt32(Session["userid"]),ruid , currrevertclass + 1, "", nextid);
                         }
                     }
-                    catch (Exception)
-                    { throw; }
 
                 }
 
                 else if (new Regex(@"^com(.)*").IsMatch(userarr[i]))   //发送给公司
                 {
-                    try
+                    string[] revertuserarr = Tools.GetDistValues(new Company().GetUserIDsByCompanyID(int.Parse(userarr[i].Replace("com", "")))).Split(',');        //根据部门列表取得相关员工列表
+                    nextid = ds.AddNewStep(currdocumentid, currid.ToString(), "", curruserid.ToString(), "", Convert.ToInt32(Session["userid"]), 0, 0, currdate, currdate, 0, 1, 1, 0, smscount, int.Parse(userarr[i].Replace("com", "")), 1, originstepid, originuserid, Convert.ToInt32(Session["userid"]), Tools.GetDistValues(new Company().GetUserIDsByCompanyID(int.Parse(userarr[i].Replace("com", "")))), currrevertclass + 1, "", 0);
+                    DocumentStep.UpdateDocumentStepConversationID(nextid, nextid);
+                    bl = cmt.AddNewComment("&nbsp;",txtContent.Text.Trim(), currdate, currdate, Convert.ToInt32(Session["userid"]), nextid, 1, 0, 0, 0, Convert.ToInt32(Session["userid"]));
+                    foreach (string ruid in revertuserarr)
                     {
-                        string[] revertuserarr = Tools.GetDistValues(new Company().GetUserIDsByCompanyID(int.Parse(userarr[i].Replace("com", "").ToString()))).Split(',');        //根据部门列表取得相关员工列表
-                        nextid = ds.AddNewStep(currdocumentid, currid.ToString(), "", curruserid.ToString(), "", Convert.ToInt32(Session["userid"]), 0, 0, currdate, currdate, 0, 1, 1, 0, smscount, int.Parse(userarr[i].Replace("com", "").ToString()), 1, originstepid, originuserid, Convert.ToInt32(Session["userid"]), Tools.GetDistValues(new Company().GetUserIDsByCompanyID(int.Parse(userarr[i].Replace("com", "").ToString()))), currrevertclass + 1, "", 0);
-                        DocumentStep.UpdateDocumentStepConversationID(nextid, nextid);
-                        bl = cmt.AddNewComment("&nbsp;",txtContent.Text.Trim(), currdate, currdate, Convert.ToInt32(Session["userid"]), nextid, 1, 0, 0, 0, Convert.ToInt32(Session["userid"]));
-                        foreach (string ruid in revertuserarr)
+                        if (!ht.Contains(ruid) && !String.IsNullOrEmpty(ruid))
                         {
-                            if (!ht.Contains(ruid) && !String.IsNullOrEmpty(ruid))
-                            {
-                                ht.Add(ruid, "1");
-                                ds.AddNewStep(currdocumentid, "", "", "", "", Convert.ToInt32(ruid), 0, 0, currdate, currdate, 0, 1, 0, 0, smscount, int.Parse(userarr[i].Replace("com", "").ToString()), 0, 0, 0, Convert.ToInt32(Session["userid"]), ruid, currrevertclass + 1, "", nextid);
-                            }
+                            ht.Add(ruid, "1");
+                            ds.AddNewStep(currdocumentid, "", "", "", "", Convert.ToInt32(ruid), 0, 0, currdate, currdate, 0, 1, 0, 0, smscount, int.Parse(userarr[i].Replace("com", "")), 0, 0, 0, Convert.ToInt32(Session["userid"]), ruid, currrevertclass + 1, "", nextid);
                         }
                     }
-                    catch (Exception)
-                    { throw; }
 
                 }
 
                 else                                                   //发送给个人
                 {
-                    try
-                    {
-                        ht.Add(userarr[i], "0");
+                    ht.Add(userarr[i], "0");
 
-                        nextid = ds.AddNewStep(currdocumentid, currid.ToString(), "", curruserid.ToString(), "", Convert.ToInt32(userarr[i]), 0, 0, currdate, currdate, 0, 0, 0, 0, smscount, Convert.ToInt32(Users.UserGetInfo(userarr[i])[2]), 0, originstepid, originuserid, Convert.ToInt32(Session["userid"]), userarr[i].ToString(), currrevertclass + 1, "", 0);
-                        bl = cmt.AddNewComment("&nbsp;",txtContent.Text.Trim(), currdate, currdate, Convert.ToInt32(Session["userid"]), nextid, 1, 0, 0, 0, Convert.ToInt32(Session["userid"]));
-
-                    }
-                    catch (Exception)
-                    { throw; }
+                    nextid = ds.AddNewStep(currdocumentid, currid.ToString(), "", curruserid.ToString(), "", Convert.ToInt32(userarr[i]), 0, 0, currdate, currdate, 0, 0, 0, 0, smscount, Convert.ToInt32(Users.UserGetInfo(userarr[i])[2]), 0, originstepid, originuserid, Convert.ToInt32(Session["userid"]), userarr[i], currrevertclass + 1, "", 0);
+                    bl = cmt.AddNewComment("&nbsp;",txtContent.Text.Trim(), currdate, currdate, Convert.ToInt32(Session["userid"]), nextid, 1, 0, 0, 0, Convert.ToInt32(Session["userid"]));
 
                 }
             }
