@@ -16,22 +16,22 @@ namespace ZenviVia.Web.document
 
         protected void Page_PreRender(object sender, EventArgs e)
         {
-            if ((!string.IsNullOrEmpty(Request.QueryString["dtype"])) && Request.QueryString["dtype"].ToString() == "meet")
+            if ((!string.IsNullOrEmpty(Request.QueryString["dtype"])) && Request.QueryString["dtype"] == "meet")
             {
                 this.Title = "已接收公文_会议记录";
             }
-            else if ((!string.IsNullOrEmpty(Request.QueryString["dtype"])) && Request.QueryString["dtype"].ToString() == "dispense")
+            else if ((!string.IsNullOrEmpty(Request.QueryString["dtype"])) && Request.QueryString["dtype"] == "dispense")
             {
                 this.Title = "已接收公文_分发公文";
             }
         }
         protected void Page_Load(object sender, EventArgs e)
         {
-            if ((!string.IsNullOrEmpty(Request.QueryString["dtype"])) && Request.QueryString["dtype"].ToString() == "meet")
+            if ((!string.IsNullOrEmpty(Request.QueryString["dtype"])) && Request.QueryString["dtype"] == "meet")
             {
                 doctype = "meet";
             }
-            else if ((!string.IsNullOrEmpty(Request.QueryString["dtype"])) && Request.QueryString["dtype"].ToString() == "dispense")
+            else if ((!string.IsNullOrEmpty(Request.QueryString["dtype"])) && Request.QueryString["dtype"] == "dispense")
             {
                 doctype = "dispense";
             }
@@ -46,7 +46,7 @@ namespace ZenviVia.Web.document
                 else if (txtSltTitle.Text != "")
                 {
                     this.ViewState["TitleSearchDocumentCount"] = 0;
-                    inTitleSearchDataBind(txtSltTitle.Text.ToString());
+                    inTitleSearchDataBind(txtSltTitle.Text);
                 }
                 else
                 {
@@ -105,7 +105,7 @@ namespace ZenviVia.Web.document
         protected void btnSearchBySubject_Click(object sender, EventArgs e)
         {
             this.ViewState["TitleSearchDocumentCount"] = 0;
-            inTitleSearchDataBind(txtSltTitle.Text.ToString());
+            inTitleSearchDataBind(txtSltTitle.Text);
         }
         public string GetAddonDownloadIcon(int id)
         {
@@ -169,7 +169,7 @@ namespace ZenviVia.Web.document
             else if (txtSltTitle.Text != "")
             {
                 this.ViewState["TitleSearchDocumentCount"] = 0;
-                inTitleSearchDataBind(txtSltTitle.Text.ToString());
+                inTitleSearchDataBind(txtSltTitle.Text);
             }
             else
             {

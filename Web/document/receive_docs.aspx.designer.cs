@@ -1,6 +1,5 @@
 namespace ZenviVia.Web.document
 {
-    /// <summary>receive_docs 的控件声明(原设计文件缺失)</summary>
     public partial class receive_docs
     {
         protected global::System.Web.UI.WebControls.DropDownList DdlYear;
