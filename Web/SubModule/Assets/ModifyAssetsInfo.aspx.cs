@@ -18,10 +18,9 @@ public partial class SubModule_Assets_ModifyAssetsInfo : System.Web.UI.Page
 
     private void AssetInfoBind() 
     {
-        DataSet ds;
         Assets assets = new Assets();
         int ID = Int32.Parse(Request.QueryString["ID"]);
-        ds = assets.GetAssetInfoByID(ID);
+        DataSet ds = assets.GetAssetInfoByID(ID);
 
         if (ds.Tables[0].Rows.Count == 1)
         {
@@ -42,7 +41,6 @@ public partial class SubModule_Assets_ModifyAssetsInfo : System.Web.UI.Page
         assets.AssetNum = Request.Form["AssetNum"].Trim();
         assets.Remarks = Request.Form["Remarks"].Trim();
         assets.AssetID = Convert.ToInt32(Request.Form["AssetID"].Trim());
-        this.ShowError.Text = assets.AssetID.ToString();
         if (assets.UpdateAssetInfo())
         {
             this.ShowError.Text = "修改资产信息成功！";

@@ -24,9 +24,8 @@ public class SubModule_Assets_ViewAssetDetail : System.Web.UI.Page
     private void AssetDetailInfoBind()
     {
         Assets assets = new Assets();
-        DataSet AssetInfo;
-        int _ID = int.Parse(Request.QueryString["ID"]);
-        AssetInfo = assets.GetAssetInfoByID(_ID);
+        int id = int.Parse(Request.QueryString["ID"]);
+        DataSet AssetInfo = assets.GetAssetInfoByID(id);
         if (AssetInfo.Tables[0].Rows.Count == 1)
         {
             AssetName.Text = AssetInfo.Tables[0].Rows[0]["AssetName"].ToString();
