@@ -5,10 +5,9 @@ public partial class SubModule_Customers_ModifyInfo : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        DataSet ds=null;
         ZenviVia.Role.Customer f = new ZenviVia.Role.Customer();
         int CustomerID = int.Parse(Request.QueryString["ID"]);
-        ds = f.GetCustomerInfoByID(CustomerID);
+        DataSet ds = f.GetCustomerInfoByID(CustomerID);
         if (ds.Tables[0].Rows.Count == 1) {
             CustomerName.Text = ds.Tables[0].Rows[0]["CustomerName"].ToString();
             CustomerKeyword.Text = ds.Tables[0].Rows[0]["CustomerKeyword"].ToString();
