@@ -23,13 +23,12 @@ namespace ZenviVia.Web.SubModule.Info
                 {
                     if (Request.QueryString["action"] == "del")
                     {
-                        data.DeleteRow(Request.QueryString["id"].ToString(), "id", "oaChangjob");
+                        data.DeleteRow(Request.QueryString["id"], "id", "oaChangjob");
                         Response.Write("<script type='text/javascript'>alert('删除成功');window.location.href='JobChanginf.aspx';</script>");
                         Response.End();
                     }
-                    DataAccess d = new DataAccess();
-                    string r = "select Truename from oausers where userid=(select userid from oaChangjob where id= " + int.Parse(Request.QueryString["id"]) + ")";
-                    DataSet ds = d.getDataSet(r, "oaChangjob");
+                    string sql = "select Truename from oausers where userid=(select userid from oaChangjob where id= " + int.Parse(Request.QueryString["id"]) + ")";
+                    DataSet ds = data.getDataSet(sql, "oaChangjob");
                     Title = "编辑" + ds.Tables[0].Rows[0][0].ToString() + "的职位变动信息";
                     username.Text = ds.Tables[0].Rows[0][0].ToString();
                     FormViewInformation.DefaultMode = FormViewMode.Edit;
@@ -37,9 +36,8 @@ namespace ZenviVia.Web.SubModule.Info
                 if (Request.QueryString["theuid"] != null && Request.QueryString["theuid"] != string.Empty)
                 {
                     
-                    DataAccess d = new DataAccess();
-                    string r = "SELECT id FROM oaChangjob where userid = " + int.Parse(Request.QueryString["theuid"]);
-                    DataSet ds = d.getDataSet(r, "oaChangjob");
+                    string sql = "SELECT id FROM oaChangjob where userid = " + int.Parse(Request.QueryString["theuid"]);
+                    DataSet ds = data.getDataSet(sql, "oaChangjob");
                     if (ds.Tables[0].Rows.Count > 0)
                     {
                         Response.Redirect("AddChangeJob.aspx?id=" + ds.Tables[0].Rows[0][0]);
@@ -56,9 +54,8 @@ namespace ZenviVia.Web.SubModule.Info
         }
         protected void Fv_OnItemUpdating(object sender, EventArgs e)
         {
-            DataAccess d = new DataAccess();
-            string r = "SELECT Truename FROM oaUsers where UserID = " + Convert.ToInt32(Session["userid"]);
-            DataSet ds = d.getDataSet(r, "oaUsers");
+            string sql = "SELECT Truename FROM oaUsers where UserID = " + Convert.ToInt32(Session["userid"]);
+            DataSet ds = data.getDataSet(sql, "oaUsers");
             if (ds.Tables[0].Rows.Count > 0)
             {
                 SqlDataSource1.UpdateParameters["updateusername"].DefaultValue = ds.Tables[0].Rows[0][0].ToString();
@@ -68,9 +65,8 @@ namespace ZenviVia.Web.SubModule.Info
 
         protected void Fv_OnItemInserting(object sender, EventArgs e)
         {
-            DataAccess d = new DataAccess();
-            string r = "SELECT Truename FROM oaUsers where UserID = " + Convert.ToInt32(Session["userid"]);
-            DataSet ds = d.getDataSet(r, "oaUsers");
+            string sql = "SELECT Truename FROM oaUsers where UserID = " + Convert.ToInt32(Session["userid"]);
+            DataSet ds = data.getDataSet(sql, "oaUsers");
             if (ds.Tables[0].Rows.Count > 0)
             {
                 SqlDataSource1.InsertParameters["userid"].DefaultValue = Request.QueryString["theuid"].ToString();
@@ -80,9 +76,8 @@ namespace ZenviVia.Web.SubModule.Info
 
         protected void Fv_OnItemUpdated(object sender, EventArgs e)
         {
-            DataAccess d = new DataAccess();
-            string r = "SELECT userid FROM oaChangjob where id = " + int.Parse(Request.QueryString["id"]);
-            DataSet ds = d.getDataSet(r, "oaChangjob");
+            string sql = "SELECT userid FROM oaChangjob where id = " + int.Parse(Request.QueryString["id"]);
+            DataSet ds = data.getDataSet(sql, "oaChangjob");
             Response.Redirect("JobChanginf.aspx?theuid=" + ds.Tables[0].Rows[0][0].ToString());
         }
 

@@ -25,13 +25,12 @@ namespace ZenviVia.Web.SubModule.Info
                 {
                     if (Request.QueryString["action"] == "del")
                     {
-                        data.DeleteRow(Request.QueryString["id"].ToString(), "id", "oaCheckinf");
+                        data.DeleteRow(Request.QueryString["id"], "id", "oaCheckinf");
                         Response.Write("<script type='text/javascript'>alert('删除成功');window.location.href='Checkinf.aspx';</script>");
                         Response.End();
                     }
-                    DataAccess da = new DataAccess();
                     string sql = "select Truename from oausers where userid=(select userid from oaCheckinf where id = " + Convert.ToInt32(Request.QueryString["id"]) + ")";
-                    DataSet ds = da.getDataSet(sql, "oaCheckinf");
+                    DataSet ds = data.getDataSet(sql, "oaCheckinf");
                     this.Title = "编辑" + ds.Tables[0].Rows[0][0].ToString() + "的考核信息";
                     this.username.Text = ds.Tables[0].Rows[0][0].ToString();
                     this.FormViewInformation.DefaultMode = FormViewMode.Edit;
@@ -40,9 +39,8 @@ namespace ZenviVia.Web.SubModule.Info
 
                 if (Request.QueryString["theuid"] != null && Request.QueryString["theuid"] != string.Empty)
                 {
-                    DataAccess da = new DataAccess();
                     string sql = "SELECT id FROM oaCheckinf where userid = '" + Request.QueryString["theuid"].Replace("'", "''") + "'";
-                    DataSet ds = da.getDataSet(sql, "oaCheckinf");
+                    DataSet ds = data.getDataSet(sql, "oaCheckinf");
                     if (ds.Tables[0].Rows.Count > 0)
                     {
                         Response.Redirect("Addcheckinf.aspx?id=" + ds.Tables[0].Rows[0][0]);
@@ -53,16 +51,14 @@ namespace ZenviVia.Web.SubModule.Info
                         this.Title = "增加" + Session["muser"].ToString() + "的考核档案";
                     }
                 }
-                TextBox enrol = (TextBox)this.FormViewInformation.FindControl("checkdate");
-                enrol.Attributes.Add("onclick", "triggertime()");
+                TextBox tb = (TextBox)this.FormViewInformation.FindControl("checkdate");
+                tb.Attributes.Add("onclick", "triggertime()");
             }
         }
         protected void Fv_OnItemUpdating(object sender, EventArgs e)
         {
-            DataAccess da = new DataAccess();
-
             string sql = "SELECT Truename FROM oaUsers where UserID = " + Convert.ToInt32(Session["userid"]);
-            DataSet ds = da.getDataSet(sql, "oaUsers");
+            DataSet ds = data.getDataSet(sql, "oaUsers");
             if (ds.Tables[0].Rows.Count > 0)
             {
                 SqlDataSource1.UpdateParameters["updatename"].DefaultValue = ds.Tables[0].Rows[0][0].ToString();
@@ -71,9 +67,8 @@ namespace ZenviVia.Web.SubModule.Info
         }
         protected void FV_OnItemInserting(object sender, EventArgs e)
         {
-            DataAccess da = new DataAccess();
             string sql = "SELECT Truename FROM oaUsers where UserID = " + Convert.ToInt32(Session["userid"]);
-            DataSet ds = da.getDataSet(sql, "oaUsers");
+            DataSet ds = data.getDataSet(sql, "oaUsers");
             if (ds.Tables[0].Rows.Count > 0)
             {
                 SqlDataSource1.InsertParameters["userid"].DefaultValue = Request.QueryString["theuid"].ToString();
@@ -84,9 +79,8 @@ namespace ZenviVia.Web.SubModule.Info
 
         protected void Fv_OnItemUpdated(object sender, EventArgs e)
         {
-            DataAccess da = new DataAccess();
             string sql = "SELECT userid FROM oaCheckinf where id = " + Convert.ToInt32(Request.QueryString["id"]);
-            DataSet ds = da.getDataSet(sql, "oaCheckinf");
+            DataSet ds = data.getDataSet(sql, "oaCheckinf");
             Response.Redirect("Checkinf.aspx?theuid=" + ds.Tables[0].Rows[0][0].ToString());
         }
         protected void FV_OnItemInserted(object sender, EventArgs e)
