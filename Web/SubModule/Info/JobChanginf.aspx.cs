@@ -44,13 +44,13 @@ namespace ZenviVia.Web.SubModule.Info
         protected void Page_Load(object sender, EventArgs e)
         {
             if (Request.QueryString["cpy"] != null)
-                this.CascadingDropDown1.SelectedValue = Request.QueryString["cpy"].ToString();
+                this.CascadingDropDown1.SelectedValue = Request.QueryString["cpy"];
 
             if (Request.QueryString["dept"] != null)
-                this.CascadingDropDown2.SelectedValue = Request.QueryString["dept"].ToString();
+                this.CascadingDropDown2.SelectedValue = Request.QueryString["dept"];
 
             if (Request.QueryString["u"] != null)
-                this.CascadingDropDown3.SelectedValue = Request.QueryString["u"].ToString();
+                this.CascadingDropDown3.SelectedValue = Request.QueryString["u"];
 
             if (!string.IsNullOrEmpty(Request.QueryString["theuid"]))
               {
@@ -58,7 +58,7 @@ namespace ZenviVia.Web.SubModule.Info
                 FormView1.Visible = true;
                 BtnDel.Visible = false;
                 LblTitle.Text = "";
-                SqlDataSource1.SelectParameters["theuid"].DefaultValue = Request.QueryString["theuid"].ToString();
+                SqlDataSource1.SelectParameters["theuid"].DefaultValue = Request.QueryString["theuid"];
               }
             else
               {
@@ -68,7 +68,7 @@ namespace ZenviVia.Web.SubModule.Info
 
             if (Request.QueryString["from"] != null)
               {
-                GridView1.DataSource = GetInfo(Request.QueryString["from"].ToString(), Convert.ToInt32(Session["type"]));
+                GridView1.DataSource = GetInfo(Request.QueryString["from"], Convert.ToInt32(Session["type"]));
               }
             else {
                 GridView1.DataSource = GetAllInfo();
@@ -82,8 +82,7 @@ namespace ZenviVia.Web.SubModule.Info
 
         protected void Del_Click(object sender, EventArgs e)
         {
-            DataAccess da = new DataAccess();
-            da.DeleteRows(Tools.GetIds("id", "CheckMeet", GridView1), "id", "oaChangjob");
+            access.DeleteRows(Tools.GetIds("id", "CheckMeet", GridView1), "id", "oaChangjob");
             Response.Redirect(Request.Url.ToString());
         }
 
@@ -110,8 +109,7 @@ namespace ZenviVia.Web.SubModule.Info
 
             try
             {
-                DataSet ds = access.getDataSet(strSQL1, "oaChangjob");
-                return ds;
+                return access.getDataSet(strSQL1, "oaChangjob");
             }
             catch (Exception e)
             {
@@ -126,8 +124,7 @@ namespace ZenviVia.Web.SubModule.Info
 
             try
             {
-                DataSet ds = access.getDataSet(strSQL1, "oaChangjob");
-                return ds;
+                return access.getDataSet(strSQL1, "oaChangjob");
             }
             catch (Exception e)
             {
@@ -144,10 +141,9 @@ namespace ZenviVia.Web.SubModule.Info
 
         protected void btnSearch_Click(object sender, EventArgs e)
         {
-            Department department = new Department();
             this.sqlstr = this.DdlCompy.SelectedValue;
             this.sqlstr2 = this.DdlDept.SelectedValue;
-            this.sqlstr3 = this.DropDownList3.SelectedValue.ToString();
+            this.sqlstr3 = this.DropDownList3.SelectedValue;
             this.thefrom = this.DropDownList3.SelectedItem.Text;
             if (sqlstr2 == "")
             {
@@ -170,11 +166,11 @@ namespace ZenviVia.Web.SubModule.Info
             if (sqlstr != "")
             {
                 Session["muser"] = sqlstr;
-                Response.Redirect("AddChangeJob.aspx?theuid=" + DropDownList3.SelectedValue.ToString());
+                Response.Redirect("AddChangeJob.aspx?theuid=" + DropDownList3.SelectedValue);
             }
             if (Request.QueryString["theuid"] != null && Request.QueryString["theuid"] != String.Empty)
             {
-                Response.Redirect("AddChangeJob.aspx?theuid=" + Request.QueryString["theuid"].ToString());
+                Response.Redirect("AddChangeJob.aspx?theuid=" + Request.QueryString["theuid"]);
             }
         }
 

@@ -40,13 +40,13 @@ namespace ZenviVia.Web.SubModule.Info
         protected void Page_Load(object sender, EventArgs e)
         {
             if (Request.QueryString["cpy"] != null)
-                this.CascadingDropDown1.SelectedValue = Request.QueryString["cpy"].ToString();
+                this.CascadingDropDown1.SelectedValue = Request.QueryString["cpy"];
 
             if (Request.QueryString["dept"] != null)
-                this.CascadingDropDown2.SelectedValue = Request.QueryString["dept"].ToString();
+                this.CascadingDropDown2.SelectedValue = Request.QueryString["dept"];
 
             if (Request.QueryString["u"] != null)
-                this.CascadingDropDown3.SelectedValue = Request.QueryString["u"].ToString();
+                this.CascadingDropDown3.SelectedValue = Request.QueryString["u"];
 
             if (string.IsNullOrEmpty(Request.QueryString["theuid"]))
             btnAdd.Attributes.Add("onclick ", "return   check2(); ");
@@ -62,7 +62,7 @@ namespace ZenviVia.Web.SubModule.Info
                 this.PlaceHolder1.Controls.Add(bt1);
                 
 
-                GridView1.DataSource = GetInfo(Request.QueryString["from"].ToString(), Convert.ToInt32(Session["type"]));
+                GridView1.DataSource = GetInfo(Request.QueryString["from"], Convert.ToInt32(Session["type"]));
             }
             else
             {
@@ -78,8 +78,7 @@ namespace ZenviVia.Web.SubModule.Info
 
         protected void Del_Click(object sender, EventArgs e)
         {
-            DataAccess da = new DataAccess();
-            da.DeleteRows(Tools.GetIds("InfoID", "CheckMeet", GridView1), "InfoID", "oaInformation");
+            access.DeleteRows(Tools.GetIds("InfoID", "CheckMeet", GridView1), "InfoID", "oaInformation");
             Response.Redirect(Request.Url.ToString());
         }
 
@@ -103,8 +102,7 @@ namespace ZenviVia.Web.SubModule.Info
 
             try
             {
-                DataSet ds = access.getDataSet(strSQL1, "oaInformation");
-                return ds;
+                return access.getDataSet(strSQL1, "oaInformation");
             }
             catch (Exception e)
             {
@@ -119,8 +117,7 @@ namespace ZenviVia.Web.SubModule.Info
           
             try
             {
-                DataSet ds = access.getDataSet(strSQL1, "oaInformation");
-                return ds;
+                return access.getDataSet(strSQL1, "oaInformation");
             }
             catch (Exception e)
             {
@@ -137,10 +134,9 @@ namespace ZenviVia.Web.SubModule.Info
 
         protected void btnSearch_Click(object sender, EventArgs e)
         {
-            Department department = new Department();
             this.sqlstr = this.DdlCompy.SelectedValue;
             this.sqlstr2 = this.DdlDept.SelectedValue;
-            this.sqlstr3 = this.DropDownList3.SelectedValue.ToString();
+            this.sqlstr3 = this.DropDownList3.SelectedValue;
             this.thefrom = this.DropDownList3.SelectedItem.Text;
 
             if (sqlstr2 == "")
@@ -164,11 +160,11 @@ namespace ZenviVia.Web.SubModule.Info
             if (sqlstr != "")
             {
                 Session["muser"] = sqlstr;
-                Response.Redirect("New.aspx?theuid=" + DropDownList3.SelectedValue.ToString());
+                Response.Redirect("New.aspx?theuid=" + DropDownList3.SelectedValue);
             }
             if (Request.QueryString["theuid"] != null && Request.QueryString["theuid"] != String.Empty)
             {
-                Response.Redirect("New.aspx?theuid=" + Request.QueryString["theuid"].ToString());
+                Response.Redirect("New.aspx?theuid=" + Request.QueryString["theuid"]);
             }
         }
     }

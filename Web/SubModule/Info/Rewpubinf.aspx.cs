@@ -42,16 +42,16 @@ namespace ZenviVia.Web.SubModule.Info
 
             if (Request.QueryString["cpy"] != null)
             {
-                this.CascadingDropDown1.SelectedValue = Request.QueryString["cpy"].ToString();
+                this.CascadingDropDown1.SelectedValue = Request.QueryString["cpy"];
             }
             if (Request.QueryString["dept"] != null)
             {
-                this.CascadingDropDown2.SelectedValue = Request.QueryString["dept"].ToString();
+                this.CascadingDropDown2.SelectedValue = Request.QueryString["dept"];
 
             }
             if (Request.QueryString["u"] != null)
             {
-                this.CascadingDropDown3.SelectedValue = Request.QueryString["u"].ToString();
+                this.CascadingDropDown3.SelectedValue = Request.QueryString["u"];
             }
 
             //具体信息查看
@@ -61,13 +61,13 @@ namespace ZenviVia.Web.SubModule.Info
                 FormView1.Visible = true;
                 BtnDel.Visible = false;
                 LblTitle.Text = "";
-                SqlDataSource1.SelectParameters["theuid"].DefaultValue = Request.QueryString["theuid"].ToString();
+                SqlDataSource1.SelectParameters["theuid"].DefaultValue = Request.QueryString["theuid"];
             }
             else btnAdd.Attributes.Add("onclick ", "return   check2(); ");
             //初始化数据
             if (Request.QueryString["from"] != null)
             {
-                this.GridView1.DataSource = GetInfo(Request.QueryString["from"].ToString(), Convert.ToInt32(Session["type"]));
+                this.GridView1.DataSource = GetInfo(Request.QueryString["from"], Convert.ToInt32(Session["type"]));
             }
             else this.GridView1.DataSource = GetAllInfo();
             btnSearch.Attributes.Add("onclick ", "return   check(); ");
@@ -86,7 +86,6 @@ namespace ZenviVia.Web.SubModule.Info
         /// <param name="e"></param>
         protected void Del_Click(object sender, EventArgs e)
         {
-            DataAccess access = new DataAccess();
             access.DeleteRows(Tools.GetIds("id", "CheckMeet", GridView1), "id", "oaRewpuninf");
             Response.Redirect(Request.Url.ToString());
         }
@@ -112,8 +111,7 @@ namespace ZenviVia.Web.SubModule.Info
             string sqlText = "select [id],[userid],(select a.truename from oausers a where a.userid =b.userid ) as [username], [rewpunname], [rewpuntype], [rewpundate] from [oaRewpuninf] b " + strWhere + " order by id desc";
             try
             {
-                DataSet ds = access.getDataSet(sqlText, "oaRewpuninf");
-                return ds;
+                return access.getDataSet(sqlText, "oaRewpuninf");
             }
             catch (Exception ex)
             {
@@ -131,9 +129,7 @@ namespace ZenviVia.Web.SubModule.Info
             string sqlText = "select [id],[userid],(select a.truename from oausers a where a.userid =b.userid ) as [username], [rewpunname], [rewpuntype], [rewpundate] from [oaRewpuninf] b order by id desc";
             try
             {
-                DataSet ds = access.getDataSet(sqlText, "oaRewpuninf");
-                return ds;
-
+                return access.getDataSet(sqlText, "oaRewpuninf");
             }
             catch (Exception ex)
             {
@@ -159,10 +155,9 @@ namespace ZenviVia.Web.SubModule.Info
         /// <param name="e"></param>
         protected void btnSearch_Click(object sender, EventArgs e)
         {
-            Department dep = new Department();
             sqlstr = DdlCompy.SelectedValue;
             sqlstr2 = DdlDept.SelectedValue;
-            sqlstr3 = DropDownList3.SelectedValue.ToString();
+            sqlstr3 = DropDownList3.SelectedValue;
             thefrom = DropDownList3.SelectedItem.Text;
             if (sqlstr2 == "")
             {
@@ -188,7 +183,7 @@ namespace ZenviVia.Web.SubModule.Info
             if (sqlstr != "")
             {
                 Session["muser"] = sqlstr;
-                Response.Redirect("Addrewpuninf.aspx?theuid=" + DropDownList3.SelectedValue.ToString());
+                Response.Redirect("Addrewpuninf.aspx?theuid=" + DropDownList3.SelectedValue);
             }
             if (Request.QueryString["theuid"] != null)
             {
