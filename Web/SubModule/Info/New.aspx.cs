@@ -59,33 +59,26 @@ namespace ZenviVia.Web.SubModule.Info
         {
             string uid = Request.QueryString["theuid"];
 
-            string str = "SELECT TrueName FROM oaUsers where userid = " + Convert.ToInt32(Request.QueryString["theuid"]);
-            DataSet ds = access.getDataSet(str, "oaInformation");
+            string sql = "SELECT TrueName FROM oaUsers where userid = " + Convert.ToInt32(Request.QueryString["theuid"]);
+            DataSet ds = access.getDataSet(sql, "oaInformation");
             //获得上传控件
-            FileUpload fu = new FileUpload();
-            fu = ((FileUpload)FormViewInformation.FindControl("FileUpload1"));
+            FileUpload fu = (FileUpload)FormViewInformation.FindControl("FileUpload1");
             //获得上传的文件
             Stream stream = fu.PostedFile.InputStream;
             //初始化byte长度
             int bytelen = fu.PostedFile.ContentLength;
-            //获得上传文件类型
-            string conType = fu.PostedFile.ContentType;
             byte[] pCont = new byte[bytelen];
             //读取文件，
             stream.Read(pCont, 0, bytelen);
             e.Values["imgdata"] = pCont;
             stream.Close();
 
-            DropDownList Sex;
-            Sex = ((DropDownList)FormViewInformation.FindControl("Sex"));
+            DropDownList Sex = (DropDownList)FormViewInformation.FindControl("Sex");
 
-            DropDownList hunyin;
-            hunyin = ((DropDownList)FormViewInformation.FindControl("hunyin"));
-
-            DropDownList Ddl = (DropDownList)FormViewInformation.FindControl("DdlCompy");
+            DropDownList hunyin = (DropDownList)FormViewInformation.FindControl("hunyin");
 
             DropDownList Dept = (DropDownList)FormViewInformation.FindControl("DdlDept");
-            if (Dept.SelectedValue.ToString() == "0" || Dept.SelectedValue.ToString() =="")
+            if (Dept.SelectedValue == "0" || Dept.SelectedValue =="")
             {
                 Response.Write("<script type='text/javascript'>alert('请选择部门');window.history.go(-1);</script>");
                 Response.End();
@@ -105,8 +98,7 @@ namespace ZenviVia.Web.SubModule.Info
         protected void FormViewInformation_OnItemUpdating(object sender, FormViewUpdateEventArgs e)
         {
             //获得上传控件
-            FileUpload fu = new FileUpload();
-            fu = ((FileUpload)FormViewInformation.FindControl("FileUpload1"));
+            FileUpload fu = (FileUpload)FormViewInformation.FindControl("FileUpload1");
             //获得上传的文件
             Stream stream = fu.PostedFile.InputStream;
 
@@ -114,8 +106,6 @@ namespace ZenviVia.Web.SubModule.Info
             {
                 //初始化byte长度
                 int bytelen = fu.PostedFile.ContentLength;
-                //获得上传文件类型
-                string conType = fu.PostedFile.ContentType;
                 byte[] pCont = new byte[bytelen];
                 //读取文件，
                 stream.Read(pCont, 0, bytelen);

@@ -19,8 +19,7 @@ namespace ZenviVia.Web.SubModule.Info
 			id = Convert.ToInt32(Request.QueryString["id"]);
 			DataAccess data = new DataAccess();
 
-			DataSet ds = new DataSet();
-			ds = data.GetDataSet("InfoID,imgdata", " oaInformation", " InfoID=" + id);
+			DataSet ds = data.GetDataSet("InfoID,imgdata", " oaInformation", " InfoID=" + id);
 			Response.ContentType = "image/jpeg";
 
 			foreach(DataRow dr in ds.Tables[0].Rows)
