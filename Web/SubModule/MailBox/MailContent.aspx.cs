@@ -14,12 +14,11 @@ namespace ZenviVia.Web.SubModule.MailBox
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            int MailID = Convert.ToInt32(Request.QueryString["id"]); ;
+            int MailID = Convert.ToInt32(Request.QueryString["id"]);
             if (MailID > 0)
             {
                 DataAccess da = new DataAccess();
-                System.Data.SqlClient.SqlDataReader sdr;
-                sdr = da.GetSqlDataReader("SELECT   Body    From oaMailBox  WHERE   UserID = " + Session["userid"] + " and MailID= " + MailID);
+                System.Data.SqlClient.SqlDataReader sdr = da.GetSqlDataReader("SELECT   Body    From oaMailBox  WHERE   UserID = " + Session["userid"] + " and MailID= " + MailID);
                 if (sdr.Read())
                 {
                     Response.Write(Server.HtmlEncode(Convert.ToString(sdr.GetValue(0))));

@@ -20,7 +20,6 @@ namespace ZenviVia.Web.SubModule.MailBox
         string mailid=string.Empty ;
         MailMessage message = new MailMessage();
         DataAccess data = new DataAccess();
-        DataSet ds = new DataSet();
         protected void Page_Load(object sender, EventArgs e)
         {
             mailid = Request.QueryString["mailid"];
@@ -111,7 +110,7 @@ namespace ZenviVia.Web.SubModule.MailBox
         /// <summary>
         /// 取消邮件发送
         /// </summary>
-        public void CanelSendMail()
+        public void CancelSendMail()
         {
             if (!mailSent)
             {
@@ -127,7 +126,7 @@ namespace ZenviVia.Web.SubModule.MailBox
 
         protected void SendCanncel_Click(object sender, EventArgs e)
         {
-            CanelSendMail();
+            CancelSendMail();
         }
         /// <summary>
         /// 提供对已选文件的访问。

@@ -14,8 +14,7 @@ namespace ZenviVia.Web.SubModule.MailBox
     public partial class MailSet : System.Web.UI.Page
     {
         private ZenviVia.Data.DataAccess data = new ZenviVia.Data.DataAccess();
-        private DataSet ds = new DataSet();
-        private int Iso;
+        private int isDefault;
         protected void Page_Load(object sender, EventArgs e)
         {
         }
@@ -24,7 +23,7 @@ namespace ZenviVia.Web.SubModule.MailBox
             if (CheckBox1.Checked)
             {
                 data.UpdateRow("oaMailSet", "IsDefault=0 WHERE IsDefault=1 AND userid=" + Session["userid"].ToString());
-                Iso = 1;
+                isDefault = 1;
             }
 
             SqlParameter[] parms = { data.MakeInParam("@UserID", SqlDbType.Int, 0, Convert.ToInt32(Session["userid"])),
@@ -32,7 +31,7 @@ namespace ZenviVia.Web.SubModule.MailBox
                                      data.MakeInParam("@Pass",SqlDbType.NVarChar,50,TextBox2.Text.Trim()),
                                      data.MakeInParam("@Smtp",SqlDbType.NVarChar,50,TextBox3.Text.Trim()),
                                      data.MakeInParam("@Pop",SqlDbType.NVarChar,50,TextBox4.Text.Trim()),
-                                     data.MakeInParam("@IsDefault",SqlDbType.Bit,0,Iso),
+                                     data.MakeInParam("@IsDefault",SqlDbType.Bit,0,isDefault),
                                      data.MakeInParam("@Name",SqlDbType.NVarChar,50,TextBox5.Text.Trim())
 
                                    };
