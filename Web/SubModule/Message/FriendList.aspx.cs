@@ -40,7 +40,7 @@ namespace ZenviVia.Web.SubModule.Message
 
         protected void Button1_ServerClick(object sender, EventArgs e)
         {
-            Users.AddFriend(Session["userid"].ToString(), DropDownList3.SelectedValue.ToString(), 1.ToString());
+            Users.AddFriend(Session["userid"].ToString(), DropDownList3.SelectedValue, "1");
             string js = "<script language='javascript'>alert('添加成功!')</script>";
             ClientScript.RegisterStartupScript(js.GetType(), "Alert", js);
             Response.Redirect("FriendList.aspx?type=0");

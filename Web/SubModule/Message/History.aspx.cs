@@ -22,13 +22,13 @@ namespace ZenviVia.Web.SubModule.Message
             {
                 if (Request.QueryString["uid"] != null && Request.QueryString["usid"] != null)
                 {
-                    if (Session["userid"].ToString() == Request.QueryString["uid"].ToString())
+                    if (Session["userid"].ToString() == Request.QueryString["uid"])
                     {
                         this.GridViewHis.DataSourceID = "SqlDataSource2";
                     }
                 }
-                else if (Request.QueryString["uid"] != null && Session["userid"].ToString() != Request.QueryString["uid"].ToString()
-                    || Request.QueryString["usid"] != null && Session["userid"].ToString() != Request.QueryString["usid"].ToString())
+                else if (Request.QueryString["uid"] != null && Session["userid"].ToString() != Request.QueryString["uid"]
+                    || Request.QueryString["usid"] != null && Session["userid"].ToString() != Request.QueryString["usid"])
                 {
                     Response.Redirect("/Main_Default.aspx");
                 }

@@ -21,23 +21,23 @@ namespace ZenviVia.Web.SubModule.Message
             {
                 if (Request.QueryString["type"] != null)
                 {
-                    if (Request.QueryString["type"].ToString() == "1")
+                    if (Request.QueryString["type"] == "1")
                     {
                         Response.Redirect("History.aspx?uid=" + Session["userid"].ToString());
                     }
 
-                    if (Request.QueryString["type"].ToString() == "2")
+                    if (Request.QueryString["type"] == "2")
                     {
                         Response.Redirect("History.aspx?usid=" + Session["userid"].ToString());
                     }
 
-                    if (Request.QueryString["type"].ToString() == "3")
+                    if (Request.QueryString["type"] == "3")
                     {
                         Response.Redirect("History.aspx?tuid=" + Session["userid"].ToString());
                     }
                 }
             }
-            if (Request.QueryString["type"] != null && Request.QueryString["type"].ToString() == "1")
+            if (Request.QueryString["type"] != null && Request.QueryString["type"] == "1")
             {
                 Page.Header.Title = "已读消息"; isold = "1";
             }
@@ -50,7 +50,7 @@ namespace ZenviVia.Web.SubModule.Message
 
         protected void GridViewBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            Users.AddFriend(Session["userid"].ToString(), GridViewBox.SelectedRow.Cells[3].Text, 0.ToString());
+            Users.AddFriend(Session["userid"].ToString(), GridViewBox.SelectedRow.Cells[3].Text, "0");
         }
 
         protected void ButtonDel_Click(object sender, EventArgs e)
@@ -73,8 +73,8 @@ namespace ZenviVia.Web.SubModule.Message
                 ids = Tools.GetIds("SenderID", "CheckBoxMsg", GridViewBox);
             }
             string[] toids = ToIDS.Value.Split(',');
-            smsbox.SendSMSs(Session["userid"].ToString(), ids, Topic.Text, Contxt.Text, 0.ToString());
-            smsbox.SendSMSs(Session["userid"].ToString(), toids, Topic.Text, Contxt.Text, 0.ToString());
+            smsbox.SendSMSs(Session["userid"].ToString(), ids, Topic.Text, Contxt.Text, "0");
+            smsbox.SendSMSs(Session["userid"].ToString(), toids, Topic.Text, Contxt.Text, "0");
 
         }
 

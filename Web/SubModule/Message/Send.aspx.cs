@@ -17,14 +17,14 @@ namespace ZenviVia.Web.SubModule.Message
         {
             if (!IsPostBack && Request.QueryString["id"] != null && Request.QueryString["name"] != null)
             {
-                ToIDS.Value = Request.QueryString["id"].ToString();
-                ToIDSValue.Value = Request.QueryString["name"].ToString();
+                ToIDS.Value = Request.QueryString["id"];
+                ToIDSValue.Value = Request.QueryString["name"];
             }
         }
 
         protected void SendMsgButton_Click(object sender, EventArgs e)
         {
-            smsbox.SendSMSs(Session["userid"].ToString(), ToIDS.Value.Split(new Char[] { ',' }), Topic.Text, Contxt.Text, 0.ToString());
+            smsbox.SendSMSs(Session["userid"].ToString(), ToIDS.Value.Split(new Char[] { ',' }), Topic.Text, Contxt.Text, "0");
 
             String csname1 = "msgScript";
             Type cstype = this.GetType();

@@ -15,7 +15,6 @@ namespace ZenviVia.Web.SubModule.Message
         protected HtmlForm Form1;
         protected GridView GridView1;
 
-        SMS1 sms = new SMS1();
         protected void Page_Load(object sender, EventArgs e)
         {
             GridView1.DataSource = SMS1.GetSMS(Convert.ToInt32(Session["userid"].ToString()));

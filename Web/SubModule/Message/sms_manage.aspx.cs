@@ -37,13 +37,8 @@ namespace ZenviVia.Web.SubModule.Message
 
         protected void Del_Click(object sender, EventArgs e)
         {
-            bool flag = true;
             int result;
-            if (!sms.DelSMS(ZenviVia.Role.Tools.GetIds("SMSID", "CheckMeet", GridView1), out result))
-            {
-                flag = false;
-            }
-            if (flag)
+            if (sms.DelSMS(ZenviVia.Role.Tools.GetIds("SMSID", "CheckMeet", GridView1), out result))
             {
                 Response.Write("<script type='text/javascript'>alert('删除成功');window.location.href='" + "sms_manage.aspx';</script>");
             }
