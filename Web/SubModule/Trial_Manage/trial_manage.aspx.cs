@@ -27,9 +27,9 @@ public class trial_manage : System.Web.UI.Page
         {
             DataSet myDataSet = new DataSet();
             //操作SQL数据库的适配器对象
-            SqlDataAdapter myCommand = new SqlDataAdapter(sql, myConnection);
+            SqlDataAdapter adapter = new SqlDataAdapter(sql, myConnection);
             //将数据填充到DataSet中
-            myCommand.Fill(myDataSet, "oaTrial");
+            adapter.Fill(myDataSet, "oaTrial");
             //指定GridView的数据源为DataSet对象中的一个表
          
             Trial_Manage.AutoGenerateColumns = false;
@@ -47,13 +47,12 @@ public class trial_manage : System.Web.UI.Page
 
     protected void Button1_Click(object sender, EventArgs e)
     {
-        CodeSave("id", "CheckRole", Trial_Manage);
+        DeleteChecked("id", "CheckRole", Trial_Manage);
     }
     #region 删除资料方法
-    private void CodeSave(string part, string checkname, GridView gv2)
+    private void DeleteChecked(string part, string checkname, GridView gv)
     {
-        string[] ids;
-        ids = Tools.GetIds(part, checkname, gv2);
+        string[] ids = Tools.GetIds(part, checkname, gv);
         data.DeleteRows(ids, "id", "oaTrial");
         Response.Redirect(Request.Url.ToString());
 
